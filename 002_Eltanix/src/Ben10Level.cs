@@ -1,0 +1,13 @@
+using ElvaLia;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Eltanix
+{
+    /// <summary>
+    /// Game-specific level type with no extra behaviour beyond Level.
+    /// </summary>
+    public class Ben10Level : Level
+    {
+    }
+}

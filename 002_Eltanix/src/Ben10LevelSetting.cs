@@ -1,0 +1,13 @@
+using ElvaLia;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Eltanix
+{
+    /// <summary>
+    /// Game-specific level setting type with no extra behaviour beyond LevelSetting.
+    /// </summary>
+    public class Ben10LevelSetting : LevelSetting
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Eltanix
+{
+    /// <summary>
+    /// Game-specific subclass kept so Eltanix prefabs can reference their own type.
+    /// </summary>
+    public class Ben10ModuleObjectContainer : ElvaLia.ModuleObjectContainer
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using ElvaLia;
+
+namespace Eltanix
+{
+	public class Ben10StoreItem : StoreItem
+	{
+
+
+	}
+}

@@ -1,0 +1,130 @@
+using UnityEngine;
+using ElvaLia;
+
+namespace Eltanix
+{
+    /// <summary>
+    /// Roll on a wall that, when a detector is present, queues or performs a wall switch and can
+    /// end in an attack.
+    /// </summary>
+    public class Ben10WallRunRollPlayerState : WallRunRollPlayerState
+    {
+        //Refs
+        protected Ben10EnemyDetector EnemyDetector;
+
+        public override void OnChangeLane(ChangeLaneDirection _direction)
+        {
+            if (EnemyDetector == null)
+            {
+                base.OnChangeLane(_direction);
+            } else
+            {
+                // Swiping again in the direction already being changed to only sets the state to
+                // enter when the roll ends, with no immediate switch.
+                if (_direction == CurrentChangeDirection)
+                {
+                    if (_direction == ChangeLaneDirection.RIGHT)
+                    {
+                        TransitionOnFinish = StateName.WALL_RUN_RIGHT;
+                    } else
+                    {
+                        TransitionOnFinish = StateName.WALL_RUN_LEFT;
+                    }
+                } else
+                {
+                    ChangeLane(_direction);
+                }
+            }
+        }
+
+        protected override void ApplyTransitionOnFinish()
+        {
+            // If the finish transition cannot be applied, the player drops back to normal running.
+            if (CanApplyTransitionOnFinish())
+            {
+                switch (TransitionOnFinish)
+                {
+                    case StateName.WALL_RUN_LEFT:
+                        ChangeLane(ChangeLaneDirection.LEFT);
+                        break;
+                    case StateName.WALL_RUN_RIGHT:
+                        ChangeLane(ChangeLaneDirection.RIGHT);
+                        break;
+                    case StateName.JUMP:
+                        // EnemyDetector is used here without a null check, so this case relies on
+                        // StartActions having found a detector.
+                        if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.OBSTACLE))
+                        {
+                            ChangeState(Ben10StateName.WALL_RUN_JUMP_ATTACK);
+                        } else
+                        {
+                            ChangeState(TransitionOnFinish);
+                        }
+                        break;
+                    case StateName.SUPER_JUMP:
+                        // The super jump finish attacks an enemy in the FRONT zone, and is gated
+                        // by the roll-attack setting rather than the jump one.
+                        if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
+                        {
+                            ChangeState(Ben10StateName.WALL_RUN_FRONT_ATTACK);
+                        } else
+                        {
+                            ChangeState(TransitionOnFinish);
+                        }
+                        break;
+                    default:
+                        base.ApplyTransitionOnFinish();
+                        break;
+                }
+            } else
+            {
+                ChangeState(StateName.RUN);
+            }
+        }
+
+
+        protected virtual void ChangeLane(ChangeLaneDirection _direction)
+        {
+            // A blocked lane change ends the wall run and goes back to normal running.
+            if (PlayerController != null && PlayerController.CanChangeLane(_direction, false))
+            {
+                if (EnemyDetector == null)
+                {
+                    base.OnChangeLane(_direction);
+                } else
+                {
+                    if(_direction == ChangeLaneDirection.RIGHT)
+                    {
+                        if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RIGHT_WALL))
+                        {
+                            ChangeState(Ben10StateName.WALL_RUN_R_ATTACK);
+                        } else
+                        {
+                            ChangeState(StateName.WALL_RUN_RIGHT);
+                        }
+                    } else
+                    {
+                        if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LEFT_WALL))
+                        {
+                            ChangeState(Ben10StateName.WALL_RUN_L_ATTACK);
+                        } else
+                        {
+                            ChangeState(StateName.WALL_RUN_LEFT);
+                        }
+                    }
+                }
+            } else
+            {
+                ChangeState(StateName.RUN);
+            }
+        }
+
+        protected override void StartActions()
+        {
+            base.StartActions();
+            // Taken after base.StartActions, so calls made during base setup see the detector from
+            // the previous run or null.
+            EnemyDetector = ((Ben10PlayerController)PlayerController).GetEnemyDetector();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using ElvaLia;
+using ElvaLia.TweakConfig;
+
+namespace Eltanix
+{
+	public class DiamondHeadShootCharacterSkill : ShootCharacterSkill 
+	{
+		/// <summary>
+		/// Overrides that only forward to the base; they are kept as hook points.
+		/// </summary>
+		protected override void UseAction ()
+		{
+			base.UseAction ();
+		}
+		
+		protected override void ShootProjectile (Vector3 shotPosition, Vector3 destination)
+		{
+			base.ShootProjectile (shotPosition, destination);
+		}
+	}
+}

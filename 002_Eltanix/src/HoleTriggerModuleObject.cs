@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Eltanix {
+	/// <summary>
+	/// Puts the player into the hole state on launch.
+	/// </summary>
+	public class HoleTriggerModuleObject : ElvaLia.TriggerModuleObject
+	{
+        #region BASE METHODS
+
+        public override void LaunchTrigger()
+		{
+            base.LaunchTrigger();
+            
+            ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.PlayerController.ChangeState(Ben10CharacterState.CHARACTER_HOLE);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,34 @@
+namespace Eltanix
+{
+	/// <summary>
+	/// Same rule as the level 060 finish hook: cinematic into an unlocked next level, otherwise
+	/// restart.
+	/// </summary>
+	public class SpecialActionsFinishLevel075:SpecialActions
+	{
+		public string NextLevelId;
+		public string CinematicId="UI_Cinematic_04";
+		public bool MustShowExperienceScreen;
+		public bool MustGoToNextLevel;
+		
+		
+		public SpecialActionsFinishLevel075()
+		{
+			
+		}
+		
+		public override void  FinishLevelAction ()
+		{
+			// Both an empty id and a locked level take the restart branch.
+			if(!string.IsNullOrEmpty(NextLevelId)&&!Ben10GameManager.Instance.Ben10LevelManager.IsLevelLocked(NextLevelId))
+			{
+				Ben10StoryGameMode.ShowStoryScene(CinematicId,Ben10GameModeType.Gameplay,NextLevelId);
+			}
+			else
+			{
+				Ben10GameManager.Instance.RestartGameWithParameters(
+					(int)Ben10GameModeType.Gameplay,LevelTransitionType.JustPlayAsBen);
+			}
+		}
+	}
+}

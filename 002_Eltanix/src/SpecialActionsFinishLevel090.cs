@@ -1,0 +1,34 @@
+namespace Eltanix
+{
+	/// <summary>
+	/// Same rule as the level 060 finish hook, with its own cinematic id.
+	/// </summary>
+	public class SpecialActionsFinishLevel090:SpecialActions
+	{
+		public string NextLevelId;
+		public string CinematicId="UI_Cinematic_05";
+		
+		public bool MustShowExperienceScreen;
+		public bool MustGoToNextLevel;
+		
+		
+		public SpecialActionsFinishLevel090()
+		{
+			
+		}
+		
+		public override void  FinishLevelAction ()
+		{
+			// Both an empty id and a locked level take the restart branch.
+			if(!string.IsNullOrEmpty(NextLevelId)&&!Ben10GameManager.Instance.Ben10LevelManager.IsLevelLocked(NextLevelId))
+			{
+				Ben10StoryGameMode.ShowStoryScene(CinematicId,Ben10GameModeType.Gameplay,NextLevelId);
+			}
+			else
+			{
+				Ben10GameManager.Instance.RestartGameWithParameters(
+					(int)Ben10GameModeType.Gameplay,LevelTransitionType.JustPlayAsBen);
+			}
+		}
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+
+namespace Eltanix
+{
+	/// <summary>
+	/// Boss spawn like level 060, but with no sideways offset.
+	/// </summary>
+	public class SpecialActionsInitLevel075:SpecialActions
+	{
+		public string BossPath;
+		public float IntantiateDistance;
+		
+		public SpecialActionsInitLevel075()
+		{
+			
+		}
+		
+		public override void  StartLevelAction ()
+		{
+			// A wrong or empty BossPath gives null, and then no boss is spawned.
+			Ben10BossEnemyController bossEnemyPrefab = Resources.Load<Ben10BossEnemyController>(BossPath);
+			
+			if (bossEnemyPrefab != null)
+			{
+				Ben10BossEnemyController bossEnemy = UnityEngine.Object.Instantiate(bossEnemyPrefab) as Ben10BossEnemyController;
+				
+				// With no player controller the boss is instantiated but not positioned or
+				// initialised.
+				if (Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController != null)
+				{
+					// Example: player at (2,1,5) with distance 10 gives (2,-2,15).
+					Vector3 bossPosition = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.transform.position-new Vector3(0.0f,3.0f,0.0f)+ Vector3.forward * IntantiateDistance;
+					bossEnemy.transform.position = bossPosition;
+					
+					bossEnemy.Init();
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using ElvaLia;
+
+namespace Eltanix.TutorialSystem
+{
+    public class SwipeLeftGestureTutorialEvent : GestureTutorialEvent
+    {
+        /// <summary>
+        /// The lane change is passed to the player's first active state before the step ends.
+        /// </summary>
+        public override void OnSwipeLeft()
+        {
+            GameManager.Instance.PlayerManager.PlayerController.ActiveStates[0].OnChangeLane(ChangeLaneDirection.Left);
+            this.EndEvent();
+        }
+    }
+}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SmartLocalization;
-using ElvaLia.Utils;
 
 
 namespace Eltanix

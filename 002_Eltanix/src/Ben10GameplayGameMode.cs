@@ -1,6 +1,4 @@
-using GeneraGames;
 using ElvaLia;
-using ElvaLia.Plugins.AnalyticsPlugin;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

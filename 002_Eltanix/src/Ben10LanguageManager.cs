@@ -1,9 +1,7 @@
 using System;
 using ElvaLia;
 using SmartLocalization;
-using SmartLocalization.Editor;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Eltanix

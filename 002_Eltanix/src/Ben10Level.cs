@@ -1,6 +1,5 @@
 using ElvaLia;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace Eltanix
 {

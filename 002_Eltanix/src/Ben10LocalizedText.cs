@@ -1,7 +1,6 @@
 using System;
 using ElvaLia;
 using SmartLocalization;
-using SmartLocalization.Editor;
 using UnityEngine.UI;
 
 namespace Eltanix

@@ -1,9 +1,6 @@
 using UnityEngine;
 using SmartLocalization;
-using strange.extensions.mediation.impl;
 using ElvaLia;
-using Eltanix.Events;
-using strange.extensions.context.impl;
 
 namespace Eltanix
 {

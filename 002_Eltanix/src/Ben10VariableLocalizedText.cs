@@ -1,5 +1,4 @@
 using ElvaLia;
-using SmartLocalization.Editor;
 using SmartLocalization;
 
 namespace Eltanix

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ElvaLia.Utils;
 
 namespace Eltanix {
 	/// <summary>

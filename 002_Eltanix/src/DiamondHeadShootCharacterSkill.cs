@@ -1,6 +1,5 @@
 using UnityEngine;
 using ElvaLia;
-using ElvaLia.TweakConfig;
 
 namespace Eltanix
 {

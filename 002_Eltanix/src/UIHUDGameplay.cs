@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FullInspector;
 using ElvaLia;
 using Eltanix.TutorialSystem;
 using System;

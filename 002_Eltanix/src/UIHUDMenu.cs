@@ -1,7 +1,6 @@
 using ElvaLia;
 using SmartLocalization;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace Eltanix
 {

@@ -2,8 +2,6 @@ namespace Eltanix
 {
 	using System;
 	using ElvaLia;
-	using ElvaLia.Analytics;
-	using ElvaLia.Consents;
 	using UnityEngine;
 	using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ElvaLia;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Eltanix

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ElvaLia;
-using ElvaLia.Ui;
 
 namespace Eltanix
 {

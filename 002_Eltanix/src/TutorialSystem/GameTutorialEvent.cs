@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using ElvaLia;
-using Common.Utils;
 
 namespace Eltanix.TutorialSystem
 {

@@ -1,0 +1,58 @@
+using ElvaLia;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The rules that saving settings and the profile rest on (J28, J30).
+	/// </summary>
+	public class SerializationTests
+	{
+		[Fact]
+		public void GameSettingsReadBackEqualWhatWasSaved()
+		{
+			GameSettings saved = new GameSettings();
+			saved.MusicEnabled = false;
+			saved.ChildMode = false;
+
+			GameSettings read = new GameSettings().Deserialize(saved.Serialize());
+
+			Assert.False(read.MusicEnabled);
+			Assert.True(read.SoundEnabled);
+			Assert.True(read.NotificationsEnabled);
+			Assert.False(read.ChildMode);
+		}
+
+		[Fact]
+		public void GameSettingsReadTheWrappedFormAndTakeAMissingKeyAsOff()
+		{
+			GameSettings read = new GameSettings().Deserialize("{\"game_settings\":{\"msc\":true,\"snd\":true}}");
+
+			Assert.True(read.MusicEnabled);
+			Assert.True(read.SoundEnabled);
+			Assert.False(read.NotificationsEnabled);
+			Assert.False(read.ChildMode);
+		}
+
+		[Fact]
+		public void GameSettingsFromEmptyInputOrAnEmptySectionAreNull()
+		{
+			Assert.Null(new GameSettings().Deserialize(""));
+			Assert.Null(new GameSettings().Deserialize("{\"game_settings\":{}}"));
+		}
+
+		[Fact]
+		public void AchievementDataReadBackThroughJsonUtils()
+		{
+			PlayerAchievementData saved = new PlayerAchievementData();
+			saved.Id = "ACH_07";
+			saved.AchievedDate = "2026-12-14";
+
+			PlayerAchievementData read = new PlayerAchievementData().Deserialize("{\"player_achievement\":" + saved.Serialize() + "}");
+
+			Assert.Equal(saved.Id, read.Id);
+			Assert.Equal("2026-12-14", read.AchievedDate);
+			Assert.Equal(string.Empty, new PlayerAchievementData().Deserialize("{\"date\":\"x\"}").Id);
+		}
+	}
+}

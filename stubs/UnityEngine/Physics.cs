@@ -110,17 +110,20 @@ namespace UnityEngine
 		internal static void SimulateFrame()
 		{
 			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.Live).ToArray();
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
+			Bounds[] boxes = all.Select(c => c.bounds).ToArray();
 			Dictionary<long, Collider[]> current = new Dictionary<long, Collider[]>();
 			for (int i = 0; i < all.Length; i++)
 			{
-				for (int j = i + 1; j < all.Length; j++)
+				if (!(all[i] is CharacterController) && bodies[i] == null)
+					continue;
+				for (int j = 0; j < all.Length; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					bool moving = a is CharacterController || b is CharacterController || ra != null || rb != null;
-					if (!moving || a.gameObject == b.gameObject || (ra != null && ra == rb))
+					bool bMoving = b is CharacterController || bodies[j] != null;
+					if ((bMoving && j <= i) || a.gameObject == b.gameObject || (bodies[i] != null && bodies[i] == bodies[j]))
 						continue;
-					if ((a.isTrigger || b.isTrigger || ra != null || rb != null) && Overlap(a.bounds, b.bounds))
+					if ((a.isTrigger || b.isTrigger || bodies[i] != null || bodies[j] != null) && Overlap(boxes[i], boxes[j]))
 					{
 						int ia = a.GetInstanceID(), ib = b.GetInstanceID();
 						current[ia < ib ? ((long)ia << 32) | (uint)ib : ((long)ib << 32) | (uint)ia] = new Collider[] { a, b };

@@ -18,17 +18,19 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 
+		public AnimationCurve() : this(new Keyframe[0]) { }
+
 		public AnimationCurve(params Keyframe[] keys)
 		{
 			this.keys = keys ?? new Keyframe[0];
 			Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
 		}
 
-		public int length { get { return keys.Length; } }
+		public int length { get { return keys == null ? 0 : keys.Length; } }
 
 		public float Evaluate(float time)
 		{
-			if (keys.Length == 0)
+			if (length == 0)
 				return 0f;
 			if (time <= keys[0].time)
 				return keys[0].value;

@@ -55,7 +55,7 @@ namespace UnityEngine
 				return CollisionFlags.None;
 			List<Collider> solids = new List<Collider>();
 			foreach (Collider c in FindObjectsOfType<Collider>())
-				if (c.Live && !c.isTrigger && !Within(c.transform))
+				if (c.Live && !c.isTrigger && !Physics.Below(c.transform, transform))
 					solids.Add(c);
 			List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
 			CollisionFlags flags = CollisionFlags.None;
@@ -108,15 +108,6 @@ namespace UnityEngine
 				if (this != null && hit.collider != null)
 					Engine.SendMessage(gameObject, "OnControllerColliderHit", hit);
 			return flags;
-		}
-
-		/// <summary>True for this controller's own transform and those below it, whose colliders do not block it.</summary>
-		bool Within(Transform t)
-		{
-			for (; t != null; t = t.parent)
-				if (t == transform)
-					return true;
-			return false;
 		}
 	}
 }

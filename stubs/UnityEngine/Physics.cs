@@ -121,7 +121,7 @@ namespace UnityEngine
 				{
 					Collider a = all[i], b = all[j];
 					bool bMoving = b is CharacterController || bodies[j] != null;
-					if ((bMoving && j <= i) || a.gameObject == b.gameObject || (bodies[i] != null && bodies[i] == bodies[j]))
+					if ((bMoving && j <= i) || Below(a.transform, b.transform) || Below(b.transform, a.transform) || (bodies[i] != null && bodies[i] == bodies[j]))
 						continue;
 					if ((a.isTrigger || b.isTrigger || bodies[i] != null || bodies[j] != null) && Overlap(boxes[i], boxes[j]))
 					{
@@ -147,6 +147,15 @@ namespace UnityEngine
 				if (!current.ContainsKey(pair.Key) && a != null && b != null && (a.isTrigger || b.isTrigger))
 					Send(a, b, "OnTriggerExit");
 			}
+		}
+
+		/// <summary>True when t is root or lies below it: colliders of one hierarchy do not touch each other.</summary>
+		internal static bool Below(Transform t, Transform root)
+		{
+			for (; t != null; t = t.parent)
+				if (t == root)
+					return true;
+			return false;
 		}
 
 		/// <summary>Sends the message to both sides, each told about the other one.</summary>

@@ -1,0 +1,121 @@
+// Stand-in for the engine's Transform and RectTransform, only the members this project calls.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		internal Transform parentTransform;
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		#region World space
+		public Vector3 position
+		{
+			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return parentTransform == null ? localRotation : Mul(parentTransform.rotation, localRotation); }
+			set { localRotation = parentTransform == null ? value : Mul(Inverse(parentTransform.rotation), value); }
+		}
+		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Scale(parentTransform.lossyScale, localScale); } }
+		public Vector3 forward { get { return Rotate(rotation, Vector3.forward); } }
+		public Vector3 right { get { return Rotate(rotation, Vector3.right); } }
+		public Vector3 up { get { return Rotate(rotation, Vector3.up); } }
+
+		public Vector3 TransformPoint(Vector3 point)
+		{
+			Vector3 p = localPosition + Rotate(localRotation, Scale(localScale, point));
+			return parentTransform == null ? p : parentTransform.TransformPoint(p);
+		}
+		public Vector3 InverseTransformPoint(Vector3 point)
+		{
+			Vector3 p = (parentTransform == null ? point : parentTransform.InverseTransformPoint(point)) - localPosition;
+			p = Rotate(Inverse(localRotation), p);
+			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
+		}
+		public void Rotate(Vector3 eulers) { localRotation = Mul(localRotation, Quaternion.Euler(eulers)); }
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 d = worldPosition - position;
+			if (d.x != 0f || d.y != 0f || d.z != 0f) rotation = Quaternion.LookRotation(d);
+		}
+		#endregion
+
+		#region Hierarchy
+		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+		public void SetParent(Transform parent) { SetParent(parent, true); }
+		public void SetParent(Transform parent, bool worldPositionStays)
+		{
+			Vector3 pos = position, scale = lossyScale;
+			Quaternion rot = rotation;
+			if (parentTransform != null) parentTransform.children.Remove(this);
+			parentTransform = parent;
+			if (parent != null) parent.children.Add(this);
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
+				localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
+			}
+			Engine.Refresh(gameObject);
+		}
+
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/'))
+			{
+				t = t.children.Find(c => c.gameObject.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public bool IsChildOf(Transform parent) { return this == parent || (parentTransform != null && parentTransform.IsChildOf(parent)); }
+		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+		public void SetSiblingIndex(int index)
+		{
+			if (parentTransform == null) return;
+			List<Transform> list = parentTransform.children;
+			list.Remove(this);
+			list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
+		}
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		#endregion
+
+		#region Quaternion arithmetic (unit quaternions)
+		static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		static Quaternion Mul(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+		static Vector3 Rotate(Quaternion q, Vector3 v)
+		{
+			Quaternion r = Mul(Mul(q, new Quaternion(v.x, v.y, v.z, 0f)), Inverse(q));
+			return new Vector3(r.x, r.y, r.z);
+		}
+		#endregion
+	}
+
+	public sealed class RectTransform : Transform
+	{
+		public Vector2 anchorMin, anchorMax = new Vector2(1f, 1f), anchoredPosition, sizeDelta, pivot = new Vector2(0.5f, 0.5f);
+	}
+}

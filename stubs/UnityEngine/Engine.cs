@@ -164,9 +164,9 @@ namespace UnityEngine
 			{
 				try
 				{
-					if (!co.routine.MoveNext()) { co.done = true; return; }
+					if (!co.routine.MoveNext()) { Finish(co); return; }
 				}
-				catch (Exception e) { Debug.LogException(e); co.done = true; return; }
+				catch (Exception e) { Debug.LogException(e); Finish(co); return; }
 				object y = co.routine.Current;
 				if (y is IEnumerator) y = StartCoroutine(co.owner, (IEnumerator)y, null);
 				if (y is Coroutine || y is WaitUntil)
@@ -177,6 +177,14 @@ namespace UnityEngine
 				if (y is WaitForSeconds) co.resumeAt = Time.timeD + ((WaitForSeconds)y).seconds;
 				return;
 			}
+		}
+
+		/// <summary>Ends a coroutine; one that waits for it goes on at once.</summary>
+		static void Finish(Coroutine co)
+		{
+			co.done = true;
+			foreach (Coroutine waiting in coroutines.ToArray())
+				if (waiting.wait == co && !waiting.done && !waiting.owner.destroyed) Advance(waiting);
 		}
 
 		static void RunCoroutines(bool endOfFrame)
@@ -264,7 +272,7 @@ namespace UnityEngine
 		#endregion
 
 		#region Instantiate
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace, string name = null)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original is Component ? ((Component)original).gameObject : original as GameObject;
@@ -278,7 +286,7 @@ namespace UnityEngine
 			GameObject copy = CopyTree(src, map);
 			foreach (KeyValuePair<object, object> pair in map.ToArray())
 				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
-			copy.name = src.name + "(Clone)";
+			copy.name = name ?? src.name + "(Clone)";
 			if (parent != null) copy.transform.SetParent(parent, worldSpace);
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
 			else if (parent == null) { copy.transform.position = src.transform.position; copy.transform.rotation = src.transform.rotation; }
@@ -393,8 +401,7 @@ namespace UnityEngine
 		/// <summary>Instantiates a blank of that component into the active scene, named name; returns the component.</summary>
 		public static Component Spawn(Type componentType, string name)
 		{
-			GameObject go = (GameObject)Clone(Blank(componentType, name), null, null, null, false);
-			go.name = name;
+			GameObject go = (GameObject)Clone(Blank(componentType, name), null, null, null, false, name);
 			return componentType == typeof(GameObject) ? go.transform : go.GetComponent(componentType);
 		}
 
@@ -408,7 +415,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && !IsCoreType(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && f.GetValue(target) == null)
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && f.GetValue(target) == null)
 					{
 						object value = BlankValue(f.FieldType, f.Name, owner, depth);
 						if (value != null) f.SetValue(target, value);

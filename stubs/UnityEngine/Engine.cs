@@ -398,6 +398,14 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>Adds a component to a blank template, filled the same way.</summary>
+		internal static Component AddBlank(GameObject template, Type componentType)
+		{
+			Component c = template.AddComponent(componentType);
+			Fill(c, componentType, template, 0);
+			return c;
+		}
+
 		/// <summary>Instantiates a blank of that component into the active scene, named name; returns the component.</summary>
 		public static Component Spawn(Type componentType, string name)
 		{

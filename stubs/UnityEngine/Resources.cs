@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -25,7 +26,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Text data is read from Resources/ beside the program; prefabs are blank templates (cached
-	/// per path); art is a blank placeholder named after the asset.
+	/// per path); art is a blank placeholder named after the asset; a ScriptableObject takes its
+	/// data from Resources/&lt;path&gt;.json when shipped, else is blank.
 	/// </summary>
 	public static class Resources
 	{
@@ -44,12 +46,12 @@ namespace UnityEngine
 			if (cache.TryGetValue(prefab ? path : type.FullName + ":" + path, out cached) || cache.TryGetValue(path, out cached))
 			{
 				GameObject go = cached as GameObject;
-				if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+				if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type) ?? Engine.AddBlank(go, type);
 				if (type.IsInstanceOfType(cached)) return cached;
 			}
+			string file = new[] { ".json", ".txt" }.Select(ext => Path.Combine(Root, path + ext)).FirstOrDefault(File.Exists);
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
-				string file = new[] { ".json", ".txt" }.Select(ext => Path.Combine(Root, path + ext)).FirstOrDefault(File.Exists);
 				if (file != null) return new TextAsset(File.ReadAllBytes(file), name);
 				if (type == typeof(TextAsset)) return null;
 			}
@@ -60,7 +62,9 @@ namespace UnityEngine
 				return type == typeof(GameObject) || type == typeof(Object) ? (Object)go : go.GetComponent(type);
 			}
 			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
-			Object asset = (Object)Activator.CreateInstance(type);
+			// A ScriptableObject's serialized data may be shipped as Resources/<path>.json.
+			bool data = file != null && typeof(ScriptableObject).IsAssignableFrom(type);
+			Object asset = data ? (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, new JsonSerializerOptions { IncludeFields = true }) : (Object)Activator.CreateInstance(type);
 			asset.name = name;
 			if (asset is ScriptableObject) Engine.FillAsset(asset);
 			return cache[type.FullName + ":" + path] = asset;

@@ -439,8 +439,8 @@ namespace UnityEngine
 			Assembly engine = typeof(Object).Assembly;
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
-				if (ft.Assembly != engine || IsCoreType(ft)) return null;
 				if (typeof(Transform).IsAssignableFrom(ft)) return Child(owner, name, null).transform;
+				if (ft.Assembly != engine || IsCoreType(ft)) return null;
 				Type concrete = ft.IsAbstract ? engine.GetTypes().Where(x => ft.IsAssignableFrom(x) && !x.IsAbstract).OrderBy(x => x.Name).FirstOrDefault() : ft;
 				return concrete == null ? null : Child(owner, name, concrete).GetComponent(concrete);
 			}

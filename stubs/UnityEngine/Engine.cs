@@ -23,6 +23,7 @@ namespace UnityEngine
 		static readonly List<Tuple<MonoBehaviour, string, double>> invokes = new List<Tuple<MonoBehaviour, string, double>>();
 		static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
 		static int phase;
+		static bool building;
 
 		#region Frames
 		/// <summary>Steps the given number of frames.</summary>
@@ -116,7 +117,7 @@ namespace UnityEngine
 		internal static void Refresh(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b == null) return;
+			if (b == null || building) return;
 			bool active = !b.destroyed && b.go.inScene && b.go.activeInHierarchy;
 			if (active && !b.awoken)
 			{
@@ -261,6 +262,19 @@ namespace UnityEngine
 		{
 			tree.Add(go);
 			foreach (Transform child in go.transform.children) Gather(child.gameObject, tree);
+		}
+
+		/// <summary>
+		/// Runs a scene builder; as when the engine loads a scene, the objects it creates are all in
+		/// place (with their Inspector values) before the first Awake, then wake in creation order.
+		/// </summary>
+		internal static void BuildScene(Action builder)
+		{
+			building = true;
+			try { builder(); }
+			finally { building = false; }
+			foreach (GameObject go in Objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) Refresh(go);
 		}
 
 		/// <summary>Destroys every root object not kept by DontDestroyOnLoad (a scene change).</summary>

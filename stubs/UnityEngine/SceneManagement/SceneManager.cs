@@ -55,7 +55,7 @@ namespace UnityEngine.SceneManagement
 			pending = -1;
 			Engine.ClearScene();
 			active = new Scene { buildIndex = index, name = builders[index].Key };
-			builders[index].Value();
+			Engine.BuildScene(builders[index].Value);
 			operation.isDone = true;
 		}
 	}

@@ -23,6 +23,8 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRotation : Mul(parentTransform.rotation, localRotation); }
 			set { localRotation = parentTransform == null ? value : Mul(Inverse(parentTransform.rotation), value); }
 		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Scale(parentTransform.lossyScale, localScale); } }
 		public Vector3 forward { get { return Rotate(rotation, Vector3.forward); } }
 		public Vector3 right { get { return Rotate(rotation, Vector3.right); } }
@@ -39,6 +41,8 @@ namespace UnityEngine
 			p = Rotate(Inverse(localRotation), p);
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
+		public Vector3 TransformDirection(Vector3 direction) { return Rotate(rotation, direction); }
+		public void Translate(Vector3 translation) { position = position + TransformDirection(translation); }
 		public void Rotate(Vector3 eulers) { localRotation = Mul(localRotation, Quaternion.Euler(eulers)); }
 		public void LookAt(Vector3 worldPosition)
 		{

@@ -20,30 +20,30 @@ namespace UnityEngine
 		}
 		public Quaternion rotation
 		{
-			get { return parentTransform == null ? localRotation : Mul(parentTransform.rotation, localRotation); }
-			set { localRotation = parentTransform == null ? value : Mul(Inverse(parentTransform.rotation), value); }
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Scale(parentTransform.lossyScale, localScale); } }
-		public Vector3 forward { get { return Rotate(rotation, Vector3.forward); } }
-		public Vector3 right { get { return Rotate(rotation, Vector3.right); } }
-		public Vector3 up { get { return Rotate(rotation, Vector3.up); } }
+		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
-			Vector3 p = localPosition + Rotate(localRotation, Scale(localScale, point));
+			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, point);
 			return parentTransform == null ? p : parentTransform.TransformPoint(p);
 		}
 		public Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 p = (parentTransform == null ? point : parentTransform.InverseTransformPoint(point)) - localPosition;
-			p = Rotate(Inverse(localRotation), p);
+			p = Quaternion.Inverse(localRotation) * p;
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
-		public Vector3 TransformDirection(Vector3 direction) { return Rotate(rotation, direction); }
+		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public void Translate(Vector3 translation) { position = position + TransformDirection(translation); }
-		public void Rotate(Vector3 eulers) { localRotation = Mul(localRotation, Quaternion.Euler(eulers)); }
+		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
@@ -97,24 +97,6 @@ namespace UnityEngine
 		}
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		#endregion
-
-		#region Quaternion arithmetic (unit quaternions)
-		static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
-		static Quaternion Mul(Quaternion a, Quaternion b)
-		{
-			return new Quaternion(
-				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		}
-		static Vector3 Rotate(Quaternion q, Vector3 v)
-		{
-			Quaternion r = Mul(Mul(q, new Quaternion(v.x, v.y, v.z, 0f)), Inverse(q));
-			return new Vector3(r.x, r.y, r.z);
-		}
 		#endregion
 	}
 

@@ -1,0 +1,28 @@
+// Replacement for the outside library com.amazon.device.iap.cpt (Amazon in-app purchasing), only the members this project calls.
+using System.Collections.Generic;
+
+namespace com.amazon.device.iap.cpt
+{
+	/// <summary>A product the store offers.</summary>
+	public class ProductData
+	{
+		public string Sku { get; set; }
+		public string ProductType { get; set; }
+		public string Description { get; set; }
+		public string Price { get; set; }
+		public string SmallIconUrl { get; set; }
+		public string Title { get; set; }
+
+		public string ToJson()
+		{
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			values["sku"] = Sku;
+			values["productType"] = ProductType;
+			values["description"] = Description;
+			values["price"] = Price;
+			values["smallIconUrl"] = SmallIconUrl;
+			values["title"] = Title;
+			return MiniJSON.Json.Serialize(values);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Replacement for the outside gesture library, only the members this project calls.
+/// <summary>Where a gesture is in its life.</summary>
+public enum GestureRecognitionState
+{
+	Ready,
+	Started,
+	InProgress,
+	Ended,
+	Failed
+}

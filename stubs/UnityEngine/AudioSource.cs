@@ -1,0 +1,48 @@
+// Stand-in for the engine's AudioSource, only the members this project calls.
+namespace UnityEngine
+{
+	/// <summary>
+	/// Keeps its settings and whether it plays; makes no sound. A clip that does not loop stops
+	/// after its length in game time.
+	/// </summary>
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+
+		private bool playing;
+		private bool paused;
+		private float startTime;
+
+		public bool isPlaying
+		{
+			get { return playing && !paused && clip != null && (loop || Time.time - startTime < clip.length); }
+		}
+
+		public void Play()
+		{
+			playing = clip != null;
+			paused = false;
+			startTime = Time.time;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+			paused = false;
+		}
+
+		public void Pause()
+		{
+			paused = playing;
+		}
+
+		public void UnPause()
+		{
+			paused = false;
+		}
+	}
+}

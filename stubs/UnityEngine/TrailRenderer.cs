@@ -1,0 +1,7 @@
+// Stand-in for the engine's TrailRenderer, only the members this project calls.
+namespace UnityEngine
+{
+	public class TrailRenderer : Renderer
+	{
+	}
+}

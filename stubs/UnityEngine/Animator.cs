@@ -12,22 +12,11 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		private static readonly List<Animator> waiting = new List<Animator>();
-		private static int frame;
 
-		private readonly List<string> triggers = new List<string>();
-		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-		private readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-		private readonly Dictionary<AvatarIKGoal, Vector3> ikPositions = new Dictionary<AvatarIKGoal, Vector3>();
-		private readonly Dictionary<AvatarIKGoal, Quaternion> ikRotations = new Dictionary<AvatarIKGoal, Quaternion>();
-		private readonly Dictionary<AvatarIKGoal, float> ikPositionWeights = new Dictionary<AvatarIKGoal, float>();
-		private readonly Dictionary<AvatarIKGoal, float> ikRotationWeights = new Dictionary<AvatarIKGoal, float>();
+		private List<string> triggers = new List<string>();
+		private Dictionary<string, object> values;
 		private AnimatorStateInfo state;
 		private int setFrame;
-
-		private float lookAtWeight;
-		private Vector3 lookAtPosition;
 
 		public float speed = 1f;
 
@@ -37,7 +26,7 @@ namespace UnityEngine
 			{
 				triggers.Add(name);
 			}
-			setFrame = frame;
+			setFrame = Time.frameCount;
 			if (!waiting.Contains(this))
 			{
 				waiting.Add(this);
@@ -59,34 +48,49 @@ namespace UnityEngine
 			return state;
 		}
 
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool value; bools.TryGetValue(name, out value); return value; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float value; floats.TryGetValue(name, out value); return value; }
-		public void SetInteger(string name, int value) { ints[name] = value; }
-		public int GetInteger(string name) { int value; ints.TryGetValue(name, out value); return value; }
+		public void SetBool(string name, bool value) { Set(name, value); }
+		public bool GetBool(string name) { return Get(name, false); }
+		public void SetFloat(string name, float value) { Set(name, value); }
+		public float GetFloat(string name) { return Get(name, 0f); }
+		public void SetInteger(string name, int value) { Set(name, value); }
+		public int GetInteger(string name) { return Get(name, 0); }
 
-		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
-		public float GetLayerWeight(int layerIndex) { float value; return layerWeights.TryGetValue(layerIndex, out value) ? value : (layerIndex == 0 ? 1f : 0f); }
+		public void SetLayerWeight(int layerIndex, float weight) { Set("layer " + layerIndex, weight); }
+		public float GetLayerWeight(int layerIndex) { return Get("layer " + layerIndex, layerIndex == 0 ? 1f : 0f); }
 
-		public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
-		public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
-		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { ikPositionWeights[goal] = value; }
-		public float GetIKPositionWeight(AvatarIKGoal goal) { float value; ikPositionWeights.TryGetValue(goal, out value); return value; }
-		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { ikRotationWeights[goal] = value; }
-		public float GetIKRotationWeight(AvatarIKGoal goal) { float value; ikRotationWeights.TryGetValue(goal, out value); return value; }
-		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { ikPositions[goal] = goalPosition; }
-		public Vector3 GetIKPosition(AvatarIKGoal goal) { Vector3 value; ikPositions.TryGetValue(goal, out value); return value; }
-		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { ikRotations[goal] = goalRotation; }
-		public Quaternion GetIKRotation(AvatarIKGoal goal) { Quaternion value; return ikRotations.TryGetValue(goal, out value) ? value : Quaternion.identity; }
+		public void SetLookAtWeight(float weight) { Set("look at weight", weight); }
+		public void SetLookAtPosition(Vector3 lookAtPosition) { Set("look at position", lookAtPosition); }
+		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { Set("position weight " + goal, value); }
+		public float GetIKPositionWeight(AvatarIKGoal goal) { return Get("position weight " + goal, 0f); }
+		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { Set("rotation weight " + goal, value); }
+		public float GetIKRotationWeight(AvatarIKGoal goal) { return Get("rotation weight " + goal, 0f); }
+		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { Set("position " + goal, goalPosition); }
+		public Vector3 GetIKPosition(AvatarIKGoal goal) { return Get("position " + goal, Vector3.zero); }
+		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { Set("rotation " + goal, goalRotation); }
+		public Quaternion GetIKRotation(AvatarIKGoal goal) { return Get("rotation " + goal, Quaternion.identity); }
+
+		/// <summary>Keeps a value set on this animator (made on first use, so that copies of a prefab do not share it).</summary>
+		private void Set(string key, object value)
+		{
+			if (values == null)
+			{
+				values = new Dictionary<string, object>();
+			}
+			values[key] = value;
+		}
+
+		private T Get<T>(string key, T unset)
+		{
+			object value;
+			return values != null && values.TryGetValue(key, out value) ? (T)value : unset;
+		}
 
 		/// <summary>
-		/// One animation step, called by the frame runner once a frame before the Updates: plays the
-		/// triggers set in an earlier frame and reports each finished animation.
+		/// One animation step, called by the frame runner once a frame, before the Start and Update
+		/// messages: plays the triggers set in an earlier frame and reports each finished animation.
 		/// </summary>
 		internal static void DeliverPending()
 		{
-			frame++;
 			Animator[] animators = waiting.ToArray();
 			foreach (Animator animator in animators)
 			{
@@ -94,7 +98,7 @@ namespace UnityEngine
 				{
 					waiting.Remove(animator);
 				}
-				else if (animator.setFrame < frame && animator.isActiveAndEnabled && animator.speed > 0f)
+				else if (animator.setFrame < Time.frameCount && animator.isActiveAndEnabled && animator.speed > 0f)
 				{
 					waiting.Remove(animator);
 					animator.PlayTriggers();

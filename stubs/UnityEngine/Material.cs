@@ -8,8 +8,7 @@ namespace UnityEngine
 	/// </summary>
 	public class Material : Object
 	{
-		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		private Dictionary<string, object> properties = new Dictionary<string, object>();
 
 		public Shader shader;
 
@@ -28,18 +27,17 @@ namespace UnityEngine
 		{
 			name = source.name;
 			shader = source.shader;
-			colors = new Dictionary<string, Color>(source.colors);
-			floats = new Dictionary<string, float>(source.floats);
+			properties = new Dictionary<string, object>(source.properties);
 		}
 
 		public bool HasProperty(string name)
 		{
-			return colors.ContainsKey(name) || floats.ContainsKey(name);
+			return properties.ContainsKey(name);
 		}
 
-		public void SetColor(string name, Color value) { colors[name] = value; }
-		public Color GetColor(string name) { Color value; colors.TryGetValue(name, out value); return value; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float value; floats.TryGetValue(name, out value); return value; }
+		public void SetColor(string name, Color value) { properties[name] = value; }
+		public Color GetColor(string name) { object value; return properties.TryGetValue(name, out value) && value is Color ? (Color)value : default(Color); }
+		public void SetFloat(string name, float value) { properties[name] = value; }
+		public float GetFloat(string name) { object value; return properties.TryGetValue(name, out value) && value is float ? (float)value : 0f; }
 	}
 }

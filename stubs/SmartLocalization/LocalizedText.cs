@@ -11,8 +11,10 @@ namespace SmartLocalization
 	public class LocalizedText : MonoBehaviour
 	{
 		public string localizedKey = "INSERT_KEY_HERE";
-		public Text textObject;
 		public bool ShowTextInUpperCase;
+
+		/// <summary>The Text written to; the one on this object unless set.</summary>
+		public Text textObject { get; set; }
 
 		protected virtual void OnEnable()
 		{

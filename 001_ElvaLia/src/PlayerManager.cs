@@ -83,7 +83,7 @@ namespace ElvaLia {
 				// PLAYER DATA
 				string savedPlayerJsonData = null;
 
-					DataController playerDataController = DataManager.GetDataController( DataType.PlayerData );
+					DataController playerDataController = DataManager.GetDataController( (int)Eltanix.Ben10DataControllerType.Player );
 					if( playerDataController != null ) {
 						savedPlayerJsonData = playerDataController.Data;
 					}
@@ -135,7 +135,7 @@ namespace ElvaLia {
 
 		public virtual void SavePlayer() {
 			if( Player != null && DataManager != null ) {
-				DataManager.SaveNewDataByController<PlayerData>( DataType.PlayerData, Player );
+				DataManager.SaveNewDataByController<PlayerData>( (int)Eltanix.Ben10DataControllerType.Player, Player );
 			}
 		}
 

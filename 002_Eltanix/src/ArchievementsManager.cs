@@ -202,7 +202,7 @@ namespace Eltanix
                     // The data manager is initialised here, before its ARCHIEVEMENT controller is
                     // read.
                     DataManager.Init();
-                    DataController archievementDataController = DataManager.GetDataController(TextAssetsType.ARCHIEVEMENT);
+                    DataController archievementDataController = DataManager.GetDataController((int)Ben10DataControllerType.Archievements);
 
                     if (archievementDataController != null)
                     {

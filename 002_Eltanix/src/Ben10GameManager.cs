@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ElvaLia;
-using Debug = ElvaLia.Debug;
 
 namespace Eltanix
 {
@@ -24,7 +23,7 @@ namespace Eltanix
 		{
 		}
 
-		public virtual void Init(bool forceInit){
+		public virtual void Init(bool forceInit = false){
 
 			Init();
 		}

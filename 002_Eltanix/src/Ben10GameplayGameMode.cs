@@ -133,7 +133,7 @@ namespace Eltanix
             Ben10GameManager.Instance.Ben10AnalyticsManager.Init();
             Ben10GameManager.Instance.SoundManager.Init();
             Ben10GameManager.Instance.UITutorialsManager.Init(true);
-            ElvaLia.Debug.logger.logEnabled = true;
+            Debug.logger.logEnabled = true;
         }
         #endregion
         #region Public Methods
@@ -172,7 +172,7 @@ namespace Eltanix
                 SpriteProvider.Instance.LoadAtlasList(LoadAtlas);
             }
              
-            ElvaLia.Debug.logger.logEnabled = true;
+            Debug.logger.logEnabled = true;
             // The unload and collection run after the atlases are requested, freeing what the
             // previous mode left behind.
             Resources.UnloadUnusedAssets();

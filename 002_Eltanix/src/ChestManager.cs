@@ -112,7 +112,7 @@ namespace Eltanix
 
                 string chestsJsonData = null;
 
-                var dataController = this.DataManager.GetDataController((int)DataController.DataControllerType.ChestData);
+                var dataController = this.DataManager.GetDataController((int)Ben10DataControllerType.Chests);
                 if (dataController != null)
                 {
                     chestsJsonData = dataController.Data;
@@ -127,7 +127,7 @@ namespace Eltanix
 
                 string levelChestsJsonData = null;
 
-                var levelChestdataController = this.DataManager.GetDataController((int)DataController.DataControllerType.LevelChestData);
+                var levelChestdataController = this.DataManager.GetDataController((int)Ben10DataControllerType.LevelChests);
                 if (levelChestdataController != null)
                 {
                     levelChestsJsonData = levelChestdataController.Data;
@@ -156,8 +156,8 @@ namespace Eltanix
                 if (this.DataManager != null)
                 {
                     this.DataManager.Init(false);
-                    this.DataManager.GetDataController((int)DataController.DataControllerType.ChestData).SetNewData<ChestListData>(newChestListData);
-                    this.DataManager.GetDataController((int)DataController.DataControllerType.ChestData).SaveData(null, null);
+                    this.DataManager.GetDataController((int)Ben10DataControllerType.Chests).SetNewData<ChestListData>(newChestListData);
+                    this.DataManager.GetDataController((int)Ben10DataControllerType.Chests).SaveData(null, null);
                 }
                 // Forced reload so ChestsData reflects what was just written.
                 this.LoadAllChests(true);
@@ -176,8 +176,8 @@ namespace Eltanix
                 if (this.DataManager != null)
                 {
                     this.DataManager.Init(false);
-                    this.DataManager.GetDataController((int)DataController.DataControllerType.LevelChestData).SetNewData<LevelChestListData>(newLevelChestListData);
-                    this.DataManager.GetDataController((int)DataController.DataControllerType.LevelChestData).SaveData(null, null);
+                    this.DataManager.GetDataController((int)Ben10DataControllerType.LevelChests).SetNewData<LevelChestListData>(newLevelChestListData);
+                    this.DataManager.GetDataController((int)Ben10DataControllerType.LevelChests).SaveData(null, null);
                 }
                 this.LoadAllChests(true);
             }

@@ -40,7 +40,7 @@ namespace Eltanix
 			}
 			else
 			{
-				ElvaLia.Debug.LogWarning("[ExperienceManager] Invalid Scores or characterId: " + characterId);
+				Debug.LogWarning("[ExperienceManager] Invalid Scores or characterId: " + characterId);
 			}
 			return result;
 		}
@@ -60,7 +60,7 @@ namespace Eltanix
 			}
 			else
 			{
-				ElvaLia.Debug.LogWarning("[ExperienceManager] Invalid Character Id list.");
+				Debug.LogWarning("[ExperienceManager] Invalid Character Id list.");
 			}
 			return results;
 		}

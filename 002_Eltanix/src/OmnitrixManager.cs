@@ -78,7 +78,7 @@ namespace Eltanix
             {
                 DataManager.Init(false);
 
-                DataController tController = DataManager.GetDataController((int)DataType.OMNITRIX);
+                DataController tController = DataManager.GetDataController((int)Ben10DataControllerType.Omnitrix);
 
                 if (tController != null)
                 {
@@ -143,8 +143,8 @@ namespace Eltanix
                     DataManager.Init(false);
 
                     // Serializamos
-                    DataManager.GetDataController((int)DataType.OMNITRIX).SetNewData<OmnitrixListData>(tData);
-                    DataManager.GetDataController((int)DataType.OMNITRIX).SaveData(null, null);
+                    DataManager.GetDataController((int)Ben10DataControllerType.Omnitrix).SetNewData<OmnitrixListData>(tData);
+                    DataManager.GetDataController((int)Ben10DataControllerType.Omnitrix).SaveData(null, null);
 
                 }
                 // Forces a reload so the cached definitions match what was just saved.

@@ -58,7 +58,7 @@ namespace Eltanix.TutorialSystem
                 if (this.DataManager != null)
                 {
                     this.DataManager.Init(false);
-                    DataController dataController = this.DataManager.GetDataController((int)DataType.Tutorials);
+                    DataController dataController = this.DataManager.GetDataController((int)Ben10DataControllerType.Tutorials);
                     if (dataController != null)
                     {
                         jsonData = dataController.Data;

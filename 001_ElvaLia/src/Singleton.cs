@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared slot for one component of type T. Instance returns the registered component, looks for
+/// one in the scene when the slot is empty (or its object was destroyed), and otherwise creates a
+/// GameObject named "(s) T" that carries a new T. Works for any MonoBehaviour, also for types that
+/// do not derive from this class.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+	protected static T _instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = FindObjectOfType<T>();
+
+				if (_instance == null)
+				{
+					GameObject singletonObject = new GameObject("(s) " + typeof(T).ToString());
+					_instance = singletonObject.AddComponent<T>();
+				}
+			}
+
+			return _instance;
+		}
+	}
+
+	/// <summary>
+	/// The first component to wake up takes the empty slot; later ones leave it as it is.
+	/// </summary>
+	protected virtual void Awake()
+	{
+		if (_instance == null)
+		{
+			_instance = this as T;
+		}
+	}
+
+	/// <summary>
+	/// Frees the slot when the registered component goes away, so Instance looks again.
+	/// </summary>
+	public virtual void OnDestroy()
+	{
+		if (object.ReferenceEquals(_instance, this))
+		{
+			_instance = null;
+		}
+	}
+}

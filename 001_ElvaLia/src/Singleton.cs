@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Shared slot for one component of type T. Instance returns the registered component, looks for
 /// one in the scene when the slot is empty (or its object was destroyed), and otherwise creates a
-/// GameObject named "(s) T" that carries a new T. Works for any MonoBehaviour, also for types that
-/// do not derive from this class.
+/// GameObject named "(s) T" that carries a new T and is kept across scene loads. Works for any
+/// MonoBehaviour, also for types that do not derive from this class.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -22,6 +22,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 				{
 					GameObject singletonObject = new GameObject("(s) " + typeof(T).ToString());
 					_instance = singletonObject.AddComponent<T>();
+					DontDestroyOnLoad(singletonObject);
 				}
 			}
 

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using com.amazon.device.iap.cpt;
+using MiniJSON;
+
+/// <summary>
+/// A product as the billing service describes it: its id (the store item id), title,
+/// description and price text. Global, as the billing controllers use it without importing
+/// ElvaLia.
+/// </summary>
+public class StoreProductData
+{
+	public string productIdentifier;
+	public string title;
+	public string description;
+	public string price;
+
+	/// <summary>
+	/// Reads the fields from the product's JSON form ("sku", "title", "description", "price").
+	/// </summary>
+	public StoreProductData(ProductData productData)
+	{
+		Dictionary<string, object> productDict = null;
+		if (productData != null)
+		{
+			productDict = Json.Deserialize(productData.ToJson()) as Dictionary<string, object>;
+		}
+		if (productDict != null)
+		{
+			productIdentifier = GetString(productDict, "sku");
+			title = GetString(productDict, "title");
+			description = GetString(productDict, "description");
+			price = GetString(productDict, "price");
+		}
+	}
+
+	protected static string GetString(Dictionary<string, object> dict, string key)
+	{
+		object value;
+		return dict.TryGetValue(key, out value) && value != null ? value.ToString() : string.Empty;
+	}
+}

@@ -31,8 +31,15 @@ namespace ElvaLia
 
 		public virtual void BackButtonPressed()
 		{
-			PopUpManager popUpManager = FindObjectOfType<PopUpManager>();
-			UIWindowManager popUp = popUpManager != null ? popUpManager.GetPreviousPopUp() as UIWindowManager : null;
+			UIWindowManager popUp = null;
+
+			foreach (PopUpManager popUpManager in FindObjectsOfType<PopUpManager>())
+			{
+				if (popUp == null)
+				{
+					popUp = popUpManager.GetPreviousPopUp() as UIWindowManager;
+				}
+			}
 
 			if (popUp != null)
 			{

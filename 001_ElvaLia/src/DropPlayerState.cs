@@ -20,21 +20,21 @@ namespace ElvaLia
         /// Funciones eventos de teclado
         public override void OnJump()
         {
-            TransitionOnFinish = ePlayerStates.JUMP; 
+            TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Jump; 
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = ePlayerStates.ROLL;
+            TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Roll;
             
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
             if (_direction == ChangeLaneDirection.Left){
-                TransitionOnFinish = ePlayerStates.CHANGELANELEFT;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneLeft;
             }else{
-                TransitionOnFinish = ePlayerStates.CHANGELANERIGHT;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneRight;
             }
         }
 
@@ -56,10 +56,10 @@ namespace ElvaLia
             {
                 DropSpeed = PlayerController.Config.DropConfig.DropVelocity;
 
-                if (TransitionOnFinish == ePlayerStates.NONE)
+                if (TransitionOnFinish == (int)Eltanix.Ben10PlayerStateEnum.None)
                 {
                     // With no input queued, landing turns into a roll.
-                    TransitionOnFinish = ePlayerStates.ROLL;
+                    TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Roll;
                 }
             }
         }

@@ -166,10 +166,10 @@ namespace ElvaLia
 
 			// No attack animation while the player is sliding or vertical-jumping sideways.
 			// ActiveStates must hold at least one entry.
-			if(Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.SlideLeft ||
-				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.SlideRight ||
-				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.VerticalJumpLeft ||
-				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.VerticalJumpRight)
+			if(Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.SlideLeft ||
+				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.SlideRight ||
+				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.VerticalJumpLeft ||
+				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.VerticalJumpRight)
 			{
 				canDoAnimation = false;
 			}

@@ -28,13 +28,13 @@ namespace ElvaLia
             // flag is reset only by RunPlayerState.
             if (PlayerController.Config.JumpConfig.CanDoubleJump && PlayerController.Data.DoubleJumpEnable)
             {
-                ChangeState(ePlayerStates.DOUBLEJUMP);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.DoubleJump);
             }
         }
 
         public override void OnRoll()
         {
-            ChangeState(ePlayerStates.WALLRUN);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRun);
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
@@ -43,11 +43,11 @@ namespace ElvaLia
             {
                 // Only the left lane change passes true to ChangeState. The right one uses the
                 // default.
-                ChangeState(ePlayerStates.FALLCHANGELANELEFT, true);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.FallChangeLaneLeft, true);
             }
             else
             {
-                ChangeState(ePlayerStates.FALLCHANGELANERIGHT);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.FallChangeLaneRight);
             }
         }
         #endregion
@@ -66,8 +66,8 @@ namespace ElvaLia
                 FallHeight = PlayerController.Config.FallConfig.FallHeight;
                 FallSpeed = PlayerController.Config.FallConfig.FallVelocity;
 
-                if (TransitionOnFinish == ePlayerStates.NONE)
-                    TransitionOnFinish = ePlayerStates.FASTFALL;
+                if (TransitionOnFinish == (int)Eltanix.Ben10PlayerStateEnum.None)
+                    TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.FastFall;
             }
         }
         

@@ -29,9 +29,9 @@ namespace ElvaLia
                 LastHeight = 0;
                 FastFallSpeed = PlayerController.Config.FallConfig.FastFallVelocity;
                
-                if (TransitionOnFinish == ePlayerStates.NONE)
+                if (TransitionOnFinish == (int)Eltanix.Ben10PlayerStateEnum.None)
                 {
-                    TransitionOnFinish = ePlayerStates.RUN;
+                    TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Run;
                 }
             }
         }

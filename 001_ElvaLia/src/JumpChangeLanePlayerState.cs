@@ -49,18 +49,18 @@ namespace ElvaLia
 
         public override void OnRoll()
         {
-            TransitionOnFinish = ePlayerStates.WALLRUN;
+            TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.WallRun;
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
             if (_direction == ChangeLaneDirection.Left)
             {
-                TransitionOnFinish = ePlayerStates.FALLCHANGELANELEFT;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.FallChangeLaneLeft;
             }
             else
             {
-                TransitionOnFinish = ePlayerStates.FALLCHANGELANERIGHT;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.FallChangeLaneRight;
             }
         }
 
@@ -75,19 +75,19 @@ namespace ElvaLia
             {
                 if(CurrentChangeDirection == ChangeLaneDirection.Left)
                 {
-                    ChangeState(ePlayerStates.WALLRUNCHANGELANELEFT);
+                    ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRunChangeLaneLeft);
                 }
                 else
                 {
-                    ChangeState(ePlayerStates.WALLRUNCHANGELANERIGHT);
+                    ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRunChangeLaneRight);
                 }
             }
             else if(CurrentChangeDirection == ChangeLaneDirection.Left)
             {
-                ChangeState(ePlayerStates.RETURNTOTRACKRIGHT);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.ReturnToTrackRight);
             }else
             {
-                ChangeState(ePlayerStates.RETURNTOTRACKLEFT);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.ReturnToTrackLeft);
             }
 
         }
@@ -132,9 +132,9 @@ namespace ElvaLia
                 MinDestinationX = DestinationLaneXPosition - Offset;
                 MaxDestinationX = DestinationLaneXPosition + Offset;
 
-                if (TransitionOnFinish == ePlayerStates.NONE)
+                if (TransitionOnFinish == (int)Eltanix.Ben10PlayerStateEnum.None)
                 {
-                    TransitionOnFinish = ePlayerStates.FALL;
+                    TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Fall;
                 }
             }
         }

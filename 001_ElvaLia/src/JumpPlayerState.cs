@@ -29,24 +29,24 @@ namespace ElvaLia
             {
                 // A double jump is only queued here. It takes over when the jump ends or the floor
                 // is hit.
-                TransitionOnFinish = ePlayerStates.DOUBLEJUMP;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.DoubleJump;
             }
         }
 
         public override void OnRoll()
         {
-            ChangeState(ePlayerStates.WALLRUN);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRun);
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
             if (_direction == ChangeLaneDirection.Left)
             {
-                ChangeState(ePlayerStates.JUMPCHANGELANELEFT);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.JumpChangeLaneLeft);
             }
             else
             {
-                ChangeState(ePlayerStates.JUMPCHANGELANERIGHT);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.JumpChangeLaneRight);
             }
         }
 
@@ -76,8 +76,8 @@ namespace ElvaLia
                 PlayerController.Data.JumpDestinationHeight = PlayerController.transform.position.y + JumpHeight;
                 
 
-                if (TransitionOnFinish == ePlayerStates.NONE)
-                    TransitionOnFinish = ePlayerStates.FALL;
+                if (TransitionOnFinish == (int)Eltanix.Ben10PlayerStateEnum.None)
+                    TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Fall;
             }
 		}
         

@@ -71,7 +71,7 @@ namespace ElvaLia
             InvulnerableTime -= Time.deltaTime;
             if(InvulnerableTime <= 0)
             {
-                ChangeState(ePlayerStates.RUN);
+                ChangeState((int)Eltanix.Ben10PlayerStateEnum.Run);
             }
         }
 

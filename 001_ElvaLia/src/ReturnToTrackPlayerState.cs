@@ -18,24 +18,24 @@ namespace ElvaLia
         /// Funciones eventos de teclado
         public override void OnJump()
         {
-            TransitionOnFinish = ePlayerStates.JUMP;
+            TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Jump;
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
             if (_direction == ChangeLaneDirection.Left)
             {
-                TransitionOnFinish = ePlayerStates.CHANGELANELEFT;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneLeft;
             }
             else
             {
-                TransitionOnFinish = ePlayerStates.CHANGELANERIGHT;
+                TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneRight;
             }
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = ePlayerStates.ROLL;
+            TransitionOnFinish = (int)Eltanix.Ben10PlayerStateEnum.Roll;
         }
 
         /// <summary>

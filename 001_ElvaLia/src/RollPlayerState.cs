@@ -26,13 +26,13 @@ namespace ElvaLia
         /// Funciones eventos de teclado
         public override void OnJump()
         {
-            ChangeState(ePlayerStates.JUMP);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Jump);
         }
 
         public override void OnRoll()
         {
             // A roll during a roll restarts the state, which resets the distance covered.
-            ChangeState(ePlayerStates.ROLL);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Roll);
         }
         
         protected override void OnCollisionActionRun(CollisionData data)

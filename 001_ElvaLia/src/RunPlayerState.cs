@@ -24,12 +24,12 @@ namespace ElvaLia
         /// Funciones eventos de teclado
         public override void OnJump()
         {
-            ChangeState(ePlayerStates.JUMP);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Jump);
         }
 
         public override void OnRoll()
         {
-            ChangeState(ePlayerStates.ROLL);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Roll);
         }
         
         public override void OnHitFloor(CollisionData collisionData)
@@ -101,7 +101,7 @@ namespace ElvaLia
                             // IsStarted is cleared so Update stops moving the player before FALL
                             // takes over.
                             IsStarted = false;
-                            ChangeState(ePlayerStates.FALL);
+                            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Fall);
                             OffsetBeforeNotify = 0.0f;
                         }
                     }

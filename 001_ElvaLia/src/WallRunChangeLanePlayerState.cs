@@ -49,7 +49,7 @@ namespace ElvaLia
         protected override void ApplyTransitionOnFinish()
         {
             // Always ends in FALL, whatever input was queued.
-            ChangeState(ePlayerStates.FALL, true);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Fall, true);
         }
     }
 }

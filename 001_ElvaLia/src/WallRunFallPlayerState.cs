@@ -31,7 +31,7 @@ namespace ElvaLia
 
         protected override void ApplyTransitionOnFinish()
         {
-            ChangeState(ePlayerStates.RUN, true);
+            ChangeState((int)Eltanix.Ben10PlayerStateEnum.Run, true);
         }
 
         /// METODOS MODIFICADOS

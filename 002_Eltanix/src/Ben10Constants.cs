@@ -109,6 +109,10 @@ namespace Eltanix
 		JumpToTransform,
 		RightHitBoxAttack,
 		LeftHitBoxAttack,	
+		SlideLeft,
+		SlideRight,
+		VerticalJumpLeft,
+		VerticalJumpRight,
 	}
 
 	public enum BossHitButtonState

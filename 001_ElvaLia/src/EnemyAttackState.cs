@@ -131,7 +131,7 @@ namespace ElvaLia
 			// Vector3.back is a world point here, not a direction, because LookAt takes a
 			// position.
 			this.EnemyObject.transform.LookAt (LookAtPoint);
-			ChangeState (EnemyStatesEnum.Idle, true );
+			ChangeState ((int)EnemyStatesEnum.Idle, true );
 		}
 
 		public virtual void RestoreCollider()

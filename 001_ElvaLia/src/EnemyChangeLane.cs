@@ -78,7 +78,7 @@ namespace ElvaLia
 			
 			if(this.EnemyController.transform.position.x >= MinDestinationX && this.EnemyController.transform.position.x <= MaxDestinationX)
 			{
-				ChangeState(EnemyStatesEnum.Idle);
+				ChangeState((int)EnemyStatesEnum.Idle);
 			}
 			else
 			{

@@ -48,12 +48,12 @@ namespace ElvaLia
                 // full push before dying.
                 if (this.EnemyController.EnemyConfig.Health <= 0)
                 {
-                    ChangeState(EnemyStatesEnum.Die);
+                    ChangeState((int)EnemyStatesEnum.Die);
                 }
                 else
                 {
                  
-                    ChangeState(EnemyStatesEnum.Idle);
+                    ChangeState((int)EnemyStatesEnum.Idle);
                 }
 			}
 			else

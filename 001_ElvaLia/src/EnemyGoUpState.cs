@@ -38,7 +38,7 @@ namespace ElvaLia
 
             if (this.EnemyController.transform.position.y >= this.EnemyController.Player.transform.position.y)
             {
-                ChangeState(EnemyStatesEnum.Idle);
+                ChangeState((int)EnemyStatesEnum.Idle);
             }
             else
             {

@@ -62,11 +62,11 @@ namespace ElvaLia
 
             if (applyPushIfPossible && this.EnemyController.EnemyConfig.GoBackDistance > 0 && this.EnemyController.EnemyConfig.Health > 0)
             {
-                ChangeState(EnemyStatesEnum.Back);
+                ChangeState((int)EnemyStatesEnum.Back);
             }
             else if (EnemyController.EnemyConfig.Health <= 0)
             {
-                ChangeState(EnemyStatesEnum.Die);
+                ChangeState((int)EnemyStatesEnum.Die);
             }
         }
 
@@ -86,11 +86,11 @@ namespace ElvaLia
 			// to Die after the push.
 			if(applyPushIfPossible && this.EnemyController.EnemyConfig.GoBackDistance > 0)
             {
-                ChangeState(EnemyStatesEnum.Back);
+                ChangeState((int)EnemyStatesEnum.Back);
             }
             else if (EnemyController.EnemyConfig.Health <= 0)
             {
-                ChangeState(EnemyStatesEnum.Die);
+                ChangeState((int)EnemyStatesEnum.Die);
             }
         }
 

@@ -99,7 +99,7 @@ namespace Eltanix
                     // Sounds are played only when the player is within the configured distances.
                     if (isVisibleByBen())
                     {
-                        EnemySoundList.PlaySFXForState((EnemyStateEnum)_newStateId);
+                        EnemySoundList.PlaySFXForState((EnemyStatesEnum)_newStateId);
                     }
                 }
             }
@@ -131,7 +131,7 @@ namespace Eltanix
                 this.EnemyConfig.GoBackDistance += DefaultThrownDistance;
             }
 
-            this.ChangeState((int)EnemyStateEnum.Thrown, true);
+            this.ChangeState((int)EnemyStatesEnum.Thrown, true);
         }
 
         public virtual bool isVisibleByBen()

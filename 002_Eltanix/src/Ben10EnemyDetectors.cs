@@ -26,7 +26,7 @@ namespace Eltanix
             this.RestoreDetectorsData();
         }
 
-        public void RestoreById(List<EnemyStateEnum> detectorsId)
+        public void RestoreById(List<EnemyStatesEnum> detectorsId)
         {
             foreach (EnemyDetectorsData detector in DetectorsData)
             {

@@ -45,9 +45,9 @@ namespace Eltanix
             if (ben10EnemyDetectors != null)
             {
                 // Re-arms the Idle and Idle2 detectors so the enemy can act again after returning.
-                List<EnemyStateEnum> s = new List<EnemyStateEnum>();
-                s.Add(EnemyStateEnum.Idle2);
-                s.Add(EnemyStateEnum.Idle);
+                List<EnemyStatesEnum> s = new List<EnemyStatesEnum>();
+                s.Add(EnemyStatesEnum.Idle2);
+                s.Add(EnemyStatesEnum.Idle);
                 ben10EnemyDetectors.RestoreById(s);
             }
         }
@@ -65,11 +65,11 @@ namespace Eltanix
                 // At zero health or less the enemy goes to Damage; otherwise back to Idle.
                 if (EnemyController.EnemyConfig.Health <= 0)
                 {
-                    this.ChangeState((int)EnemyStateEnum.Damage);
+                    this.ChangeState((int)EnemyStatesEnum.Damage);
                 }
                 else
                 {
-                    this.ChangeState((int)EnemyStateEnum.Idle);
+                    this.ChangeState((int)EnemyStatesEnum.Idle);
                 }
             }
             else

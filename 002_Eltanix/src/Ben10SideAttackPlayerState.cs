@@ -299,7 +299,7 @@ namespace Eltanix
                     ChangeState((int) Ben10PlayerStateType.ATTACK_SIDE_RIGHT, true);
                 }
                 // Puts the boss into its catch state after the player switches to a side attack.
-                collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)EnemyStateType.CATCH);
+                collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)EnemyStatesEnum.CATCH);
             }
             else if (collisionData.HitInfo.gameObject.GetComponent<Ben10DestructibleBoxController>() != null) {
                 collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);

@@ -36,7 +36,7 @@ namespace Eltanix
             // Stops 4 units above the player's starting height and goes to Idle.
             if (EnemyController.transform.position.y <= FinalPosition.y+4)
             {
-                this.ChangeState((int)EnemyStateEnum.Idle);
+                this.ChangeState((int)EnemyStatesEnum.Idle);
             }
             else
             {

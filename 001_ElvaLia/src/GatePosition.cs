@@ -1,0 +1,12 @@
+namespace Eltanix
+{
+	/// <summary>
+	/// Lane side a gate stands on.
+	/// </summary>
+	public enum GatePosition
+	{
+		Center,
+		Left,
+		Right
+	}
+}

@@ -37,7 +37,6 @@ namespace ElvaLia
 			{
 				Level = characterManager.GetActualLevelData(Id);
 				PlayerCharacterLevelData = characterManager.GetPlayerCharacterLevelData(Id);
-				characterManager.GameCharacterInstance = this;
 			}
 
 			if (SpecialSkill == null)

@@ -24,9 +24,17 @@ namespace ElvaLia
 		protected const string TAG_SIZE = "size";
 		protected const string TAG_TRIGGER = "trigger";
 		protected const string TAG_LAYER = "layer";
+		protected const string TAG_HEALTH = "health";
+		protected const string TAG_ENEMY_TYPE = "enemy_type";
+		protected const string TAG_STATES = "states";
+		protected const string TAG_TRIGGERS = "triggers";
+		protected const string TAG_DETECTORS = "detectors";
+		protected const string TAG_STATE = "state";
+		protected const string TAG_DISTANCE = "distance";
 		#endregion
 
 		public string ModuleObjectsPath = "ModuleObjects/";
+		public string EnemyStatesPath = "EnemyStates/";
 
 		protected Dictionary<string, Dictionary<string, object>> ModuleObjectsData = null;
 		protected Dictionary<string, Component> Prefabs = new Dictionary<string, Component>();
@@ -134,6 +142,79 @@ namespace ElvaLia
 				if (receiver != null)
 				{
 					receiver.Collider = box;
+				}
+			}
+
+			if (prefab.GetComponent<EnemyController>() != null)
+			{
+				SetUpEnemy(prefab, data);
+			}
+		}
+
+		/// <summary>
+		/// An enemy gets its health and type, its state prefabs (by id, class and animation
+		/// triggers) and its detectors (the state each fires and at what distance).
+		/// </summary>
+		protected virtual void SetUpEnemy(GameObject prefab, Dictionary<string, object> data)
+		{
+			EnemyController enemy = prefab.GetComponent<EnemyController>();
+
+			if (enemy.EnemyConfig == null)
+			{
+				enemy.EnemyConfig = prefab.GetComponent<EnemyConfig>();
+			}
+			if (enemy.EnemyConfig == null)
+			{
+				enemy.EnemyConfig = prefab.AddComponent<EnemyConfig>();
+			}
+			enemy.EnemyConfig.Health = data.ContainsKey(TAG_HEALTH) ? Convert.ToInt32(data[TAG_HEALTH]) : enemy.EnemyConfig.Health;
+			enemy.EnemyConfig.Type = data.ContainsKey(TAG_ENEMY_TYPE) ? Convert.ToInt32(data[TAG_ENEMY_TYPE]) : enemy.EnemyConfig.Type;
+
+			List<object> states = data.ContainsKey(TAG_STATES) ? data[TAG_STATES] as List<object> : null;
+			if (states != null)
+			{
+				enemy.StatesFactory = prefab.GetComponent<EnemyStatesFactory>();
+				if (enemy.StatesFactory == null)
+				{
+					enemy.StatesFactory = prefab.AddComponent<EnemyStatesFactory>();
+				}
+				if (enemy.StatesFactory.EnemyStatesList == null)
+				{
+					enemy.StatesFactory.EnemyStatesList = new List<EnemyState>();
+				}
+
+				foreach (object item in states)
+				{
+					Dictionary<string, object> stateDict = item as Dictionary<string, object>;
+					string className = JsonUtils.DeserializeStringParam(TAG_CLASS, stateDict, typeof(EnemyState).FullName);
+					Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
+					EnemyState state = type != null ? Resources.Load(EnemyStatesPath + className, type) as EnemyState : null;
+
+					if (state != null)
+					{
+						state.Id = Convert.ToInt32(stateDict[TAG_ID]);
+						state.AnimationTriggers = ModuleData.ReadStrings(stateDict, TAG_TRIGGERS);
+						enemy.StatesFactory.EnemyStatesList.Add(state);
+					}
+				}
+			}
+
+			List<object> detectors = data.ContainsKey(TAG_DETECTORS) ? data[TAG_DETECTORS] as List<object> : null;
+			if (detectors != null)
+			{
+				EnemyDetectors enemyDetectors = prefab.GetComponent<EnemyDetectors>();
+				if (enemyDetectors == null)
+				{
+					enemyDetectors = prefab.AddComponent<EnemyDetectors>();
+				}
+
+				foreach (object item in detectors)
+				{
+					Dictionary<string, object> detectorDict = item as Dictionary<string, object>;
+					EnemyDetectors.EnemyDetectorsData detector = new EnemyDetectors.EnemyDetectorsData();
+					detector.State = (EnemyStatesEnum)Convert.ToInt32(detectorDict[TAG_STATE]);
+					detector.Distance = Convert.ToSingle(detectorDict[TAG_DISTANCE]);
+					enemyDetectors.DetectorsData.Add(detector);
 				}
 			}
 		}

@@ -213,14 +213,6 @@ namespace Eltanix
 		Chest
 	}
 
-	public enum CharacterAvatarType
-	{
-		TeamSelection,
-		TeamSelectionLittle,
-		Transformation,
-		HUD
-	}
-
 	public enum SceneEnum
 	{
 		PreSplash,

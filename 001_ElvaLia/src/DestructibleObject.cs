@@ -89,15 +89,5 @@ namespace ElvaLia
 		{
 			IsStateLocked = locked;
 		}
-
-		public override void Collide(ControllerColliderHit hit)
-		{
-			base.Collide(hit);
-
-			if (DisableColliderOnCollide && Collider != null)
-			{
-				Collider.enabled = false;
-			}
-		}
 	}
 }

@@ -8,11 +8,9 @@ namespace ElvaLia
 	/// </summary>
 	public class TriggerModuleObject : ModuleObject
 	{
-		protected override void Awake()
+		protected override int GetDefaultReceiverType()
 		{
-			base.Awake();
-
-			CollisionReceiverType = ElvaLia.CollisionReceiverType.Trigger;
+			return ElvaLia.CollisionReceiverType.Trigger;
 		}
 
 		/// <summary>

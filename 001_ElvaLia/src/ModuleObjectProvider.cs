@@ -43,7 +43,10 @@ namespace ElvaLia
 		{
 			ModuleObjectsData = new Dictionary<string, Dictionary<string, object>>();
 
-			DataController controller = Singleton<GameManager>.Instance.DataManager.GetDataController((int)Ben10DataControllerType.ModuleObjects);
+			DataManager dataManager = Singleton<GameManager>.Instance.DataManager;
+			dataManager.Init(false);
+
+			DataController controller = dataManager.GetDataController((int)Ben10DataControllerType.ModuleObjects);
 			Dictionary<string, object> dict = controller != null && !string.IsNullOrEmpty(controller.Data) ? Json.Deserialize(controller.Data) as Dictionary<string, object> : null;
 			List<object> list = dict != null && dict.ContainsKey(TAG_MODULE_OBJECTS) ? dict[TAG_MODULE_OBJECTS] as List<object> : null;
 
@@ -188,11 +191,14 @@ namespace ElvaLia
 					Dictionary<string, object> stateDict = item as Dictionary<string, object>;
 					string className = JsonUtils.DeserializeStringParam(TAG_CLASS, stateDict, typeof(EnemyState).FullName);
 					Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
-					EnemyState state = type != null ? Resources.Load(EnemyStatesPath + className, type) as EnemyState : null;
+					int stateId = Convert.ToInt32(stateDict[TAG_ID]);
+
+					// One state prefab per enemy and state, so each keeps its own id and triggers.
+					EnemyState state = type != null ? Resources.Load(EnemyStatesPath + prefab.name + "_" + stateId, type) as EnemyState : null;
 
 					if (state != null)
 					{
-						state.Id = Convert.ToInt32(stateDict[TAG_ID]);
+						state.Id = stateId;
 						state.AnimationTriggers = ModuleData.ReadStrings(stateDict, TAG_TRIGGERS);
 						enemy.StatesFactory.EnemyStatesList.Add(state);
 					}

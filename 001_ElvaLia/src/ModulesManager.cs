@@ -32,7 +32,10 @@ namespace ElvaLia
 			Modules.Clear();
 			LevelModules.Clear();
 
-			DataController controller = Singleton<GameManager>.Instance.DataManager.GetDataController((int)Ben10DataControllerType.Modules);
+			DataManager dataManager = Singleton<GameManager>.Instance.DataManager;
+			dataManager.Init(false);
+
+			DataController controller = dataManager.GetDataController((int)Ben10DataControllerType.Modules);
 			Dictionary<string, object> dict = controller != null && !string.IsNullOrEmpty(controller.Data) ? Json.Deserialize(controller.Data) as Dictionary<string, object> : null;
 
 			if (dict != null)

@@ -73,6 +73,12 @@ namespace ElvaLia
 		/// </summary>
 		public virtual void InitLevelFromLastModule(string levelId)
 		{
+			// The modules already built belong to the finished level.
+			foreach (Module module in ActiveModules)
+			{
+				module.LevelIndex = -1;
+			}
+
 			LoadLevel(levelId);
 		}
 

@@ -9,8 +9,8 @@ namespace ElvaLia
 	/// <summary>
 	/// Gives the prefab of each module object by id. What a module object is comes from the
 	/// ModuleObjects data controller: its resource, its component class, its object type, its
-	/// collision action, its collider and its layer. Prefabs are loaded from Resources once and
-	/// set up from that data.
+	/// collision action, its collider, its layer and tag, and for enemies their states and
+	/// detectors. Prefabs are loaded from Resources once and set up from that data.
 	/// </summary>
 	public class ModuleObjectProvider : Singleton<ModuleObjectProvider>
 	{
@@ -24,6 +24,7 @@ namespace ElvaLia
 		protected const string TAG_SIZE = "size";
 		protected const string TAG_TRIGGER = "trigger";
 		protected const string TAG_LAYER = "layer";
+		protected const string TAG_TAG = "tag";
 		protected const string TAG_HEALTH = "health";
 		protected const string TAG_ENEMY_TYPE = "enemy_type";
 		protected const string TAG_STATES = "states";
@@ -81,7 +82,7 @@ namespace ElvaLia
 				if (ModuleObjectsData.TryGetValue(id, out data))
 				{
 					string className = JsonUtils.DeserializeStringParam(TAG_CLASS, data, typeof(ModuleObject).FullName);
-					Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
+					Type type = GetComponentType(className);
 					string path = JsonUtils.DeserializeStringParam(TAG_PATH, data, id);
 
 					prefab = type != null ? Resources.Load(ModuleObjectsPath + path, type) as Component : null;
@@ -110,6 +111,11 @@ namespace ElvaLia
 			if (data.ContainsKey(TAG_LAYER))
 			{
 				prefab.layer = LayerMask.NameToLayer(Convert.ToString(data[TAG_LAYER]));
+			}
+
+			if (data.ContainsKey(TAG_TAG))
+			{
+				prefab.tag = Convert.ToString(data[TAG_TAG]);
 			}
 
 			ModuleObject moduleObject = prefab.GetComponent<ModuleObject>();
@@ -190,7 +196,7 @@ namespace ElvaLia
 				{
 					Dictionary<string, object> stateDict = item as Dictionary<string, object>;
 					string className = JsonUtils.DeserializeStringParam(TAG_CLASS, stateDict, typeof(EnemyState).FullName);
-					Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
+					Type type = GetComponentType(className);
 					int stateId = Convert.ToInt32(stateDict[TAG_ID]);
 
 					// One state prefab per enemy and state, so each keeps its own id and triggers.
@@ -223,6 +229,15 @@ namespace ElvaLia
 					enemyDetectors.DetectorsData.Add(detector);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A component class of the game, or of the engine (a plain point is a Transform).
+		/// </summary>
+		protected static Type GetComponentType(string className)
+		{
+			Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
+			return type != null ? type : typeof(Component).Assembly.GetType(className);
 		}
 
 		public virtual void UnloadAllPrefabs()

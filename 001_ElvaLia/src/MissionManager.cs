@@ -6,7 +6,8 @@ namespace ElvaLia
 {
 	/// <summary>
 	/// Turns the win conditions of the level being played into missions and follows them with
-	/// the run's events (meters, coins, score, time, enemies killed); other code reports progress
+	/// the run's events (meters, coins, score, time, objects collected, enemies killed,
+	/// transformations); other code reports progress
 	/// with AddProgress. Raises an event when a mission changes, is completed, or all are.
 	/// </summary>
 	public class MissionManager : MonoBehaviour
@@ -35,7 +36,9 @@ namespace ElvaLia
 			PlayerController.OnMetersUpdated += HandleOnMetersUpdated;
 			ScoreManager.OnCoinsUpdated += HandleOnCoinsUpdated;
 			ScoreManager.OnScoreUpdated += HandleOnScoreUpdated;
+			ScoreManager.OnCollectibleCollected += HandleOnCollectibleCollected;
 			DestructibleObject.OnDied += HandleOnEnemyDied;
+			Eltanix.TransformationManager.OnTransformed += HandleOnTransformed;
 		}
 
 		protected virtual void OnDisable()
@@ -43,7 +46,9 @@ namespace ElvaLia
 			PlayerController.OnMetersUpdated -= HandleOnMetersUpdated;
 			ScoreManager.OnCoinsUpdated -= HandleOnCoinsUpdated;
 			ScoreManager.OnScoreUpdated -= HandleOnScoreUpdated;
+			ScoreManager.OnCollectibleCollected -= HandleOnCollectibleCollected;
 			DestructibleObject.OnDied -= HandleOnEnemyDied;
+			Eltanix.TransformationManager.OnTransformed -= HandleOnTransformed;
 		}
 
 		/// <summary>
@@ -214,6 +219,22 @@ namespace ElvaLia
 			{
 				UpdateMission(mission, score);
 			}
+		}
+
+		/// <summary>
+		/// Collect goals count the collected objects other than coins.
+		/// </summary>
+		protected virtual void HandleOnCollectibleCollected(Collectible collectible)
+		{
+			if (!(collectible is Coin))
+			{
+				AddProgress((int)Eltanix.Ben10WinConditionType.Collect, 1);
+			}
+		}
+
+		protected virtual void HandleOnTransformed(GameCharacter character)
+		{
+			AddProgress((int)Eltanix.Ben10WinConditionType.Transformations, 1);
 		}
 
 		protected virtual void HandleOnEnemyDied(DestructibleObject destructibleObject)

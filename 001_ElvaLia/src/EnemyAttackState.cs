@@ -131,7 +131,7 @@ namespace ElvaLia
 			// Vector3.back is a world point here, not a direction, because LookAt takes a
 			// position.
 			this.EnemyObject.transform.LookAt (LookAtPoint);
-			ChangeState (EnemyStatesEnum.Idle, true );
+			ChangeState ((int)EnemyStatesEnum.Idle, true );
 		}
 
 		public virtual void RestoreCollider()
@@ -166,10 +166,10 @@ namespace ElvaLia
 
 			// No attack animation while the player is sliding or vertical-jumping sideways.
 			// ActiveStates must hold at least one entry.
-			if(Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.SlideLeft ||
-				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.SlideRight ||
-				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.VerticalJumpLeft ||
-				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == StatesEnum.VerticalJumpRight)
+			if(Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.SlideLeft ||
+				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.SlideRight ||
+				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.VerticalJumpLeft ||
+				Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Eltanix.Ben10PlayerStateEnum.VerticalJumpRight)
 			{
 				canDoAnimation = false;
 			}

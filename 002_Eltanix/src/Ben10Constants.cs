@@ -109,6 +109,10 @@ namespace Eltanix
 		JumpToTransform,
 		RightHitBoxAttack,
 		LeftHitBoxAttack,	
+		SlideLeft,
+		SlideRight,
+		VerticalJumpLeft,
+		VerticalJumpRight,
 	}
 
 	public enum BossHitButtonState
@@ -207,14 +211,6 @@ namespace Eltanix
 		CoinPack,
 		Challenge,
 		Chest
-	}
-
-	public enum CharacterAvatarType
-	{
-		TeamSelection,
-		TeamSelectionLittle,
-		Transformation,
-		HUD
 	}
 
 	public enum SceneEnum

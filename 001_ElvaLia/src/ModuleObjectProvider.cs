@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using MiniJSON;
+using Eltanix;
+
+namespace ElvaLia
+{
+	/// <summary>
+	/// Gives the prefab of each module object by id. What a module object is comes from the
+	/// ModuleObjects data controller: its resource, its component class, its object type, its
+	/// collision action, its collider and its layer. Prefabs are loaded from Resources once and
+	/// set up from that data.
+	/// </summary>
+	public class ModuleObjectProvider : Singleton<ModuleObjectProvider>
+	{
+		#region TAGS
+		protected const string TAG_MODULE_OBJECTS = "module_objects";
+		protected const string TAG_ID = "id";
+		protected const string TAG_PATH = "path";
+		protected const string TAG_CLASS = "class";
+		protected const string TAG_OBJECT_TYPE = "object_type";
+		protected const string TAG_COLLISION = "collision";
+		protected const string TAG_SIZE = "size";
+		protected const string TAG_TRIGGER = "trigger";
+		protected const string TAG_LAYER = "layer";
+		protected const string TAG_HEALTH = "health";
+		protected const string TAG_ENEMY_TYPE = "enemy_type";
+		protected const string TAG_STATES = "states";
+		protected const string TAG_TRIGGERS = "triggers";
+		protected const string TAG_DETECTORS = "detectors";
+		protected const string TAG_STATE = "state";
+		protected const string TAG_DISTANCE = "distance";
+		#endregion
+
+		public string ModuleObjectsPath = "ModuleObjects/";
+		public string EnemyStatesPath = "EnemyStates/";
+
+		protected Dictionary<string, Dictionary<string, object>> ModuleObjectsData = null;
+		protected Dictionary<string, Component> Prefabs = new Dictionary<string, Component>();
+
+		protected virtual void LoadData()
+		{
+			ModuleObjectsData = new Dictionary<string, Dictionary<string, object>>();
+
+			DataController controller = Singleton<GameManager>.Instance.DataManager.GetDataController((int)Ben10DataControllerType.ModuleObjects);
+			Dictionary<string, object> dict = controller != null && !string.IsNullOrEmpty(controller.Data) ? Json.Deserialize(controller.Data) as Dictionary<string, object> : null;
+			List<object> list = dict != null && dict.ContainsKey(TAG_MODULE_OBJECTS) ? dict[TAG_MODULE_OBJECTS] as List<object> : null;
+
+			if (list != null)
+			{
+				foreach (object item in list)
+				{
+					Dictionary<string, object> itemDict = item as Dictionary<string, object>;
+					if (itemDict != null)
+					{
+						ModuleObjectsData[JsonUtils.DeserializeStringParam(TAG_ID, itemDict, string.Empty)] = itemDict;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// The prefab of a module object; null (with a warning) for an id the data does not know.
+		/// </summary>
+		public virtual Component GetModuleObject(string id)
+		{
+			if (ModuleObjectsData == null)
+			{
+				LoadData();
+			}
+
+			Component prefab = null;
+			Dictionary<string, object> data = null;
+
+			if (!Prefabs.TryGetValue(id, out prefab) || prefab == null)
+			{
+				if (ModuleObjectsData.TryGetValue(id, out data))
+				{
+					string className = JsonUtils.DeserializeStringParam(TAG_CLASS, data, typeof(ModuleObject).FullName);
+					Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
+					string path = JsonUtils.DeserializeStringParam(TAG_PATH, data, id);
+
+					prefab = type != null ? Resources.Load(ModuleObjectsPath + path, type) as Component : null;
+					if (prefab != null)
+					{
+						SetUp(prefab.gameObject, id, data);
+					}
+				}
+
+				if (prefab == null)
+				{
+					Debug.LogWarning("[ModuleObjectProvider] Module object not found: " + id);
+				}
+
+				Prefabs[id] = prefab;
+			}
+
+			return prefab;
+		}
+
+		/// <summary>
+		/// Gives the prefab its config, collision config, collider and layer from the data.
+		/// </summary>
+		protected virtual void SetUp(GameObject prefab, string id, Dictionary<string, object> data)
+		{
+			if (data.ContainsKey(TAG_LAYER))
+			{
+				prefab.layer = LayerMask.NameToLayer(Convert.ToString(data[TAG_LAYER]));
+			}
+
+			ModuleObject moduleObject = prefab.GetComponent<ModuleObject>();
+			if (moduleObject != null)
+			{
+				if (moduleObject.Config == null)
+				{
+					moduleObject.Config = prefab.AddComponent<ModuleObjectConfig>();
+				}
+
+				moduleObject.Config.Id = id;
+				moduleObject.Config.ObjectType = data.ContainsKey(TAG_OBJECT_TYPE) ? Convert.ToInt32(data[TAG_OBJECT_TYPE]) : ModuleObjectConfig.NONE;
+
+				if (moduleObject.CollisionConfig == null && data.ContainsKey(TAG_COLLISION))
+				{
+					moduleObject.CollisionConfig = prefab.AddComponent<CollisionConfig>();
+					moduleObject.CollisionConfig.DefaultCollisionAction = (CollisionAction)Convert.ToInt32(data[TAG_COLLISION]);
+				}
+			}
+
+			if (data.ContainsKey(TAG_SIZE))
+			{
+				BoxCollider box = prefab.GetComponent<BoxCollider>();
+				if (box == null)
+				{
+					box = prefab.AddComponent<BoxCollider>();
+				}
+
+				box.size = ModuleData.ReadVector(data, TAG_SIZE);
+				box.isTrigger = data.ContainsKey(TAG_TRIGGER) && Convert.ToBoolean(data[TAG_TRIGGER]);
+
+				CollisionReceiver receiver = prefab.GetComponent<CollisionReceiver>();
+				if (receiver != null)
+				{
+					receiver.Collider = box;
+				}
+			}
+
+			if (prefab.GetComponent<EnemyController>() != null)
+			{
+				SetUpEnemy(prefab, data);
+			}
+		}
+
+		/// <summary>
+		/// An enemy gets its health and type, its state prefabs (by id, class and animation
+		/// triggers) and its detectors (the state each fires and at what distance).
+		/// </summary>
+		protected virtual void SetUpEnemy(GameObject prefab, Dictionary<string, object> data)
+		{
+			EnemyController enemy = prefab.GetComponent<EnemyController>();
+
+			if (enemy.EnemyConfig == null)
+			{
+				enemy.EnemyConfig = prefab.GetComponent<EnemyConfig>();
+			}
+			if (enemy.EnemyConfig == null)
+			{
+				enemy.EnemyConfig = prefab.AddComponent<EnemyConfig>();
+			}
+			enemy.EnemyConfig.Health = data.ContainsKey(TAG_HEALTH) ? Convert.ToInt32(data[TAG_HEALTH]) : enemy.EnemyConfig.Health;
+			enemy.EnemyConfig.Type = data.ContainsKey(TAG_ENEMY_TYPE) ? Convert.ToInt32(data[TAG_ENEMY_TYPE]) : enemy.EnemyConfig.Type;
+
+			List<object> states = data.ContainsKey(TAG_STATES) ? data[TAG_STATES] as List<object> : null;
+			if (states != null)
+			{
+				enemy.StatesFactory = prefab.GetComponent<EnemyStatesFactory>();
+				if (enemy.StatesFactory == null)
+				{
+					enemy.StatesFactory = prefab.AddComponent<EnemyStatesFactory>();
+				}
+				if (enemy.StatesFactory.EnemyStatesList == null)
+				{
+					enemy.StatesFactory.EnemyStatesList = new List<EnemyState>();
+				}
+
+				foreach (object item in states)
+				{
+					Dictionary<string, object> stateDict = item as Dictionary<string, object>;
+					string className = JsonUtils.DeserializeStringParam(TAG_CLASS, stateDict, typeof(EnemyState).FullName);
+					Type type = typeof(ModuleObjectProvider).Assembly.GetType(className);
+					EnemyState state = type != null ? Resources.Load(EnemyStatesPath + className, type) as EnemyState : null;
+
+					if (state != null)
+					{
+						state.Id = Convert.ToInt32(stateDict[TAG_ID]);
+						state.AnimationTriggers = ModuleData.ReadStrings(stateDict, TAG_TRIGGERS);
+						enemy.StatesFactory.EnemyStatesList.Add(state);
+					}
+				}
+			}
+
+			List<object> detectors = data.ContainsKey(TAG_DETECTORS) ? data[TAG_DETECTORS] as List<object> : null;
+			if (detectors != null)
+			{
+				EnemyDetectors enemyDetectors = prefab.GetComponent<EnemyDetectors>();
+				if (enemyDetectors == null)
+				{
+					enemyDetectors = prefab.AddComponent<EnemyDetectors>();
+				}
+
+				foreach (object item in detectors)
+				{
+					Dictionary<string, object> detectorDict = item as Dictionary<string, object>;
+					EnemyDetectors.EnemyDetectorsData detector = new EnemyDetectors.EnemyDetectorsData();
+					detector.State = (EnemyStatesEnum)Convert.ToInt32(detectorDict[TAG_STATE]);
+					detector.Distance = Convert.ToSingle(detectorDict[TAG_DISTANCE]);
+					enemyDetectors.DetectorsData.Add(detector);
+				}
+			}
+		}
+
+		public virtual void UnloadAllPrefabs()
+		{
+			Prefabs.Clear();
+			ModuleObjectsData = null;
+		}
+	}
+}

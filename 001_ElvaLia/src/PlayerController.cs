@@ -93,8 +93,8 @@ namespace ElvaLia
 		protected float InvulnerableTimeLeft;
 		protected float StartZPosition;
 		protected float MetersRun;
-		protected bool WasGrounded;
-		protected bool FloorHitThisFrame;
+		protected PlayerState LastCheckedState;
+		protected PlayerState FloorNotifiedState;
 
 		private CharacterController characterController;
 
@@ -122,6 +122,10 @@ namespace ElvaLia
 				if (CurrentCharacter == null)
 				{
 					CurrentCharacter = MainCharacter;
+				}
+				if (Animator == null)
+				{
+					Animator = GetComponentInChildren<Animator>(true);
 				}
 
 				InitLanes();
@@ -613,7 +617,7 @@ namespace ElvaLia
 						}
 						else if (VectorUtils.IsUp(hit.normal))
 						{
-							FloorHitThisFrame = true;
+							FloorNotifiedState = state;
 							state.OnHitFloor(collisionData);
 						}
 						break;
@@ -634,7 +638,7 @@ namespace ElvaLia
 				if (moduleObject.Config != null && moduleObject.Config.ObjectType == ModuleObjectConfig.FLOOR &&
 					collisionData.HitInfo != null && VectorUtils.IsUp(collisionData.HitInfo.normal))
 				{
-					FloorHitThisFrame = true;
+					FloorNotifiedState = state;
 					state.OnHitFloor(collisionData);
 				}
 				else if (Config != null && Config.DefenseConfig.DestroyCollidedObject && (action == CollisionAction.Hurt || action == CollisionAction.Block))
@@ -686,20 +690,28 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// Landing on ground that sends no hit (the bare ground) counts as floor too, once per
-		/// landing.
+		/// Standing on ground that sends no hit (the bare ground) counts as floor too: each state
+		/// is told once per landing, from the frame after it started, when its own move has set the
+		/// controller's flags.
 		/// </summary>
 		protected virtual void CheckFloor()
 		{
+			PlayerState state = GetCurrentState();
 			bool isGrounded = CharacterController != null && CharacterController.enabled &&
 				(CharacterController.collisionFlags & CollisionFlags.Below) != 0;
-			PlayerState state = GetCurrentState();
-			if (isGrounded && !WasGrounded && !FloorHitThisFrame && state != null)
+			if (state != LastCheckedState)
 			{
+				LastCheckedState = state;
+			}
+			else if (!isGrounded)
+			{
+				FloorNotifiedState = null;
+			}
+			else if (state != null && FloorNotifiedState != state)
+			{
+				FloorNotifiedState = state;
 				state.OnHitFloor(new CollisionData(null, null));
 			}
-			WasGrounded = isGrounded;
-			FloorHitThisFrame = false;
 		}
 
 		protected virtual void UpdateMeters()

@@ -48,7 +48,7 @@ namespace ElvaLia
 		public ParticleSystem CoinPickParticle;
 
 		/// <summary>
-		/// Lanes of the track; the player starts in the middle one.
+		/// Lanes of the track.
 		/// </summary>
 		public int LanesCount = 3;
 
@@ -141,7 +141,8 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// The player stands in the middle lane, so the lanes are laid out around its x.
+		/// The track's lanes are centred on x = 0, one TrackWidth apart; the player starts in the
+		/// lane nearest to its x.
 		/// </summary>
 		protected virtual void InitLanes()
 		{
@@ -150,9 +151,10 @@ namespace ElvaLia
 			{
 				Data.TrackWidth = gameManager.CurrentGameMode.TrackWidth;
 			}
-			Data.ActualLane = (LanesCount + 1) / 2;
+			Data.InitialXOffset = -(LanesCount - 1) * Data.TrackWidth / 2f;
+			int lane = Mathf.RoundToInt((transform.position.x - Data.InitialXOffset) / Data.TrackWidth) + 1;
+			Data.ActualLane = Mathf.Clamp(lane, 1, LanesCount);
 			Data.PreviousLane = Data.ActualLane;
-			Data.InitialXOffset = transform.position.x - (Data.ActualLane - 1) * Data.TrackWidth;
 		}
 		#endregion
 

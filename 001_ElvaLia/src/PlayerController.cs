@@ -48,7 +48,7 @@ namespace ElvaLia
 		public ParticleSystem CoinPickParticle;
 
 		/// <summary>
-		/// Lanes of the track; the player starts in the middle one.
+		/// Lanes of the track.
 		/// </summary>
 		public int LanesCount = 3;
 
@@ -93,8 +93,8 @@ namespace ElvaLia
 		protected float InvulnerableTimeLeft;
 		protected float StartZPosition;
 		protected float MetersRun;
-		protected bool WasGrounded;
-		protected bool FloorHitThisFrame;
+		protected PlayerState LastCheckedState;
+		protected PlayerState FloorNotifiedState;
 
 		private CharacterController characterController;
 
@@ -123,6 +123,10 @@ namespace ElvaLia
 				{
 					CurrentCharacter = MainCharacter;
 				}
+				if (Animator == null)
+				{
+					Animator = GetComponentInChildren<Animator>(true);
+				}
 
 				InitLanes();
 				if (CurrentCharacter != null)
@@ -137,7 +141,8 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// The player stands in the middle lane, so the lanes are laid out around its x.
+		/// The track's lanes are centred on x = 0, one TrackWidth apart; the player starts in the
+		/// lane nearest to its x.
 		/// </summary>
 		protected virtual void InitLanes()
 		{
@@ -146,9 +151,10 @@ namespace ElvaLia
 			{
 				Data.TrackWidth = gameManager.CurrentGameMode.TrackWidth;
 			}
-			Data.ActualLane = (LanesCount + 1) / 2;
+			Data.InitialXOffset = -(LanesCount - 1) * Data.TrackWidth / 2f;
+			int lane = Mathf.RoundToInt((transform.position.x - Data.InitialXOffset) / Data.TrackWidth) + 1;
+			Data.ActualLane = Mathf.Clamp(lane, 1, LanesCount);
 			Data.PreviousLane = Data.ActualLane;
-			Data.InitialXOffset = transform.position.x - (Data.ActualLane - 1) * Data.TrackWidth;
 		}
 		#endregion
 
@@ -613,7 +619,7 @@ namespace ElvaLia
 						}
 						else if (VectorUtils.IsUp(hit.normal))
 						{
-							FloorHitThisFrame = true;
+							FloorNotifiedState = state;
 							state.OnHitFloor(collisionData);
 						}
 						break;
@@ -634,7 +640,7 @@ namespace ElvaLia
 				if (moduleObject.Config != null && moduleObject.Config.ObjectType == ModuleObjectConfig.FLOOR &&
 					collisionData.HitInfo != null && VectorUtils.IsUp(collisionData.HitInfo.normal))
 				{
-					FloorHitThisFrame = true;
+					FloorNotifiedState = state;
 					state.OnHitFloor(collisionData);
 				}
 				else if (Config != null && Config.DefenseConfig.DestroyCollidedObject && (action == CollisionAction.Hurt || action == CollisionAction.Block))
@@ -686,20 +692,28 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// Landing on ground that sends no hit (the bare ground) counts as floor too, once per
-		/// landing.
+		/// Standing on ground that sends no hit (the bare ground) counts as floor too: each state
+		/// is told once per landing, from the frame after it started, when its own move has set the
+		/// controller's flags.
 		/// </summary>
 		protected virtual void CheckFloor()
 		{
+			PlayerState state = GetCurrentState();
 			bool isGrounded = CharacterController != null && CharacterController.enabled &&
 				(CharacterController.collisionFlags & CollisionFlags.Below) != 0;
-			PlayerState state = GetCurrentState();
-			if (isGrounded && !WasGrounded && !FloorHitThisFrame && state != null)
+			if (state != LastCheckedState)
 			{
+				LastCheckedState = state;
+			}
+			else if (!isGrounded)
+			{
+				FloorNotifiedState = null;
+			}
+			else if (state != null && FloorNotifiedState != state)
+			{
+				FloorNotifiedState = state;
 				state.OnHitFloor(new CollisionData(null, null));
 			}
-			WasGrounded = isGrounded;
-			FloorHitThisFrame = false;
 		}
 
 		protected virtual void UpdateMeters()

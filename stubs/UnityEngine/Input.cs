@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None = 0, A = 97, B = 98, C = 99, M = 109 }
+	public enum KeyCode { None = 0, Escape = 27, A = 97, B = 98, C = 99, M = 109 }
 
 	public struct Touch
 	{

@@ -302,9 +302,12 @@ namespace UnityEngine
 			foreach (KeyValuePair<object, object> pair in map.ToArray())
 				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 			copy.name = name ?? src.name + "(Clone)";
+			bool wasBuilding = building;
+			building = true; // placed before it wakes
 			if (parent != null) copy.transform.SetParent(parent, worldSpace);
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
 			else if (parent == null) { copy.transform.position = src.transform.position; copy.transform.rotation = src.transform.rotation; }
+			building = wasBuilding;
 			Refresh(copy);
 			return (Object)map[original];
 		}

@@ -287,6 +287,8 @@ namespace UnityEngine
 		#endregion
 
 		#region Instantiate
+		static readonly BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace, string name = null)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -340,16 +342,23 @@ namespace UnityEngine
 			return t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component) || t == typeof(Transform) || t == typeof(Object) || t == typeof(object);
 		}
 
+		static readonly object Keep = new object();
+
+		/// <summary>Copies the fields of the class chain below the engine's own types; a value the serializer would not copy keeps the copy's own.</summary>
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
 			for (Type t = src.GetType(); t != null && !IsCoreType(t); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(dst, CopyValue(f.GetValue(src), map, false));
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					object value = CopyValue(f.GetValue(src), map, false);
+					if (value != Keep) f.SetValue(dst, value);
+				}
 		}
 
 		/// <summary>
-		/// A field value for the copy: objects of the copied hierarchy become their copies, lists,
-		/// arrays and the project's [Serializable] classes are copied, delegates are not kept.
+		/// A field value for the copy: objects of the copied hierarchy become their copies; lists,
+		/// arrays and the project's [Serializable] classes are copied; other objects (dictionaries,
+		/// delegates...) are Keep, as the engine's serializer leaves them to the constructor.
 		/// </summary>
 		static object CopyValue(object v, Dictionary<object, object> map, bool asset)
 		{
@@ -357,39 +366,34 @@ namespace UnityEngine
 			object done;
 			if (map.TryGetValue(v, out done)) return done;
 			if (v is Object && !asset) return v;
-			if (v is Delegate) return null;
 			Type type = v.GetType();
 			if (v is Array)
 			{
 				Array a = (Array)v, c = Array.CreateInstance(type.GetElementType(), a.Length);
 				map[v] = c;
-				for (int i = 0; i < a.Length; i++) c.SetValue(CopyValue(a.GetValue(i), map, false), i);
+				for (int i = 0; i < a.Length; i++) c.SetValue(Element(a.GetValue(i), map), i);
 				return c;
 			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList c = (IList)Activator.CreateInstance(type);
 				map[v] = c;
-				foreach (object item in (IList)v) c.Add(CopyValue(item, map, false));
+				foreach (object item in (IList)v) c.Add(Element(item, map));
 				return c;
 			}
-			if (asset || (type.IsDefined(typeof(SerializableAttribute), false) && IsProjectType(type)))
-			{
-				object c = RuntimeHelpers.GetUninitializedObject(type);
-				map[v] = c;
-				for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						f.SetValue(c, CopyValue(f.GetValue(v), map, false));
-				if (asset) CopyObjectBase((Object)v, (Object)c);
-				return c;
-			}
-			return v;
+			if (!asset && !(type.IsDefined(typeof(SerializableAttribute), false) && IsProjectType(type))) return Keep;
+			object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
+			map[v] = copy;
+			CopyFields(v, copy, map);
+			if (asset) ((Object)copy).Renew();
+			return copy;
 		}
 
-		static void CopyObjectBase(Object src, Object dst)
+		static object Element(object v, Dictionary<object, object> map)
 		{
-			foreach (FieldInfo f in typeof(Object).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) f.SetValue(dst, f.GetValue(src));
-			dst.Renew();
+			object c = CopyValue(v, map, false);
+			return c == Keep ? v : c;
 		}
 
 		static bool IsProjectType(Type t)
@@ -399,8 +403,6 @@ namespace UnityEngine
 		#endregion
 
 		#region Blank prefabs
-		static readonly BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
 		/// <summary>
 		/// A template object named name carrying the component, outside every scene (never updated
 		/// nor destroyed by a scene change), whose unset serialized fields are filled as the

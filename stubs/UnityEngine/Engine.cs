@@ -39,8 +39,12 @@ namespace UnityEngine
 			SceneManager.ApplyPending();
 			Animator.DeliverPending();
 			foreach (MonoBehaviour b in Behaviours.ToArray()) if (b.live && !b.started) { b.started = true; Call(b, "Start"); }
-			Message("FixedUpdate");
-			Physics.SimulateFrame();
+			if (Time.timeScale > 0f)
+			{
+				// As in the engine, fixed steps follow game time: none while it stands still.
+				Message("FixedUpdate");
+				Physics.SimulateFrame();
+			}
 			Message("Update");
 			foreach (var inv in invokes.ToArray())
 			{

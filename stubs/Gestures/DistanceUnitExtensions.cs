@@ -4,12 +4,9 @@ using UnityEngine;
 /// <summary>Converts screen distances, given in pixels, to other units.</summary>
 public static class DistanceUnitExtensions
 {
-	/// <summary>Pixels per inch assumed when the screen does not tell its own.</summary>
-	public const float DefaultScreenDpi = 96f;
-
 	public static Vector2 In(this Vector2 pixels, DistanceUnit unit)
 	{
-		float dpi = DefaultScreenDpi;
+		float dpi = Screen.dpi;
 		float scale = unit == DistanceUnit.Inches ? 1f / dpi : unit == DistanceUnit.Centimeters ? 2.54f / dpi : 1f;
 		return new Vector2(pixels.x * scale, pixels.y * scale);
 	}

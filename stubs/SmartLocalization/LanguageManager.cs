@@ -1,6 +1,5 @@
 // Replacement for the outside library SmartLocalization's LanguageManager, only the members this project calls.
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 namespace SmartLocalization
@@ -16,6 +15,13 @@ namespace SmartLocalization
 
 		private const string DefaultLanguage = "en";
 		private const string LocalizationFolder = "Localization/";
+
+		private static readonly Dictionary<SystemLanguage, string> languageCodes = new Dictionary<SystemLanguage, string>
+		{
+			{ SystemLanguage.English, "en" }, { SystemLanguage.French, "fr" }, { SystemLanguage.Italian, "it" },
+			{ SystemLanguage.Japanese, "ja" }, { SystemLanguage.Korean, "ko" }, { SystemLanguage.Portuguese, "pt" },
+			{ SystemLanguage.Russian, "ru" }, { SystemLanguage.Spanish, "es" }, { SystemLanguage.Turkish, "tr" }
+		};
 
 		private static LanguageManager instance;
 
@@ -97,8 +103,8 @@ namespace SmartLocalization
 		/// <summary>The device's language, when there are texts for it; otherwise null.</summary>
 		public SmartCultureInfo GetDeviceCultureIfSupported()
 		{
-			string languageCode = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-			return IsLanguageSupported(languageCode) ? new SmartCultureInfo(languageCode) : null;
+			string languageCode;
+			return languageCodes.TryGetValue(Application.systemLanguage, out languageCode) && IsLanguageSupported(languageCode) ? new SmartCultureInfo(languageCode) : null;
 		}
 
 		private bool IsLanguageSupported(string languageCode)

@@ -16,10 +16,11 @@ namespace UnityEngine
 		private bool playing;
 		private bool paused;
 		private float startTime;
+		private float oneShotEnd;
 
 		public bool isPlaying
 		{
-			get { return playing && !paused && clip != null && (loop || Time.time - startTime < clip.length); }
+			get { return !paused && ((playing && clip != null && (loop || Time.time - startTime < clip.length)) || Time.time < oneShotEnd); }
 		}
 
 		public void Play()
@@ -29,10 +30,20 @@ namespace UnityEngine
 			startTime = Time.time;
 		}
 
+		/// <summary>Plays the clip once over whatever plays, without changing clip.</summary>
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+		{
+			if (clip != null)
+			{
+				oneShotEnd = Mathf.Max(oneShotEnd, Time.time + clip.length);
+			}
+		}
+
 		public void Stop()
 		{
 			playing = false;
 			paused = false;
+			oneShotEnd = 0f;
 		}
 
 		public void Pause()

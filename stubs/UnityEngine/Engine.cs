@@ -37,7 +37,7 @@ namespace UnityEngine
 			Time.Advance();
 			Input.NextFrame();
 			SceneManager.ApplyPending();
-			// TODO: Animator.DeliverPending(); // ANIMATOR-HOOK (engine-components' Animator.cs)
+			Animator.DeliverPending();
 			foreach (MonoBehaviour b in Behaviours.ToArray()) if (b.live && !b.started) { b.started = true; Call(b, "Start"); }
 			Message("FixedUpdate");
 			// TODO: Physics.SimulateFrame(); // PHYSICS-HOOK

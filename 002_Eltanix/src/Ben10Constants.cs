@@ -113,6 +113,14 @@ namespace Eltanix
 		SlideRight,
 		VerticalJumpLeft,
 		VerticalJumpRight,
+		Respawn,
+		FourArms_Rage,
+		Cannonbolt_FireRush,
+		AlienKamenHit,
+		AlienXDownHurt,
+		AlienXDownRecover,
+		AlienXStart,
+		CurrentHurt,
 	}
 
 	public enum BossHitButtonState

@@ -29,7 +29,7 @@ namespace Eltanix
                             // the player's.
                             if (enemyTopX - PlayerController.transform.position.x < Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth)
                             {
-                                ChangeState(Ben10PlayerStatesType.MoveAttackLeft);
+                                ChangeState((int)Ben10PlayerStateEnum.LeftAttack);
                             }
                             else
                             {
@@ -51,7 +51,7 @@ namespace Eltanix
                             // side.
                             if ((PlayerController.transform.position.x - enemyBottomX) < (Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth + 2))
                             {
-                                ChangeState(Ben10PlayerStatesType.MoveAttackRight);
+                                ChangeState((int)Ben10PlayerStateEnum.RightAttack);
                             }
                             else
                             {
@@ -92,14 +92,14 @@ namespace Eltanix
                 {
                     // Targets under the player are queued for destruction right after the state
                     // change.
-                    ChangeState(Ben10PlayerStatesType.DropAttack);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
 
                     var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL);
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.Drop);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
         }

@@ -25,7 +25,7 @@ namespace Eltanix
                 {
                     AttackAffectedEnemies(collisionData);
                     Ben10AttackEnemyPlayerState.TargetEnemy = collisionData.ModuleObject.GetComponent<EnemyController>();
-                    ChangeState(PlayerStatesType.AttackAvoidSetLane);
+                    ChangeState((int)Ben10PlayerStateEnum.DropHitAttack);
                 }
                 else
                 {
@@ -36,7 +36,7 @@ namespace Eltanix
                         collisionData.HitInfo.gameObject.GetComponent<EnemyController>().NotifyAvoided();
                     }
 
-                    ChangeState(PlayerStatesType.FallAfterAvoid);
+                    ChangeState((int)Ben10PlayerStateEnum.FallAfterAvoid);
                 }
             }
             else

@@ -17,11 +17,11 @@ namespace Eltanix
             // the right-lane one.
             if (_direction == ChangeLaneDirection.Right)
             {
-                TransitionOnFinish = Ben10PlayerStatesType.FallChangeLaneLeft;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.FallChangeLaneLeft;
             }
             else
             {
-                TransitionOnFinish = Ben10PlayerStatesType.FallChangeLaneRight;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.FallChangeLaneRight;
             }
         }
 
@@ -33,16 +33,16 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                 {
-                    ChangeState(Ben10PlayerStatesType.MoveAttackUp);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.DoubleJump);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
             else
             {
-                TransitionOnFinish = PlayerStatesType.FallJump;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.FallJump;
             }
         }
 
@@ -55,16 +55,16 @@ namespace Eltanix
             {
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FALL))
                 {
-                    ChangeState(Ben10PlayerStatesType.DropAttack);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.Drop);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
-                ChangeState(PlayerStatesType.Drop);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -81,7 +81,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState(Ben10PlayerStatesType.SkillAttackDrop);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot);
                 }
             }
         }

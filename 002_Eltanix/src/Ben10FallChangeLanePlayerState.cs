@@ -24,14 +24,14 @@ namespace Eltanix
                         var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL_LEFT);
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
 
-                        ChangeState(Ben10PlayerStatesType.MoveAttackLeftFall);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir);
                     }
                     else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FALL_RIGHT))
                     {
                         var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL_RIGHT);
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
 
-                        ChangeState(Ben10PlayerStatesType.MoveAttackRightFall);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir);
                     }
                     else
                     {
@@ -51,11 +51,11 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                 {
-                    ChangeState(Ben10PlayerStatesType.MoveAttackUp);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else if (PlayerController.Data.DoubleJumpEnable)
                 {
-                    ChangeState(PlayerStatesType.DoubleJump);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
         }
@@ -70,11 +70,11 @@ namespace Eltanix
                     var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL);
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
 
-                    ChangeState(Ben10PlayerStatesType.DropAttack);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.Drop);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
         }

@@ -12,9 +12,9 @@ namespace Eltanix
         {
             // IsStarted is false only once the fall has run its full time, so a stored jump fires
             // only at the natural end.
-            if (!IsStarted && TransitionOnFinish == PlayerStatesType.FallJump)
+            if (!IsStarted && TransitionOnFinish == (int)Ben10PlayerStateEnum.FallJump)
             {
-                ChangeState(PlayerStatesType.Jump);
+                ChangeState((int)Ben10PlayerStateEnum.Jump);
             }
             else
             {

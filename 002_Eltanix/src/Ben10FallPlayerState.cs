@@ -22,14 +22,14 @@ namespace Eltanix
                         var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL_LEFT);
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
 
-                        ChangeState(Ben10PlayerStatesType.MoveAttackLeftFall);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir);
                     }
                     else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FALL_RIGHT) != null)
                     {
                         var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL_RIGHT);
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
 
-                        ChangeState(Ben10PlayerStatesType.MoveAttackRightFall);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir);
                     }
                     else
                     {
@@ -53,16 +53,16 @@ namespace Eltanix
                 // double jump.
                 if (EnemyDetector != null && PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                 {
-                    ChangeState(Ben10PlayerStatesType.MoveAttackUp);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.DoubleJump);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
             else
             {
-                TransitionOnFinish = PlayerStatesType.FallJump;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.FallJump;
             }
         }
 
@@ -74,16 +74,16 @@ namespace Eltanix
                 // attack.
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FALL))
                 {
-                    ChangeState(Ben10PlayerStatesType.DropAttack);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.Drop);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
-                ChangeState(PlayerStatesType.Drop);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -98,7 +98,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState(Ben10PlayerStatesType.SkillAttackDrop);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot);
                 }
             }
         }

@@ -21,11 +21,11 @@ namespace Eltanix
                     // Checks the side lanes, not the falling areas the other fall states use.
                     if (_direction == ChangeLaneDirection.Left && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LEFT) != null)
                     {
-                        ChangeState(Ben10PlayerStatesType.MoveAttackLeft);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack);
                     }
                     else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RIGHT) != null)
                     {
-                        ChangeState(Ben10PlayerStatesType.MoveAttackRight);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack);
                     }
                     else
                     {
@@ -47,16 +47,16 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                 {
-                    ChangeState(Ben10PlayerStatesType.MoveAttackUp);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.DoubleJump);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
             else
             {
-                TransitionOnFinish = PlayerStatesType.FallJump;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.FallJump;
             }
         }
 
@@ -69,16 +69,16 @@ namespace Eltanix
                     var destructibleObjects = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FALL);
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(destructibleObjects);
 
-                    ChangeState(Ben10PlayerStatesType.DropAttack);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
-                    ChangeState(PlayerStatesType.Drop);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
-                ChangeState(PlayerStatesType.Drop);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Eltanix
                 {
                     // The skill drop attack is only stored and starts when the fast fall ends,
                     // unlike the fall states, which switch at once.
-                    TransitionOnFinish = Ben10PlayerStatesType.SkillAttackDrop;
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.Shoot;
                 }
             }
         }

@@ -41,11 +41,11 @@ namespace Eltanix
 						// stay queued even when the plain lane change is chosen instead.
 						if (CanBreakBoxesBySide(enemiesAtRight))
 						{
-							ChangeState(Ben10ToFlyAttackLeft, true);
+							ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir, true);
 						}
 						else
 						{
-							ChangeState(ToLeft, true);
+							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 						}
 					}
 					else if ((_direction == ChangeLaneDirection.Right) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Left) != null))
@@ -54,22 +54,22 @@ namespace Eltanix
 						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtLeft);
 						if (CanBreakBoxesBySide(enemiesAtLeft))
 						{
-							ChangeState(Ben10ToFlyAttackRight, true);
+							ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir, true);
 						}
 						else
 						{
-							ChangeState(ToRight, true);
+							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
 						}
 					}
 					else
 					{
 						if (_direction == ChangeLaneDirection.Left)
 						{
-							ChangeState(ToLeft, true);
+							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 						}
 						else
 						{
-							ChangeState(ToRight, true);
+							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
 						}
 					}
 				}
@@ -77,11 +77,11 @@ namespace Eltanix
 				{
 					if (_direction == ChangeLaneDirection.Left)
 					{
-						ChangeState(ToLeft, true);
+						ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 					}
 					else
 					{
-						ChangeState(ToRight, true);
+						ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
 					}
 				}
 			}
@@ -104,16 +104,16 @@ namespace Eltanix
 						EnemyController enemyController = (EnemyController)thisLaneEnemy;
 						if (enemyController != null && enemyController.GetActualLane() != PlayerController.Data.ActualLane)
 						{
-							ChangeState(Ben10ToJump, true);
+							ChangeState((int)Ben10PlayerStateEnum.Jump, true);
 						}
 						else
 						{
-							ChangeState(Ben10ToJumpAttack, true);
+							ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 						}
 					}
 					else
 					{
-						ChangeState(Ben10ToJump, true);
+						ChangeState((int)Ben10PlayerStateEnum.Jump, true);
 					}
 				}
 			}
@@ -129,11 +129,11 @@ namespace Eltanix
 				{
 					List<DestructibleObject> enemiesFront = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Front, AestheticTags.Enemy);
 					PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesFront);
-					ChangeState(Ben10ToRollAttack, true);
+					ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
 				}
 				else
 				{
-					ChangeState(ToDead, true);
+					ChangeState((int)Ben10PlayerStateEnum.Die, true);
 				}
 			}
 		}
@@ -150,7 +150,7 @@ namespace Eltanix
 				}
 				else
 				{
-					ChangeState(Ben10ToTapAttack, true);
+					ChangeState((int)Ben10PlayerStateEnum.Shoot, true);
 				}
 			}
 		}
@@ -185,7 +185,7 @@ namespace Eltanix
 				if(mustFall || !PlayerController.Config.JumpConfig.CanFly)
 				{
 					IsStarted = false;
-					ChangeState(ToDead, true);
+					ChangeState((int)Ben10PlayerStateEnum.Die, true);
 				}
 			}
 		}

@@ -29,11 +29,11 @@ namespace Eltanix
 						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtRight);
 						if (CanBreakBoxesBySide(enemiesAtRight))
 						{
-							ChangeState(Ben10ToFlyAttackLeft, true);
+							ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir, true);
 						}
 						else
 						{
-							ChangeState(ToLeft, true);
+							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 						}
 					}
 					else if ((_direction == ChangeLaneDirection.Right) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Left) != null))
@@ -42,11 +42,11 @@ namespace Eltanix
 						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtLeft);
 						if (CanBreakBoxesBySide(enemiesAtLeft))
 						{
-							ChangeState(Ben10ToFlyAttackRight, true);
+							ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir, true);
 						}
 						else
 						{
-							ChangeState(ToRight, true);
+							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
 						}
 					}
 					else
@@ -78,11 +78,11 @@ namespace Eltanix
 						EnemyController enemyController = (EnemyController)nextLaneEnemy;
 						if (enemyController != null && enemyController.GetActualLane() != PlayerController.Data.ActualLane)
 						{
-							ChangeState(ToJump, true);
+							ChangeState((int)Ben10PlayerStateEnum.Jump, true);
 						}
 						else
 						{
-							ChangeState(Ben10ToJumpAttack, true);
+							ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 						}
 					}
 					else
@@ -108,7 +108,7 @@ namespace Eltanix
 				// An enemy in the centre triggers the roll attack even when CanRoll is off.
 				if(PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Center) != null)
 				{
-					ChangeState(Ben10ToFlyRollAttack, true);
+					ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
 				}
 				else if(PlayerController.Config.RollConfig.CanRoll)
 				{
@@ -131,7 +131,7 @@ namespace Eltanix
 				}
 				else
 				{
-					ChangeState(Ben10ToTapAttack, true);
+					ChangeState((int)Ben10PlayerStateEnum.Shoot, true);
 				}
 			}
 		}
@@ -207,7 +207,7 @@ namespace Eltanix
 					if (OffsetBeforeNotify >= OffsetToNotifyDie)
 					{
 						IsStarted = false;
-						ChangeState(ToDead, true);
+						ChangeState((int)Ben10PlayerStateEnum.Die, true);
 						OffsetBeforeNotify = 0;
 					}
 				}

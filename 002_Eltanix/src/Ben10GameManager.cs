@@ -171,7 +171,7 @@ namespace Eltanix
 			    && !IsPaused && Instance.Ben10PlayerManager.Ben10PlayerController != null
 			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates != null
 			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates.Count > 0
-			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates [0].Id != PlayerState.DIED
+			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates [0].Id != (int)Ben10PlayerStateEnum.Die
 			    && !Ben10PlayerManager.Instance.IsDied () && !IsGameFinished && PopUpManager != null) {
 
 				PopUpManager.Show (PopUp.POP_UP_PAUSE, false);

@@ -21,7 +21,7 @@ namespace Eltanix
 				{
 					if (collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.BOSS)
 					{
-						ChangeState(Ben10BossAttack, true);
+						ChangeState((int)Ben10PlayerStateEnum.UpHitAttack, true);
 						// Assumes the boss object has a Ben10BossEnemyController on itself or a
 						// parent.
 						collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState(BossEnemyController.DO_ATTACK_STATE);
@@ -117,13 +117,13 @@ namespace Eltanix
 				{
 					PlayerController.Data.AttackPosition = false;
 					enemyController.GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);
-					ChangeState(Ben10ToAttack, true);
+					ChangeState((int)Ben10PlayerStateEnum.UpHitAttack, true);
 				}
 				else if (PlayerController.Data.AttackPosition)
 				{
 					PlayerController.Data.AttackPosition = false;
 					enemyController.NotifyAvoided();
-					ChangeState(Ben10ToAttackMissed, true);
+					ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyUp, true);
 				}
 			}
 			else

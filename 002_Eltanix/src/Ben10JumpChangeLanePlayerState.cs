@@ -23,11 +23,11 @@ namespace Eltanix
 				{
 					if (_direction == ChangeLaneDirection.Left)
 					{
-						this.TransitionOnFinish = ToJumpLefting;
+						this.TransitionOnFinish = (int)Ben10PlayerStateEnum.JumpChangeLaneLeft;
 					}
 					else
 					{
-						this.TransitionOnFinish = ToJumpRighting;
+						this.TransitionOnFinish = (int)Ben10PlayerStateEnum.JumpChangeLaneRight;
 					}
 				}
 				else
@@ -43,28 +43,28 @@ namespace Eltanix
 			{
 				switch(this.TransitionOnFinish)
 				{
-				case ToRight:
+				case (int)Ben10PlayerStateEnum.ChangeLaneRight:
 					ChangeLane(ChangeLaneDirection.Right);
 					break;
-				case ToLeft:
+				case (int)Ben10PlayerStateEnum.ChangeLaneLeft:
 					ChangeLane(ChangeLaneDirection.Left);
 					break;
-				case ToJump:
+				case (int)Ben10PlayerStateEnum.Jump:
 					// Relies on the implicit conversion of a Unity object to bool, so a destroyed
 					// enemy counts as none.
 					if(PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up))
 					{
-						ChangeState(Ben10ToJumpAttack, true);
+						ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 					}
 					else
 					{
 						ChangeState(TransitionOnFinish, true);
 					}
 					break;
-				case ToRoll:
+				case (int)Ben10PlayerStateEnum.Roll:
 					if(PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Center))
 					{
-						ChangeState(Ben10ToRollAttack, true);
+						ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
 					}
 					else
 					{
@@ -80,7 +80,7 @@ namespace Eltanix
 			{
 				// When the finish transition can't be applied, the player falls back to fly
 				// running.
-				ChangeState(FlyRunning, true);
+				ChangeState((int)Ben10PlayerStateEnum.Run, true);
 			}
 		}
 
@@ -96,22 +96,22 @@ namespace Eltanix
 				{
 					if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Right))
 					{
-						ChangeState(Ben10ToFlyAttackLeft, true);
+						ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir, true);
 					}
 					else
 					{
-						this.TransitionOnFinish = ToJumpLefting;
+						this.TransitionOnFinish = (int)Ben10PlayerStateEnum.JumpChangeLaneLeft;
 					}
 				}
 				else
 				{
 					if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Left))
 					{
-						ChangeState(Ben10ToFlyAttackRight, true);
+						ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir, true);
 					}
 					else
 					{
-						this.TransitionOnFinish = ToJumpRighting;
+						this.TransitionOnFinish = (int)Ben10PlayerStateEnum.JumpChangeLaneRight;
 					}
 				}
 			}
@@ -119,7 +119,7 @@ namespace Eltanix
 			{
 				// A lane change that is not allowed, which includes the queued ToRight and ToLeft
 				// finishes, kills the player.
-				ChangeState(ToDead, true);
+				ChangeState((int)Ben10PlayerStateEnum.Die, true);
 			}
 		}
 

@@ -28,7 +28,7 @@ namespace Eltanix
             // Characters that can fly go on to LIFT_UP when the jump finishes instead of the base
             // state's default transition.
             if (PlayerController.Config.JumpConfig.CanFly)
-                TransitionOnFinish = (int)PlayerStatesEnum.LIFT_UP;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.FlyJump;
 
             ((Ben10PlayerController)PlayerController).StartCheckJump();
 
@@ -57,14 +57,14 @@ namespace Eltanix
                         var objectsToDestroyArray = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.RUN_LEFT, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(objectsToDestroyArray);
 
-                        ChangeState((int)PlayerStatesEnum.LEFT_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     else if (_direction == ChangeLaneDirection.RIGHT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RUN_RIGHT) != null)
                     {
                         var objectsToDestroyArray = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.RUN_RIGHT, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(objectsToDestroyArray);
 
-                        ChangeState((int)PlayerStatesEnum.RIGHT_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else
                     {
@@ -87,9 +87,9 @@ namespace Eltanix
             if (EnemyDetector != null && PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.JUMP))
             {
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.JUMP).Config.ObjectType != (int)ObjectTypes.BOSS)
-                    ChangeState((int)PlayerStatesEnum.JUMP_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 else
-                    ChangeState((int)PlayerStatesEnum.UP_SMASH, true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpHitAttack, true);
             }
             else 
                 base.OnJump();
@@ -108,16 +108,16 @@ namespace Eltanix
                     var objectsToDestroyArray = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.DROP, "Enemy");
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(objectsToDestroyArray);
 
-                    ChangeState((int)PlayerStatesEnum.ROLL_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)PlayerStatesEnum.SLIDE, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop, true);
                 }
             }
             else
             {
-                ChangeState((int)PlayerStatesEnum.SLIDE, true);
+                ChangeState((int)Ben10PlayerStateEnum.Drop, true);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState((int)PlayerStatesEnum.TAP_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot, true);
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace Eltanix
                 {
                     IsTurningToLookAtDoor = false;
                     PlayerController.transform.rotation = desiredRotation;
-                    PlayerController.ChangeState((int)PlayerStatesEnum.RUN);
+                    PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
                 }
             }
         }

@@ -269,7 +269,7 @@ namespace Eltanix
 		protected virtual void HandleOnStoreLoadFinished(bool success)
 		{
 			// Player Idle State
-			Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.ChangeState((int)Ben10PlayerState.Idle2);
+			Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.ChangeState((int)Ben10PlayerStateEnum.Idle);
 
 			//Current Main Menu
 			if (UIHUDMainMenu == null)

@@ -33,7 +33,7 @@ namespace Eltanix
 
                     if (enemy.GetComponent<Ben10UpgradeTransformableObject>() != null)
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_LEFT_UPGRADE, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLeftToTransform, true);
                     }
                     else
                     {
@@ -47,7 +47,7 @@ namespace Eltanix
 
                     if (enemy.GetComponent<Ben10UpgradeTransformableObject>() != null)
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_RIGHT_UPGRADE, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeRightToTransform, true);
                     }
                     else
                     {
@@ -89,7 +89,7 @@ namespace Eltanix
 
                         (Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.CurrentCharacter as UpgradeGameCharacter).SetObjectToTransform(transformableObject);
 
-                        ChangeState((int)PlayerStatesEnum.HIT_UPGRADE, true);
+                        ChangeState((int)Ben10PlayerStateEnum.UpgradeTranformation, true);
                     }
                     else
                     {
@@ -113,7 +113,7 @@ namespace Eltanix
                     if (collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>() != null)
                     {
                         collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(SkillHurt);
-                        ChangeState((int)PlayerStatesEnum.SKILL_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
                     }
                 }
                 else if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.BOSS))
@@ -163,7 +163,7 @@ namespace Eltanix
 
                 if (enemyDetected != null && enemyDetected.GetComponent<Ben10UpgradeTransformableObject>() != null)
                 {
-                    ChangeState((int)PlayerStatesEnum.JUMP_UPGRADE, true);
+                    ChangeState((int)Ben10PlayerStateEnum.JumpToTransform, true);
                 }
                 else
                 {
@@ -184,7 +184,7 @@ namespace Eltanix
 
                 if (enemyDetected != null && enemyDetected.GetComponent<Ben10UpgradeTransformableObject>() != null)
                 {
-                    ChangeState((int)PlayerStatesEnum.ROLL_UPGRADE, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontMoveToTransform, true);
                 }
                 else
                 {

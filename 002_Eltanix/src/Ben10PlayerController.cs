@@ -167,7 +167,7 @@ namespace Eltanix
             if (transform.position.y <= MinYToDie)
             {
                 Module module = Ben10GameManager.Instance.ModuleGenerator.GetCurrentActiveModule();
-                if (transform.position.y - module.transform.position.y <= MinYToDie && ActiveStates != null && ActiveStates.Count > 0 && ActiveStates[0].Id != (int)StateEnum.Respawn)
+                if (transform.position.y - module.transform.position.y <= MinYToDie && ActiveStates != null && ActiveStates.Count > 0 && ActiveStates[0].Id != (int)Ben10PlayerStateEnum.Respawn)
                 {
                     Die();
                 }
@@ -272,7 +272,7 @@ namespace Eltanix
 		{
             if (moduleObject.Config.Id == "Boss_Hex")
             {
-                ChangeState(StateEnum.Respawn);
+                ChangeState((int)Ben10PlayerStateEnum.Respawn);
             }
             else
             {
@@ -647,7 +647,7 @@ namespace Eltanix
             // player again.
             GetComponent<CharacterController>().enabled = true;
 
-            ChangeState(StateEnum.Idle);
+            ChangeState((int)Ben10PlayerStateEnum.Idle);
 
             if (OnPlayerRespawned != null)
             {

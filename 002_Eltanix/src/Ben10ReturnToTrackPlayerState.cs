@@ -39,33 +39,33 @@ namespace Eltanix
                         List<DestructibleObject> objectsToDestroyArray = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.CHANGE_LANE_LEFT, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(objectsToDestroyArray);
 
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_LEFT_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     else if (_direction == ChangeLaneDirection.RIGHT && PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.CHANGE_LANE_RIGHT) != null)
                     {
                         List<DestructibleObject> objectsToDestroyArray = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.CHANGE_LANE_RIGHT, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(objectsToDestroyArray);
 
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_RIGHT_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else if (_direction == ChangeLaneDirection.RIGHT)
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_RIGHT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                     }
                     else
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_LEFT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                     }
                 }
                 else
                 {
                     if (_direction == ChangeLaneDirection.RIGHT)
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_RIGHT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                     }
                     else
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_LEFT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                     }
                 }
             }
@@ -80,16 +80,16 @@ namespace Eltanix
             {
                 if (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.JUMP) != null)
                 {
-                    ChangeState((int)PlayerStatesEnum.JUMP_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)PlayerStatesEnum.JUMP, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Jump, true);
                 }
             }
             else
             {
-                ChangeState((int)PlayerStatesEnum.JUMP, true);
+                ChangeState((int)Ben10PlayerStateEnum.Jump, true);
             }
         }
 
@@ -102,16 +102,16 @@ namespace Eltanix
             {
                 if (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.ROLL) != null)
                 {
-                    ChangeState((int)PlayerStatesEnum.SLIDE_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)PlayerStatesEnum.ROLL, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Roll, true);
                 }
             }
             else
             {
-                ChangeState((int)PlayerStatesEnum.ROLL, true);
+                ChangeState((int)Ben10PlayerStateEnum.Roll, true);
             }
         }
     }

@@ -27,7 +27,7 @@ namespace Eltanix
                     if (collisionData.ModuleObject.Config.Id.Equals("Boss_Hex"))
                     {
                         PlayerController.Data.AttackPosition = false;
-                        ChangeState((int)PlayerStatesEnum.SKILL_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
 
                         (collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>()).ChangeState((int)Ben10BossEnemyController.BenBossEnemyState.USING_AXE_ATTACK);
                     }
@@ -73,7 +73,7 @@ namespace Eltanix
 
                             // FourArms always ends in THROW_ENEMY_LEFT, even when the hit object
                             // was neither a box nor an enemy.
-                            ChangeState((int)PlayerStatesEnum.THROW_ENEMY_LEFT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.ThrowObjects, true);
                         }
                         else
                         {
@@ -82,7 +82,7 @@ namespace Eltanix
                                 collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(PlayerController.CurrentCharacter.Level.Attack);
                             }
 
-                            ChangeState((int)PlayerStatesEnum.SKILL_ATTACK, true);
+                            ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
                         }
                     }
                 }
@@ -95,7 +95,7 @@ namespace Eltanix
                         {
                             PlayerController.Data.AttackPosition = false;
                             ((DestructibleObject)collisionData.HitInfo.gameObject.GetComponent<EnemyController>()).NotifyAvoided();
-                            ChangeState((int)PlayerStatesEnum.SKILL_AVOID, true);
+                            ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyFront, true);
                         }
 
 
@@ -106,7 +106,7 @@ namespace Eltanix
                         if (destructibleBox != null)
                             destructibleBox.GetHurt(PlayerController.CurrentCharacter.Level.Attack);
                         
-                        ChangeState((int)PlayerStatesEnum.BREAK_BOX, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
 
                     }
                 }

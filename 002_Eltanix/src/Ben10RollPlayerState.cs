@@ -32,7 +32,7 @@ namespace Eltanix
 					// Cleared before ChangeState so this FixedUpdate does not ask for Fall again
 					// while the change is under way.
 					IsStarted = false;
-					ChangeState(StatesEnum.Fall,true);
+					ChangeState((int)Ben10PlayerStateEnum.Fall,true);
 				}				
 				CurrentVerticalMovement = VerticalMovement;			
 			}
@@ -52,7 +52,7 @@ namespace Eltanix
 						{
 							List<DestructibleObject> Enemies = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FrontLeft,"Enemy");
 							PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(Enemies);
-							ChangeState(StatesEnum.AttackLeft,true);
+							ChangeState((int)Ben10PlayerStateEnum.LeftAttack,true);
 						}
 						else
 						{
@@ -65,7 +65,7 @@ namespace Eltanix
 						{
 							List<DestructibleObject> Enemies = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.FrontRight,"Enemy");
 							PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(Enemies);
-							ChangeState(StatesEnum.AttackRight,true);
+							ChangeState((int)Ben10PlayerStateEnum.RightAttack,true);
 						}
 						else
 						{
@@ -91,7 +91,7 @@ namespace Eltanix
 				// are requested on the same input.
 				if(PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Down))
 				{                
-					ChangeState(StatesEnum.KickDown,true);
+					ChangeState((int)Ben10PlayerStateEnum.UpAttack,true);
 				}
 			}
 			base.OnJump ();						
@@ -102,12 +102,12 @@ namespace Eltanix
 			{
 				if(PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Front))
 				{                
-					ChangeState(StatesEnum.RollAttack,true);
+					ChangeState((int)Ben10PlayerStateEnum.FrontAttack,true);
 				}
 			}
             // Rolling again while rolling only chains another roll after this one ends; it does
             // not restart the current one.
-            TransitionOnFinish = (byte)StatesEnum.Roll;
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Roll;
 		}
 		public override void OnTap ()
 		{

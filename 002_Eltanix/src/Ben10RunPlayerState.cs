@@ -35,11 +35,11 @@ namespace Eltanix
                             // an attack.
                             if (CanBreakBoxesBySide(Enemies) && canLaneAttack)
                             {
-                                ChangeState(StatesEnum.AttackLeft, true);
+                                ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                             }
                             else
                             {
-                                ChangeState(StatesEnum.LateralChangeLeft, true);
+                                ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                             }
                         }
                         else
@@ -58,11 +58,11 @@ namespace Eltanix
 
                             if (CanBreakBoxesBySide(Enemies) && canLaneAttack)
                             {
-                                ChangeState(StatesEnum.AttackRight, true);
+                                ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                             }
                             else
                             {
-                                ChangeState(StatesEnum.LateralChangeRight, true);
+                                ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                             }
                         }
                         else
@@ -99,11 +99,11 @@ namespace Eltanix
                         // but off-centre gives a plain Jump.
                         if (null != enemy && CheckIfFrontEnemy(enemy.AttackPosition))
                         {                            
-                            ChangeState(StatesEnum.KickDown, true);
+                            ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
                         else
                         {
-                            ChangeState(StatesEnum.Jump, true);
+                            ChangeState((int)Ben10PlayerStateEnum.Jump, true);
                         }
                     }
                     else
@@ -131,7 +131,7 @@ namespace Eltanix
                 {
                     if (CheckIfFrontEnemy(((DestructibleObject)PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Front)).AttackPosition))
                     {
-                        ChangeState(StatesEnum.RollAttack, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                     }
                     else
                     {
@@ -167,7 +167,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState(StatesEnum.Shoot, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot, true);
                 }
             }
         }
@@ -248,7 +248,7 @@ namespace Eltanix
                     if (OffsetBeforeNotify >= OffsetToNotifyDie)
                     {
                         IsStarted = false;
-                        ChangeState(StatesEnum.Fall, true);
+                        ChangeState((int)Ben10PlayerStateEnum.Fall, true);
                         OffsetBeforeNotify = 0;
                     }
                 }
@@ -318,11 +318,11 @@ namespace Eltanix
                 // LateralRunNeg.
                 if (data.HitInfo.normal.x > 0)
                 {
-                    ChangeState(StatesEnum.LateralRun, true);
+                    ChangeState((int)Ben10PlayerStateEnum.WallRunLeft, true);
                 }
                 else
                 {
-                    ChangeState(StatesEnum.LateralRunNeg, true);
+                    ChangeState((int)Ben10PlayerStateEnum.WallRunRight, true);
                 }
             }
         }

@@ -13,12 +13,12 @@ namespace Eltanix
 
 		public override void OnJump ()
 		{
-            TransitionOnFinish = (byte)StatesEnum.Jump;			
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;			
 		}
 
 		public override void OnRoll ()
 		{
-			TransitionOnFinish = (byte)StatesEnum.Roll;
+			TransitionOnFinish = (int)Ben10PlayerStateEnum.Roll;
 		}
 
 		public override void OnTap(){

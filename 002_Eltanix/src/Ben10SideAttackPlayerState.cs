@@ -96,22 +96,22 @@ namespace Eltanix
                                     if (CurrentChangeDirection ==
                                         ChangeLaneDirection.LEFT)
                                     {
-                                        ChangeState((int) PlayerStateType.AVOID_LEFT, true);
+                                        ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyLeft, true);
                                     }
                                     else
                                     {
-                                        ChangeState((int) PlayerStateType.AVOID_RIGHT, true);
+                                        ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyRight, true);
                                     }
                                 }
                                 else {
                                     if (CurrentChangeDirection ==
                                         ChangeLaneDirection.LEFT)
                                     {
-                                        ChangeState((int)Ben10PlayerStateType.BOSS_HEX_AVOID_LEFT, true);
+                                        ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyLeft, true);
                                     }
                                     else
                                     {
-                                        ChangeState((int)Ben10PlayerStateType.BOSS_HEX_AVOID_RIGHT, true);
+                                        ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyRight, true);
                                     }
                                 }
                             }
@@ -222,9 +222,9 @@ namespace Eltanix
                 JumpSpeed = PlayerController.Config.AttackConfig.AttackSpeed;
                 JumpCurve = PlayerController.Config.AttackConfig.MoveAttackCurve;
                 // If no input queued a follow-up, the state ends in the side attack jump.
-                if (TransitionOnFinish == (int)PlayerStateType.UNKNOWN)
+                if (TransitionOnFinish == (int)Ben10PlayerStateEnum.None)
                 {
-                    TransitionOnFinish = (int) Ben10PlayerStateType.SIDE_ATTACK_JUMP;
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.AttackOnAir;
                 }
             }
         }
@@ -292,11 +292,11 @@ namespace Eltanix
                 if (CurrentChangeDirection ==
                     ChangeLaneDirection.LEFT)
                 {
-                    ChangeState((int) Ben10PlayerStateType.ATTACK_SIDE_LEFT, true);
+                    ChangeState((int)Ben10PlayerStateEnum.LeftHitAttack, true);
                 }
                 else
                 {
-                    ChangeState((int) Ben10PlayerStateType.ATTACK_SIDE_RIGHT, true);
+                    ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true);
                 }
                 // Puts the boss into its catch state after the player switches to a side attack.
                 collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)EnemyStatesEnum.CATCH);
@@ -311,19 +311,19 @@ namespace Eltanix
 
                     if (isBen10Alien)
                     {
-                        ChangeState((int)Ben10PlayerStateType.FOUR_ARMS_SKILL_CAST_LEFT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftHitBoxAttack, true);
                     }
                     else {
-                        ChangeState((int)Ben10PlayerStateType.ATTACK_SIDE_LEFT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftHitAttack, true);
                     }
                 }
                 else  {
                     if (isBen10Alien)
                     {
-                        ChangeState((int)Ben10PlayerStateType.FOUR_ARMS_SKILL_CAST_RIGHT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightHitBoxAttack, true);
                     }
                     else {
-                        ChangeState((int)Ben10PlayerStateType.ATTACK_SIDE_RIGHT, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true);
                     }
                 }
                 
@@ -333,11 +333,11 @@ namespace Eltanix
                 AttackAffectedEnemies(collisionData);
                 if (CurrentChangeDirection == ChangeLaneDirection.LEFT)
                 {
-                    ChangeState((int) Ben10PlayerStateType.ATTACK_SIDE_LEFT, true);
+                    ChangeState((int)Ben10PlayerStateEnum.LeftHitAttack, true);
                 }
                 else
                 {
-                    ChangeState((int) Ben10PlayerStateType.ATTACK_SIDE_RIGHT, true);
+                    ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true);
                 }
             }
         }

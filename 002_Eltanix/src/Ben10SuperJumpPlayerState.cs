@@ -70,7 +70,7 @@ namespace Eltanix{
 				{
 					if(!IsPaused)
 					{
-						ChangeState((int) PlayerStateType.FALL, true);
+						ChangeState((int)Ben10PlayerStateEnum.Fall, true);
 					}
 				}
 				else

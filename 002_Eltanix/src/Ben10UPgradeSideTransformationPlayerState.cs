@@ -34,7 +34,7 @@ namespace Eltanix{
                     // transformation state can read its id.
                     enemy.AffectedByUpgrade();
                     ((UpgradeGameCharacter) Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.CurrentCharacter).SetObjectToTransform(enemy);
-                    ChangeState((int)Ben10PlayerStateType.UPGRADE_TRANSFORMATION, true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpgradeTranformation, true);
                 }
             }
         }

@@ -30,7 +30,7 @@ namespace Eltanix{
                 Ben10UpgradeTransformableObject enemy = collisionData.HitInfo.gameObject.GetComponent<Ben10UpgradeTransformableObject>();
                 enemy.AffectedByUpgrade();
 				((UpgradeGameCharacter) Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.CurrentCharacter).SetObjectToTransform(enemy);
-                ChangeState((int)Ben10PlayerStateType.UPGRADE_TRANSFORMATION, true);
+                ChangeState((int)Ben10PlayerStateEnum.UpgradeTranformation, true);
             }
             else
             {

@@ -30,11 +30,11 @@ namespace Eltanix
                     {
                         if (_direction == ChangeLaneDirection.LEFT)
                         {
-                            TransitionOnFinish = (int)PlayerStateType.CHANGE_LANE_LEFT;
+                            TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
                         }
                         else
                         {
-                            TransitionOnFinish = (int)PlayerStateType.CHANGE_LANE_RIGHT;
+                            TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
                         }
                     }
                     else
@@ -56,32 +56,32 @@ namespace Eltanix
         {
             if(CanApplyTransitionOnFinish())
             {
-                if (TransitionOnFinish == (int)PlayerStateType.CHANGE_LANE_RIGHT)
+                if (TransitionOnFinish == (int)Ben10PlayerStateEnum.ChangeLaneRight)
 	            {
                     ChangeLane(ChangeLaneDirection.RIGHT);
 	            }
-                else if (TransitionOnFinish == (int)PlayerStateType.CHANGE_LANE_LEFT)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.ChangeLaneLeft)
 	            {
 		            ChangeLane(ChangeLaneDirection.LEFT);
 	            }
-                else if (TransitionOnFinish == (int)PlayerStateType.JUMP)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Jump)
                 {
                     // The detector result is used as a truth value, which goes through the type's
                     // implicit bool conversion.
                     if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                     {
-                        ChangeState((int)Ben10PlayerStateType.JUMP_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                     }
                     else
                     {
                         ChangeState(TransitionOnFinish, true);
                     }
                 }
-                else if (TransitionOnFinish == (int)PlayerStateType.ROLL)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Roll)
                 {
                     if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
                     {
-                        ChangeState((int)Ben10PlayerStateType.ROLL_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                     }
                     else
                     {
@@ -96,7 +96,7 @@ namespace Eltanix
             else
 	        {
                 // If the transition cannot be applied, the player falls instead.
-                ChangeState((int) PlayerStateType.FALL, true);
+                ChangeState((int)Ben10PlayerStateEnum.Fall, true);
 	        }
         }
 
@@ -114,22 +114,22 @@ namespace Eltanix
                     {
                         if(PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LEFT) != null)
                         {
-                            ChangeState((int)Ben10PlayerStateType.SIDE_ATTACK_LEFT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                         }
                         else
                         {
-                            ChangeState((int)PlayerStateType.CHANGE_LANE_LEFT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                         }
                     }
                     else
                     {
                         if(PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RIGHT) != null)
                         {
-                            ChangeState((int)Ben10PlayerStateType.SIDE_ATTACK_RIGHT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                         }
                         else
                         {
-                            ChangeState((int)PlayerStateType.CHANGE_LANE_RIGHT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                         }
                     }
                 }
@@ -137,7 +137,7 @@ namespace Eltanix
             else
             {
                 // When the lane change is not allowed, the state goes back to running.
-                ChangeState((int)PlayerStateType.RUN, true);
+                ChangeState((int)Ben10PlayerStateEnum.Run, true);
             }
         }
 

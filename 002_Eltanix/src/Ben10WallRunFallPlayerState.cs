@@ -28,28 +28,28 @@ namespace Eltanix
                 {
                     if(_direction == ChangeLaneDirection.LEFT)
                     {
-                        TransitionOnFinish = (int)PlayerStateType.CHANGE_LANE_LEFT;
+                        TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
                     }
                     else
                     {
-                        TransitionOnFinish = (int)PlayerStateType.CHANGE_LANE_RIGHT;
+                        TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
                     }
                 }
             }
             else
             {
-                ChangeState((int)PlayerStateType.RUN, true);
+                ChangeState((int)Ben10PlayerStateEnum.Run, true);
             }
         }
         protected override void ApplyTransitionOnFinish()
         {
             if(CanApplyTransitionOnFinish())
             {
-                if (TransitionOnFinish == (int)PlayerStateType.CHANGE_LANE_RIGHT)
+                if (TransitionOnFinish == (int)Ben10PlayerStateEnum.ChangeLaneRight)
 	            {
                     ChangeLane(ChangeLaneDirection.RIGHT);
 	            }
-                else if (TransitionOnFinish == (int)PlayerStateType.CHANGE_LANE_LEFT)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.ChangeLaneLeft)
                 {
                     ChangeLane(ChangeLaneDirection.LEFT);
                 }
@@ -60,7 +60,7 @@ namespace Eltanix
             }
             else
 	        {
-                ChangeState((int)PlayerStateType.RUN, true);
+                ChangeState((int)Ben10PlayerStateEnum.Run, true);
 	        }
         }
 
@@ -72,11 +72,11 @@ namespace Eltanix
             {
                 if(PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP) != null)
                 {
-                    ChangeState((int)Ben10PlayerStateType.JUMP_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)PlayerStateType.DOUBLE_JUMP, true);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump, true);
                 }
             }
         }
@@ -90,11 +90,11 @@ namespace Eltanix
                     // Queues the enemies below so the roll attack can destroy them all.
                     List<DestructibleObject> _enemies = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.BOTTOM, "Enemy");
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(_enemies);
-                    ChangeState((int)Ben10PlayerStateType.ROLL_ATTACK, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)PlayerStateType.DROP, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop, true);
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace Eltanix
                     PlayerController.CurrentCharacter.DoSpecialSkill();
                 }
                 else {
-                    TransitionOnFinish = (int)Ben10PlayerStateType.USE_CHARACTER_SKILL;
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.Shoot;
                 }
             }
         }
@@ -145,21 +145,21 @@ namespace Eltanix
                                 // wall jump instead.
                                 if (enemyX - PlayerController.transform.position.x < Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth)
                                 {
-                                    ChangeState((int)Ben10PlayerStateType.SIDE_ATTACK_LEFT, true);
+                                    ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                                 }
                                 else
                                 {
-                                    ChangeState((int)PlayerStateType.WALL_JUMP_LEFT, true);
+                                    ChangeState((int)Ben10PlayerStateEnum.WallRunJumpLeft, true);
                                 }
                             }
                             else
                             {
-                                ChangeState((int)PlayerStateType.WALL_JUMP_LEFT, true);
+                                ChangeState((int)Ben10PlayerStateEnum.WallRunJumpLeft, true);
                             }
                         }
                         else
                         {
-                            ChangeState((int)PlayerStateType.WALL_JUMP_LEFT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.WallRunJumpLeft, true);
                         }
                     }
                     else
@@ -172,28 +172,28 @@ namespace Eltanix
                                 float enemyX = enemy.gameObject.transform.position.x;
                                 if (PlayerController.transform.position.x - enemyX < (Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth + 2))
                                 {
-                                    ChangeState((int)Ben10PlayerStateType.SIDE_ATTACK_RIGHT, true);
+                                    ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                                 }
                                 else
                                 {
-                                    ChangeState((int)PlayerStateType.WALL_JUMP_RIGHT, true);
+                                    ChangeState((int)Ben10PlayerStateEnum.WallRunJumpRight, true);
                                 }
                             }
                             else
                             {
-                                ChangeState((int)PlayerStateType.WALL_JUMP_RIGHT, true);
+                                ChangeState((int)Ben10PlayerStateEnum.WallRunJumpRight, true);
                             }
                         }
                         else
                         {
-                            ChangeState((int)PlayerStateType.WALL_JUMP_RIGHT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.WallRunJumpRight, true);
                         }
                     }
                 }
             }
             else
             {
-                ChangeState((int)PlayerStateType.RUN, true);
+                ChangeState((int)Ben10PlayerStateEnum.Run, true);
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Eltanix
         {
             base.StartState();
             // Any id other than WALL_JUMP_LEFT is treated as a right jump.
-            if(Id == (int)Ben10PlayerStateType.WALL_JUMP_LEFT)
+            if(Id == (int)Ben10PlayerStateEnum.WallRunJumpLeft)
             {
                 PlayerController.Data.PreviousLane = PlayerController.Data.ActualLane;
                 PlayerController.Data.ActualLane -= 1;
@@ -32,30 +32,30 @@ namespace Eltanix
         {
             if(CanApplyTransitionOnFinish())
             {
-                if (TransitionOnFinish == (int)PlayerStateType.CHANGE_LANE_RIGHT)
+                if (TransitionOnFinish == (int)Ben10PlayerStateEnum.ChangeLaneRight)
 	            {
                     ChangeLane(ChangeLaneDirection.RIGHT);
 	            }
-                else if (TransitionOnFinish == (int)PlayerStateType.CHANGE_LANE_LEFT)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.ChangeLaneLeft)
 	            {
 		            ChangeLane(ChangeLaneDirection.LEFT);
 	            }
-                else if (TransitionOnFinish == (int)PlayerStateType.JUMP)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Jump)
                 {
                     if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                     {
-                        ChangeState((int)Ben10PlayerStateType.JUMP_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                     }
                     else
                     {
                         ChangeState(TransitionOnFinish, true);
                     }
                 }
-                else if (TransitionOnFinish == (int)PlayerStateType.ROLL)
+                else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Roll)
                 {
                     if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
                     {
-                        ChangeState((int)Ben10PlayerStateType.ROLL_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                     }
                     else
                     {
@@ -70,7 +70,7 @@ namespace Eltanix
             else
 	        {
                 // If the transition cannot be applied, the player flies instead.
-                ChangeState((int) Ben10PlayerStateType.FLY, true);
+                ChangeState((int)Ben10PlayerStateEnum.FlyJump, true);
 	        }
         }
 
@@ -88,29 +88,29 @@ namespace Eltanix
                     {
                         if(PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LEFT) != null)
                         {
-                            ChangeState((int)Ben10PlayerStateType.SIDE_ATTACK_LEFT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                         }
                         else
                         {
-                            ChangeState((int)PlayerStateType.CHANGE_LANE_LEFT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                         }
                     }
                     else
                     {
                         if(PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RIGHT) != null)
                         {
-                            ChangeState((int)Ben10PlayerStateType.SIDE_ATTACK_RIGHT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                         }
                         else
                         {
-                            ChangeState((int)PlayerStateType.CHANGE_LANE_RIGHT, true);
+                            ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                         }
                     }
                 }
             }
             else
             {
-                ChangeState((int) PlayerStateType.RUN, true);
+                ChangeState((int)Ben10PlayerStateEnum.Run, true);
             }
         }
 

@@ -38,10 +38,10 @@ namespace Eltanix
             {
                 if (_direction == ChangeLaneDirection.RIGHT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RIGHT_WALL))
                 {
-                    ChangeState(Ben10StateName.WALL_RUN_R_ATTACK);
+                    ChangeState((int)Ben10PlayerStateEnum.RightAttack);
                 } else if (_direction == ChangeLaneDirection.LEFT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LEFT_WALL))
                 {
-                    ChangeState(Ben10StateName.WALL_RUN_L_ATTACK);
+                    ChangeState((int)Ben10PlayerStateEnum.LeftAttack);
                 } else
                 {
                     OnWallChangeLane(_direction);
@@ -68,7 +68,7 @@ namespace Eltanix
             {
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.OBSTACLE))
                 {
-                    ChangeState(Ben10StateName.WALL_RUN_JUMP_ATTACK);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 } else
                 {
                     base.OnJump();
@@ -85,7 +85,7 @@ namespace Eltanix
             {
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.AIR))
                 {
-                    ChangeState(Ben10StateName.WALL_RUN_ROLL_ATTACK);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack);
                 } else
                 {
                     base.OnRoll();
@@ -188,19 +188,19 @@ namespace Eltanix
                 {
                     if (CheckWallOnDirection(_direction))
                     {
-                        ChangeState(StateName.WALL_RUN_TURN_LEFT);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunChangeLaneLeft);
                     } else
                     {
-                        ChangeState(Ben10StateName.WALL_RUN_JUMP_TO_LEFT);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunJumpLeft);
                     }
                 } else
                 {
                     if (CheckWallOnDirection(_direction))
                     {
-                        ChangeState(StateName.WALL_RUN_TURN_RIGHT);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunChangeLaneRight);
                     } else
                     {
-                        ChangeState(Ben10StateName.WALL_RUN_JUMP_TO_RIGHT);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunJumpRight);
                     }
                 }
             }

@@ -25,10 +25,10 @@ namespace Eltanix
                 {
                     if (_direction == ChangeLaneDirection.RIGHT)
                     {
-                        TransitionOnFinish = StateName.WALL_RUN_RIGHT;
+                        TransitionOnFinish = (int)Ben10PlayerStateEnum.WallRunRight;
                     } else
                     {
-                        TransitionOnFinish = StateName.WALL_RUN_LEFT;
+                        TransitionOnFinish = (int)Ben10PlayerStateEnum.WallRunLeft;
                     }
                 } else
                 {
@@ -44,29 +44,29 @@ namespace Eltanix
             {
                 switch (TransitionOnFinish)
                 {
-                    case StateName.WALL_RUN_LEFT:
+                    case (int)Ben10PlayerStateEnum.WallRunLeft:
                         ChangeLane(ChangeLaneDirection.LEFT);
                         break;
-                    case StateName.WALL_RUN_RIGHT:
+                    case (int)Ben10PlayerStateEnum.WallRunRight:
                         ChangeLane(ChangeLaneDirection.RIGHT);
                         break;
-                    case StateName.JUMP:
+                    case (int)Ben10PlayerStateEnum.Jump:
                         // EnemyDetector is used here without a null check, so this case relies on
                         // StartActions having found a detector.
                         if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.OBSTACLE))
                         {
-                            ChangeState(Ben10StateName.WALL_RUN_JUMP_ATTACK);
+                            ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                         } else
                         {
                             ChangeState(TransitionOnFinish);
                         }
                         break;
-                    case StateName.SUPER_JUMP:
+                    case (int)Ben10PlayerStateEnum.SuperJump:
                         // The super jump finish attacks an enemy in the FRONT zone, and is gated
                         // by the roll-attack setting rather than the jump one.
                         if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
                         {
-                            ChangeState(Ben10StateName.WALL_RUN_FRONT_ATTACK);
+                            ChangeState((int)Ben10PlayerStateEnum.FrontAttack);
                         } else
                         {
                             ChangeState(TransitionOnFinish);
@@ -78,7 +78,7 @@ namespace Eltanix
                 }
             } else
             {
-                ChangeState(StateName.RUN);
+                ChangeState((int)Ben10PlayerStateEnum.Run);
             }
         }
 
@@ -97,25 +97,25 @@ namespace Eltanix
                     {
                         if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.RIGHT_WALL))
                         {
-                            ChangeState(Ben10StateName.WALL_RUN_R_ATTACK);
+                            ChangeState((int)Ben10PlayerStateEnum.RightAttack);
                         } else
                         {
-                            ChangeState(StateName.WALL_RUN_RIGHT);
+                            ChangeState((int)Ben10PlayerStateEnum.WallRunRight);
                         }
                     } else
                     {
                         if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LEFT_WALL))
                         {
-                            ChangeState(Ben10StateName.WALL_RUN_L_ATTACK);
+                            ChangeState((int)Ben10PlayerStateEnum.LeftAttack);
                         } else
                         {
-                            ChangeState(StateName.WALL_RUN_LEFT);
+                            ChangeState((int)Ben10PlayerStateEnum.WallRunLeft);
                         }
                     }
                 }
             } else
             {
-                ChangeState(StateName.RUN);
+                ChangeState((int)Ben10PlayerStateEnum.Run);
             }
         }
 

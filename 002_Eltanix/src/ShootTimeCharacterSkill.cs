@@ -340,7 +340,7 @@ namespace Eltanix
 			// off.
 			if (PlayerController.ActiveStates.Count > 0)
 			{
-				PlayerController.ChangeState(CharacterState.Walking);
+				PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
 			}
 			
 			CurrentSkillMaterialColorAlpha = 0f;

@@ -46,7 +46,7 @@ namespace Eltanix {
                 }
             }
             
-            ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.PlayerController.ChangeState(Ben10CharacterState.CHARACTER_RUN);
+            ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
         }
 
         #endregion

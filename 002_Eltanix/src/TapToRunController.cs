@@ -89,7 +89,7 @@ public class TapToRunController : MonoBehaviour
 		{
 			if (PlayerController != null)
 			{
-				PlayerController.ChangeState((int)Ben10PlayerState.Run2);
+				PlayerController.ChangeState((int)Ben10PlayerStateEnum.LeaveRustbucket);
 			}
 
 			// Starts the level only for the Gameplay mode; its init-finished event then calls
@@ -129,7 +129,7 @@ public class TapToRunController : MonoBehaviour
 			
 			PlayerController.ShowInvulnerableEffect = true;
 			
-			PlayerController.ChangeState((int)Ben10PlayerState.Run);
+			PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
 
 			SpecialActions specialinitAction = Ben10GameManager.Instance.SpecialActionsManager.GetSpecialInitActionByLevel(
 				Ben10GameManager.Instance.CurrentGameplayGameMode.LevelIdToInit

@@ -256,7 +256,7 @@ namespace Eltanix
 				}
 				else
 				{
-					PlayerController.ChangeState(PlayerState.Special);
+					PlayerController.ChangeState((int)Ben10PlayerStateEnum.Shoot);
 				}
 			}
 		}

@@ -23,8 +23,8 @@ namespace Eltanix
 				
 				// Re-entering Walking only if walking is already the first active state refreshes
 				// it without interrupting other states.
-				if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates [0].Id == CharacterState.Walking.Id) {
-					PlayerController.ChangeState (CharacterState.Walking);
+				if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates [0].Id == (int)Ben10PlayerStateEnum.Run) {
+					PlayerController.ChangeState ((int)Ben10PlayerStateEnum.Run);
 				}
 				
 				SetMaterialInRageMode (true);
@@ -41,8 +41,8 @@ namespace Eltanix
 			} else if (PreviousValueDefined) {
 				PlayerController.Config.DefenseConfig.DestroyCollidedObject = false;
 				
-				if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates [0].Id == CharacterState.Walking.Id) {
-					PlayerController.ChangeState (CharacterState.Walking);
+				if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates [0].Id == (int)Ben10PlayerStateEnum.Run) {
+					PlayerController.ChangeState ((int)Ben10PlayerStateEnum.Run);
 				}
 				
 				SetMaterialInRageMode (false);

@@ -24,11 +24,11 @@ namespace Eltanix{
 			if(currentState.Id != 1){
 				// A state other than id 1 is not interrupted: the upgrade is queued to run when
 				// that state finishes.
-				Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ActiveStates[0].DefaultTransitionOnFinish = State.UPGRADE;
+				Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ActiveStates[0].DefaultTransitionOnFinish = (int)Ben10PlayerStateEnum.UpgradeTranformation;
 			}else{
 				// In state id 1 the upgrade starts at once instead of waiting for the state to
 				// end.
-				Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ActiveStates[0].ChangeState(State.UPGRADE, true);
+				Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ActiveStates[0].ChangeState((int)Ben10PlayerStateEnum.UpgradeTranformation, true);
 			}
 		}
 	}

@@ -12,7 +12,6 @@ namespace ElvaLia
 		Die = 3,
 		Damage = 4,
 		Thrown = 5,
-		Avoided = 6,
-		CATCH = 7
+		Avoided = 6
 	}
 }

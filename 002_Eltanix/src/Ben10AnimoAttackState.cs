@@ -102,7 +102,7 @@ namespace Eltanix
                     // forward and the tongue parts hide.
                     if (((Ben10AnimoBossController)BossController).TongleTargetTransform.position.z >= ((Ben10AnimoBossController)BossController).transform.position.z)
                     {
-                        ChangeState(StateType.BossAnimoAdvanceFaster);
+                        ChangeState((int)BossStateEnum.AdvanceFaster);
                         ((Ben10AnimoBossController)BossController).TongleBarrel.SetActive(false);
                         ((Ben10AnimoBossController)BossController).TongleGameObject.SetActive(false);
                         // Delay is reset to one second for a later attack by this instance.

@@ -29,7 +29,7 @@ namespace Eltanix
         public override void Init()
         {
             base.Init();
-            ChangeState(StateType.BossGoUp);
+            ChangeState((int)BossStateEnum.GoUp);
         }
 
         /// <summary>
@@ -40,19 +40,19 @@ namespace Eltanix
         {
            if (collisionReceiver.gameObject.GetComponent<BossStartShootModuleObject>() != null)
             {
-                ChangeState(StateType.BossAnimoShoot);
+                ChangeState((int)BossStateEnum.Shoot);
             }
            else if (collisionReceiver.gameObject.GetComponent<BossStopTriggerModuleObject>() != null)
             {
-                ChangeState(StateType.BossAnimoIdle);
+                ChangeState((int)BossStateEnum.Idle);
             }
            else if (collisionReceiver.gameObject.GetComponent<BossJumpTriggerModuleObject>() != null)
             {
-                ChangeState(StateType.BossAnimoJump);
+                ChangeState((int)BossStateEnum.Jump);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossDieTriggerModuleObject>() != null)
             {
-                ChangeState(StateType.BossDie);
+                ChangeState((int)BossStateEnum.Die);
             }
         }
 
@@ -61,7 +61,7 @@ namespace Eltanix
            // Pressing M forces the die state.
            if (UnityEngine.Input.GetKeyDown(KeyCode.M))
            {
-                ChangeState(StateType.BossDie);
+                ChangeState((int)BossStateEnum.Die);
            }
         }
 

@@ -25,11 +25,11 @@ namespace Eltanix
                 {
                     if (BossController.BossData.Lives > 0)
                     {
-                        ChangeState(StateType.BossAnimoAdvance);
+                        ChangeState((int)BossStateEnum.Advance);
                     }
                     else
                     {
-                        ChangeState(StateType.BossDeadlyAttack);
+                        ChangeState((int)BossStateEnum.DieAdvance);
                     }
                 }
             }

@@ -26,7 +26,7 @@ namespace Eltanix
 
                 if (IdleTime <= 0)
                 {
-                    ChangeState(StateType.BossAnimoAdvance);
+                    ChangeState((int)BossStateEnum.Advance);
                 }
             }
         }

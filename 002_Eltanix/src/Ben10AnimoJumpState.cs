@@ -33,7 +33,7 @@ namespace Eltanix
                 BossController.transform.position += new Vector3(0, 0, movement);
                 if (JumpTime <= 0)
                 {
-                    ChangeState(StateType.BossAnimoGoUpAfterJump);
+                    ChangeState((int)BossStateEnum.GoUp);
                 }
             }
         }

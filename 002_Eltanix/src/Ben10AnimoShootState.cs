@@ -37,7 +37,7 @@ namespace Eltanix
                 BossController.transform.position += new Vector3(0, 0, movement);
                 if (ShootingTime <=0)
                 {
-                    ChangeState(StateType.BossAnimoAdvance);
+                    ChangeState((int)BossStateEnum.Advance);
                 }
             }
         }

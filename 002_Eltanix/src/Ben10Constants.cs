@@ -164,7 +164,9 @@ namespace Eltanix
 		DieAdvance,
 		DieLanding,	
 		Jump,
-		AdvanceFaster
+		AdvanceFaster,
+		Stop,
+		Catch
 	}
 
 	public enum BossChangeLaneDirecction

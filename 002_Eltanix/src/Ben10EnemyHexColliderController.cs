@@ -13,7 +13,7 @@ namespace Eltanix
             // Hits register only while the boss is in GroundIdle.
             if(bossController != null && bossController.ActiveStates.Id == (int)BossStateEnum.GroundIdle)
             {
-                bossController.ChangeState((int)BossStateEnum.ReceiveShoot);
+                bossController.ChangeState((int)BossStateEnum.Hurt);
             }
         }
 

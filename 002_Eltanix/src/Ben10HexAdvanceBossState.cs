@@ -31,7 +31,7 @@ namespace Eltanix
                 // At the target z the boss switches to shooting on the ground.
                 if (BossController.transform.position.z >= Distance)
                 {
-                    ChangeState(StateType.BossHexShootGround);
+                    ChangeState((int)BossStateEnum.GroundShoot);
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace Eltanix
         public override void Init()
         {
             base.Init();
-            ChangeState(StateType.BossGoUp);
+            ChangeState((int)BossStateEnum.GoUp);
 
             ProjectileToShoot = new List<Ben10EnemyProjectile>();
 
@@ -56,15 +56,15 @@ namespace Eltanix
             
             if (collisionReceiver.gameObject.GetComponent<BossStartShootModuleObject>() != null)
             {
-                ChangeState(StateType.BossHexShootAir);
+                ChangeState((int)BossStateEnum.Shoot);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossStopTriggerModuleObject>() != null)
             {
-                ChangeState(StateType.BossHexIdle);
+                ChangeState((int)BossStateEnum.Idle);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossDieTriggerModuleObject>() != null)
             {
-                ChangeState(StateType.BossDie);
+                ChangeState((int)BossStateEnum.Die);
             }
 
         }

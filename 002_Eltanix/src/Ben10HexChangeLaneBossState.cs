@@ -45,14 +45,14 @@ namespace Eltanix
                     // frame's step, because the position is not snapped back here.
                     if (BossController.transform.position.x <= Destination)
                     {
-                        this.ChangeState((int)Ben10HexBossStates.Landing, true);
+                        this.ChangeState((int)BossStateEnum.Landing, true);
                     }
                 }
                 else
                 {
                     if (BossController.transform.position.x >= Destination)
                     {
-                        this.ChangeState((int)Ben10HexBossStates.Landing, true);
+                        this.ChangeState((int)BossStateEnum.Landing, true);
                     }
                 }
             }

@@ -49,16 +49,16 @@ namespace Eltanix
                 {
                     if (MustMove)
                     {
-                        this.ChangeState((int)Ben10HexBossStates.IdleShoot, true);
+                        this.ChangeState((int)BossStateEnum.IdleShoot, true);
                     }
                     else if (BossController != null && BossController.BossData.Lives <= 1)
                     {
                         BossController.BossData.ShootsOnGround = 0;
-                        this.ChangeState((int)Ben10HexBossStates.Landing, true);
+                        this.ChangeState((int)BossStateEnum.Landing, true);
                     }
                     else
                     {
-                        this.ChangeState((int)Ben10HexBossStates.GroundIdle, true);
+                        this.ChangeState((int)BossStateEnum.GroundIdle, true);
                     }
                 }
             }

@@ -26,7 +26,7 @@ namespace Eltanix
                 // after IdleTime runs out.
                 if (IdleTime <= 0f && BossController.BossData.ShootsOnGround>0)
                 {
-                    this.ChangeState((int)Ben10HexBossStates.ChargeShoot, true);
+                    this.ChangeState((int)BossStateEnum.GroundChargeShoot, true);
 
                 }
             }

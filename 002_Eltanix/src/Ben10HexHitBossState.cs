@@ -50,10 +50,10 @@ namespace Eltanix
                     // With no lives left the boss goes to HexDie. Otherwise it returns to Idle.
                     if (BossController.BossData.Lives > 0)
                     {
-                        this.ChangeState((int)Ben10HexBossStates.Idle, true);
+                        this.ChangeState((int)BossStateEnum.Idle, true);
                     }
                     else {
-                        this.ChangeState((int)Ben10HexBossStates.HexDie, true);
+                        this.ChangeState((int)BossStateEnum.Die, true);
                     }
                 }
             }

@@ -25,7 +25,7 @@ namespace Eltanix
                 {
                     // Switches to its own state id when the timer expires, so the countdown
                     // continues from whatever IdleTime has become.
-                    this.ChangeState((int)Ben10HexBossStates.Idle, true);
+                    this.ChangeState((int)BossStateEnum.Idle, true);
 
                 }
             }

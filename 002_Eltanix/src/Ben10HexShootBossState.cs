@@ -67,7 +67,7 @@ namespace Eltanix
                     if (ShootingTime <= 0f)
                     {
 
-                        this.ChangeState((int)Ben10HexBossStates.Shoot, true);
+                        this.ChangeState((int)BossStateEnum.Shoot, true);
                     }
                 }
                 else
@@ -76,7 +76,7 @@ namespace Eltanix
                     if (ShootingTime <= 0f)
                     {
 
-                        this.ChangeState((int)Ben10HexBossStates.Landing, true);
+                        this.ChangeState((int)BossStateEnum.Landing, true);
                     }
                 }
                 

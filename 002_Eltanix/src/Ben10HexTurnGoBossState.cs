@@ -30,7 +30,7 @@ namespace Eltanix
                 
                 if (BossController.transform.position.y >= (ActualHeight + Height))
                 {
-                    this.ChangeState((int)Ben10HexBossStates.Shoot, true);
+                    this.ChangeState((int)BossStateEnum.Shoot, true);
 
                 }
             }

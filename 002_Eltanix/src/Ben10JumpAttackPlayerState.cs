@@ -24,7 +24,7 @@ namespace Eltanix
 						ChangeState((int)Ben10PlayerStateEnum.UpHitAttack, true);
 						// Assumes the boss object has a Ben10BossEnemyController on itself or a
 						// parent.
-						collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState(BossEnemyController.DO_ATTACK_STATE);
+						collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)BossStateEnum.Attack);
 					}
 					else
 					{

@@ -118,7 +118,7 @@ namespace Eltanix
                 }
                 else if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.BOSS))
                 {
-                    ((Ben10BossEnemyController)(collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>())).ChangeState((int)Ben10BossEnemyController.BenBossEnemyState.USING_AXE_ATTACK);
+                    ((Ben10BossEnemyController)(collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>())).ChangeState((int)BossStateEnum.Attack);
                 }
                 else
                 {

@@ -29,7 +29,7 @@ namespace Eltanix
                         PlayerController.Data.AttackPosition = false;
                         ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
 
-                        (collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>()).ChangeState((int)Ben10BossEnemyController.BenBossEnemyState.USING_AXE_ATTACK);
+                        (collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>()).ChangeState((int)BossStateEnum.Attack);
                     }
                     else
                     {

@@ -299,7 +299,7 @@ namespace Eltanix
                     ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true);
                 }
                 // Puts the boss into its catch state after the player switches to a side attack.
-                collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)EnemyStatesEnum.CATCH);
+                collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)BossStateEnum.Catch);
             }
             else if (collisionData.HitInfo.gameObject.GetComponent<Ben10DestructibleBoxController>() != null) {
                 collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);

@@ -35,7 +35,7 @@ namespace Eltanix
         public override void Init()
         {
             base.Init();
-            ChangeState((int)Ben10BossStates.Advance);
+            ChangeState((int)BossStateEnum.Advance);
         }
 
         /// <summary>
@@ -46,23 +46,23 @@ namespace Eltanix
         {
             if (collisionReceiver.gameObject.GetComponent<BossStartShootModuleObject>() != null)
             {
-                ChangeState((int)Ben10BossStates.CloseToBoss);
+                ChangeState((int)BossStateEnum.Shoot);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossStopTriggerModuleObject>() != null)
             {
-                ChangeState((int)Ben10BossStates.Stop);
+                ChangeState((int)BossStateEnum.Stop);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossDieTriggerModuleObject>() != null)
             {
-                ChangeState((int)Ben10BossStates.Die);
+                ChangeState((int)BossStateEnum.Die);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossChangeLaneRightTriggerModuleObject>() != null)
             {
-                ChangeState((int)Ben10BossStates.RightLane);
+                ChangeState((int)BossStateEnum.ChangeLaneRight);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossChangeLaneLeftTriggerModuleObject>() != null)
             {
-                ChangeState((int)Ben10BossStates.LeftLane);
+                ChangeState((int)BossStateEnum.ChangeLaneLeft);
             }
         }
 

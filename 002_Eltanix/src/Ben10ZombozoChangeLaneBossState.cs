@@ -48,7 +48,7 @@ namespace Eltanix
                         // Snapping x removes the overshoot from the last frame's step, so lanes
                         // stay exactly 3 units apart.
                         BossController.transform.position = new Vector3(Destination, BossController.transform.position.y, BossController.transform.position.z);
-                        this.ChangeState((int)Ben10ZombozoBossStates.Advance, true);
+                        this.ChangeState((int)BossStateEnum.Advance, true);
                     }
                 }
                 else
@@ -57,7 +57,7 @@ namespace Eltanix
                     {
 
                         BossController.transform.position = new Vector3(Destination, BossController.transform.position.y, BossController.transform.position.z);
-                        this.ChangeState((int)Ben10ZombozoBossStates.Advance, true);
+                        this.ChangeState((int)BossStateEnum.Advance, true);
                     }
                 }
             }

@@ -37,11 +37,11 @@ namespace Eltanix
                     // With no lives left the boss goes to Die. Otherwise it returns to Advance.
                     if (BossController.BossData.Lives > 0)
                     {
-                        this.ChangeState((int)Ben10ZombozoBossStates.Advance, true);
+                        this.ChangeState((int)BossStateEnum.Advance, true);
                     }
                     else
                     {
-                        this.ChangeState((int)Ben10ZombozoBossStates.Die, true);
+                        this.ChangeState((int)BossStateEnum.Die, true);
                     }
                 }
             }

@@ -26,7 +26,7 @@ namespace Eltanix
                 IdleTime -= Time.deltaTime;
                 if (IdleTime <= 0f)
                 {
-                    this.ChangeState((int)Ben10ZombozoBossStates.Advance, true);
+                    this.ChangeState((int)BossStateEnum.Advance, true);
 
                 }
             }

@@ -61,7 +61,7 @@ namespace Eltanix
                 if (ShootingTime <= 0f)
                 {
 
-                    this.ChangeState((int)Ben10ZombozoBossStates.Advance, true);
+                    this.ChangeState((int)BossStateEnum.Advance, true);
                 }
             }
         }

@@ -13,7 +13,7 @@ namespace Eltanix
             Ben10BossEnemyController boss = UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>();
             if (boss != null)
             {
-                boss.ChangeState(BossEnemyState.StateType.BossAnimoGoUp);
+                boss.ChangeState((int)BossStateEnum.GoUp);
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Eltanix
             Ben10BossEnemyController boss = Object.FindObjectOfType<Ben10BossEnemyController>();
             if (boss != null)
             {
-                boss.ChangeState(BossEnemyState.StateType.BossDie);
+                boss.ChangeState((int)BossStateEnum.Die);
             }
         }
     }

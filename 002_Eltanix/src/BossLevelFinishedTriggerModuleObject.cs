@@ -19,7 +19,7 @@ namespace Eltanix {
                 Ben10BossEnemyController _Boss = (Ben10BossEnemyController)GameObject.FindObjectOfType<Ben10BossEnemyController>();
                 // IsBossDefeated also returns true when no boss exists, in which case this cast
                 // result is null.
-                _Boss.ChangeState(Ben10BossEnemyState.ANIMO_GONE);
+                _Boss.ChangeState((int)BossStateEnum.AdvanceFaster);
             }
             else
             {

@@ -14,11 +14,11 @@ namespace Eltanix
                 // Animo bosses get their shoot state; every other boss type gets the Hex air shot.
                 if (boss is Ben10AnimoBossController)
                 {
-                    boss.ChangeState(BossEnemyState.StateType.BossAnimoShoot);
+                    boss.ChangeState((int)BossStateEnum.Shoot);
                 }
                 else
                 {
-                    boss.ChangeState(BossEnemyState.StateType.BossHexShootAir);
+                    boss.ChangeState((int)BossStateEnum.Shoot);
                 }
             }
         }

@@ -13,11 +13,11 @@ namespace Eltanix
                 // Animo bosses idle in their own state; any other boss uses the Hex idle state.
                 if (boss is Ben10AnimoBossController)
                 {
-                    boss.ChangeState(BossEnemyState.StateType.BossAnimoIdle);
+                    boss.ChangeState((int)BossStateEnum.Idle);
                 }
                 else
                 {
-                    boss.ChangeState(BossEnemyState.StateType.BossHexIdle);
+                    boss.ChangeState((int)BossStateEnum.Idle);
                 }
             }
         }

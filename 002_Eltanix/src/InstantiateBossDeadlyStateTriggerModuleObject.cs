@@ -42,7 +42,7 @@ namespace Eltanix
 
                         BossGO.transform.position = new Vector3(BossGO.transform.position.x, BossGO.transform.position.y + 15, Z - 25);
                         
-                        BossGO.ChangeState(BossEnemyState.StateType.BossDeadlyAttack);
+                        BossGO.ChangeState((int)BossStateEnum.DieAdvance);
                     }
                     else
                     {
@@ -56,7 +56,7 @@ namespace Eltanix
 
                     boss.transform.position = new Vector3(boss.transform.position.x, boss.transform.position.y + 15, Z - 25);
 
-                    bossPrefab.ChangeState(BossEnemyState.StateType.BossDeadlyAttack);
+                    bossPrefab.ChangeState((int)BossStateEnum.DieAdvance);
                 }
             }
         }

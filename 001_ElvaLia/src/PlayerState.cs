@@ -285,7 +285,7 @@ namespace ElvaLia {
 		}
 
 		protected virtual bool CanAttackFromAbove(CollisionData collisionData) {
-			return (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ObjectType.ENEMY && IsDownMoving(collisionData.HitInfo.normal));
+			return (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.ENEMY && IsDownMoving(collisionData.HitInfo.normal));
 		}
 
 		#region Dependencies

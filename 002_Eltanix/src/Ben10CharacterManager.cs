@@ -184,7 +184,7 @@ namespace Eltanix
 				ItemData item = Singleton<ItemsManager>.Instance.GetItem(characterInventory[0]);
 				if(item!=null)
 				{
-					if(item.Type == (int)ItemTypes.Defense)
+					if(item.Type == (int)ItemType.Defense)
 					{
 						// Undoes a defense item's bonus by adding its negated quantity; attack
 						// items are not reverted here.

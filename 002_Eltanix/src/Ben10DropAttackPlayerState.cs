@@ -17,7 +17,7 @@ namespace Eltanix
         {
             // Only DANGER objects start the attack path; blocks, boxes and obstacles use the base
             // drop handling.
-            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.DANGER)
+            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.DANGER)
             {
                 // Without AvoidAttack every danger hit is an attack; with it, only a box that can
                 // be broken by Ben is attacked, and everything else is avoided.

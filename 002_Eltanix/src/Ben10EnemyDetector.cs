@@ -122,7 +122,7 @@ namespace Eltanix
             // Filtered obstacles stay out of the list unless the current character is "Upgrade"
             // with its special skill running.
             bool notTransformableObstacle = !Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.CurrentCharacter.Id.Equals("Upgrade") 
-                || (Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.CurrentCharacter.SpecialSkill.CurrentState != CharacterSkillState.RUNNING);
+                || (Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.CurrentCharacter.SpecialSkill.CurrentState != CharacterSkillState.Active);
             if (notTransformableObstacle)
             {
                 foreach (T ts in enemyList)

@@ -97,7 +97,7 @@ namespace Eltanix
                 ComboController = GameObjectUtils.GetComponentInHierarchy<Ben10ComboController>(gameObject);
 				if (TransformationManager != null)
 				{
-					TransformationManager.Init();
+					TransformationManager.Init(false);
                     
 				}
 				else

@@ -668,7 +668,7 @@ namespace Eltanix
             if (equippedItemId != null && equippedItemId.Count > 0)
             {
                 ItemData currentEquippedItem = Ben10GameManager.Instance.ItemsManager.GetItem(equippedItemId[0]);
-                if (currentEquippedItem.Type == ItemType.ExtraLives)
+                if (currentEquippedItem.Type == (int)ItemType.ExtraLives)
                 {
                     playerItemLives = currentEquippedItem.Quantity;
                 }

@@ -165,7 +165,7 @@ namespace Eltanix
 				{
 					// With "||" this test holds for every object type, so any ModuleObject hit
 					// inside the ray length counts as ground.
-					if(objHitP.Config.ObjectType != ActionModuleObjectType.Trigger || objHitP.Config.ObjectType != ActionModuleObjectType.Hurt)
+					if(objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER || objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
 					{
 						res = false;
 					}

@@ -359,7 +359,7 @@ namespace Eltanix
                 {
                     // The type test is always true, so this is decided only by the nearest hit
                     // being a HoleTriggerModuleObject.
-                    if (objHitP.Config.ObjectType != ActionModuleObjectType.Trigger || objHitP.Config.ObjectType != ActionModuleObjectType.Hurt)
+                    if (objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER || objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
                     {
                         if (objHitP is HoleTriggerModuleObject)
                         {
@@ -398,7 +398,7 @@ namespace Eltanix
 
                 if (null != objHitP && pointHit != Vector3.zero && null != objHitP.CollisionConfig)
                 {
-                    if (objHitP.Config.ObjectType != ActionModuleObjectType.Trigger || objHitP.Config.ObjectType != ActionModuleObjectType.Hurt)
+                    if (objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER || objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
                     {
                         res = false;
                     }

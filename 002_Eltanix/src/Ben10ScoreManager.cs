@@ -46,7 +46,7 @@ namespace Eltanix
         {
             base.AddCollectedObject(collectedObject);
 
-            if (collectedObject != null && collectedObject.CollectibleType == CollectibleType.Chest)
+            if (collectedObject != null && collectedObject.CollectibleType == (int)Ben10CollectibleType.Chest)
             {
                 GameChest gameChest = collectedObject.GetComponent<GameChest>();
                 if (gameChest != null)

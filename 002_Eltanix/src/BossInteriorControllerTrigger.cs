@@ -11,7 +11,7 @@ namespace Eltanix
         public override void LaunchTrigger()
         {
             // The boss is cached in a field so the delayed DisableMesh can reach it.
-            boss = Object.FindObjectOfType<Ben10BigBotBossController>();
+            boss = UnityEngine.Object.FindObjectOfType<Ben10BigBotBossController>();
             if (boss != null)
             {
                 boss.DoorCollider.enabled = false;

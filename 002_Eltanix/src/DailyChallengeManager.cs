@@ -636,7 +636,7 @@ namespace Eltanix
         {    
             if (collectible != null)
             {
-                if (collectible.CollectibleType == (int)CollectibleType.Classic)
+                if (collectible.CollectibleType == (int)Ben10CollectibleType.Challenge)
                 {
                     CompleteChallenge();
                 }

@@ -129,7 +129,7 @@ namespace Eltanix
 				
 				// A hit exactly at the origin is treated as no hit.
 				if(closestPlatform!=null && raycastHitPosition!=Vector3.zero && closestPlatform.CollisionConfig!=null && 
-				   closestPlatform.Config.ObjectType == ObjectType.Platform && 
+				   closestPlatform.Config.ObjectType == ModuleObjectConfig.PLATFORM && 
 				   Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.Run)
 				{
 					Vector3 generationPosition = new Vector3(raycastHitPosition.x, raycastHitPosition.y, raycastHitPosition.z);

@@ -181,7 +181,7 @@ namespace Eltanix
 			
 			// Glow only while the skill is running, in its waiting-time state, and glowing is
 			// enabled.
-			if (IsActive && !IsReady && (CurrentState == CharacterSkillState.WaitingTime) && GlowRageMaterial)
+			if (IsActive && !IsReady && (CurrentState == CharacterSkillState.Active) && GlowRageMaterial)
 			{
 				GlowRageMaterialActions(deltaTime);
 			}

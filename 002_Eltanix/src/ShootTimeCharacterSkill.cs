@@ -130,7 +130,7 @@ namespace Eltanix
 		{
 			base.StartState (state);
 
-			if (state == CharacterSkillState.Freezing)
+			if (state == CharacterSkillState.Cooldown)
 			{
 				//deactivate skill changes
 				SetSkillActive(false);
@@ -149,7 +149,7 @@ namespace Eltanix
 			// ready and in the Using state.
 			ShootActions();
 
-			if (CurrentState == CharacterSkillState.Using &&
+			if (CurrentState == CharacterSkillState.Active &&
 				GlowSkillMaterial)
 			{
 				GlowSkillMaterialActions(deltaTime);
@@ -232,7 +232,7 @@ namespace Eltanix
 		{
 			if (IsActive && 
 				!IsReady && 
-				CurrentState == CharacterSkillState.Using && 
+				CurrentState == CharacterSkillState.Active && 
 				EnemyDetector != null)
 			{
 				// Each update only enemies not yet in Targets start a new shooting coroutine, so

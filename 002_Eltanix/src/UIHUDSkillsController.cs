@@ -136,7 +136,7 @@ namespace Eltanix
 							// fillAmount clamps.
 							CurrentRechargeTime = 1.0f - Skill.GetSkillTimePassed();
 							break;
-						case CharacterSkillState.FreezeTime:
+						case CharacterSkillState.Cooldown:
 							// During freeze time the bar refills with elapsed freeze time.
 							CurrentRechargeTime = Skill.GetFreezeTimePassed();
 							break;

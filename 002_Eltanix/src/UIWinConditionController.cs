@@ -389,11 +389,11 @@ namespace Eltanix
                 {
                     // Only the two defeat goal types get an icon; any other type keeps the image
                     // as set in the scene.
-                    case (int)Ben10WinConditionType.DefeatEnemiesOfMap:
+                    case (int)Ben10WinConditionType.KillEnemies:
                         CheckSpriteForAdventure();
                         break;
 
-                    case (int)Ben10WinConditionType.DefeatEnemiesOnLevel:
+                    case (int)Ben10WinConditionType.KillEnemiesByType:
                         CheckSpriteForEnemyType();
                         break;
                 }

@@ -70,8 +70,8 @@ namespace Eltanix
 				if (Physics.Raycast (transform.position, Vector3.down, out hit, 1)) {
 					ModuleObject module = hit.collider.gameObject.GetComponentInParent <ModuleObject> ();
 					if (module != null &&
-						(module.Config.ObjectType == ObjectType.Platform ||
-						 module.Config.ObjectType == ObjectType.Ground)) {
+						(module.Config.ObjectType == ModuleObjectConfig.PLATFORM ||
+						 module.Config.ObjectType == ModuleObjectConfig.FLOOR)) {
 						//dont fall if platform
 						MoveDirection.y = 0;
 					} else {

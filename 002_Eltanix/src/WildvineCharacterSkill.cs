@@ -81,13 +81,13 @@ namespace Eltanix
 			if (!Paused && 
 			    IsActive && 
 			    !IsReady) {
-				if (CurrentState == CharacterSkillState.Using &&
+				if (CurrentState == CharacterSkillState.Active &&
 					GlowRageMaterial) {
 					GlowRageMaterialActions (deltaTime);
 				}
 			
 				switch (CurrentState) {
-				case CharacterSkillState.Freezing:
+				case CharacterSkillState.Cooldown:
 					//set ready if freezing time has finished
 					CurrentFreezeTime += deltaTime;
 					if (CurrentFreezeTime >= FreezeTime) {
@@ -96,7 +96,7 @@ namespace Eltanix
 						SetReady (true);
 					}
 					break;
-				case CharacterSkillState.Using:
+				case CharacterSkillState.Active:
 					//look for enemies
 					CheckForEnemies ();
 					
@@ -107,7 +107,7 @@ namespace Eltanix
 						CurrentSkillTime = SkillTime;
 						
 						//set ready to use, change active state to Freezing
-						ChangeState (CharacterSkillState.Freezing);
+						ChangeState (CharacterSkillState.Cooldown);
 					}
 					break;
 				}
@@ -160,7 +160,7 @@ namespace Eltanix
 		protected override void StartState (CharacterSkillState state)
 		{
 			//finish rage skill parameters
-			if (state == CharacterSkillState.Freezing) {
+			if (state == CharacterSkillState.Cooldown) {
 				SetRageActive (false);
 			}
 

@@ -63,7 +63,7 @@ namespace Eltanix
         {
             // CurrentState must be Action as well, so no target is chosen during other skill
             // states even if the timer has elapsed.
-            if (this.IsActive && !this.IsReady && this.CurrentState == CharacterSkillState.Action && this.EnemyDetector != null)
+            if (this.IsActive && !this.IsReady && this.CurrentState == CharacterSkillState.Active && this.EnemyDetector != null)
             {
                 // The search box is centred on the player position plus HitRangeRectCenter, so a
                 // zero centre puts the box on the player.

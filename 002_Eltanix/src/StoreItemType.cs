@@ -1,11 +1,18 @@
 namespace Eltanix
 {
 	/// <summary>
-	/// Kinds of the store items (StoreItemData.Type, the store category). 0 is the in-app category
-	/// and 6 the collectible items a chest may swap; the daily challenge prizes come after them.
+	/// Kinds of the store items (StoreItemData.Type), also the store categories. InApp (0) is the
+	/// real-money category (UIStoreCategoryController.IsInAppCategory) and CollectibleItem (6) the
+	/// kind a chest may swap (ChestManager); SecretChest items are the daily challenge prizes.
 	/// </summary>
 	public enum StoreItemType
 	{
-		SecretChest = 7
+		InApp = 0,
+		Coins = 1,
+		HardCoins = 2,
+		Lives = 3,
+		Booster = 4,
+		SecretChest = 5,
+		CollectibleItem = 6
 	}
 }

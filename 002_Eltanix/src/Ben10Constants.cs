@@ -113,6 +113,14 @@ namespace Eltanix
 		SlideRight,
 		VerticalJumpLeft,
 		VerticalJumpRight,
+		Respawn,
+		FourArms_Rage,
+		Cannonbolt_FireRush,
+		AlienKamenHit,
+		AlienXDownHurt,
+		AlienXDownRecover,
+		AlienXStart,
+		CurrentHurt,
 	}
 
 	public enum BossHitButtonState
@@ -156,7 +164,9 @@ namespace Eltanix
 		DieAdvance,
 		DieLanding,	
 		Jump,
-		AdvanceFaster
+		AdvanceFaster,
+		Stop,
+		Catch
 	}
 
 	public enum BossChangeLaneDirecction

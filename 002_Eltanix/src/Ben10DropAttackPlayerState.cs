@@ -17,7 +17,7 @@ namespace Eltanix
         {
             // Only DANGER objects start the attack path; blocks, boxes and obstacles use the base
             // drop handling.
-            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.DANGER)
+            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.DANGER)
             {
                 // Without AvoidAttack every danger hit is an attack; with it, only a box that can
                 // be broken by Ben is attacked, and everything else is avoided.
@@ -25,7 +25,7 @@ namespace Eltanix
                 {
                     AttackAffectedEnemies(collisionData);
                     Ben10AttackEnemyPlayerState.TargetEnemy = collisionData.ModuleObject.GetComponent<EnemyController>();
-                    ChangeState(PlayerStatesType.AttackAvoidSetLane);
+                    ChangeState((int)Ben10PlayerStateEnum.DropHitAttack);
                 }
                 else
                 {
@@ -36,7 +36,7 @@ namespace Eltanix
                         collisionData.HitInfo.gameObject.GetComponent<EnemyController>().NotifyAvoided();
                     }
 
-                    ChangeState(PlayerStatesType.FallAfterAvoid);
+                    ChangeState((int)Ben10PlayerStateEnum.FallAfterAvoid);
                 }
             }
             else

@@ -232,15 +232,15 @@ namespace Start
 		/// </summary>
 		public static string State()
 		{
-			Ben10GameManager gameManager = UnityEngine.Object.FindObjectOfType<Ben10GameManager>();
+			Ben10GameManager gameManager = Find<Ben10GameManager>();
 			GameMode mode = gameManager != null ? gameManager.CurrentGameMode : null;
 			string level = SceneManager.GetActiveScene().buildIndex == (int)SceneEnum.Gameplay && gameManager != null ? gameManager.GetCurrentLevelId() : null;
 
-			PlayerController player = UnityEngine.Object.FindObjectOfType<PlayerController>();
+			PlayerController player = Find<PlayerController>();
 			PlayerState playerState = player != null && player.ActiveStates.Count > 0 ? player.ActiveStates[0] : null;
 
-			ScoreManager score = UnityEngine.Object.FindObjectOfType<ScoreManager>();
-			PlayerManager playerManager = UnityEngine.Object.FindObjectOfType<PlayerManager>();
+			ScoreManager score = Find<ScoreManager>();
+			Ben10PlayerManager playerManager = Find<Ben10PlayerManager>();
 			PlayerData profile = playerManager != null ? playerManager.Player : null;
 
 			return string.Format(CultureInfo.InvariantCulture,
@@ -254,6 +254,15 @@ namespace Start
 				score != null ? score.Score.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-");
+		}
+
+		/// <summary>
+		/// The enabled component of the class in the scene (a manager replaced by its game
+		/// subclass stays on the object, disabled).
+		/// </summary>
+		static T Find<T>() where T : Behaviour
+		{
+			return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(b => b.isActiveAndEnabled);
 		}
 		#endregion
 	}

@@ -227,8 +227,9 @@ namespace Start
 
 		#region State
 		/// <summary>
-		/// One line: scene, game mode, level, player state, lane, coins and score of the run, the
-		/// profile's lives and coins. A part not in the scene shows as "-".
+		/// One line: scene, game mode, level, player state, lane, the run's coins, score and lives
+		/// (the hits the player can still take), the profile's lives and coins. A part not in the
+		/// scene shows as "-".
 		/// </summary>
 		public static string State()
 		{
@@ -244,7 +245,7 @@ namespace Start
 			PlayerData profile = playerManager != null ? playerManager.Player : null;
 
 			return string.Format(CultureInfo.InvariantCulture,
-				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_coins={8}",
+				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_lives={8} profile_coins={9}",
 				SceneManager.GetActiveScene().buildIndex,
 				mode != null ? ((Ben10GameModeType)mode.GameModeType).ToString() : "-",
 				string.IsNullOrEmpty(level) ? "-" : level,
@@ -252,6 +253,7 @@ namespace Start
 				player != null ? player.Data.ActualLane.ToString() : "-",
 				score != null ? score.Coins.ToString(CultureInfo.InvariantCulture) : "-",
 				score != null ? score.Score.ToString(CultureInfo.InvariantCulture) : "-",
+				player != null ? player.Data.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-");
 		}

@@ -46,6 +46,8 @@ namespace Eltanix
 		Menu,
 		Gameplay,
 		GameplayInfinite,
-		Story
+		Story,
+		Invalid = 0,
+		Loading = Menu
 	}
 }

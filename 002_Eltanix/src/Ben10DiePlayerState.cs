@@ -32,11 +32,11 @@ namespace Eltanix
 			// the dead one.
 			if (playerLives > 0)
 			{
-				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10GameManager.Ben10PopUps.OUT_OF_TIME, false);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.ContinueGame, false);
 			}
 			else
 			{
-				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10GameManager.Ben10PopUps.DEAD, false);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelLost, false);
 			}
 
 			// Raised only after the popup is shown, so listeners see it already open.

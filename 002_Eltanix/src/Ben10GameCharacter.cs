@@ -108,7 +108,7 @@ namespace Eltanix
 			bool result = playerController!=null 
 				&& (!playerController.OnlyEnglishVO 
 				    || LanguageManager.CurrentLanguage == Language.En 
-				    || (LanguageManager.CurrentLanguage == Language.System
+				    || (LanguageManager.CurrentLanguage == Language.Default
 				        && LanguageManager.GetSystemLanguageIsoCode().Equals("en")));
 			return result;
 		}

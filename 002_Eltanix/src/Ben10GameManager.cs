@@ -167,14 +167,14 @@ namespace Eltanix
 
 			// The pop-up is skipped when the player is dead, the level is finished or the game is
 			// already paused. This keeps it from covering the death or win screens.
-			if (pause && CurrentGameMode != null && CurrentGameMode.GameModeType == GameMode.MODE_GAMEPLAY
+			if (pause && CurrentGameMode != null && CurrentGameMode.GameModeType == (int)Ben10GameModeType.Gameplay
 			    && !IsPaused && Instance.Ben10PlayerManager.Ben10PlayerController != null
 			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates != null
 			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates.Count > 0
 			    && Instance.Ben10PlayerManager.Ben10PlayerController.ActiveStates [0].Id != PlayerState.DIED
 			    && !Ben10PlayerManager.Instance.IsDied () && !IsGameFinished && PopUpManager != null) {
 
-				PopUpManager.Show (PopUp.POP_UP_PAUSE, false);
+				PopUpManager.Show ((int)Ben10PopUpManager.PopUpType.Pause, false);
 			}
 				
 			base.OnApplicationPause (pause);
@@ -196,8 +196,8 @@ namespace Eltanix
 		{
 			bool result = false;
 
-			bool appPlaying = (Instance.CurrentGameMode.GameModeType != GameMode.MODE_START 
-			              && Instance.CurrentGameMode.GameModeType != GameMode.MODE_BOOT);
+			bool appPlaying = (Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Invalid 
+			              && Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Splash);
 			if (appPlaying) {
 				result = (Instance.PopUpManager != null && Instance.PopUpManager.IsInitialized
 				         && Instance.PopUpManager.GetPreviousPopUp () != null);
@@ -231,12 +231,12 @@ namespace Eltanix
 
 		protected virtual void BindEvents ()
 		{			
-			PopUpManager.OnPopUpDismissed += HandleOnPopUpDismissed;
+			ElvaLia.PopUpManager.OnPopUpDismissed += HandleOnPopUpDismissed;
 		}
 		
 		protected virtual void UnBindEvents ()
 		{
-			PopUpManager.OnPopUpDismissed -= HandleOnPopUpDismissed;
+			ElvaLia.PopUpManager.OnPopUpDismissed -= HandleOnPopUpDismissed;
 		}
 
 		/// <summary>
@@ -274,11 +274,11 @@ namespace Eltanix
 		{
 			SetGameModeInitialData(initialData);
 
-			if(gameModeType == GameMode.MODE_GAMEPLAY)
+			if(gameModeType == (int)Ben10GameModeType.Gameplay)
 			{
 				ChangeGameMode(CurrentGameplayGameMode);
 			}
-			else if(gameModeType == GameMode.MODE_MENU)
+			else if(gameModeType == (int)Ben10GameModeType.Menu)
 			{
 				ChangeGameMode(CurrentMenuGameMode);
 			}
@@ -329,26 +329,26 @@ namespace Eltanix
 		public void RestartGame()
 		{
 			// Defaut parameters
-			RestartGameWithParameters(Ben10MenuGameMode.SECTION_PARK, PopUp.POP_UP_NONE);
+			RestartGameWithParameters((int)MenuSection.None, (int)Ben10PopUpManager.PopUpType.None);
 		}
 		
 		public void RestartLevel()
 		{
 			// Defaut parameters
-			RestartLevelWithParameters(Ben10MenuGameMode.SECTION_PARK, PopUp.POP_UP_NONE, GetCurrentLevelId());
+			RestartLevelWithParameters((int)MenuSection.None, (int)Ben10PopUpManager.PopUpType.None, GetCurrentLevelId());
 		}
 
-		public void RestartGameWithParameters(int sectionToOpen = Ben10MenuGameMode.SECTION_PARK, int popUpToOpen = PopUp.POP_UP_NONE)
+		public void RestartGameWithParameters(int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.None)
 		{
 			// Defaut parameters
-			LoadingManager.ReloadScene(Ben10LoadingManager.SCENE_INDEX_MENU, sectionToOpen, popUpToOpen);
+			LoadingManager.ReloadScene((int)Ben10GameModeType.Menu, sectionToOpen, popUpToOpen);
 		}
 
-		public void RestartLevelWithParameters(int sectionToOpen = Ben10MenuGameMode.SECTION_PARK, int popUpToOpen = PopUp.POP_UP_NONE, 
+		public void RestartLevelWithParameters(int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.None, 
 		                                       string levelIdToInit = null)
 		{
 			// Defaut parameters
-			LoadingManager.ReloadScene(Ben10LoadingManager.SCENE_INDEX_GAMEPLAY, sectionToOpen, popUpToOpen, levelIdToInit);
+			LoadingManager.ReloadScene((int)Ben10GameModeType.Gameplay, sectionToOpen, popUpToOpen, levelIdToInit);
 		}
 
 		/// <summary>
@@ -370,7 +370,7 @@ namespace Eltanix
 			Instance.Ben10PlayerManager.AddCoins(bilCoins);
 
 			// Show win popUp
-			Instance.PopUpManager.Show(PopUp.POP_UP_WIN, true);
+			Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelComplete, true);
 		}
 
 		public void SetGameModeInitialData(GameModeInitialData data)
@@ -389,23 +389,23 @@ namespace Eltanix
 				if(gameMode.Equals(CurrentMenuGameMode))
 				{
 					int sectionToOpen = GameModeInitialData.SectionToOpen;
-					if(sectionToOpen != Ben10SceneController.SECTION_NONE && 
+					if(sectionToOpen != (int)MenuSection.None && 
 					   CurrentMenuGameMode.UIHUDMainMenu != null && CurrentMenuGameMode.UIHUDMainMenu is UIHUDMenu)
 					{
 						// The store section opens only when the menu controller is not showing
 						// yet. Every other section is opened whatever the menu state.
-						if(!((UIHUDMenu)CurrentMenuGameMode.UIHUDMainMenu).MenuController.IsShowed && sectionToOpen == Ben10SceneController.SECTION_STORE)
+						if(!((UIHUDMenu)CurrentMenuGameMode.UIHUDMainMenu).MenuController.IsShowed && sectionToOpen == (int)MenuSection.Store)
 						{
 							((UIHUDMenu)CurrentMenuGameMode.UIHUDMainMenu).MenuController.OpenSectionStore();
 						}
-						else if(sectionToOpen != Ben10SceneController.SECTION_STORE)
+						else if(sectionToOpen != (int)MenuSection.Store)
 						{
 							((UIHUDMenu)CurrentMenuGameMode.UIHUDMainMenu).MenuController.OpenSection((MenuSection)sectionToOpen);
 						}
 					}
 	
 					int popUpToOpen = GameModeInitialData.PopUpToOpen;			
-					if(popUpToOpen !=  PopUp.POP_UP_NONE)
+					if(popUpToOpen !=  (int)Ben10PopUpManager.PopUpType.None)
 					{
 						Instance.PopUpManager.Show(popUpToOpen);			
 					}
@@ -489,20 +489,20 @@ namespace Eltanix
 		public void GoToExperienceScreen()
 		{
 			// Show the start pop up
-			Instance.PopUpManager.Show(PopUp.POP_UP_EXPERIENCE_RECEIVED, true);		
+			Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.ExperienceReceived, true);		
 		}
 
 		public void GoToDailyChallenge()
 		{
 			// Show the start pop up
-			Instance.PopUpManager.Show(PopUp.POP_UP_DAILYCHALLENGE, true);		
+			Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.DailyChallenge, true);		
 		}
 
 
 		public void GoToChestRewardScreen()
 		{
 			// Show the start pop up
-			Instance.PopUpManager.Show(PopUp.POP_UP_CHEST_REWARD, true);		
+			Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.RewardScreen, true);		
 		}
 
 		/// <summary>
@@ -528,7 +528,7 @@ namespace Eltanix
 		public void QuitLevelAndGoToMap()
 		{
 			// Restart game with default parameters
-			RestartGameWithParameters(Ben10MenuGameMode.SECTION_MAP, PopUp.POP_UP_NONE);
+			RestartGameWithParameters((int)MenuSection.Map, (int)Ben10PopUpManager.PopUpType.None);
 		}
 
 		public void GoToNextLevel()
@@ -538,7 +538,7 @@ namespace Eltanix
 
 		public void GoToLevel(string levelId)
 		{
-			RestartLevelWithParameters(Ben10MenuGameMode.SECTION_PARK, PopUp.POP_UP_NONE, levelId);
+			RestartLevelWithParameters((int)MenuSection.None, (int)Ben10PopUpManager.PopUpType.None, levelId);
 		}
 
 		public void GoToNextLevelDetails()
@@ -547,7 +547,7 @@ namespace Eltanix
 			{
 				string nextLevel = Ben10LevelManager.GetNextLevelIdTo(CurrentGameplayGameMode.LevelIdToInit);
                 Instance.SetCurrentLevel(nextLevel);
-				Instance.PopUpManager.Show(PopUp.POP_UP_LEVEL_DETAILS, true);
+				Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelInfo, true);
 			}
 		}
 
@@ -1050,7 +1050,7 @@ namespace Eltanix
 		public bool IsGameplayGameMode()
 		{
 			return Instance.CurrentGameMode != null 
-				&& Instance.CurrentGameMode.GameModeType == GameMode.MODE_GAMEPLAY;
+				&& Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.Gameplay;
 		}
 
 		/// <summary>

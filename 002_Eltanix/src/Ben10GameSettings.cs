@@ -84,9 +84,9 @@ namespace Eltanix
 
 				// Serializar general settings
 				jsonInputText += JsonUtils.SerializeBoolParam (TAG_CHILD_MODE, settings.ChildMode);
-				jsonInputText += JsonUtils.SerializeBoolParam (TAG_MUSIC_ENABLED, settings.MusicEnabled);
-				jsonInputText += JsonUtils.SerializeBoolParam (TAG_NOTIFICATIONS_ENABLED, settings.NotificationsEnabled);
-				jsonInputText += JsonUtils.SerializeBoolParam (TAG_SOUND_ENABLED, settings.SoundEnabled);
+				jsonInputText += JsonUtils.SerializeBoolParam (TAG_MUSIC, settings.MusicEnabled);
+				jsonInputText += JsonUtils.SerializeBoolParam (TAG_NOTIFICATIONS, settings.NotificationsEnabled);
+				jsonInputText += JsonUtils.SerializeBoolParam (TAG_SOUND, settings.SoundEnabled);
 
 				// Serialize own variables
 				jsonInputText += JsonUtils.SerializeBoolParam (TAG_ORIGINAL_VERSION, settings.OriginalVersion);

@@ -124,7 +124,7 @@ namespace Eltanix
         /// Reloads the current scene by forcing the switch; an Invalid mode keeps the running game
         /// mode, if one exists.
         /// </summary>
-        public void ReloadScene(int gameModeToStart = 0, int sectionToOpen = (int)Ben10PopUpManager.PopUpSection.Main, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
+        public void ReloadScene(int gameModeToStart = 0, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
         {
             if (CurrentScene < 0)
                 CurrentScene = SceneManager.GetActiveScene().buildIndex;           
@@ -135,7 +135,7 @@ namespace Eltanix
             SwitchScene(CurrentScene, forceLoad: true, gameModeToStart: gameModeToStart, sectionToOpen: sectionToOpen, popUpToOpen: popUpToOpen, levelToInit: levelToInit);
         }
 
-        public void SwitchScene(int nextScene, bool forceLoad = false, int gameModeToStart = 0, int sectionToOpen = (int)Ben10PopUpManager.PopUpSection.Main, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
+        public void SwitchScene(int nextScene, bool forceLoad = false, int gameModeToStart = 0, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
         {
             // A switch to the scene already shown is ignored unless forceLoad is set.
             if (CurrentScene != nextScene || forceLoad)
@@ -224,7 +224,7 @@ namespace Eltanix
                 ResourceUnloadTask = null;
                 // With a mode requested the state stays Unload; HandleOnGameModeStarted moves it
                 // on to Postload once that mode reports started.
-                if(GameModeToStart != (int)ElvaLia.GameModeType.Invalid)
+                if(GameModeToStart != (int)Ben10GameModeType.Invalid)
                 {
                     // Gameplay goes through TapToRun and, unlike other modes, is not guarded
                     // against repeat calls on later ticks.
@@ -260,7 +260,7 @@ namespace Eltanix
         private void UpdateScenePostload()
         {
             SceneState = SceneStateEnum.Ready;
-            GameModeToStart = (int)ElvaLia.GameModeType.Invalid;
+            GameModeToStart = (int)Ben10GameModeType.Invalid;
             CurrentScene = NextScene;
 
             RaiseOnSceneLoaded();
@@ -313,7 +313,7 @@ namespace Eltanix
         /// </summary>
         protected virtual void HandleOnGameModeStarted(GameMode gameMode)
         {
-            if(gameMode != null && GameModeToStart != (int)GameModeType.Invalid && gameMode.GameModeType == GameModeToStart)
+            if(gameMode != null && GameModeToStart != (int)Ben10GameModeType.Invalid && gameMode.GameModeType == GameModeToStart)
             {
                 if(this.SceneState == SceneStateEnum.Unload)
                 {

@@ -308,7 +308,7 @@ namespace Eltanix
 				Ben10GameManager.Instance.Ben10StoreManager.SetActualStoreItemData( restoreLivesItem );
 				
 				//Show popup
-				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUp.BUY_CHARACTER_IN_GAME, false);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, false);
 
 				if (OnLivesRestored != null)
 				{

@@ -51,7 +51,7 @@ namespace Eltanix
             else
             {
                 //Load First Story
-                Ben10StoryGameMode.ShowStoryScene(FIRST_STORY_ID, gameModePlay: Ben10GameModeType.Gameplay, levelToInit: FIRST_LEVEL_ID);
+                Ben10StoryGameMode.ShowStoryScene(FIRST_STORY_ID, modeTostart: Ben10GameModeType.Gameplay, levelIdToStart: FIRST_LEVEL_ID);
             }
         }
 
@@ -61,7 +61,7 @@ namespace Eltanix
         /// </summary>
         protected void HandleOnSplashLoadingFinished(GameMode gameMode)
         {
-            if(gameMode != null && gameMode.GameModeType == (int)GameModeType.Splash)
+            if(gameMode != null && gameMode.GameModeType == (int)Ben10GameModeType.Splash)
             {
                 Ben10AnalyticsManager.Instance.TrackGameLaunch();
                 Resources.UnloadUnusedAssets();

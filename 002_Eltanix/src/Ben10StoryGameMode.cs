@@ -85,7 +85,7 @@ namespace Eltanix
 			}
 			else
 			{
-				Ben10GameManager.Instance.LoadingManager.SwitchScene(2, false, gameModeType, (int)Ben10SectionData.WORLDS, (int)Ben10PopUp.LEVEL_STORY1_TUTORIAL, levelId);
+				Ben10GameManager.Instance.LoadingManager.SwitchScene(2, false, gameModeType, (int)MenuSection.Map, (int)Ben10PopUpManager.PopUpType.StoryTutorial, levelId);
 				// Prefs are cleared only on the level path; the cinematic path overwrites them
 				// instead.
 				CleanPrefs ();

@@ -24,7 +24,7 @@ namespace Eltanix {
             else
             {
                 Debug.LogError("[BossLevelFinishedTrigger] Level Failed!!");
-                Ben10GameManager.Instance.PopUpManager.Show(Ben10PopUpScreens.POPUP_LEVEL_FAILED, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelLost, false);
             }
         }
 

@@ -314,7 +314,7 @@ namespace Eltanix
         /// </summary>
         private void GameMode_OnGameModeStarted(GameMode startedGameMode)
         {
-            if (startedGameMode.GameModeType == (int)GameModeType.Game)
+            if (startedGameMode.GameModeType == (int)Ben10GameModeType.Gameplay)
             {
                 SpawnedItems = new List<string>();
                 SkippedItems = new List<string>();

@@ -13,8 +13,8 @@ namespace Eltanix
 
 		public GameModeInitialData()
 		{
-			SectionToOpen = (int)Ben10SectionData.WORLDS;
-			PopUpToOpen = (int)Ben10PopUp.LEVEL_STORY1_TUTORIAL;
+			SectionToOpen = (int)MenuSection.Map;
+			PopUpToOpen = (int)Ben10PopUpManager.PopUpType.StoryTutorial;
 			LevelToInit = null;
 		}
 

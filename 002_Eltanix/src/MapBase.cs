@@ -170,7 +170,7 @@ namespace Eltanix
         public void Select()
         {
             Ben10GameManager.Instance.SetCurrentLevel(this.LevelId);
-            Ben10GameManager.Instance.PopUpManager.Show((int)PopUpId.SelectLevel, true);
+            Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelInfo, true);
             if (OnMapBaseSelected != null)
             {
                 OnMapBaseSelected(this);

@@ -27,7 +27,7 @@ namespace Eltanix
 			else
 			{
 				Ben10GameManager.Instance.RestartGameWithParameters(
-					(int)Ben10GameModeType.Gameplay,LevelTransitionType.JustPlayAsBen);
+					(int)Ben10GameModeType.Gameplay,(int)Ben10PopUpManager.PopUpType.JustPlayAsBen);
 			}
 
 		}

@@ -18,7 +18,7 @@ namespace Eltanix
 		public override void  FinishLevelAction ()
 		{
 			Ben10GameManager.Instance.RestartGameWithParameters(
-				(int)Ben10GameModeType.Gameplay,LevelTransitionType.JustPlayAsBen);
+				(int)Ben10GameModeType.Gameplay,(int)Ben10PopUpManager.PopUpType.JustPlayAsBen);
 
 		}
 	}

@@ -40,7 +40,7 @@ namespace Eltanix
         private void HandleOnPopUpDissmissed(UIManager popUp)
         {
             // Only the store purchase success popup changes the balance shown here.
-            if(popUp.PopUpType == (int)AdvancePopUpId.StoreItemBuySuccess)
+            if(popUp.PopUpType == (int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess)
             {
                 this.UpdateValue();
             }

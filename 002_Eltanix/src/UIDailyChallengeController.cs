@@ -54,7 +54,7 @@ namespace Eltanix
             base.Init(forceLoad);
             // Opened from its own menu mode, the window forgets the earlier popup, so it shows
             // Close instead of Next.
-            if(Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)GameModeTypeId.DailyChallengeMenu)
+            if(Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.Menu)
             {
                 PlayerPrefs.SetString("PREVIOUS_POPUP", string.Empty);
             }
@@ -213,25 +213,25 @@ namespace Eltanix
 
                         if (preconfig)
                         {
-                            UI_RewardScreenController.PreConfigPopUp((int)AdvancePopUpId.DailyChallengeComplete, false);
+                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete, false);
                         }
                         else
                         {
-                            UI_RewardScreenController.PreConfigPopUp((int)AdvancePopUpId.ExpBoosterComplete, false);
+                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExpBoosterComplete, false);
                         }
-                        ShowPopUp((int)AdvancePopUpId.RewardScreen, true);
+                        ShowPopUp((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
                     }
                     else
                     {
                         if (preconfig)
                         {
-                            UIStoreItemBuySuccess.PreConfigPopUp((int)AdvancePopUpId.DailyChallengeComplete);
+                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete);
                         }
                         else
                         {
-                            UI_RewardScreenController.PreConfigPopUp((int)AdvancePopUpId.ExpBoosterComplete, false);
+                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExpBoosterComplete, false);
                         }
-                        ShowPopUp((int)AdvancePopUpId.StoreItemBuySuccess, true);
+                        ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, true);
                     }
                 }
             }
@@ -243,7 +243,7 @@ namespace Eltanix
         /// </summary>
         public override void ClosePopUp(bool clearQueue)
         {
-            if(Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)GameModeTypeId.EndGameMenu)
+            if(Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.Gameplay)
             {
                 if (PlayerPrefs.GetString("PREVIOUS_POPUP") != "Level_Complete")
                 {
@@ -286,13 +286,13 @@ namespace Eltanix
                                         if (Ben10GameManager.Instance.ChestManager.RewardList != null && Ben10GameManager.Instance.ChestManager.RewardList.Count > 0)
                                         {
 
-                                            UI_RewardScreenController.PreConfigPopUp((int)AdvancePopUpId.DailyChallengeComplete, false);
-                                            ShowPopUp((int)AdvancePopUpId.RewardScreen, true);
+                                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete, false);
+                                            ShowPopUp((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
                                         }
                                         else
                                         {
-                                            UIStoreItemBuySuccess.PreConfigPopUp((int)AdvancePopUpId.DailyChallengeComplete);
-                                            ShowPopUp((int)AdvancePopUpId.StoreItemBuySuccess, true);
+                                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete);
+                                            ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, true);
                                         }
                                     }
                                     else

@@ -127,22 +127,22 @@ namespace Eltanix
 		{
 			base.HandleOnPopUpDismissed(uiManager);
 			// Pop-ups of type CollectedInputMapper never change HUD visibility.
-			if (uiManager != null && uiManager.PopUpType != UI.Entries.NamedEntries.CollectedInputMapper)
+			if (uiManager != null && uiManager.PopUpType != (int)Ben10PopUpManager.PopUpType.CollectedInputMapper)
 			{
 				if(PauseFlag)
 				{
-					if(uiManager.PopUpType == UI.Entries.NamedEntries.OptionsMenu || uiManager.PopUpType == UI.Entries.NamedEntries.OptionsMenuInGame)
+					if(uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.Settings || uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.SettingsInGame)
 					{
 						// Dismissing options inside a pause sets SettingsFlag; the HUD stays
 						// closed because the pause menu is shown again.
 						SettingsFlag = true;
-					}else if(!SettingsFlag && uiManager.PopUpType == UI.Entries.NamedEntries.PauseMenu){
+					}else if(!SettingsFlag && uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.Pause){
 						// Only dismissing the pause menu itself, with no options step pending,
 						// reopens the HUD and ends the pause session.
 						Open();
 						PauseFlag = false;
 					}
-				}else if(uiManager.PopUpType == UI.Entries.NamedEntries.UnlockInto && LevelCompleteFlag == false){
+				}else if(uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.UnlockInto && LevelCompleteFlag == false){
 					Open();
 				}
 			}
@@ -150,27 +150,27 @@ namespace Eltanix
 
 		public override void HandleOnPopUpShowed(UIManager uiManager)
 		{
-			if(uiManager != null && uiManager.PopUpType != UI.Entries.NamedEntries.CollectedInputMapper){
-				if(uiManager.PopUpType == UI.Entries.NamedEntries.BoosterPopUp){
+			if(uiManager != null && uiManager.PopUpType != (int)Ben10PopUpManager.PopUpType.CollectedInputMapper){
+				if(uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.BoosterPopUp){
 					Close();
 				}
-				if(uiManager.PopUpType == UI.Entries.NamedEntries.LevelCompleteMenu){
+				if(uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.LevelComplete){
 					LevelCompleteFlag = true;
 				}
 				// PauseFlag is set before the check below so the pause menu itself closes the HUD.
-				if (uiManager.PopUpType == UI.Entries.NamedEntries.PauseMenu) 
+				if (uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.Pause) 
 				{
 					PauseFlag = true;
 				}
 				if(PauseFlag)
 				{
-					if (!SettingsFlag && uiManager.PopUpType != UI.Entries.NamedEntries.OptionsMenu && uiManager.PopUpType != UI.Entries.NamedEntries.OptionsMenuInGame) 
+					if (!SettingsFlag && uiManager.PopUpType != (int)Ben10PopUpManager.PopUpType.Settings && uiManager.PopUpType != (int)Ben10PopUpManager.PopUpType.SettingsInGame) 
 					{
 						Close();
-					}else if(SettingsFlag && uiManager.PopUpType == UI.Entries.NamedEntries.PauseMenu){
+					}else if(SettingsFlag && uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.Pause){
 						SettingsFlag = false;
 					}
-				}else if (uiManager.PopUpType == UI.Entries.NamedEntries.UnlockInto && LevelCompleteFlag == false) {
+				}else if (uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.UnlockInto && LevelCompleteFlag == false) {
 					Close();
 				}
 			}
@@ -241,7 +241,7 @@ namespace Eltanix
 				if(!Ben10PlayerManager.Instance.IsDied()){
 					Close();
 
-					Ben10GameManager.Instance.PopUpManager.Show(UI.Entries.NamedEntries.PauseMenu, true);
+					Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.Pause, true);
 				}
 			}
 		}

@@ -78,7 +78,7 @@ namespace Eltanix
 			
 			Ben10GameManager.Instance.SetCurrentLevel(LevelId);
 			
-			Ben10GameManager.Instance.PopUpManager.Show((int)UIManager.PopUps.LevelInfo);
+			Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelInfo);
 		}
 		
 		#region Level details
@@ -109,7 +109,7 @@ namespace Eltanix
 		
 		protected virtual void HandleOnPopUpDismissed(UIManager uiManager)
 		{
-			if (uiManager != null && uiManager.PopUpType == (int)UIManager.PopUps.LevelInfo)
+			if (uiManager != null && uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.LevelInfo)
 			{
 				bool showMenu = true;
 				if (Ben10GameManager.Instance.CurrentMenuGameMode.UIHUDMainMenu is UIHUDMenu)

@@ -63,7 +63,7 @@ namespace Eltanix
 			{
 				// A back press with no popups queued and no section open asks whether to exit the
 				// game.
-				Ben10GameManager.Instance.PopUpManager.Show((int)UIManager.PopUps.ExitGame, true);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.ExitGame, true);
 			} 
 			else if (MenuController != null) 
 			{
@@ -134,24 +134,24 @@ namespace Eltanix
 		
 		public virtual void ShowSettings()
 		{
-			ShowPopUp((int)UIManager.PopUps.Settings, true);
+			ShowPopUp((int)Ben10PopUpManager.PopUpType.Settings, true);
 		}
 		
 		public virtual void OpenChallenge()
 		{
-			ShowPopUp((int)UIManager.PopUps.DailyChallenge, true);
+			ShowPopUp((int)Ben10PopUpManager.PopUpType.DailyChallenge, true);
 		}
 
 		public virtual void OpenAchievements()
 		{
-			ShowPopUp((int)UIManager.PopUps.Achievement, true);
+			ShowPopUp((int)Ben10PopUpManager.PopUpType.Achievement, true);
 		}
 		public virtual void OpenPolityPrivacy()
 		{
 			// This flag is set before showing the popup so the shared terms popup opens on the
 			// policy text.
 			UITermsAndPolicyDetailController.IsPolicy = true;
-			Ben10GameManager.Instance.PopUpManager.Show((int)UIManager.PopUps.TermsAndPolityDetail);
+			Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.TermsAndPolicy_Content);
 		}
 		
 		public virtual void Run()

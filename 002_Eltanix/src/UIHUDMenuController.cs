@@ -243,7 +243,7 @@ namespace Eltanix
             if (uiManager != null)
             {
                 // Once a tutorial pop-up is dismissed, the menu counts as shown again.
-                if (uiManager.PopUpType == GameUIManager.GameUIPopUpTypes.Tutorial)
+                if (uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.Tutorial)
                     IsShowed = true;
             }
         }

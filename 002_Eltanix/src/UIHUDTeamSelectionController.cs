@@ -662,7 +662,7 @@ namespace Eltanix
       if (teamMember != null)
       {
         Ben10GameManager.Instance.CurrentGameplayGameMode.CharacterIdSelected = teamMember.CharacterDataId;
-        ShowPopUp((int)Ben10GameManager.UI_WINDOWS.HUD_CHARACTER_DETAILS, false);
+        ShowPopUp((int)Ben10PopUpManager.PopUpType.UpgradeCharacterPopUp, false);
       }
     }
     #endregion

@@ -258,7 +258,7 @@ namespace Eltanix
     public virtual void BuyImprove()
     {
       UIUpgradeItemDetailsController.SetAlienUpgrade(Alien, NextLevelData);
-      ShowPopUp((int)Ben10GameManager.UI_WINDOWS.STORE_ALIEN_COINS_UPGRADE_ITEM_DETAILS,false);
+      ShowPopUp((int)Ben10PopUpManager.PopUpType.UpgradeItemDetailsPopUp,false);
 
     }
 
@@ -294,7 +294,7 @@ namespace Eltanix
       // During gameplay the store is not opened here; the continue popup is shown instead.
       if(Ben10GameManager.Instance.IsGameplayGameMode())
       {
-        ShowPopUp((int)Ben10GameManager.UI_WINDOWS.PLAY_CONTINUE, true);
+        ShowPopUp((int)Ben10PopUpManager.PopUpType.PurchaseHardCoinPopUp, true);
       }
       else
       {

@@ -234,7 +234,7 @@ namespace Eltanix
         public virtual void BuyImproveOmnitrix()
         {
             UIUpgradeItemDetailsController.SetOmnitrixUpgrade(Omnitrix, NextLevelData);
-            ShowPopUp(EUIPopUpWindow.UpgradeItemDetailsPopUp, false);
+            ShowPopUp((int)Ben10PopUpManager.PopUpType.UpgradeItemDetailsPopUp, false);
         }
 
         protected virtual void LaunchImproveAnimation()
@@ -290,7 +290,7 @@ namespace Eltanix
             // the store opens through HardCoins.
             if (Ben10GameManager.Instance.IsGameplayGameMode())
             {
-                ShowPopUp(EUIPopUpWindow.PurchaseHardCoinPopUp, true);
+                ShowPopUp((int)Ben10PopUpManager.PopUpType.PurchaseHardCoinPopUp, true);
             }
             else
             {

@@ -132,7 +132,7 @@ namespace Eltanix
 
             // The level is recorded only when this window is the win-conditions popup; other
             // popups reuse it without saving progress.
-            if (WindowManager != null && WindowManager.PopUpType == (int)POPUP_TYPE.HH_POPUP_WIN_CONDITIONS)
+            if (WindowManager != null && WindowManager.PopUpType == (int)Ben10PopUpManager.PopUpType.LevelComplete)
             {
                 AddCompletedLevel();
             }
@@ -145,7 +145,7 @@ namespace Eltanix
 
         public virtual void Retry()
         {
-            if (WindowManager != null && WindowManager.PopUpType == (int)POPUP_TYPE.HH_POPUP_WIN_CONDITIONS)
+            if (WindowManager != null && WindowManager.PopUpType == (int)Ben10PopUpManager.PopUpType.LevelComplete)
             {
                 AddCompletedLevel();
             }
@@ -156,7 +156,7 @@ namespace Eltanix
                 // Pending chest rewards are shown before retrying; otherwise they and the counted
                 // chests are cleared so the restart begins empty.
                 UI_RewardScreenController.PreConfigPopUp(-1, true);
-                ShowPopUp((int)POPUP_TYPE.HH_POPUP_REWARD_SCREEN, true);
+                ShowPopUp((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
             }
             else
             {
@@ -173,7 +173,7 @@ namespace Eltanix
         {
             StopLevelCompleteAudioClip();
 
-            if (WindowManager != null && WindowManager.PopUpType == (int)POPUP_TYPE.HH_POPUP_WIN_CONDITIONS)
+            if (WindowManager != null && WindowManager.PopUpType == (int)Ben10PopUpManager.PopUpType.LevelComplete)
             {
                 AddCompletedLevel();
             }
@@ -183,7 +183,7 @@ namespace Eltanix
             {
                 // The reward and daily challenge screens read this key to return here.
                 PlayerPrefs.SetString("PREVIOUS_POPUP", "Level_Complete");
-                Ben10GameManager.Instance.PopUpManager.Show((int)POPUP_TYPE.HH_POPUP_REWARD_SCREEN, true);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
             }
             else if (Singleton<DailyChallengeManager>.Instance.IsRewardAvaialable())
             {

@@ -40,7 +40,7 @@ namespace Eltanix
             // Read once in Init; in Levels Up To Speed mode StartLevel restarts the level instead
             // of closing into the run.
             StartLevelUpToSpeed = Ben10GameManager.Instance.CurrentGameMode != null 
-                && Ben10GameManager.Instance.CurrentGameMode.GameModeType == GameModeType.LevelsUpToSpeed;
+                && Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.Gameplay;
 			base.Init(forceLoad);
 		}
 
@@ -96,7 +96,7 @@ namespace Eltanix
 		{
             // Outside Adventure mode closing this screen restarts the game rather than only
             // closing the popup.
-            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType != GameModeType.AdventureMode)
+            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Menu)
             {
                 Ben10GameManager.Instance.RestartGame();
             }

@@ -36,7 +36,7 @@ namespace Eltanix
             if (Ben10GameManager.Instance.IsGameplayGameMode())
             {
                 // In gameplay the coin purchase popup opens; in both cases this popup then closes.
-                ShowPopUp(EUIPopUpWindow.PurchaseHardCoinPopUp, false);
+                ShowPopUp((int)Ben10PopUpManager.PopUpType.PurchaseHardCoinPopUp, false);
             }
             else
             {

@@ -264,7 +264,7 @@ namespace Eltanix
             // called.
             UIUpgradeItemCompleteController.SetCharactersUpgradeList(upgradedCharacters, false);
 
-            Singleton<Ben10PopUpManager>.Instance.Show((int)AdvancePopUpId.OmnitrixUpgraded, false);
+            Singleton<Ben10PopUpManager>.Instance.Show((int)Ben10PopUpManager.PopUpType.UpgradeItemComplete, false);
            
         }
 

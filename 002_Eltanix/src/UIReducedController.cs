@@ -170,7 +170,7 @@ namespace Eltanix
             Ben10GameManager.Instance.PopUpManager.Show(popUpId, dismissPrevious);
         }
 
-        public virtual void ClosePopUp(bool clearQueue)
+        public virtual void ClosePopUp(bool clearQueue = false)
         {
             if (WindowManager != null)
             {

@@ -146,7 +146,7 @@ namespace Eltanix
             base.HandleOnPopUpDismissed(uiManager);
 
             // Refreshes the label once the language popup closes, in case a change was made there.
-            if (uiManager != null && uiManager.PopUpType == (int)PopUpType.Settings_Language)
+            if (uiManager != null && uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.Settings_Language)
             {
                 InitLanguageText();
             }
@@ -173,7 +173,7 @@ namespace Eltanix
 			Close(false, (UIWindowController uiController) =>
             {
                 gameObject.SetActive(false);
-                Ben10GameManager.Instance.PopUpManager.Show((int)PopUpType.Credits, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.Credits, false);
             });
 		}
 
@@ -199,7 +199,7 @@ namespace Eltanix
         /// </summary>
         public void OpenLanguage()
         {
-            ShowPopUp((int)PopUpType.Settings_Language);
+            ShowPopUp((int)Ben10PopUpManager.PopUpType.Settings_Language);
         }
 
 
@@ -254,7 +254,7 @@ namespace Eltanix
         {
             Save();
             Close();
-            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType == Ben10GameModeType.Menu)
+            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.Menu)
             {
                 // Raised after closing, so listeners see the settings window already closed.
                 OnSave();
@@ -303,7 +303,7 @@ namespace Eltanix
         /// </summary>
         public virtual void OpenDebugScreen()
         {
-            Ben10GameManager.Instance.PopUpManager.Show((int)PopUpType.DebugScreen);
+            Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.DebugScreen);
         }
 
         #endregion
@@ -318,7 +318,7 @@ namespace Eltanix
             Close(false, (UIWindowController uiController) =>
             {
                 gameObject.SetActive(false);
-                Ben10GameManager.Instance.PopUpManager.Show((int)PopUpType.TermsAndPolicy_Content, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.TermsAndPolicy_Content, false);
             });
             
         }

@@ -67,7 +67,7 @@ namespace Eltanix
             if (TeamMember != null)
             {
                 Ben10GameManager.Instance.CurrentGameplayGameMode.CharacterIdSelected = TeamMember.CharacterDataId;
-                this.ShowPopUp(EUIPopUpWindow.UpgradeCharacterPopUp, false);
+                this.ShowPopUp((int)Ben10PopUpManager.PopUpType.UpgradeCharacterPopUp, false);
             }
         }
 
@@ -75,12 +75,12 @@ namespace Eltanix
         {
             Debug.Log("[UITeamConfigController] ShowTeamSelection");
             Ben10GameManager.Instance.CurrentGameplayGameMode.CurrentTeamMemberSelected = teamMemberIndex;
-            this.ShowPopUp(EUIPopUpWindow.AvatarsPopUp, false);
+            this.ShowPopUp((int)Ben10PopUpManager.PopUpType.AvatarsPopUp, false);
         }
 
         protected void ShowOmnitrixDetails()
         {
-            this.ShowPopUp(EUIPopUpWindow.ImproveOmnitrixPopUp, false);
+            this.ShowPopUp((int)Ben10PopUpManager.PopUpType.ImproveOmnitrixPopUp, false);
         }
 
         protected void LoadTeam()

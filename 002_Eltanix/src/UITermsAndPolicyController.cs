@@ -21,7 +21,7 @@ namespace Eltanix
             Close(false, (UIWindowController uiController) =>
             {
                 gameObject.SetActive(false);
-                Ben10GameManager.Instance.PopUpManager.Show((int)PopUpType.TermsAndPolicy_Content, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.TermsAndPolicy_Content, false);
             });
         }
 
@@ -34,7 +34,7 @@ namespace Eltanix
             Close(false, (UIWindowController uiController) =>
             {
                 gameObject.SetActive(false);
-                Ben10GameManager.Instance.PopUpManager.Show((int)PopUpType.TermsAndPolicy_Content, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.TermsAndPolicy_Content, false);
             });            
         }
 
@@ -51,7 +51,7 @@ namespace Eltanix
             // straight to the menu.
             if (Ben10GameManager.Instance.Ben10PlayerManager != null && Ben10GameManager.Instance.Ben10PlayerManager.GetLevelPlayerData("LVL_0001") != null)
             {
-                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)GameSceneName.MenuGame, false, 2, 3,(int)LoadingType.TransparentReopenCloseUI);
+                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Gameplay, false, 2, 3,(int)Ben10PopUpManager.PopUpType.SelectCharacterPopup);
             }
             else
             {

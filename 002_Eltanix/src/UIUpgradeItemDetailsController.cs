@@ -203,7 +203,7 @@ namespace Eltanix
 				List<string> charactersUpgraded = new List<string>();
 				charactersUpgraded.Add("Omnitrix");
 				UIUpgradeItemCompleteController.SetCharactersUpgradeList(charactersUpgraded, false);
-				ShowPopUp((int) UIManager.PopUps.UpgradeItemComplete, true);
+				ShowPopUp((int) Ben10PopUpManager.PopUpType.UpgradeItemComplete, true);
 				// Exit clears both static targets, so a later opening must set one again before
 				// showing the popup.
 				Exit();
@@ -221,7 +221,7 @@ namespace Eltanix
 				List<string> charactersUpgraded = new List<string>();
 				charactersUpgraded.Add(Alien.CharacterDataId);
 				UIUpgradeItemCompleteController.SetCharactersUpgradeList(charactersUpgraded, false);
-				ShowPopUp((int) UIManager.PopUps.UpgradeItemComplete, true);
+				ShowPopUp((int) Ben10PopUpManager.PopUpType.UpgradeItemComplete, true);
 				Exit();
 			}
 		}

@@ -98,7 +98,7 @@ namespace Eltanix.TutorialSystem
                 // Player input is disabled while the pop-up is shown. The transform step turns it
                 // back on with RestoreListenEvent.
                 GameManager.Instance.PlayerManager.PlayerController.DisableListenEvent();
-                UIManager tutorial = Ben10GameManager.Instance.PopUpManager.Show((int) PopupDepth.Over, true);
+                UIManager tutorial = Ben10GameManager.Instance.PopUpManager.Show((int) Ben10PopUpManager.PopUpType.GameTutorial, true);
                 ActualTutorial = tutorial.GetComponent<GameTutorialEvent>();
             }
         }

@@ -94,7 +94,7 @@ namespace Eltanix
 			{
 				Ben10StoreManager.Instance.SelectItem(ItemId, false);
 				// 14 is the popup id opened after the item is selected.
-				ParentController.ShowPopUp(14, false);
+				ParentController.ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemDetails, false);
 			}
 		}
         protected void LoadSpritesParche()

@@ -33,7 +33,7 @@ namespace Eltanix
 
                     if (enemy.GetComponent<Ben10UpgradeTransformableObject>() != null)
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_LEFT_UPGRADE, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLeftToTransform, true);
                     }
                     else
                     {
@@ -47,7 +47,7 @@ namespace Eltanix
 
                     if (enemy.GetComponent<Ben10UpgradeTransformableObject>() != null)
                     {
-                        ChangeState((int)PlayerStatesEnum.CHANGE_LANE_RIGHT_UPGRADE, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeRightToTransform, true);
                     }
                     else
                     {
@@ -78,7 +78,7 @@ namespace Eltanix
                 // ObjectType is read; if any fails, the base handler runs.
                 if(collisionData !=  null && 
                     collisionData.ModuleObject != null && 
-                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.OBSTACLE))
+                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.OBSTACLE))
                 {
                     if(collisionData.HitInfo.gameObject.GetComponent<Ben10UpgradeTransformableObject>() != null)
                     {
@@ -89,7 +89,7 @@ namespace Eltanix
 
                         (Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.CurrentCharacter as UpgradeGameCharacter).SetObjectToTransform(transformableObject);
 
-                        ChangeState((int)PlayerStatesEnum.HIT_UPGRADE, true);
+                        ChangeState((int)Ben10PlayerStateEnum.UpgradeTranformation, true);
                     }
                     else
                     {
@@ -105,7 +105,7 @@ namespace Eltanix
             {
                 if (collisionData != null &&
                     collisionData.ModuleObject != null &&
-                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.OBSTACLE))
+                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.OBSTACLE))
                 {
                     // AttackPosition is cleared for every wall or obstacle hit, even when nothing
                     // destructible was struck and the state stays the same.
@@ -113,12 +113,12 @@ namespace Eltanix
                     if (collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>() != null)
                     {
                         collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(SkillHurt);
-                        ChangeState((int)PlayerStatesEnum.SKILL_ATTACK, true);
+                        ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
                     }
                 }
-                else if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ObjectTypes.BOSS))
+                else if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.BOSS))
                 {
-                    ((Ben10BossEnemyController)(collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>())).ChangeState((int)Ben10BossEnemyController.BenBossEnemyState.USING_AXE_ATTACK);
+                    ((Ben10BossEnemyController)(collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>())).ChangeState((int)BossStateEnum.Attack);
                 }
                 else
                 {
@@ -163,7 +163,7 @@ namespace Eltanix
 
                 if (enemyDetected != null && enemyDetected.GetComponent<Ben10UpgradeTransformableObject>() != null)
                 {
-                    ChangeState((int)PlayerStatesEnum.JUMP_UPGRADE, true);
+                    ChangeState((int)Ben10PlayerStateEnum.JumpToTransform, true);
                 }
                 else
                 {
@@ -184,7 +184,7 @@ namespace Eltanix
 
                 if (enemyDetected != null && enemyDetected.GetComponent<Ben10UpgradeTransformableObject>() != null)
                 {
-                    ChangeState((int)PlayerStatesEnum.ROLL_UPGRADE, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontMoveToTransform, true);
                 }
                 else
                 {

@@ -23,7 +23,7 @@ namespace Eltanix
 		{
 		}
 
-		public virtual void Init(bool forceInit = false){
+		public virtual void Init(bool forceInit){
 
 			Init();
 		}

@@ -82,7 +82,7 @@ namespace Eltanix
 		{
 			// The game manager and navigation are initialised before the base controllers, which
 			// may rely on them.
-			Ben10GameManager.Instance.Init();
+			Ben10GameManager.Instance.Init(false);
 
 			Ben10GameManager.Instance.NavigationManager.Init();
 

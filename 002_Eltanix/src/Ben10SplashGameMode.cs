@@ -73,7 +73,7 @@ namespace Eltanix
 			// The last played level is cleared so a fresh launch does not resume it.
 			Ben10GameManager.Instance.Ben10PlayerManager.ClearLastPlayedLevel();
 			
-			Ben10GameManager.Instance.Init();
+			Ben10GameManager.Instance.Init(false);
 			Ben10GameManager.Instance.NavigationManager.Init();
 
 			Ben10GameManager.Instance.Ben10ConfigManager.Init(false);

@@ -49,7 +49,7 @@ namespace Eltanix
 
 		protected override void InitControllers()
 		{
-			Ben10GameManager.Instance.Init();
+			Ben10GameManager.Instance.Init(false);
 			Ben10GameManager.Instance.NavigationManager.Init();
 
 			base.InitControllers();

@@ -151,6 +151,7 @@ namespace Eltanix
 			else if (PayWithSoftCoins(item))
 			{
 				ApplyBuyItem(item);
+				Debug.Log("[Ben10StoreManager] Bought " + item.Id + " for " + item.Price + " coins");
 				return false;
 			}
 			else
@@ -299,6 +300,15 @@ namespace Eltanix
 					previousManager.enabled = false;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Every purchase result is also written to the log.
+		/// </summary>
+		protected override void RaiseOnFinishedBuy(string idOrError, bool success)
+		{
+			Debug.Log("[Ben10StoreManager] Buy finished: " + idOrError + ", success: " + success);
+			base.RaiseOnFinishedBuy(idOrError, success);
 		}
 		#endregion
 

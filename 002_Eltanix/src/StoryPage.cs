@@ -33,6 +33,7 @@ namespace Eltanix
 			gameObject.SetActive(true);
 			TimeShown = 0f;
 			IsShowing = true;
+			Debug.Log("[StoryPage] Showing " + name);
 
 			if (OnPageShowed != null)
 			{

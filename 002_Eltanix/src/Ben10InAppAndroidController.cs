@@ -14,18 +14,16 @@ namespace Eltanix
 	{
 		protected const string STATUS_SUCCESSFUL = "SUCCESSFUL";
 
-		protected string publicKey;
 		protected bool consumePurchase;
 		protected Action<List<StoreTransactionData>> restoreCompletionAction;
 		private IAmazonIapV2 iapService;
 
 		#region Public methods
 		/// <summary>
-		/// Keeps the licence key the store's answers are signed with and connects to the service.
+		/// Connects to the billing service; the service takes no key, so publicKey is not used.
 		/// </summary>
 		public override void Init(string publicKey)
 		{
-			this.publicKey = publicKey;
 			this.iapService = AmazonIapV2Impl.Instance;
 		}
 

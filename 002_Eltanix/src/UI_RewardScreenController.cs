@@ -89,7 +89,14 @@ namespace Eltanix
 			PreConfigPopUp(-1, false);
 
 			Ben10GameManager.Instance.ChestManager.CleanRewardList();
-			Ben10GameManager.Instance.Ben10ScoreManager.RemoveChestsCollected();
+
+			// Chests are counted by the run's score manager; a daily challenge chest opened in the
+			// menu was never counted there.
+			Ben10ScoreManager scoreManager = Ben10GameManager.Instance.Ben10ScoreManager;
+			if (scoreManager != null && scoreManager.ChestsCollected != null)
+			{
+				scoreManager.RemoveChestsCollected();
+			}
 
 			if (OnRewardCollected != null)
 			{

@@ -35,7 +35,7 @@ namespace ElvaLia {
 				}
 			}
 			PlayerState prefabState = SelectCorrectState(statesList, playerController);
-			state = InstantiatePlayerState(prefabState, playerController);
+			state = prefabState != null ? InstantiatePlayerState(prefabState, playerController) : null;
 
 			return state;
 		}

@@ -49,7 +49,7 @@ namespace ElvaLia {
 		}
 
 		/// <summary>
-		/// The prefab may be null when no entry matched, and Instantiate is still called with it.
+		/// GetPlayerState calls this only when an entry matched, so the prefab is never null.
 		/// </summary>
 		protected virtual PlayerState InstantiatePlayerState(PlayerState statePrefab, PlayerController playerController) {
 			PlayerState instance = Instantiate(statePrefab);

@@ -53,13 +53,13 @@ namespace ElvaLia {
 		}
 
 		/// <summary>
-		/// Every direction other than Left maps to state 5.
+		/// Every direction other than Left maps to state 6.
 		/// </summary>
 		public virtual void OnChangeLane(ChangeLaneDirection _direction) {
 			if( _direction == ChangeLaneDirection.Left ) {
-				ChangeState(6);
-			} else {
 				ChangeState(5);
+			} else {
+				ChangeState(6);
 			}
 		}
 

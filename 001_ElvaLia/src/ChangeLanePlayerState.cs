@@ -56,8 +56,8 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// A side wall hit becomes a wall-run lane change when the wall allows it; otherwise the
-		/// player bounces back to the lane it came from.
+		/// A side wall hit becomes a wall run on that wall when the wall allows it (as a run into
+		/// it does); otherwise the player bounces back to the lane it came from.
 		/// </summary>
 		protected override void OnCollisionActionReturn(CollisionData data)
 		{
@@ -66,11 +66,11 @@ namespace ElvaLia
 			{
 				if (CurrentChangeDirection == ChangeLaneDirection.Left)
 				{
-					ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRunChangeLaneLeft);
+					ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRunLeft);
 				}
 				else
 				{
-					ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRunChangeLaneRight);
+					ChangeState((int)Eltanix.Ben10PlayerStateEnum.WallRunRight);
 				}
 			}
 			else if (CurrentChangeDirection == ChangeLaneDirection.Left)

@@ -32,6 +32,8 @@ namespace ElvaLia
 		protected const string TAG_DETECTORS = "detectors";
 		protected const string TAG_STATE = "state";
 		protected const string TAG_DISTANCE = "distance";
+		protected const string TAG_WALL_RUN_HEIGHT = "wall_run_height";
+		protected const string TAG_FIELDS = "fields";
 		#endregion
 
 		public string ModuleObjectsPath = "ModuleObjects/";
@@ -129,6 +131,10 @@ namespace ElvaLia
 				moduleObject.Config.Id = id;
 				moduleObject.Config.ObjectType = data.ContainsKey(TAG_OBJECT_TYPE) ? Convert.ToInt32(data[TAG_OBJECT_TYPE]) : ModuleObjectConfig.NONE;
 
+				// A wall that can be run on says how high over its pivot the player runs.
+				moduleObject.Config.IsWallRunEnabled = data.ContainsKey(TAG_WALL_RUN_HEIGHT);
+				moduleObject.Config.WallRunHeigth = data.ContainsKey(TAG_WALL_RUN_HEIGHT) ? Convert.ToSingle(data[TAG_WALL_RUN_HEIGHT]) : 0f;
+
 				if (moduleObject.CollisionConfig == null && data.ContainsKey(TAG_COLLISION))
 				{
 					moduleObject.CollisionConfig = prefab.AddComponent<CollisionConfig>();
@@ -157,6 +163,32 @@ namespace ElvaLia
 			if (prefab.GetComponent<EnemyController>() != null)
 			{
 				SetUpEnemy(prefab, data);
+			}
+
+			Dictionary<string, object> fields = data.ContainsKey(TAG_FIELDS) ? data[TAG_FIELDS] as Dictionary<string, object> : null;
+			if (fields != null)
+			{
+				SetFields(prefab.GetComponent(GetComponentType(JsonUtils.DeserializeStringParam(TAG_CLASS, data, typeof(ModuleObject).FullName))), fields);
+			}
+		}
+
+		/// <summary>
+		/// The object's own settings, as its prefab's Inspector holds them: each public field named
+		/// in the data takes the value given (numbers, booleans and strings).
+		/// </summary>
+		protected virtual void SetFields(Component component, Dictionary<string, object> fields)
+		{
+			foreach (KeyValuePair<string, object> field in fields)
+			{
+				System.Reflection.FieldInfo info = component.GetType().GetField(field.Key);
+				if (info != null)
+				{
+					info.SetValue(component, info.FieldType.IsEnum ? Enum.ToObject(info.FieldType, Convert.ToInt32(field.Value)) : Convert.ChangeType(field.Value, info.FieldType));
+				}
+				else
+				{
+					Debug.LogWarning("[ModuleObjectProvider] " + component.GetType().Name + " has no field " + field.Key);
+				}
 			}
 		}
 

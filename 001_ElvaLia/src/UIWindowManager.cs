@@ -61,11 +61,13 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// Called by the PopUpManager each time this pop-up comes to the front of the queue.
+		/// Called by the PopUpManager each time this pop-up comes to the front of the queue. A close
+		/// started while it was out of view is dropped with its pending dismissal.
 		/// </summary>
 		public virtual void Show()
 		{
 			IsClosing = false;
+			AnimationFinishedCallback = null;
 			gameObject.SetActive(true);
 		}
 

@@ -10,6 +10,10 @@ using UnityEngine.SceneManagement;
 using com.amazon.device.iap.cpt;
 using Xunit;
 
+// The tests share the engine's static state, so they run one at a time (xunit.runner.json says so
+// too, but it is not copied beside the test assembly).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Game.Tests
 {
 	/// <summary>

@@ -91,6 +91,7 @@ namespace ElvaLia
 				return;
 			}
 
+			Debug.Log("[SoundManager] Music " + soundName);
 			ChangeMusic(FadeMusic(music, fadeOutTime, fadeInTime));
 		}
 

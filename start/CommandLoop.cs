@@ -228,7 +228,7 @@ namespace Start
 		#region State
 		/// <summary>
 		/// One line: scene, game mode, level, player state, lane, coins and score of the run, the
-		/// profile's lives and coins. A part not in the scene shows as "-".
+		/// profile's lives and coins, the pop-up in front. A part not in the scene shows as "-".
 		/// </summary>
 		public static string State()
 		{
@@ -240,11 +240,13 @@ namespace Start
 			PlayerState playerState = player != null && player.ActiveStates.Count > 0 ? player.ActiveStates[0] : null;
 
 			ScoreManager score = UnityEngine.Object.FindObjectOfType<ScoreManager>();
-			PlayerManager playerManager = UnityEngine.Object.FindObjectOfType<PlayerManager>();
+			PlayerManager playerManager = UnityEngine.Object.FindObjectOfType<Ben10PlayerManager>();
+			Ben10PopUpManager popUps = UnityEngine.Object.FindObjectOfType<Ben10PopUpManager>();
+			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
 			PlayerData profile = playerManager != null ? playerManager.Player : null;
 
 			return string.Format(CultureInfo.InvariantCulture,
-				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_coins={8}",
+				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_coins={8} popup={9}",
 				SceneManager.GetActiveScene().buildIndex,
 				mode != null ? ((Ben10GameModeType)mode.GameModeType).ToString() : "-",
 				string.IsNullOrEmpty(level) ? "-" : level,
@@ -253,7 +255,8 @@ namespace Start
 				score != null ? score.Coins.ToString(CultureInfo.InvariantCulture) : "-",
 				score != null ? score.Score.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
-				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-");
+				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-",
+				popUp != null ? ((Ben10PopUpManager.PopUpType)popUp.PopUpType).ToString() : "-");
 		}
 		#endregion
 	}

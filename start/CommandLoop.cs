@@ -227,26 +227,27 @@ namespace Start
 
 		#region State
 		/// <summary>
-		/// One line: scene, game mode, level, player state, lane, coins and score of the run, the
-		/// profile's lives and coins, the pop-up in front. A part not in the scene shows as "-".
+		/// One line: scene, game mode, level, player state, lane, the run's coins, score and lives
+		/// (the hits the player can still take), the profile's lives and coins, the pop-up in front.
+		/// A part not in the scene shows as "-".
 		/// </summary>
 		public static string State()
 		{
-			Ben10GameManager gameManager = UnityEngine.Object.FindObjectOfType<Ben10GameManager>();
+			Ben10GameManager gameManager = Find<Ben10GameManager>();
 			GameMode mode = gameManager != null ? gameManager.CurrentGameMode : null;
 			string level = SceneManager.GetActiveScene().buildIndex == (int)SceneEnum.Gameplay && gameManager != null ? gameManager.GetCurrentLevelId() : null;
 
-			PlayerController player = UnityEngine.Object.FindObjectOfType<PlayerController>();
+			PlayerController player = Find<PlayerController>();
 			PlayerState playerState = player != null && player.ActiveStates.Count > 0 ? player.ActiveStates[0] : null;
 
-			ScoreManager score = UnityEngine.Object.FindObjectOfType<ScoreManager>();
-			PlayerManager playerManager = UnityEngine.Object.FindObjectOfType<Ben10PlayerManager>();
-			Ben10PopUpManager popUps = UnityEngine.Object.FindObjectOfType<Ben10PopUpManager>();
-			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
+			ScoreManager score = Find<ScoreManager>();
+			Ben10PlayerManager playerManager = Find<Ben10PlayerManager>();
 			PlayerData profile = playerManager != null ? playerManager.Player : null;
+			Ben10PopUpManager popUps = Find<Ben10PopUpManager>();
+			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
 
 			return string.Format(CultureInfo.InvariantCulture,
-				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_coins={8} popup={9}",
+				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_lives={8} profile_coins={9} popup={10}",
 				SceneManager.GetActiveScene().buildIndex,
 				mode != null ? ((Ben10GameModeType)mode.GameModeType).ToString() : "-",
 				string.IsNullOrEmpty(level) ? "-" : level,
@@ -254,9 +255,19 @@ namespace Start
 				player != null ? player.Data.ActualLane.ToString() : "-",
 				score != null ? score.Coins.ToString(CultureInfo.InvariantCulture) : "-",
 				score != null ? score.Score.ToString(CultureInfo.InvariantCulture) : "-",
+				player != null ? player.Data.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-",
 				popUp != null ? ((Ben10PopUpManager.PopUpType)popUp.PopUpType).ToString() : "-");
+		}
+
+		/// <summary>
+		/// The enabled component of the class in the scene (a manager replaced by its game
+		/// subclass stays on the object, disabled).
+		/// </summary>
+		static T Find<T>() where T : Behaviour
+		{
+			return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(b => b.isActiveAndEnabled);
 		}
 		#endregion
 	}

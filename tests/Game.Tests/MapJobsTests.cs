@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using ElvaLia;
+using Eltanix;
+using Start;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The map jobs as a returning player runs them from the command loop: the map and its level
+	/// details (J05), starting a level (J06) and dragging and tapping the map (J33).
+	/// </summary>
+	public class MapJobsTests
+	{
+		/// <summary>
+		/// A returning player (terms accepted, LVL_0001 completed with 3 stars, saved as the game
+		/// saves it) started from the splash until the menu is up, with the map section open.
+		/// </summary>
+		static CommandLoop MenuWithMap()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "map-tests-" + Guid.NewGuid().ToString("N")));
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+				{
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+				}
+			}
+			PlayerPrefs.SetInt("TOU_ACCEPTED", 1);
+			Ben10GameManager.Instance.Ben10LevelManager.Init();
+			Ben10GameManager.Instance.Ben10CharacterManager.Init();
+			Ben10GameManager.Instance.Ben10PlayerManager.Init(true);
+			Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", TimesPlayed = 1, Stars = 3, Score = 1000f });
+			UnityEngine.Object.DestroyImmediate(Ben10GameManager.Instance.gameObject);
+
+			Scenes.Register();
+			CommandLoop loop = new CommandLoop(TextWriter.Null);
+			SceneManager.LoadScene((int)SceneEnum.Splash);
+			CommandLoop.Step(200);
+			loop.Execute("press UIHUDMenu.ShowMap");
+			return loop;
+		}
+
+		static MapBase Base(string levelId)
+		{
+			return UnityEngine.Object.FindObjectsOfType<MapBase>().Single(b => b.LevelId == levelId);
+		}
+
+		[Fact]
+		public void TappingTheMapShowsTheLevelInfoWithItsGoalsAndRecommendedTeam()
+		{
+			CommandLoop loop = MenuWithMap();
+			Assert.StartsWith("scene=2 mode=Menu", CommandLoop.State());
+			Assert.True(Base("LVL_0001").State.IsCompleted);
+			Assert.Equal(3, Base("LVL_0001").State.Stars);
+			Assert.True(Base("LVL_0002").GetComponent<Button>().enabled);
+			Assert.True(Base("LVL_0003").State.IsLocked);
+			Assert.False(Base("LVL_0003").GetComponent<Button>().enabled);
+			Assert.Same(Base("LVL_0002"), UnityEngine.Object.FindObjectOfType<MapPlayerIndicator>().TargetBase);
+
+			loop.Execute("tap");
+
+			UILevelInfoController info = UnityEngine.Object.FindObjectsOfType<UILevelInfoController>().Single(c => c.isActiveAndEnabled);
+			Assert.Equal("LVL_0001", info.LevelId);
+			Assert.IsType<UIHUDCoinsWinConditionController>(info.WinConditionsController.GetWinConditions().Single());
+			Assert.Equal(5, info.WinConditionsController.GetWinConditions()[0].WinConditionData.Quantity);
+			Assert.Equal(new[] { "FourArms", "DiamondHead" }, info.RecommendeAliensController.AvatarList.Take(2).Select(a => a.CharacterDataId));
+		}
+
+		[Fact]
+		public void DraggingTheMapPansItsCameraAndATapThenSelectsTheBaseInView()
+		{
+			CommandLoop loop = MenuWithMap();
+			TouchCamera view = UnityEngine.Object.FindObjectOfType<TouchCamera>();
+			float startY = view.transform.position.y;
+
+			loop.Execute("swipe down");
+			loop.Execute("frames 20");
+			loop.Execute("tap");
+
+			Assert.True(view.transform.position.y > startY + 1f);
+			Assert.Equal("LVL_0002", Ben10GameManager.Instance.GetCurrentLevelId());
+		}
+
+		[Fact]
+		public void StartingTheLevelFromItsInfoRunsItInGameplay()
+		{
+			CommandLoop loop = MenuWithMap();
+			loop.Execute("swipe down");
+			loop.Execute("frames 20");
+			loop.Execute("tap");
+
+			loop.Execute("press UILevelInfoController.StartLevel");
+			loop.Execute("frames 20");
+
+			Assert.StartsWith("scene=2 mode=Gameplay level=LVL_0002 player=Run", CommandLoop.State());
+			Assert.Equal("LVL_0002", Ben10GameManager.Instance.Ben10PlayerManager.GetLastPlayedLevel());
+			Assert.NotEmpty(UnityEngine.Object.FindObjectOfType<ModuleGenerator>().ActiveModules);
+			Assert.Equal("Music_Forest", Ben10GameManager.Instance.SoundManager.MusicSource.clip.name);
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<Ben10Skybox>());
+			Assert.True(UnityEngine.Object.FindObjectOfType<UIHUDGameplay>().isActiveAndEnabled);
+			Assert.Null(UnityEngine.Object.FindObjectOfType<UIHUDMenu>());
+		}
+	}
+}

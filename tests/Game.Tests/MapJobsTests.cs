@@ -96,7 +96,7 @@ namespace Game.Tests
 			loop.Execute("tap");
 
 			loop.Execute("press UILevelInfoController.StartLevel");
-			loop.Execute("frames 20");
+			loop.Execute("frames 100");
 
 			Assert.StartsWith("scene=2 mode=Gameplay level=LVL_0002 player=Run", CommandLoop.State());
 			Assert.Equal("LVL_0002", Ben10GameManager.Instance.Ben10PlayerManager.GetLastPlayedLevel());

@@ -228,8 +228,8 @@ namespace Start
 		#region State
 		/// <summary>
 		/// One line: scene, game mode, level, player state, lane, the run's coins, score and lives
-		/// (the hits the player can still take), the profile's lives and coins. A part not in the
-		/// scene shows as "-".
+		/// (the hits the player can still take), the profile's lives and coins, the pop-up in front.
+		/// A part not in the scene shows as "-".
 		/// </summary>
 		public static string State()
 		{
@@ -243,9 +243,11 @@ namespace Start
 			ScoreManager score = Find<ScoreManager>();
 			Ben10PlayerManager playerManager = Find<Ben10PlayerManager>();
 			PlayerData profile = playerManager != null ? playerManager.Player : null;
+			Ben10PopUpManager popUps = Find<Ben10PopUpManager>();
+			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
 
 			return string.Format(CultureInfo.InvariantCulture,
-				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_lives={8} profile_coins={9}",
+				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_lives={8} profile_coins={9} popup={10}",
 				SceneManager.GetActiveScene().buildIndex,
 				mode != null ? ((Ben10GameModeType)mode.GameModeType).ToString() : "-",
 				string.IsNullOrEmpty(level) ? "-" : level,
@@ -255,7 +257,8 @@ namespace Start
 				score != null ? score.Score.ToString(CultureInfo.InvariantCulture) : "-",
 				player != null ? player.Data.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
-				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-");
+				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-",
+				popUp != null ? ((Ben10PopUpManager.PopUpType)popUp.PopUpType).ToString() : "-");
 		}
 
 		/// <summary>

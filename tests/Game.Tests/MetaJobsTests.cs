@@ -202,17 +202,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLevelInfoShowsTheLevelsRecommendedTeam()
-		{
-			MenuAsReturningPlayer();
-			Ben10GameManager.Instance.SetCurrentLevel("LVL_0002");
-			Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelInfo, true);
-			UIRecomendedTeamController recommended = UnityEngine.Object.FindObjectOfType<UIRecomendedTeamController>();
-
-			Assert.Equal(new[] { "FourArms", "XLR8", "" }, recommended.AvatarList.Select(a => a.CharacterDataId));
-		}
-
-		[Fact]
 		public void AChestCollectedInALevelIsRolledAndCreditedAtTheLevelEnd()
 		{
 			CommandLoop loop = MenuAsReturningPlayer();

@@ -1,0 +1,232 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using ElvaLia;
+using Eltanix;
+using Start;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The run jobs as a player plays them through the command loop: moving (J07), collecting
+	/// (J08), obstacles (J09) and the level actions and gesture tutorials (J12). LVL_0003 carries
+	/// the gesture tutorials, the walls and the obstacles.
+	/// </summary>
+	public class RunJobsTests
+	{
+		/// <summary>
+		/// A fresh world with a new profile, terms accepted and the intro story played, at the start
+		/// of the run on LVL_0001 (or on the level given, started from there).
+		/// </summary>
+		static CommandLoop StartRun(string levelId = null)
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "run-jobs-tests-" + Guid.NewGuid().ToString("N")));
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+				{
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+				}
+			}
+			Engine.Step(1);
+			Scenes.Register();
+			SceneManager.LoadScene((int)SceneEnum.Splash);
+			CommandLoop loop = new CommandLoop(TextWriter.Null);
+			Run(loop, "frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
+			if (levelId != null)
+			{
+				Run(loop, "press Ben10GameManager.StartLevel " + levelId);
+			}
+			return loop;
+		}
+
+		static void Run(CommandLoop loop, params string[] commands)
+		{
+			foreach (string command in commands)
+			{
+				loop.Execute(command);
+			}
+		}
+
+		static Ben10PlayerController Player
+		{
+			get { return Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController; }
+		}
+
+		static Ben10PlayerStateEnum PlayerState
+		{
+			get { return (Ben10PlayerStateEnum)Player.ActiveStates[0].Id; }
+		}
+
+		/// <summary>
+		/// Runs on until the player is past z.
+		/// </summary>
+		static void RunTo(CommandLoop loop, float z)
+		{
+			for (int i = 0; i < 2000 && Player.transform.position.z < z; i++)
+			{
+				CommandLoop.Step(1);
+			}
+		}
+
+		/// <summary>
+		/// Steps up to frames frames; true as soon as the player is in that state.
+		/// </summary>
+		static bool Reaches(Ben10PlayerStateEnum state, int frames)
+		{
+			for (int i = 0; i < frames && PlayerState != state; i++)
+			{
+				CommandLoop.Step(1);
+			}
+			return PlayerState == state;
+		}
+
+		/// <summary>
+		/// LVL_0003 from its start through both gesture tutorials (left, then up over the
+		/// obstacle), running in lane 1.
+		/// </summary>
+		static CommandLoop PassTutorials()
+		{
+			CommandLoop loop = StartRun("LVL_0003");
+			Run(loop, "frames 150", "swipe left", "frames 60", "swipe up", "frames 40");
+			return loop;
+		}
+
+		[Fact]
+		public void SwipesChangeLaneJumpDoubleJumpRollAndRunOnWalls()
+		{
+			CommandLoop loop = StartRun();
+			Run(loop, "frames 20", "swipe left", "frames 20");
+			Assert.Equal(1, Player.Data.ActualLane);
+			Assert.Equal(-3f, Player.transform.position.x, 2);
+
+			Run(loop, "swipe up");
+			Assert.Equal(Ben10PlayerStateEnum.Jump, PlayerState);
+			Run(loop, "swipe up");
+			Assert.Equal(Ben10PlayerStateEnum.DoubleJump, PlayerState);
+			Run(loop, "frames 60");
+			Assert.Equal(Ben10PlayerStateEnum.Run, PlayerState);
+			Assert.Equal(0f, Player.transform.position.y, 2);
+
+			Run(loop, "swipe down");
+			Assert.Equal(Ben10PlayerStateEnum.Roll, PlayerState);
+			Run(loop, "frames 40");
+			Assert.Equal(Ben10PlayerStateEnum.Run, PlayerState);
+
+			// LVL_0003: into the plain wall the player bounces back; into the wall-run wall it runs
+			// on the wall, then comes down to the track.
+			loop = PassTutorials();
+			Run(loop, "swipe right", "frames 5", "swipe right");
+			Assert.True(Reaches(Ben10PlayerStateEnum.ReturnToTrackLeft, 20));
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 40));
+			Assert.Equal(2, Player.Data.ActualLane);
+			RunTo(loop, 85f);
+			Run(loop, "swipe right");
+			Assert.True(Reaches(Ben10PlayerStateEnum.WallRunRight, 20));
+			Run(loop, "frames 10");
+			Assert.True(Player.transform.position.y > 1f);
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 80));
+			Assert.Equal(2, Player.Data.ActualLane);
+		}
+
+		[Fact]
+		public void CoinsScoreAndGiveALifeAndABrokenBoxsCoinsFlyToThePlayer()
+		{
+			CommandLoop loop = StartRun();
+			Run(loop, "frames 120");
+			Ben10ScoreManager score = Ben10GameManager.Instance.Ben10ScoreManager;
+			Assert.Equal(5f, score.Coins);
+			Assert.Contains("coins=5 score=50 ", CommandLoop.State());
+
+			float lives = Ben10GameManager.Instance.Ben10PlayerManager.Player.Lives;
+			score.CollectCoins(120f, 1);
+			Assert.Equal(lives + 1, Ben10GameManager.Instance.Ben10PlayerManager.Player.Lives);
+
+			loop = PassTutorials();
+			RunTo(loop, 112f);
+			Ben10DestructibleBoxController box = UnityEngine.Object.FindObjectOfType<Ben10DestructibleBoxController>();
+			float coins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
+			box.GetHurt(1);
+			Assert.Equal(coins + Ben10DestructibleBoxController.COINS_FOR_DESTROY, Ben10GameManager.Instance.Ben10ScoreManager.Coins);
+
+			// The coins the box throws fly to the player, who collects them.
+			Run(loop, "frames 40");
+			Assert.True(Ben10GameManager.Instance.Ben10ScoreManager.Coins > coins + Ben10DestructibleBoxController.COINS_FOR_DESTROY);
+		}
+
+		[Fact]
+		public void AnEquippedCoinsItemMultipliesTheRunsCoins()
+		{
+			CommandLoop loop = StartRun();
+			ItemsManager.Instance.Init(false);
+			Ben10GameManager.Instance.Ben10PlayerManager.GetPlayerCharacter(Scenes.MAIN_CHARACTER_ID).Inventory.Add("Coin1");
+			Run(loop, "press Ben10GameManager.StartLevel LVL_0001", "frames 120");
+
+			Assert.IsType<CoinsCollectibleItem>(UnityEngine.Object.FindObjectOfType<GameItem>());
+			Assert.Equal(5f * 1.1f, Ben10GameManager.Instance.Ben10ScoreManager.Coins, 3);
+		}
+
+		[Fact]
+		public void AHitLosesALifeBlinkingTheLastOneOrABarrierKillsAndAHoleDropsThePlayer()
+		{
+			// The falling rock falls (and shakes the camera) when the player comes within 40.
+			CommandLoop loop = PassTutorials();
+			bool shaken = false;
+			for (int i = 0; i < 2000 && Player.transform.position.z < 117f; i++)
+			{
+				CommandLoop.Step(1);
+				shaken |= Camera.main.GetComponent<CameraShake>().enabled;
+			}
+			Assert.True(shaken);
+
+			// Lane 3: the box, then the rock hurt; the barrier kills.
+			Run(loop, "swipe right", "frames 10", "swipe right");
+			Assert.True(Reaches(Ben10PlayerStateEnum.LoseLife, 40));
+			Assert.Equal(2, Player.Data.Lives);
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 60));
+			RunTo(loop, 148f);
+			Assert.Equal(1, Player.Data.Lives);
+			RunTo(loop, 170f);
+			Assert.Equal(Ben10PlayerStateEnum.Die, PlayerState);
+
+			loop = PassTutorials();
+			RunTo(loop, 121f);
+			Run(loop, "frames 30");
+			Assert.Equal(2, Player.Data.Lives);
+			RunTo(loop, 140f);
+			bool fell = false;
+			for (int i = 0; i < 40; i++)
+			{
+				CommandLoop.Step(1);
+				fell |= PlayerState == Ben10PlayerStateEnum.Fall;
+			}
+			Assert.True(fell);
+		}
+
+		[Fact]
+		public void Level1StartsWithoutInputAndATutorialStepWaitsForItsGesture()
+		{
+			CommandLoop loop = StartRun();
+			Run(loop, "swipe left");
+			Assert.Equal(2, Player.Data.ActualLane);
+			Run(loop, "frames 20", "swipe left");
+			Assert.Equal(1, Player.Data.ActualLane);
+
+			loop = StartRun("LVL_0003");
+			Run(loop, "frames 150");
+			float z = Player.transform.position.z;
+			Run(loop, "frames 40", "swipe right", "swipe up");
+			Assert.True(Ben10GameManager.Instance.IsPaused);
+			Assert.Equal(z, Player.transform.position.z);
+			Assert.Equal(2, Player.Data.ActualLane);
+
+			Run(loop, "swipe left", "frames 20");
+			Assert.False(Ben10GameManager.Instance.IsPaused);
+			Assert.Equal(1, Player.Data.ActualLane);
+			Assert.True(Player.transform.position.z > z);
+		}
+	}
+}

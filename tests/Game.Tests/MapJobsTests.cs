@@ -66,9 +66,10 @@ namespace Game.Tests
 			loop.Execute("tap");
 
 			UILevelInfoController info = UnityEngine.Object.FindObjectsOfType<UILevelInfoController>().Single(c => c.isActiveAndEnabled);
-			Assert.Equal("LVL_0001", info.LevelId);
-			Assert.IsType<UIHUDCoinsWinConditionController>(info.WinConditionsController.GetWinConditions().Single());
-			Assert.Equal(5, info.WinConditionsController.GetWinConditions()[0].WinConditionData.Quantity);
+			Assert.Equal("Level 1", info.Title.text);
+			UIWinConditionController goal = info.WinConditionsController.GetWinConditions().Single();
+			Assert.IsType<UIHUDCoinsWinConditionController>(goal);
+			Assert.Equal("5", goal.WinConditionText.text);
 			Assert.Equal(new[] { "FourArms", "DiamondHead" }, info.RecommendeAliensController.AvatarList.Take(2).Select(a => a.CharacterDataId));
 		}
 

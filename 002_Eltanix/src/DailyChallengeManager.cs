@@ -26,7 +26,7 @@ namespace Eltanix
         protected int ItemsSpawnedInLevel;
         [HideInInspector]
         public int CurrentDay;
-        public List<string> Prizes;
+        public List<string> Prizes = new List<string>();
         public List<string> ValidItems;
         public List<string> TotalItems;
         public bool IsDailyChallengeEnable;

@@ -117,6 +117,7 @@ namespace Eltanix {
                 // 10.
                 if(progress >= total) {
                     PlayerPrefs.SetFloat(archievementData.Id, total);
+                    Ben10GameManager.Instance.ArchievementManager.SaveArchivementCompleted(archievementData.Id);
 
                     // The event is raised once because UpdateArchievementProgresion skips
                     // completed achievements; calling this method directly raises it again.

@@ -11,8 +11,8 @@ using Eltanix;
 
 namespace Eltanix{
 	/// <summary>
-	/// Loads the event schedule, preferring the downloaded file and falling back to the cached copy
-	/// on disk.
+	/// Loads the event schedule from the URL of the Files/ConfigFile setting, preferring the
+	/// downloaded file and falling back to the cached copy on disk, else the bundled one.
 	/// </summary>
 	public class EventsManager : Singleton< EventsManager > {
 		#region Constants
@@ -22,7 +22,7 @@ namespace Eltanix{
 		protected const string EVENTS_FILE_ALT_NAME = "events_alt";
 		protected const string EVENTS_FILE_EXTENSION = ".json";
 		protected const string EVENTS_BASE_URL = "https://cdn.example/games/runner/prod/";
-		protected const string EVENTS_URL = "https://cdn.example/games/runner/prod/events.json";
+		protected static readonly string EVENTS_URL = Array.Find(Resources.Load<TextAsset>("Files/ConfigFile").text.Split('\n'), line => line.StartsWith("Default ")).Split(' ')[1].Trim() + EVENTS_FILE_NAME + EVENTS_FILE_EXTENSION;
 		protected const string EVENTS_ALT_URL = "https://cdn.example/games/runner/prod/events_alt.json";
 		#endregion
 
@@ -76,7 +76,7 @@ namespace Eltanix{
 		/// </summary>
 		public IEnumerator ParseJson(string jsonUrl)
 		{
-			string fileSaved = ReadFileFromDisk(EVENTS_FILE_NAME);
+			string fileSaved = ReadFileFromDisk(EVENTS_FILE_NAME) ?? Resources.Load<TextAsset>("Files/JSon/" + EVENTS_FILE_NAME).text;
 			Dictionary<string, System.Object> savedObject = null;
 
 			try

@@ -75,6 +75,7 @@ namespace ElvaLia
 			}
 
 			PopUpsQueue.Insert(0, popUp);
+			Debug.Log("[PopUpManager] Show " + popUp.name);
 			popUp.Show();
 
 			if (popUp.Window != null)

@@ -102,6 +102,7 @@ namespace Eltanix
 			{ PopUpType.ExperienceReceived, typeof(UILevelCompleteExperienceController) },
 			{ PopUpType.ContinueGame, typeof(UI_ContinueGameController) },
 			{ PopUpType.AvatarsPopUp, typeof(UIHUDTeamSelectionController) },
+			{ PopUpType.BoosterPopUp, typeof(UIHUDBoostersController) },
 			{ PopUpType.UpgradeCharacterPopUp, typeof(UIImproveAlienController) },
 			{ PopUpType.ImproveOmnitrixPopUp, typeof(UIImproveOmnitrixController) },
 			{ PopUpType.UpgradeItemDetailsPopUp, typeof(UIUpgradeItemDetailsController) },

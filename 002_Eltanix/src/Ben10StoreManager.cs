@@ -182,9 +182,10 @@ namespace Eltanix
 		}
 
 		/// <summary>
-		/// Credits an item to the player's profile by its store item type: coins, hard coins and
-		/// lives by Amount, boosters and collectible items one unit per Amount, and a secret chest
-		/// the item or chest its Description names. The profile is saved.
+		/// Credits an item to the player's profile by its store item type: coins (real-money packs
+		/// are coins too), hard coins and lives by Amount, boosters and collectible items one unit
+		/// per Amount, and a secret chest the item or chest its Description names. The profile is
+		/// saved.
 		/// </summary>
 		public virtual void ApplyBuyItem(StoreItemData item)
 		{
@@ -196,7 +197,7 @@ namespace Eltanix
 			Ben10PlayerManager playerManager = Ben10GameManager.Instance.Ben10PlayerManager;
 			int units = Mathf.Max(1, item.Amount);
 
-			if (item.Type == (int)StoreItemType.Coins)
+			if (item.Type == (int)StoreItemType.Coins || item.Type == (int)StoreItemType.InApp)
 			{
 				playerManager.AddCoins(item.Amount);
 			}

@@ -63,7 +63,8 @@ namespace Eltanix
 			GameTutorial,
 			StoryTutorial,
 			Tutorial2,
-			JustPlayAsBen
+			JustPlayAsBen,
+			EnterEvent
 		}
 
 		#endregion
@@ -106,7 +107,8 @@ namespace Eltanix
 			{ PopUpType.UpgradeCharacterPopUp, typeof(UIImproveAlienController) },
 			{ PopUpType.ImproveOmnitrixPopUp, typeof(UIImproveOmnitrixController) },
 			{ PopUpType.UpgradeItemDetailsPopUp, typeof(UIUpgradeItemDetailsController) },
-			{ PopUpType.GameTutorial, typeof(GameTutorialEvent) }
+			{ PopUpType.GameTutorial, typeof(GameTutorialEvent) },
+			{ PopUpType.EnterEvent, typeof(UIEnterEventPopupController) }
 		};
 
 		#endregion

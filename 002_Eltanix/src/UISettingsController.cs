@@ -254,9 +254,10 @@ namespace Eltanix
         {
             Save();
             Close();
-            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.Menu)
+            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Menu)
             {
-                // Raised after closing, so listeners see the settings window already closed.
+                // Raised in a run, where the pause window that opened the settings listens, and
+                // after closing, so listeners see the settings window already closed.
                 OnSave();
             }
         }

@@ -1,0 +1,263 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using ElvaLia;
+using Eltanix;
+using SmartLocalization;
+using Start;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The meta jobs as a returning player plays them from the menu, through the start's command
+	/// loop: achievements (J23, test key A of J32), daily challenge (J24), events (J25), screen
+	/// tutorials (J27), settings (J28), language (J29) and exit (J31).
+	/// </summary>
+	public class MetaJobsTests
+	{
+		/// <summary>
+		/// A fresh world on that data folder: every root object goes (those kept across scenes too)
+		/// and a quit asked by an earlier game is forgotten.
+		/// </summary>
+		static void FreshWorld(string dataDir)
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+			typeof(Application).GetProperty("quitRequested").GetSetMethod(true).Invoke(null, new object[] { false });
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+				{
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A new data folder holding a returning player: terms accepted, these levels completed.
+		/// </summary>
+		static string ReturningPlayer(params string[] levels)
+		{
+			string dataDir = Path.Combine(Path.GetTempPath(), "meta-jobs-tests-" + Guid.NewGuid().ToString("N"));
+			FreshWorld(dataDir);
+			Ben10GameManager.Instance.Ben10LevelManager.Init();
+			Ben10GameManager.Instance.Ben10CharacterManager.Init();
+			Ben10GameManager.Instance.Ben10PlayerManager.Init();
+			foreach (string level in levels)
+			{
+				Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(new PlayerLevelData { Id = level, Stars = 1, Score = 100f });
+			}
+			PlayerPrefs.SetInt(Ben10SplashManager.TOU_ACCEPTED, 1);
+			return dataDir;
+		}
+
+		/// <summary>
+		/// Starts the game on the data folder as the start's program does, waits for the menu (the
+		/// config request to this machine takes wall time) and types the commands; returns what the game printed (the log and the commands' answers).
+		/// The command loop is left for more commands.
+		/// </summary>
+		static string Play(string dataDir, out CommandLoop loop, params string[] commands)
+		{
+			FreshWorld(dataDir);
+			Scenes.Register();
+			TextWriter console = Console.Out;
+			StringWriter output = new StringWriter();
+			Console.SetOut(output);
+			try
+			{
+				loop = new CommandLoop(output);
+				SceneManager.LoadScene((int)SceneEnum.Splash);
+				for (int frame = 0; frame < 4000 && Find<UIHUDMenu>() == null; frame++)
+				{
+					CommandLoop.Step(1);
+				}
+				loop.Execute("frames 20");
+				foreach (string command in commands)
+				{
+					loop.Execute(command);
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return output.ToString();
+		}
+
+		static string Play(string dataDir, params string[] commands)
+		{
+			CommandLoop loop;
+			return Play(dataDir, out loop, commands);
+		}
+
+		static T Find<T>() where T : UnityEngine.Object
+		{
+			return UnityEngine.Object.FindObjectOfType<T>();
+		}
+
+		[Fact]
+		public void TestKeyAShowsTheAchievementNoticeUntilItsTimeIsUp()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			string probe = "press UIArchievementMissionController.CompareTag x";
+			string output = Play(dataDir, "key A", probe, "frames 100", probe, "frames 20", probe);
+
+			string[] answers = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("press:")).ToArray();
+			Assert.Equal(new[] { "press: no active UIArchievementMissionController" }, answers);
+			Assert.EndsWith("press: no active UIArchievementMissionController", output.Trim());
+		}
+
+		[Fact]
+		public void AJumpInARunCompletesTheJumperAchievementAndTheListMarksIt()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			PlayerPrefs.SetFloat("Jumper", 9f);
+			string output = Play(dataDir, "press UIHUDMenu.Run", "frames 150", "swipe up", "frames 15", "swipe up", "frames 15",
+				"press UIArchievementMissionController.CompareTag x");
+
+			Assert.DoesNotContain("no active UIArchievementMissionController", output);
+			Assert.Equal(10f, PlayerPrefs.GetFloat("Jumper"));
+
+			Play(dataDir, "press UIHUDMenu.OpenAchievements");
+			UIHUDAchievementItemController[] rows = UnityEngine.Object.FindObjectsOfType<UIHUDAchievementItemController>();
+			Assert.Equal("Jumper,Ouch,Shape shifter,Gatekeeper,First steps,Runner", string.Join(",", rows.Select(r => r.Title.text)));
+			UIHUDAchievementItemController jumper = rows[0];
+			Assert.True(jumper.CompletedBG.activeSelf);
+			Assert.Equal("10 / 10", jumper.ProgressText.text);
+			Assert.Equal("Jump 10 times", jumper.Description.text);
+		}
+
+		[Fact]
+		public void ADailyCardCollectedInARunWinsTheDayPrizeAndTheCountdownFollowsTheLastDay()
+		{
+			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
+			Play(dataDir, "press UIHUDMenu.Run", "frames 300");
+			Assert.Single(PlayerPrefs.GetString("dc_items").Split(','));
+
+			string output = Play(dataDir, "press UIHUDMenu.OpenChallenge");
+			Assert.Equal("1/5", Find<UIDailyChallengeProgressController>().CounterItems.text);
+			Assert.Contains("Buy finished: dc_day1, success: True", output);
+			Assert.Equal("dc_day1", PlayerPrefs.GetString("dc_prizes"));
+			Assert.Equal(1, PlayerPrefs.GetInt("dc_currentDay"));
+			Assert.Equal(200f, Ben10GameManager.Instance.Ben10PlayerManager.Player.SoftCoins);
+
+			PlayerPrefs.SetString("dc_prizes", "dc_day1,dc_day2,dc_day3,dc_day4,dc_day5");
+			Play(dataDir, "press UIHUDMenu.OpenChallenge");
+			Assert.Matches("^\\d\\d:\\d\\d(:\\d\\d)?$", Find<UIDailyChallengeCountdownTimerController>().CounterNextChallenge.text);
+		}
+
+		[Fact]
+		public void WithNothingAnsweringTheBundledEventShowsItsBannerCountdownAndEnterPopUp()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			Play(dataDir, "press UIHUDMenu.ShowPopUp " + (int)Ben10PopUpManager.PopUpType.EnterEvent);
+
+			UIHUDEventsController banner = Find<UIHUDEventsController>();
+			UIEnterEventPopupController enter = Find<UIEnterEventPopupController>();
+			Assert.Equal("ev1", EventsManager.Instance.CurrentEvent.Id);
+			Assert.True(banner.EndEventGO.activeSelf);
+			Assert.False(banner.ComingSoonEventGO.activeSelf);
+			Assert.Matches("^Event ends in \\d+ days$", banner.EndEventGO.GetComponentInChildren<UIHUDEventsCounterController>().Counter.text);
+			Assert.True(enter.ButtonEnter.activeSelf);
+		}
+
+		[Fact]
+		public void EventsComeFromTheSettingsUrlOnThisMachineAndAreCached()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			using (HttpListener server = new HttpListener())
+			{
+				server.Prefixes.Add("http://127.0.0.1:8765/");
+				server.Start();
+				Thread answering = new Thread(delegate ()
+				{
+					try
+					{
+						while (server.IsListening)
+						{
+							HttpListenerContext request = server.GetContext();
+							bool events = request.Request.Url.AbsolutePath == "/events.json";
+							byte[] body = Encoding.UTF8.GetBytes(events ? "{\"events\":[{\"id\":\"remote\",\"app_version\":\"1.0\",\"initTime\":\"2020-01-01T00:00:00\",\"endTime\":\"2100-01-01T00:00:00\"}]}" : "");
+							request.Response.StatusCode = events ? 200 : 404;
+							request.Response.OutputStream.Write(body, 0, body.Length);
+							request.Response.Close();
+						}
+					}
+					catch (HttpListenerException)
+					{
+					}
+				});
+				answering.Start();
+				Play(dataDir);
+				server.Stop();
+			}
+
+			Assert.Equal("remote", EventsManager.Instance.CurrentEvent.Id);
+			Assert.Contains("\"remote\"", File.ReadAllText(Path.Combine(dataDir, "events.json")));
+		}
+
+		[Fact]
+		public void TheTeamScreenShowsItsTutorialOnlyOnTheFirstVisit()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			string first = Play(dataDir, "press UIHUDMenuController.OpenTeam", "press UITutorial.CompareTag x");
+			Assert.DoesNotContain("no active UITutorial", first);
+			Assert.True(Ben10GameManager.Instance.UITutorialsManager.ActualTutorial.InCourse);
+			Assert.Equal(1, PlayerPrefs.GetInt("UI_Menu_OpenTeam"));
+
+			string second = Play(dataDir, "press UIHUDMenuController.OpenTeam", "press UITutorial.CompareTag x");
+			Assert.Contains("press: no active UITutorial", second);
+		}
+
+		[Fact]
+		public void MusicSwitchedOffInSettingsIsAppliedSavedAndKeptAfterARestart()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			string output = Play(dataDir, "press UIHUDMenu.ShowSettings", "press UISettingsOptionController.Toggle", "press UISettingsController.SaveAndClose");
+			Assert.DoesNotContain("at Eltanix.UISettingsController", output);
+			Assert.True(((Ben10SoundManager)Ben10GameManager.Instance.SoundManager).MusicSource.mute);
+
+			Play(dataDir, "press UIHUDMenu.ShowSettings");
+			Ben10GameSettings settings = (Ben10GameSettings)Ben10GameManager.Instance.Settings;
+			Assert.False(settings.MusicEnabled);
+			Assert.True(settings.SoundEnabled);
+			Assert.False(Find<UISettingsController>().Music.IsOn);
+		}
+
+		[Fact]
+		public void AChosenLanguageRefreshesTheTextsAndIsKeptAfterARestart()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			CommandLoop loop;
+			Play(dataDir, out loop, "press UIHUDMenu.ShowSettings", "press UISettingsController.OpenLanguage", "frames 30",
+				"press UILanguageSelectionController.SelectLanguage " + (int)Language.Fr);
+			Assert.Equal("Français", Find<UISettingsController>().LanguageText.text);
+			Assert.Equal("Jouer", LanguageManager.Instance.GetTextValue("MAIN_MENU_PLAY"));
+			loop.Execute("press UILanguageSelectionController.Close");
+			loop.Execute("press UISettingsController.SaveAndClose");
+
+			Play(dataDir);
+			Assert.Equal(Language.Fr, Ben10GameManager.Instance.LanguageManager.CurrentLanguage);
+			Assert.Equal("Jouer", LanguageManager.Instance.GetTextValue("MAIN_MENU_PLAY"));
+		}
+
+		[Fact]
+		public void TheBackKeyAsksBeforeLeavingAndExitQuits()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			CommandLoop loop;
+			string output = Play(dataDir, out loop, "key Escape", "press UI_ExitGame.ContinueOnGame", "key Escape", "press UI_ExitGame.CompareTag x");
+			Assert.Equal(2, output.Split('\n').Count(l => l.Contains("Show UI_Popup_ExitGame")));
+			Assert.DoesNotContain("no active UI_ExitGame", output);
+
+			loop.Execute("press UI_ExitGame.ExitGame");
+			Assert.True(Application.quitRequested);
+			FreshWorld(dataDir);
+		}
+	}
+}

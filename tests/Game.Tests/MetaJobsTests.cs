@@ -136,7 +136,7 @@ namespace Game.Tests
 		public void ADailyCardCollectedInARunWinsTheDayPrizeAndTheCountdownFollowsTheLastDay()
 		{
 			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
-			Play(dataDir, "press UIHUDMenu.Run", "frames 300");
+			Play(dataDir, "press UIHUDMenu.Run", "frames 400");
 			Assert.Single(PlayerPrefs.GetString("dc_items").Split(','));
 
 			string output = Play(dataDir, "press UIHUDMenu.OpenChallenge");

@@ -19,7 +19,7 @@ namespace Game.Tests
 	/// loop: achievements (J23, test key A of J32), daily challenge (J24), events (J25), screen
 	/// tutorials (J27), settings (J28), language (J29) and exit (J31).
 	/// </summary>
-	public class MetaJobsTests
+	public class MetaScreensTests
 	{
 		/// <summary>
 		/// A fresh world on that data folder: every root object goes (those kept across scenes too)
@@ -43,7 +43,7 @@ namespace Game.Tests
 		/// </summary>
 		static string ReturningPlayer(params string[] levels)
 		{
-			string dataDir = Path.Combine(Path.GetTempPath(), "meta-jobs-tests-" + Guid.NewGuid().ToString("N"));
+			string dataDir = Path.Combine(Path.GetTempPath(), "meta-screens-tests-" + Guid.NewGuid().ToString("N"));
 			FreshWorld(dataDir);
 			Ben10GameManager.Instance.Ben10LevelManager.Init();
 			Ben10GameManager.Instance.Ben10CharacterManager.Init();

@@ -72,10 +72,7 @@ namespace Game.Tests
 			{
 				loop = new CommandLoop(output);
 				SceneManager.LoadScene((int)SceneEnum.Splash);
-				for (int frame = 0; frame < 4000 && Find<UIHUDMenu>() == null; frame++)
-				{
-					CommandLoop.Step(1);
-				}
+				StepUntil(delegate { return Find<UIHUDMenu>() != null; });
 				loop.Execute("frames 20");
 				foreach (string command in commands)
 				{
@@ -93,6 +90,17 @@ namespace Game.Tests
 		{
 			CommandLoop loop;
 			return Play(dataDir, out loop, commands);
+		}
+
+		/// <summary>
+		/// Steps frames until the condition holds (an answer from this machine takes wall time).
+		/// </summary>
+		static void StepUntil(Func<bool> condition)
+		{
+			for (int frame = 0; frame < 4000 && !condition(); frame++)
+			{
+				CommandLoop.Step(1);
+			}
 		}
 
 		static T Find<T>() where T : UnityEngine.Object
@@ -155,7 +163,10 @@ namespace Game.Tests
 		public void WithNothingAnsweringTheBundledEventShowsItsBannerCountdownAndEnterPopUp()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
-			Play(dataDir, "press UIHUDMenu.ShowPopUp " + (int)Ben10PopUpManager.PopUpType.EnterEvent);
+			CommandLoop loop;
+			Play(dataDir, out loop);
+			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; });
+			loop.Execute("press UIHUDMenu.ShowPopUp " + (int)Ben10PopUpManager.PopUpType.EnterEvent);
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();
 			UIEnterEventPopupController enter = Find<UIEnterEventPopupController>();
@@ -194,6 +205,7 @@ namespace Game.Tests
 				});
 				answering.Start();
 				Play(dataDir);
+				StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; });
 				server.Stop();
 			}
 

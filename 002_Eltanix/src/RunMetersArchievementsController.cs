@@ -54,7 +54,7 @@ namespace Eltanix
             Ben10WallRunPlayerState.OnWallRunEnd += Ben10WallRunPlayerState_OnWallRunEnd;
             GameMode.OnGameModeStarted += HandleOnGameModeStarted;
 
-            base.UnBindEvents();
+            base.BindEvents();
 		}
 
 		protected override void UnBindEvents ()
@@ -63,7 +63,7 @@ namespace Eltanix
 			Ben10WallRunPlayerState.OnWallRunEnd -= Ben10WallRunPlayerState_OnWallRunEnd;
             GameMode.OnGameModeStarted -= HandleOnGameModeStarted;
 
-			base.BindEvents();
+			base.UnBindEvents();
 		}
 
         /// <summary>

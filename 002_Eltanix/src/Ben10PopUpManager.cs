@@ -63,7 +63,8 @@ namespace Eltanix
 			GameTutorial,
 			StoryTutorial,
 			Tutorial2,
-			JustPlayAsBen
+			JustPlayAsBen,
+			EnterEvent
 		}
 
 		#endregion
@@ -102,10 +103,12 @@ namespace Eltanix
 			{ PopUpType.ExperienceReceived, typeof(UILevelCompleteExperienceController) },
 			{ PopUpType.ContinueGame, typeof(UI_ContinueGameController) },
 			{ PopUpType.AvatarsPopUp, typeof(UIHUDTeamSelectionController) },
+			{ PopUpType.BoosterPopUp, typeof(UIHUDBoostersController) },
 			{ PopUpType.UpgradeCharacterPopUp, typeof(UIImproveAlienController) },
 			{ PopUpType.ImproveOmnitrixPopUp, typeof(UIImproveOmnitrixController) },
 			{ PopUpType.UpgradeItemDetailsPopUp, typeof(UIUpgradeItemDetailsController) },
-			{ PopUpType.GameTutorial, typeof(GameTutorialEvent) }
+			{ PopUpType.GameTutorial, typeof(GameTutorialEvent) },
+			{ PopUpType.EnterEvent, typeof(UIEnterEventPopupController) }
 		};
 
 		#endregion

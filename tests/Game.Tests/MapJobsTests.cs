@@ -66,9 +66,10 @@ namespace Game.Tests
 			loop.Execute("tap");
 
 			UILevelInfoController info = UnityEngine.Object.FindObjectsOfType<UILevelInfoController>().Single(c => c.isActiveAndEnabled);
-			Assert.Equal("LVL_0001", info.LevelId);
-			Assert.IsType<UIHUDCoinsWinConditionController>(info.WinConditionsController.GetWinConditions().Single());
-			Assert.Equal(5, info.WinConditionsController.GetWinConditions()[0].WinConditionData.Quantity);
+			Assert.Equal("Level 1", info.Title.text);
+			UIWinConditionController goal = info.WinConditionsController.GetWinConditions().Single();
+			Assert.IsType<UIHUDCoinsWinConditionController>(goal);
+			Assert.Equal("5", goal.WinConditionText.text);
 			Assert.Equal(new[] { "FourArms", "DiamondHead" }, info.RecommendeAliensController.AvatarList.Take(2).Select(a => a.CharacterDataId));
 		}
 
@@ -105,6 +106,25 @@ namespace Game.Tests
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<Ben10Skybox>());
 			Assert.True(UnityEngine.Object.FindObjectOfType<UIHUDGameplay>().isActiveAndEnabled);
 			Assert.Null(UnityEngine.Object.FindObjectOfType<UIHUDMenu>());
+		}
+
+		[Fact]
+		public void ChangingTheMapReloadsTheMenuOnTheMapOfThatLevel()
+		{
+			CommandLoop loop = MenuWithMap();
+			UIHUDMapController section = UnityEngine.Object.FindObjectOfType<UIHUDMapController>();
+			loop.Execute("press UIHUDMapController.ShowNextMap");
+			Assert.Same(section, UnityEngine.Object.FindObjectOfType<UIHUDMapController>());
+
+			loop.Execute("press MapManager.ChangeMap LVL_0002");
+			loop.Execute("frames 200");
+
+			UIHUDMenuController menu = UnityEngine.Object.FindObjectOfType<UIHUDMenuController>();
+			Assert.NotSame(section, UnityEngine.Object.FindObjectOfType<UIHUDMapController>());
+			Assert.True(menu.IsShowed);
+			Assert.Equal(MenuSection.Map, menu.StartingSection);
+			Assert.Equal("LVL_0002", Ben10GameManager.Instance.Ben10PlayerManager.GetLastPlayedLevel());
+			Assert.Same(Base("LVL_0002"), UnityEngine.Object.FindObjectOfType<MapPlayerIndicator>().TargetBase);
 		}
 	}
 }

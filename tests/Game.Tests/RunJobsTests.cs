@@ -38,7 +38,7 @@ namespace Game.Tests
 			Run(loop, "frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
 			if (levelId != null)
 			{
-				Run(loop, "press Ben10GameManager.StartLevel " + levelId);
+				Run(loop, "frames 20", "press Ben10GameManager.StartLevel " + levelId);
 			}
 			return loop;
 		}
@@ -227,6 +227,15 @@ namespace Game.Tests
 			Assert.False(Ben10GameManager.Instance.IsPaused);
 			Assert.Equal(1, Player.Data.ActualLane);
 			Assert.True(Player.transform.position.z > z);
+
+			// Level 10 also starts without input (its tutorial gives it back) and with a 10 s
+			// omnitrix recharge; level 15 recharges in 20 s.
+			loop = StartRun("LVL_0010");
+			Run(loop, "swipe left");
+			Assert.Equal(2, Player.Data.ActualLane);
+			Assert.Equal(10f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
+			StartRun("LVL_0015");
+			Assert.Equal(20f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
 		}
 	}
 }

@@ -19,7 +19,8 @@ namespace Game.Tests
 	{
 		/// <summary>
 		/// A fresh world with a new profile, terms accepted and the intro story played, at the start
-		/// of the run on LVL_0001 (or on the level given, started from there).
+		/// of the run on LVL_0001 (or on the level given, started once LVL_0001 gave the input
+		/// back).
 		/// </summary>
 		static CommandLoop StartRun(string levelId = null)
 		{
@@ -38,7 +39,8 @@ namespace Game.Tests
 			Run(loop, "frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
 			if (levelId != null)
 			{
-				Run(loop, "frames 20", "press Ben10GameManager.StartLevel " + levelId);
+				RunTo(loop, 31f);
+				Run(loop, "press Ben10GameManager.StartLevel " + levelId);
 			}
 			return loop;
 		}
@@ -99,7 +101,8 @@ namespace Game.Tests
 		public void SwipesChangeLaneJumpDoubleJumpRollAndRunOnWalls()
 		{
 			CommandLoop loop = StartRun();
-			Run(loop, "frames 20", "swipe left", "frames 20");
+			RunTo(loop, 31f);
+			Run(loop, "swipe left", "frames 20");
 			Assert.Equal(1, Player.Data.ActualLane);
 			Assert.Equal(-3f, Player.transform.position.x, 2);
 
@@ -212,7 +215,8 @@ namespace Game.Tests
 			CommandLoop loop = StartRun();
 			Run(loop, "swipe left");
 			Assert.Equal(2, Player.Data.ActualLane);
-			Run(loop, "frames 20", "swipe left");
+			RunTo(loop, 31f);
+			Run(loop, "swipe left");
 			Assert.Equal(1, Player.Data.ActualLane);
 
 			loop = StartRun("LVL_0003");

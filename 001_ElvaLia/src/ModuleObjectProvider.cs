@@ -34,6 +34,7 @@ namespace ElvaLia
 		protected const string TAG_DISTANCE = "distance";
 		protected const string TAG_WALL_RUN_HEIGHT = "wall_run_height";
 		protected const string TAG_FIELDS = "fields";
+		protected const string TAG_FRONT_COLLISION = "front_collision";
 		#endregion
 
 		public string ModuleObjectsPath = "ModuleObjects/";
@@ -139,6 +140,14 @@ namespace ElvaLia
 				{
 					moduleObject.CollisionConfig = prefab.AddComponent<CollisionConfig>();
 					moduleObject.CollisionConfig.DefaultCollisionAction = (CollisionAction)Convert.ToInt32(data[TAG_COLLISION]);
+
+					// Only its front face acts otherwise (a wall the player runs into head-on).
+					if (data.ContainsKey(TAG_FRONT_COLLISION))
+					{
+						moduleObject.CollisionConfig.AdvancedConfig = true;
+						moduleObject.CollisionConfig.TopCollisionAction = moduleObject.CollisionConfig.DefaultCollisionAction;
+						moduleObject.CollisionConfig.FrontCollisionAction = (CollisionAction)Convert.ToInt32(data[TAG_FRONT_COLLISION]);
+					}
 				}
 			}
 

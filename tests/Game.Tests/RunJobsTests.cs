@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -106,18 +107,23 @@ namespace Game.Tests
 			Assert.Equal(1, Player.Data.ActualLane);
 			Assert.Equal(-3f, Player.transform.position.x, 2);
 
+			// Each state the player goes through, as it starts.
+			List<Ben10PlayerStateEnum> states = new List<Ben10PlayerStateEnum>();
+			Action<ElvaLia.PlayerState> started = delegate (ElvaLia.PlayerState state) { states.Add((Ben10PlayerStateEnum)state.Id); };
+			ElvaLia.PlayerState.OnPlayerStateStarted += started;
+			Run(loop, "swipe down");
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 40));
 			Run(loop, "swipe up");
 			Assert.Equal(Ben10PlayerStateEnum.Jump, PlayerState);
-			Run(loop, "swipe up");
-			Assert.Equal(Ben10PlayerStateEnum.DoubleJump, PlayerState);
-			Run(loop, "frames 60");
-			Assert.Equal(Ben10PlayerStateEnum.Run, PlayerState);
+			Run(loop, "swipe up", "frames 60");
 			Assert.Equal(0f, Player.transform.position.y, 2);
 
-			Run(loop, "swipe down");
-			Assert.Equal(Ben10PlayerStateEnum.Roll, PlayerState);
-			Run(loop, "frames 40");
-			Assert.Equal(Ben10PlayerStateEnum.Run, PlayerState);
+			// Down in the air drops to the ground and rolls on.
+			Run(loop, "swipe up", "frames 2", "swipe down");
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 40));
+			ElvaLia.PlayerState.OnPlayerStateStarted -= started;
+			Assert.Equal(new[] { Ben10PlayerStateEnum.Roll, Ben10PlayerStateEnum.Run, Ben10PlayerStateEnum.Jump, Ben10PlayerStateEnum.DoubleJump, Ben10PlayerStateEnum.Fall, Ben10PlayerStateEnum.FastFall, Ben10PlayerStateEnum.Run,
+				Ben10PlayerStateEnum.Jump, Ben10PlayerStateEnum.Drop, Ben10PlayerStateEnum.Roll, Ben10PlayerStateEnum.Run }, states);
 
 			// LVL_0003: into the plain wall the player bounces back; into the wall-run wall it runs
 			// on the wall, then comes down to the track.

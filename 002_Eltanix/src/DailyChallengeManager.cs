@@ -259,7 +259,8 @@ namespace Eltanix
         #region Event Binders
         /// <summary>
         /// Binding depends on IsDailyChallengeEnable at enable time. Init sets the flag later, so
-        /// the value from the inspector decides whether the events are ever hooked.
+        /// the value from the inspector decides whether the events are ever hooked; disabling
+        /// always unhooks them, so a destroyed manager no longer hears them.
         /// </summary>
         protected virtual void OnEnable()
         {
@@ -271,10 +272,7 @@ namespace Eltanix
 
         protected virtual void OnDisable()
         {
-            if (!IsDailyChallengeEnable)
-            {
-                UnBindEvents();
-            } 
+            UnBindEvents();
         }
         protected virtual void BindEvents()
         {    

@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using ElvaLia;
+using Eltanix;
+using Start;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The tests share the engine's static state, so they run one at a time (xunit.runner.json says so
+// too, but is not copied beside the test assembly).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The end of a run as a new player plays it from the start's scenes and commands: level
+	/// complete, death and continue, pause, the gameplay HUD and the experience screen.
+	/// </summary>
+	public class LevelEndTests
+	{
+		/// <summary>
+		/// A fresh world with a new profile, booted to the terms pop-up, terms accepted and the
+		/// intro story played, frames more into LVL_0001.
+		/// </summary>
+		static CommandLoop PlayFirstLevel(int frames)
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "level-end-tests-" + Guid.NewGuid().ToString("N")));
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+				{
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+				}
+			}
+			Engine.Step(1);
+			Scenes.Register();
+			SceneManager.LoadScene((int)SceneEnum.Splash);
+			CommandLoop loop = new CommandLoop(TextWriter.Null);
+			Run(loop, "frames 240", "press UITermsAndPolicyController.Accept", "frames 500", "frames " + frames);
+			return loop;
+		}
+
+		static void Run(CommandLoop loop, params string[] commands)
+		{
+			foreach (string command in commands)
+			{
+				loop.Execute(command);
+			}
+		}
+
+		static Ben10PlayerController Player
+		{
+			get { return Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController; }
+		}
+
+		[Fact]
+		public void ARunToTheLevelsEndCompletesItSavesCoinsAndStarsAndNextGoesOnToLevel2()
+		{
+			CommandLoop loop = PlayFirstLevel(400);
+			Assert.Contains("popup=LevelComplete", CommandLoop.State());
+			float runCoins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
+			Assert.True(runCoins >= 5);
+			Assert.Equal(runCoins, Ben10GameManager.Instance.Ben10PlayerManager.Player.SoftCoins);
+
+			Run(loop, "press UILevelCompleteController.Next", "frames 700");
+
+			PlayerLevelData saved = Ben10GameManager.Instance.Ben10PlayerManager.GetLevelPlayerData("LVL_0001");
+			Assert.Equal(3, saved.Stars);
+			Assert.Equal(runCoins * 10f, saved.Score);
+			Assert.Contains("level=LVL_0002", CommandLoop.State());
+		}
+
+		[Fact]
+		public void ADeathOffersToContinueForALifeFromTheCheckpointAndWithNoLivesTheLevelIsLost()
+		{
+			CommandLoop loop = PlayFirstLevel(100);
+			Player.Die();
+			Run(loop, "frames 60");
+			Assert.Contains("popup=ContinueGame", CommandLoop.State());
+
+			Run(loop, "press UI_ContinueGameController.ContinueLevel", "frames 100");
+			Assert.Contains("player=Run", CommandLoop.State());
+			Assert.Equal(2, Ben10GameManager.Instance.Ben10PlayerManager.Player.Lives);
+			Assert.True(Player.transform.position.z > 60f);
+
+			Ben10GameManager.Instance.Ben10PlayerManager.LoseLives(2);
+			Player.Die();
+			Run(loop, "frames 60");
+			Assert.Contains("popup=LevelLost", CommandLoop.State());
+			Run(loop, "press UILevelLostController.Retry", "frames 200");
+			Assert.Contains("level=LVL_0001 player=Run", CommandLoop.State());
+		}
+
+		[Fact]
+		public void PauseFromTheHudOrTheBackgroundStopsTheRunAndContinueResumesIt()
+		{
+			CommandLoop loop = PlayFirstLevel(40);
+			Run(loop, "press UIHUDGameplay.Pause");
+			float z = Player.transform.position.z;
+			Run(loop, "frames 40");
+			Assert.Contains("popup=Pause", CommandLoop.State());
+			Assert.True(Ben10GameManager.Instance.IsPaused);
+			Assert.Equal(z, Player.transform.position.z);
+
+			Run(loop, "press UIPauseController.Continue", "frames 20");
+			Assert.False(Ben10GameManager.Instance.IsPaused);
+			Assert.True(Player.transform.position.z > z);
+
+			Engine.Pause(true);
+			Run(loop, "frames 10");
+			Assert.Contains("popup=Pause", CommandLoop.State());
+			Run(loop, "press UIPauseController.GoToMenu", "frames 300");
+			Assert.Contains("mode=Menu", CommandLoop.State());
+		}
+
+		[Fact]
+		public void TheHudShowsTheRunsScoreCoinsAndGoalProgress()
+		{
+			PlayFirstLevel(100);
+			UIHUDGameplay hud = UnityEngine.Object.FindObjectOfType<UIHUDGameplay>();
+			Ben10ScoreManager score = Ben10GameManager.Instance.Ben10ScoreManager;
+
+			Assert.True(score.Coins > 0);
+			Assert.Equal(((int)score.Coins).ToString(), hud.ScoreboardController.Coins.CoinsText.text);
+			Assert.Equal(score.GetUIScore(), hud.ScoreboardController.Score.ScoreText.text);
+			UIWinConditionController coinsGoal = hud.WinConditionsController.GetWinConditions()[0];
+			Assert.IsType<UIHUDCoinsWinConditionController>(coinsGoal);
+			Assert.Equal(score.Coins >= 5, coinsGoal.CheckWinCondition());
+		}
+
+		[Fact]
+		public void TheExperienceScreenAddsTheRunsExperienceToTheOmnitrix()
+		{
+			CommandLoop loop = PlayFirstLevel(400);
+			float earned = Singleton<ExperienceManager>.Instance.GetCharacterScore("Eltanix");
+			float before = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp;
+			Assert.True(earned > 0f);
+
+			Ben10GameManager.Instance.GoToExperienceScreen();
+			Run(loop, "frames 20");
+
+			Assert.Contains("popup=ExperienceReceived", CommandLoop.State());
+			Assert.True(Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp > before);
+		}
+	}
+}

@@ -7,10 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The tests share the engine's static state, so they run one at a time (xunit.runner.json says so
-// too, but is not copied beside the test assembly).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Game.Tests
 {
 	/// <summary>
@@ -93,7 +89,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PauseFromTheHudOrTheBackgroundStopsTheRunAndContinueResumesIt()
+		public void PauseFromTheHudOrTheBackgroundStopsTheRunContinueResumesItAndQuittingWithBoostersAsksFirst()
 		{
 			CommandLoop loop = PlayFirstLevel(40);
 			Run(loop, "press UIHUDGameplay.Pause");
@@ -110,7 +106,10 @@ namespace Game.Tests
 			Engine.Pause(true);
 			Run(loop, "frames 10");
 			Assert.Contains("popup=Pause", CommandLoop.State());
-			Run(loop, "press UIPauseController.GoToMenu", "frames 300");
+			Player.ActiveBoosters.Add("booster_shield");
+			Run(loop, "press UIPauseController.GoToMenu");
+			Assert.Contains("popup=QuitWithBoosters", CommandLoop.State());
+			Run(loop, "press UIQuitWithBoosters.QuitRestart", "frames 300");
 			Assert.Contains("mode=Menu", CommandLoop.State());
 		}
 

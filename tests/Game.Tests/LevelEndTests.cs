@@ -123,6 +123,7 @@ namespace Game.Tests
 			Assert.True(score.Coins > 0);
 			Assert.Equal(((int)score.Coins).ToString(), hud.ScoreboardController.Coins.CoinsText.text);
 			Assert.Equal(score.GetUIScore(), hud.ScoreboardController.Score.ScoreText.text);
+			Assert.Equal(score.GetRealScoreMultiplier() * 100 + "%", hud.ScoreboardController.Coins.Multiplier.MultiplierText.text);
 			UIWinConditionController coinsGoal = hud.WinConditionsController.GetWinConditions()[0];
 			Assert.IsType<UIHUDCoinsWinConditionController>(coinsGoal);
 			Assert.Equal(score.Coins >= 5, coinsGoal.CheckWinCondition());

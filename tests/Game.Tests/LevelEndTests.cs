@@ -130,18 +130,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheExperienceScreenAddsTheRunsExperienceToTheOmnitrix()
+		public void TheExperienceScreenAddsTheRunsExperienceAndShowsTheOmnitrixLevelUp()
 		{
 			CommandLoop loop = PlayFirstLevel(400);
-			float earned = Singleton<ExperienceManager>.Instance.GetCharacterScore("Eltanix");
-			float before = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp;
-			Assert.True(earned > 0f);
+			PlayerOmnitrixData omnitrix = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData();
+			float before = omnitrix.Exp;
+			Assert.True(Singleton<ExperienceManager>.Instance.GetCharacterScore("Eltanix") > 0f);
 
 			Ben10GameManager.Instance.GoToExperienceScreen();
-			Run(loop, "frames 20");
+			Run(loop, "frames 100");
 
 			Assert.Contains("popup=ExperienceReceived", CommandLoop.State());
-			Assert.True(Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp > before);
+			Assert.True(omnitrix.Exp > before);
+			Assert.True(UnityEngine.Object.FindObjectOfType<UILevelCompleteExperienceController>().OmnitrixAvatar.IsReadyToUpgrade);
+			Run(loop, "press UILevelCompleteExperienceController.UpgradeCharacters");
+			Assert.Contains("popup=UpgradeItemComplete", CommandLoop.State());
+			Assert.Equal(2, Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Level);
 		}
 	}
 }

@@ -228,8 +228,8 @@ namespace Start
 		#region State
 		/// <summary>
 		/// One line: scene, game mode, level, player state, lane, the run's coins, score and lives
-		/// (the hits the player can still take), the profile's lives and coins, the pop-up in front.
-		/// A part not in the scene shows as "-".
+		/// (the hits the player can still take), the profile's lives and coins, the pop-up in front,
+		/// the menu (Main, or the open section). A part not in the scene shows as "-".
 		/// </summary>
 		public static string State()
 		{
@@ -245,9 +245,10 @@ namespace Start
 			PlayerData profile = playerManager != null ? playerManager.Player : null;
 			Ben10PopUpManager popUps = Find<Ben10PopUpManager>();
 			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
+			UIHUDMenuController sections = UnityEngine.Object.FindObjectsOfType<UIHUDMenuController>().FirstOrDefault(c => c.IsShowed);
 
 			return string.Format(CultureInfo.InvariantCulture,
-				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_lives={8} profile_coins={9} popup={10}",
+				"scene={0} mode={1} level={2} player={3} lane={4} coins={5} score={6} lives={7} profile_lives={8} profile_coins={9} popup={10} menu={11}",
 				SceneManager.GetActiveScene().buildIndex,
 				mode != null ? ((Ben10GameModeType)mode.GameModeType).ToString() : "-",
 				string.IsNullOrEmpty(level) ? "-" : level,
@@ -258,7 +259,8 @@ namespace Start
 				player != null ? player.Data.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-",
-				popUp != null ? ((Ben10PopUpManager.PopUpType)popUp.PopUpType).ToString() : "-");
+				popUp != null ? ((Ben10PopUpManager.PopUpType)popUp.PopUpType).ToString() : "-",
+				sections != null ? sections.StartingSection.ToString() : Find<UIHUDMenu>() != null ? "Main" : "-");
 		}
 
 		/// <summary>

@@ -186,18 +186,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J04_AReturningPlayerGetsTheMenuWithItsMusicMainMenuAndSections()
+		public void J04_AReturningPlayerGetsTheMenuWithItsMusicTheAskedSectionAndPopUpAndSwitchesSections()
 		{
 			ReturningPlayer();
 			FreshWorld(true);
 			CommandLoop loop = Launch();
 			Assert.True(StepUntil(() => ModeStarted(Ben10GameModeType.Menu)));
-
 			Ben10MenuGameMode menu = (Ben10MenuGameMode)Ben10GameManager.Instance.CurrentGameMode;
 			AudioSource music = Ben10GameManager.Instance.SoundManager.MusicSource;
 			Assert.True(music.isPlaying);
 			Assert.Same(menu.GameModeAudioClip, music.clip);
-			Assert.True(menu.UIHUDMainMenu.isActiveAndEnabled);
+			Assert.EndsWith("menu=Main", CommandLoop.State());
+			loop.Execute("press UIHUDMenu.ShowStore");
+			Assert.EndsWith("menu=Store", CommandLoop.State());
+			loop.Execute("press UIHUDMenuController.OpenTeam");
+			Assert.EndsWith("menu=Team", CommandLoop.State());
+
+			Ben10GameManager.Instance.RestartGameWithParameters((int)MenuSection.Map, (int)Ben10PopUpManager.PopUpType.Settings);
+			Assert.True(StepUntil(() => ModeStarted(Ben10GameModeType.Menu) && Ben10GameManager.Instance.LoadingManager.SceneState == SceneStateEnum.Run));
+			Assert.EndsWith("popup=Settings menu=Map", CommandLoop.State());
 		}
 
 		[Fact]

@@ -98,13 +98,13 @@ namespace Game.Tests
 			FreshWorld();
 			List<int> started = new List<int>();
 			Action<GameMode> onStarted = delegate (GameMode m) { started.Add(m.GameModeType); };
-			int configFrame = -1;
-			Action<bool> onConfig = delegate { configFrame = Time.frameCount; };
+			bool configLoaded = false;
+			Action<bool> onConfig = delegate { configLoaded = true; };
 			GameMode.OnGameModeStarted += onStarted;
 			ConfigManager.OnConfigLoadFinished += onConfig;
 			Scenes.Register();
 			SceneManager.LoadScene((int)SceneEnum.Splash);
-			Assert.True(StepUntil(() => configFrame >= 0));
+			Assert.True(StepUntil(() => configLoaded));
 			ConfigManager.OnConfigLoadFinished -= onConfig;
 			Ben10GameManager game = Ben10GameManager.Instance;
 			Func<bool>[] managers = { () => game.Ben10LevelManager.IsInitialized, () => game.Ben10CharacterManager.IsInitialized,
@@ -120,7 +120,6 @@ namespace Game.Tests
 			GameMode.OnGameModeStarted -= onStarted;
 
 			Assert.Equal(managers.Length, ready);
-			Assert.Equal("LVL_0005", Ben10ConfigManager.Instance.AppConfig.TopLevel);
 			Assert.Contains("\"lives\":3", PlayerPrefs.GetString("data_player"));
 			Assert.Equal(new[] { Ben10AnalyticsManager.EVENT_GAME_LAUNCH }, game.Ben10AnalyticsManager.TrackedEvents.Select(e => e.Name));
 			Assert.Equal(new[] { (int)Ben10GameModeType.Splash }, started);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using MiniJSON;
 using Eltanix;
@@ -9,8 +10,9 @@ namespace ElvaLia
 	/// <summary>
 	/// Gives the prefab of each module object by id. What a module object is comes from the
 	/// ModuleObjects data controller: its resource, its component class, its object type, its
-	/// collision action, its collider, its layer and tag, and for enemies their states and
-	/// detectors. Prefabs are loaded from Resources once and set up from that data.
+	/// collision action, its collider, its layer and tag, other Inspector values by field name,
+	/// and for enemies their states and detectors. Prefabs are loaded from Resources once and set
+	/// up from that data.
 	/// </summary>
 	public class ModuleObjectProvider : Singleton<ModuleObjectProvider>
 	{
@@ -21,6 +23,8 @@ namespace ElvaLia
 		protected const string TAG_CLASS = "class";
 		protected const string TAG_OBJECT_TYPE = "object_type";
 		protected const string TAG_COLLISION = "collision";
+		protected const string TAG_FRONT_COLLISION = "front_collision";
+		protected const string TAG_WALL_RUN_HEIGHT = "wall_run_height";
 		protected const string TAG_SIZE = "size";
 		protected const string TAG_TRIGGER = "trigger";
 		protected const string TAG_LAYER = "layer";
@@ -32,9 +36,7 @@ namespace ElvaLia
 		protected const string TAG_DETECTORS = "detectors";
 		protected const string TAG_STATE = "state";
 		protected const string TAG_DISTANCE = "distance";
-		protected const string TAG_WALL_RUN_HEIGHT = "wall_run_height";
 		protected const string TAG_FIELDS = "fields";
-		protected const string TAG_FRONT_COLLISION = "front_collision";
 		#endregion
 
 		public string ModuleObjectsPath = "ModuleObjects/";
@@ -174,29 +176,19 @@ namespace ElvaLia
 				SetUpEnemy(prefab, data);
 			}
 
+			// Other Inspector values of the object's class, by field name (a hit button's Index
+			// and Damage, a gate's list of ValidCharacters).
 			Dictionary<string, object> fields = data.ContainsKey(TAG_FIELDS) ? data[TAG_FIELDS] as Dictionary<string, object> : null;
-			if (fields != null)
+			if (fields != null && moduleObject != null)
 			{
-				SetFields(prefab.GetComponent(GetComponentType(JsonUtils.DeserializeStringParam(TAG_CLASS, data, typeof(ModuleObject).FullName))), fields);
-			}
-		}
-
-		/// <summary>
-		/// The object's own settings, as its prefab's Inspector holds them: each public field named
-		/// in the data takes the value given (numbers, booleans and strings).
-		/// </summary>
-		protected virtual void SetFields(Component component, Dictionary<string, object> fields)
-		{
-			foreach (KeyValuePair<string, object> field in fields)
-			{
-				System.Reflection.FieldInfo info = component.GetType().GetField(field.Key);
-				if (info != null)
+				foreach (KeyValuePair<string, object> field in fields)
 				{
-					info.SetValue(component, info.FieldType.IsEnum ? Enum.ToObject(info.FieldType, Convert.ToInt32(field.Value)) : Convert.ChangeType(field.Value, info.FieldType));
-				}
-				else
-				{
-					Debug.LogWarning("[ModuleObjectProvider] " + component.GetType().Name + " has no field " + field.Key);
+					FieldInfo info = moduleObject.GetType().GetField(field.Key);
+					if (info != null)
+					{
+						List<object> list = field.Value as List<object>;
+						info.SetValue(moduleObject, list != null ? list.ConvertAll(item => Convert.ToString(item)) : Convert.ChangeType(field.Value, info.FieldType));
+					}
 				}
 			}
 		}

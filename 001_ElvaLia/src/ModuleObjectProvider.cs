@@ -34,6 +34,8 @@ namespace ElvaLia
 		protected const string TAG_DISTANCE = "distance";
 		#endregion
 
+		protected const string ENEMY_BODY_NAME = "Enemy";
+
 		public string ModuleObjectsPath = "ModuleObjects/";
 		public string EnemyStatesPath = "EnemyStates/";
 
@@ -178,6 +180,12 @@ namespace ElvaLia
 			}
 			enemy.EnemyConfig.Health = data.ContainsKey(TAG_HEALTH) ? Convert.ToInt32(data[TAG_HEALTH]) : enemy.EnemyConfig.Health;
 			enemy.EnemyConfig.Type = data.ContainsKey(TAG_ENEMY_TYPE) ? Convert.ToInt32(data[TAG_ENEMY_TYPE]) : enemy.EnemyConfig.Type;
+
+			// The enemy's body, the child named "Enemy" that its states turn toward the player.
+			if (prefab.transform.Find(ENEMY_BODY_NAME) == null)
+			{
+				new GameObject(ENEMY_BODY_NAME).transform.SetParent(prefab.transform, false);
+			}
 
 			List<object> states = data.ContainsKey(TAG_STATES) ? data[TAG_STATES] as List<object> : null;
 			if (states != null)

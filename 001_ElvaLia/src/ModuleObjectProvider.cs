@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using MiniJSON;
 using Eltanix;
@@ -9,8 +10,9 @@ namespace ElvaLia
 	/// <summary>
 	/// Gives the prefab of each module object by id. What a module object is comes from the
 	/// ModuleObjects data controller: its resource, its component class, its object type, its
-	/// collision action, its collider, its layer and tag, and for enemies their states and
-	/// detectors. Prefabs are loaded from Resources once and set up from that data.
+	/// collision action, its collider, its layer and tag, other Inspector values by field name,
+	/// and for enemies their states and detectors. Prefabs are loaded from Resources once and set
+	/// up from that data.
 	/// </summary>
 	public class ModuleObjectProvider : Singleton<ModuleObjectProvider>
 	{
@@ -32,6 +34,7 @@ namespace ElvaLia
 		protected const string TAG_DETECTORS = "detectors";
 		protected const string TAG_STATE = "state";
 		protected const string TAG_DISTANCE = "distance";
+		protected const string TAG_FIELDS = "fields";
 		#endregion
 
 		protected const string ENEMY_BODY_NAME = "Enemy";
@@ -159,6 +162,21 @@ namespace ElvaLia
 			if (prefab.GetComponent<EnemyController>() != null)
 			{
 				SetUpEnemy(prefab, data);
+			}
+
+			// Other Inspector values of the object's class, by field name (a hit button's Index
+			// and Damage).
+			Dictionary<string, object> fields = data.ContainsKey(TAG_FIELDS) ? data[TAG_FIELDS] as Dictionary<string, object> : null;
+			if (fields != null && moduleObject != null)
+			{
+				foreach (KeyValuePair<string, object> field in fields)
+				{
+					FieldInfo info = moduleObject.GetType().GetField(field.Key);
+					if (info != null)
+					{
+						info.SetValue(moduleObject, Convert.ChangeType(field.Value, info.FieldType));
+					}
+				}
 			}
 		}
 

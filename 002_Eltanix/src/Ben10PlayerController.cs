@@ -315,7 +315,7 @@ namespace Eltanix
 		{
             if (TransformationManager.IsTransfromed)
             {
-                gameObject.GetComponent<TransformationManager>().TransformationTimeEnds();
+                TransformationManager.TransformationTimeEnds();
             }
             else
             {

@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Linq;
+using ElvaLia;
+using Eltanix;
+using Start;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The fight jobs as a returning player runs them from the command loop: enemies (J10),
+	/// transformations (J11) and boss levels (J13, with the debug key M of J32).
+	/// </summary>
+	public class FightJobsTests
+	{
+		/// <summary>
+		/// A returning player (terms accepted, LVL_0001 completed) started from the splash to the
+		/// menu, then running the level set through the game manager, as the level info does.
+		/// </summary>
+		static CommandLoop Run(string levelId)
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "fight-tests-" + Guid.NewGuid().ToString("N")));
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+				{
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+				}
+			}
+			PlayerPrefs.SetInt("TOU_ACCEPTED", 1);
+			Ben10GameManager.Instance.Ben10LevelManager.Init();
+			Ben10GameManager.Instance.Ben10CharacterManager.Init();
+			Ben10GameManager.Instance.Ben10PlayerManager.Init(true);
+			Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", TimesPlayed = 1, Stars = 3, Score = 1000f });
+			UnityEngine.Object.DestroyImmediate(Ben10GameManager.Instance.gameObject);
+
+			Scenes.Register();
+			CommandLoop loop = new CommandLoop(TextWriter.Null);
+			SceneManager.LoadScene((int)SceneEnum.Splash);
+			CommandLoop.Step(200);
+			loop.Execute("press Ben10GameManager.SetCurrentLevel " + levelId);
+			loop.Execute("press Ben10GameManager.TapToRun");
+			return loop;
+		}
+
+		static Ben10PlayerController Player
+		{
+			get { return UnityEngine.Object.FindObjectOfType<Ben10PlayerController>(); }
+		}
+
+		static void RunTo(float z)
+		{
+			for (int i = 0; i < 2000 && Player.transform.position.z < z; i++)
+			{
+				CommandLoop.Step(1);
+			}
+		}
+
+		static MissionController Mission(Ben10WinConditionType type)
+		{
+			return UnityEngine.Object.FindObjectsOfType<MissionController>().Single(m => m.MissionData.Type == (int)type);
+		}
+
+		[Fact]
+		public void AnEnemyTheHeroJumpsAtIsKilledAndCountsForTheLevelGoal()
+		{
+			CommandLoop loop = Run("LVL_0002");
+			RunTo(41f);
+			Ben10EnemyController enemy = UnityEngine.Object.FindObjectOfType<Ben10EnemyController>();
+			Assert.IsType<Ben10EnemyAttackState>(enemy.CurrentState);
+
+			loop.Execute("swipe up");
+			CommandLoop.Step(60);
+
+			Assert.True(enemy.Defeated);
+			Assert.True(Mission(Ben10WinConditionType.KillEnemies).IsCompleted());
+			Assert.Contains("player=Run", CommandLoop.State());
+		}
+
+		[Fact]
+		public void AnEnemyLeftAloneHitsThePlayer()
+		{
+			Run("LVL_0002");
+			RunTo(55f);
+
+			Assert.NotEqual("Run", ((Ben10PlayerStateEnum)Player.ActiveStates[0].Id).ToString());
+			Assert.False(UnityEngine.Object.FindObjectOfType<Ben10EnemyController>().Defeated);
+		}
+
+		[Fact]
+		public void ATransformationLastsItsChargeAndEndsBackOnTheMainCharacter()
+		{
+			Run("LVL_0005");
+			CommandLoop.Step(40);
+			TransformationManager omnitrix = Player.TransformationManager;
+			omnitrix.TransformIntoAlien(AlienSelectionPosition.Left, true);
+
+			Assert.IsType<Ben10FourArmsGameCharacter>(Player.CurrentCharacter);
+			Assert.Equal("FourArms", Player.CurrentCharacter.Id);
+			Assert.NotNull(Player.CurrentCharacter.SpecialSkill);
+
+			// A random transformation lasts the share of the charge built so far.
+			int frames = (int)(omnitrix.CurrentTransformationTime * 40f);
+			Assert.InRange(omnitrix.CurrentTransformationTime, 1f, omnitrix.TransformationTime / 2f);
+			CommandLoop.Step(frames - 10);
+			Assert.True(omnitrix.IsTransfromed);
+			CommandLoop.Step(20);
+
+			Assert.False(omnitrix.IsTransfromed);
+			Assert.Same(Player.MainCharacter, Player.CurrentCharacter);
+		}
+
+		[Fact]
+		public void ADeadlyHitWhileTransformedOnlyEndsTheTransformation()
+		{
+			Run("LVL_0005");
+			CommandLoop.Step(40);
+			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Right);
+
+			Player.Die();
+
+			Assert.False(Player.TransformationManager.IsTransfromed);
+			Assert.Same(Player.MainCharacter, Player.CurrentCharacter);
+			Assert.NotEqual((int)Ben10PlayerStateEnum.Die, Player.ActiveStates[0].Id);
+		}
+
+		[Fact]
+		public void TheBossIsHitByItsButtonsAndTheBossLevelIsFinished()
+		{
+			Run("LVL_0075");
+			CommandLoop.Step(20);
+			Ben10AnimoBossController boss = UnityEngine.Object.FindObjectOfType<Ben10AnimoBossController>();
+			Assert.IsType<Ben10AnimoAdvanceState>(boss.ActiveStates);
+
+			Player.transform.position = new Vector3(0f, 0f, 75f);
+			RunTo(160f);
+			CommandLoop.Step(40);
+
+			Assert.Equal(0, boss.BossData.Lives);
+			Assert.Equal(new[] { 0, 1, 2 }, ((BossHitMissionController)Mission(Ben10WinConditionType.AnimoHit)).BossButtonsHits);
+			Assert.True(Mission(Ben10WinConditionType.AnimoHit).IsCompleted());
+			Assert.IsType<Ben10AnimoAdvanceFasterState>(boss.ActiveStates);
+			Assert.EndsWith("popup=LevelComplete", CommandLoop.State());
+		}
+
+		[Fact]
+		public void KeyMKillsTheBoss()
+		{
+			CommandLoop loop = Run("LVL_0075");
+			CommandLoop.Step(20);
+
+			loop.Execute("key M");
+
+			Assert.IsType<Ben10AnimoDieBossState>(UnityEngine.Object.FindObjectOfType<Ben10AnimoBossController>().ActiveStates);
+		}
+	}
+}

@@ -143,7 +143,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { 0, 1, 2 }, ((BossHitMissionController)Mission(Ben10WinConditionType.AnimoHit)).BossButtonsHits);
 			Assert.True(Mission(Ben10WinConditionType.AnimoHit).IsCompleted());
 			Assert.IsType<Ben10AnimoAdvanceFasterState>(boss.ActiveStates);
-			Assert.EndsWith("popup=LevelComplete", CommandLoop.State());
+			Assert.Contains("popup=LevelComplete ", CommandLoop.State());
 		}
 
 		[Fact]

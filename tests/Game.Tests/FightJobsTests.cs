@@ -64,20 +64,45 @@ namespace Game.Tests
 			return UnityEngine.Object.FindObjectsOfType<MissionController>().Single(m => m.MissionData.Type == (int)type);
 		}
 
-		[Fact]
-		public void AnEnemyTheHeroJumpsAtIsKilledAndCountsForTheLevelGoal()
+		/// <summary>
+		/// Runs LVL_0002 to its enemy, attacking, as an alien or not, with a jump when it is near.
+		/// </summary>
+		static Ben10EnemyController JumpAtTheEnemy(bool transformed)
 		{
 			CommandLoop loop = Run("LVL_0002");
+			CommandLoop.Step(40);
+			if (transformed)
+			{
+				Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
+			}
 			RunTo(41f);
 			Ben10EnemyController enemy = UnityEngine.Object.FindObjectOfType<Ben10EnemyController>();
 			Assert.IsType<Ben10EnemyAttackState>(enemy.CurrentState);
 
 			loop.Execute("swipe up");
 			CommandLoop.Step(60);
+			return enemy;
+		}
+
+		[Fact]
+		public void AnAlienJumpingAtAnEnemyKillsItAndTheKillCountsForTheLevelGoal()
+		{
+			Ben10EnemyController enemy = JumpAtTheEnemy(true);
 
 			Assert.True(enemy.Defeated);
+			Assert.IsType<EnemyDieState>(enemy.CurrentState);
 			Assert.True(Mission(Ben10WinConditionType.KillEnemies).IsCompleted());
 			Assert.Contains("player=Run", CommandLoop.State());
+		}
+
+		[Fact]
+		public void TheMainCharacterJumpingAtAnEnemyAvoidsIt()
+		{
+			Ben10EnemyController enemy = JumpAtTheEnemy(false);
+
+			Assert.IsType<Ben10EnemyAvoidedState>(enemy.CurrentState);
+			Assert.False(Mission(Ben10WinConditionType.KillEnemies).IsCompleted());
+			Assert.Equal(50f + 50f, UnityEngine.Object.FindObjectOfType<ScoreManager>().Score);
 		}
 
 		[Fact]

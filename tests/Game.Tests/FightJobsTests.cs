@@ -75,7 +75,7 @@ namespace Game.Tests
 			{
 				Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
 			}
-			RunTo(41f);
+			RunTo(45f);
 			Ben10EnemyController enemy = UnityEngine.Object.FindObjectOfType<Ben10EnemyController>();
 			Assert.IsType<Ben10EnemyAttackState>(enemy.CurrentState);
 

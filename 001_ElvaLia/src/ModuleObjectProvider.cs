@@ -165,7 +165,7 @@ namespace ElvaLia
 			}
 
 			// Other Inspector values of the object's class, by field name (a hit button's Index
-			// and Damage).
+			// and Damage, a gate's list of ValidCharacters).
 			Dictionary<string, object> fields = data.ContainsKey(TAG_FIELDS) ? data[TAG_FIELDS] as Dictionary<string, object> : null;
 			if (fields != null && moduleObject != null)
 			{
@@ -174,7 +174,8 @@ namespace ElvaLia
 					FieldInfo info = moduleObject.GetType().GetField(field.Key);
 					if (info != null)
 					{
-						info.SetValue(moduleObject, Convert.ChangeType(field.Value, info.FieldType));
+						List<object> list = field.Value as List<object>;
+						info.SetValue(moduleObject, list != null ? list.ConvertAll(item => Convert.ToString(item)) : Convert.ChangeType(field.Value, info.FieldType));
 					}
 				}
 			}

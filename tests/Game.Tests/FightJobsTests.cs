@@ -139,6 +139,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheUpgradeGateOpensForATeamAlienAndHurtsTheMainCharacter()
+		{
+			foreach (bool transformed in new[] { true, false })
+			{
+				Run("LVL_0090");
+				CommandLoop.Step(40);
+				if (transformed)
+				{
+					Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
+				}
+				Player.transform.position = new Vector3(0f, 0f, 75f);
+				RunTo(90f);
+
+				UpgradeGateModuleObject gate = UnityEngine.Object.FindObjectOfType<UpgradeGateModuleObject>();
+				Assert.Equal(transformed, gate.IsActivated);
+				Assert.Equal(transformed ? 3 : 2, Player.Data.Lives);
+			}
+		}
+
+		[Fact]
 		public void ADeadlyHitWhileTransformedOnlyEndsTheTransformation()
 		{
 			Run("LVL_0005");

@@ -35,6 +35,7 @@ namespace ElvaLia
 		protected const string TAG_STATE = "state";
 		protected const string TAG_DISTANCE = "distance";
 		protected const string TAG_FIELDS = "fields";
+		protected const string TAG_PROJECTILE = "projectile";
 		#endregion
 
 		protected const string ENEMY_BODY_NAME = "Enemy";
@@ -182,8 +183,8 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// An enemy gets its health and type, its state prefabs (by id, class and animation
-		/// triggers) and its detectors (the state each fires and at what distance).
+		/// An enemy gets its health, type and projectile, its state prefabs (by id, class and
+		/// animation triggers) and its detectors (the state each fires and at what distance).
 		/// </summary>
 		protected virtual void SetUpEnemy(GameObject prefab, Dictionary<string, object> data)
 		{
@@ -199,6 +200,7 @@ namespace ElvaLia
 			}
 			enemy.EnemyConfig.Health = data.ContainsKey(TAG_HEALTH) ? Convert.ToInt32(data[TAG_HEALTH]) : enemy.EnemyConfig.Health;
 			enemy.EnemyConfig.Type = data.ContainsKey(TAG_ENEMY_TYPE) ? Convert.ToInt32(data[TAG_ENEMY_TYPE]) : enemy.EnemyConfig.Type;
+			enemy.EnemyConfig.ShootConfig.Projectile = JsonUtils.DeserializeStringParam(TAG_PROJECTILE, data, enemy.EnemyConfig.ShootConfig.Projectile);
 
 			// The enemy's body, the child named "Enemy" that its states turn toward the player.
 			if (prefab.transform.Find(ENEMY_BODY_NAME) == null)

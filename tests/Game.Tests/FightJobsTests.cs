@@ -116,6 +116,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AShootingEnemyShootsThePlayerWhoLosesALife()
+		{
+			Run("LVL_0105");
+			CommandLoop.Step(20);
+			Player.transform.position = new Vector3(0f, 0f, 70f);
+			RunTo(82f);
+			Assert.IsType<Ben10EnemyShootState>(UnityEngine.Object.FindObjectOfType<Ben10ShootingEnemyController>().CurrentState);
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<Ben10EnemyProjectile>());
+
+			RunTo(95f);
+
+			Assert.Equal(2, Player.Data.Lives);
+		}
+
+		[Fact]
 		public void ATransformationLastsItsChargeAndEndsBackOnTheMainCharacter()
 		{
 			Run("LVL_0005");

@@ -193,6 +193,8 @@ namespace Game.Tests
 			Run("LVL_0075");
 			CommandLoop.Step(20);
 			Ben10AnimoBossController boss = UnityEngine.Object.FindObjectOfType<Ben10AnimoBossController>();
+			Assert.IsType<Ben10AnimoIdleState>(boss.ActiveStates);
+			CommandLoop.Step(80);
 			Assert.IsType<Ben10AnimoAdvanceState>(boss.ActiveStates);
 
 			Player.transform.position = new Vector3(0f, 0f, 75f);

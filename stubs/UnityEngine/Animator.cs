@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		private List<string> triggers = new List<string>();
 		private Dictionary<string, object> values;
-		private AnimatorStateInfo state;
 		private int setFrame;
 
 		public float speed = 1f;
@@ -43,31 +42,16 @@ namespace UnityEngine
 			return false;
 		}
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-		{
-			return state;
-		}
-
-		public void SetBool(string name, bool value) { Set(name, value); }
-		public bool GetBool(string name) { return Get(name, false); }
 		public void SetFloat(string name, float value) { Set(name, value); }
-		public float GetFloat(string name) { return Get(name, 0f); }
-		public void SetInteger(string name, int value) { Set(name, value); }
-		public int GetInteger(string name) { return Get(name, 0); }
 
 		public void SetLayerWeight(int layerIndex, float weight) { Set("layer " + layerIndex, weight); }
-		public float GetLayerWeight(int layerIndex) { return Get("layer " + layerIndex, layerIndex == 0 ? 1f : 0f); }
 
 		public void SetLookAtWeight(float weight) { Set("look at weight", weight); }
 		public void SetLookAtPosition(Vector3 lookAtPosition) { Set("look at position", lookAtPosition); }
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { Set("position weight " + goal, value); }
-		public float GetIKPositionWeight(AvatarIKGoal goal) { return Get("position weight " + goal, 0f); }
 		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { Set("rotation weight " + goal, value); }
-		public float GetIKRotationWeight(AvatarIKGoal goal) { return Get("rotation weight " + goal, 0f); }
 		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { Set("position " + goal, goalPosition); }
-		public Vector3 GetIKPosition(AvatarIKGoal goal) { return Get("position " + goal, Vector3.zero); }
 		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { Set("rotation " + goal, goalRotation); }
-		public Quaternion GetIKRotation(AvatarIKGoal goal) { return Get("rotation " + goal, Quaternion.identity); }
 
 		/// <summary>Keeps a value set on this animator (made on first use, so that copies of a prefab do not share it).</summary>
 		private void Set(string key, object value)
@@ -77,12 +61,6 @@ namespace UnityEngine
 				values = new Dictionary<string, object>();
 			}
 			values[key] = value;
-		}
-
-		private T Get<T>(string key, T unset)
-		{
-			object value;
-			return values != null && values.TryGetValue(key, out value) ? (T)value : unset;
 		}
 
 		/// <summary>
@@ -112,7 +90,7 @@ namespace UnityEngine
 			{
 				string trigger = triggers[0];
 				triggers.RemoveAt(0);
-				state = new AnimatorStateInfo(trigger, 1f);
+				AnimatorStateInfo state = new AnimatorStateInfo();
 				for (Transform t = transform; t != null; t = t.parent)
 				{
 					Engine.SendMessage(t.gameObject, "OnAnimationFinishedCallback", this, state, 0);

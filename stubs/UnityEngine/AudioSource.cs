@@ -50,10 +50,5 @@ namespace UnityEngine
 		{
 			paused = playing;
 		}
-
-		public void UnPause()
-		{
-			paused = false;
-		}
 	}
 }

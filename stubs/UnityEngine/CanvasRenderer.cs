@@ -10,10 +10,5 @@ namespace UnityEngine
 		{
 			this.alpha = alpha;
 		}
-
-		public float GetAlpha()
-		{
-			return alpha;
-		}
 	}
 }

@@ -498,14 +498,11 @@ namespace UnityEngine
 	/// <summary>Stand-in for the engine's Time: fixed frames of 1/40 s times timeScale.</summary>
 	public static class Time
 	{
-		internal static double timeD, unscaledD;
+		internal static double timeD;
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float fixedDeltaTime = Engine.FrameTime;
 		public static float time { get { return (float)timeD; } }
-		public static float unscaledTime { get { return (float)unscaledD; } }
-		public static float realtimeSinceStartup { get { return (float)unscaledD; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
@@ -513,7 +510,6 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = Engine.FrameTime * timeScale;
 			timeD += deltaTime;
-			unscaledD += Engine.FrameTime;
 		}
 	}
 }

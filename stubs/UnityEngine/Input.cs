@@ -9,7 +9,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
 		public float deltaTime { get { return Time.deltaTime; } }
@@ -87,9 +86,7 @@ namespace UnityEngine
 
 		#region Keys
 		public static bool GetKeyDown(KeyCode key) { return current.keyDown && current.key == key; }
-		public static bool GetKey(KeyCode key) { return current.keyDown && current.key == key; }
 		public static bool GetKeyUp(KeyCode key) { return current.keyUp && current.key == key; }
-		public static bool anyKeyDown { get { return current.keyDown || GetMouseButtonDown(0); } }
 		#endregion
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(layerNames, layerName); }
 
-		public static string LayerToName(int layer) { return layer >= 0 && layer < layerNames.Length ? layerNames[layer] : ""; }
 
 		public static int GetMask(params string[] layerNames)
 		{

@@ -9,7 +9,6 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 
 		public RectTransform rectTransform
 		{

@@ -4,14 +4,13 @@ using UnityEngine;
 namespace ElvaLia
 {
 	/// <summary>
-	/// Inspector form of a level's setting (on a level prefab): music, win and lose conditions and
+	/// Inspector form of a level's setting (on a level prefab): music, win conditions and
 	/// recommended characters. Converted to and from LevelSettingData.
 	/// </summary>
 	public class LevelSetting : MonoBehaviour, ISerializableComponent<LevelSettingData>
 	{
 		public string LevelMusicID;
 		public List<WinCondition> WinConditions = new List<WinCondition>();
-		public List<LoseCondition> LoseConditions = new List<LoseCondition>();
 		public List<string> RecommendedCharacters = new List<string>();
 
 		public virtual LevelSettingData ToData()

@@ -3,20 +3,10 @@ using UnityEngine;
 namespace ElvaLia
 {
 	/// <summary>
-	/// Inspector form of a way to lose a level (on a level prefab): a condition type and the
-	/// amount at which the level is lost, e.g. lives lost.
+	/// Inspector form of a way to lose a level, the base of the game's lose condition (nothing in
+	/// the project reads one yet).
 	/// </summary>
 	public class LoseCondition : MonoBehaviour
 	{
-		public int Type;
-		public float Quantity;
-
-		/// <summary>
-		/// True once the value reached the amount that loses the level.
-		/// </summary>
-		public virtual bool IsLost(float value)
-		{
-			return value >= Quantity;
-		}
 	}
 }

@@ -14,11 +14,6 @@ namespace ElvaLia
 		protected Queue<ModuleObjectContainer> Pending = new Queue<ModuleObjectContainer>();
 		protected RunnerPerformanceChecker PerformanceChecker = null;
 
-		public int PendingCount
-		{
-			get { return Pending.Count; }
-		}
-
 		public virtual void Init()
 		{
 			Pending.Clear();

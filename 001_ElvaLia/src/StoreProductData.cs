@@ -3,19 +3,17 @@ using com.amazon.device.iap.cpt;
 using MiniJSON;
 
 /// <summary>
-/// A product as the billing service describes it: its id (the store item id), title,
-/// description and price text. Global, as the billing controllers use it without importing
+/// A product as the billing service describes it: its id (the store item id) and price
+/// text. Global, as the billing controllers use it without importing
 /// ElvaLia.
 /// </summary>
 public class StoreProductData
 {
 	public string productIdentifier;
-	public string title;
-	public string description;
 	public string price;
 
 	/// <summary>
-	/// Reads the fields from the product's JSON form ("sku", "title", "description", "price").
+	/// Reads the fields from the product's JSON form ("sku", "price").
 	/// </summary>
 	public StoreProductData(ProductData productData)
 	{
@@ -27,8 +25,6 @@ public class StoreProductData
 		if (productDict != null)
 		{
 			productIdentifier = GetString(productDict, "sku");
-			title = GetString(productDict, "title");
-			description = GetString(productDict, "description");
 			price = GetString(productDict, "price");
 		}
 	}

@@ -1,20 +1,18 @@
 using com.amazon.device.iap.cpt;
 
 /// <summary>
-/// A completed purchase: the bought product's id (the store item id) and the receipt id.
+/// A completed purchase: the bought product's id (the store item id).
 /// Global, as the billing controllers use it without importing ElvaLia.
 /// </summary>
 public class StoreTransactionData
 {
 	public string productIdentifier;
-	public string transactionIdentifier;
 
 	public StoreTransactionData(PurchaseResponse purchaseResponse)
 	{
 		if (purchaseResponse != null && purchaseResponse.PurchaseReceipt != null)
 		{
 			productIdentifier = purchaseResponse.PurchaseReceipt.Sku;
-			transactionIdentifier = purchaseResponse.PurchaseReceipt.ReceiptId;
 		}
 	}
 }

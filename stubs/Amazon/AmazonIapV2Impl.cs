@@ -47,9 +47,6 @@ namespace com.amazon.device.iap.cpt
 				{
 					ProductData product = new ProductData();
 					product.Sku = sku;
-					product.ProductType = "CONSUMABLE";
-					product.Title = sku;
-					product.Description = sku;
 					product.Price = "0.99";
 					response.ProductDataMap[sku] = product;
 				}

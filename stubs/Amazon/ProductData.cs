@@ -7,21 +7,13 @@ namespace com.amazon.device.iap.cpt
 	public class ProductData
 	{
 		public string Sku { get; set; }
-		public string ProductType { get; set; }
-		public string Description { get; set; }
 		public string Price { get; set; }
-		public string SmallIconUrl { get; set; }
-		public string Title { get; set; }
 
 		public string ToJson()
 		{
 			Dictionary<string, object> values = new Dictionary<string, object>();
 			values["sku"] = Sku;
-			values["productType"] = ProductType;
-			values["description"] = Description;
 			values["price"] = Price;
-			values["smallIconUrl"] = SmallIconUrl;
-			values["title"] = Title;
 			return MiniJSON.Json.Serialize(values);
 		}
 	}

@@ -21,8 +21,6 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Vector3 moveDirection { get; internal set; }
-		public float moveLength { get; internal set; }
 	}
 
 	/// <summary>
@@ -99,7 +97,7 @@ namespace UnityEngine
 					point[axis] = motion[axis] > 0f ? other.min[axis] : other.max[axis];
 					Vector3 normal = Vector3.zero;
 					normal[axis] = motion[axis] > 0f ? -1f : 1f;
-					hits.Add(new ControllerColliderHit { controller = this, collider = blocker, point = point, normal = normal, moveDirection = motion.normalized, moveLength = motion.magnitude });
+					hits.Add(new ControllerColliderHit { controller = this, collider = blocker, point = point, normal = normal });
 				}
 			}
 			transform.position += moved;

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
 		public float deltaTime { get { return Time.deltaTime; } }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -61,7 +60,7 @@ namespace UnityEngine
 
 		static void QueueTouch(TouchPhase phase, Vector2 position, Vector2 previous)
 		{
-			Touch t = new Touch { position = position, deltaPosition = new Vector2(position.x - previous.x, position.y - previous.y), phase = phase, tapCount = 1 };
+			Touch t = new Touch { position = position, deltaPosition = new Vector2(position.x - previous.x, position.y - previous.y), phase = phase };
 			queue.Add(new FrameInput { touches = new[] { t } });
 		}
 

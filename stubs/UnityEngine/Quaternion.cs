@@ -17,35 +17,6 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m12 = 2f * (y * z - w * x);
-				float pitch, yaw, roll;
-				if (Math.Abs(m12) < 0.999999f)
-				{
-					pitch = (float)Math.Asin(-m12);
-					yaw = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-					roll = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				}
-				else
-				{
-					pitch = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
-					yaw = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-					roll = 0f;
-				}
-				return new Vector3(Wrap(pitch * Mathf.Rad2Deg), Wrap(yaw * Mathf.Rad2Deg), Wrap(roll * Mathf.Rad2Deg));
-			}
-			set { this = Euler(value); }
-		}
-
-		static float Wrap(float angle)
-		{
-			angle %= 360f;
-			return angle < 0f ? angle + 360f : angle + 0f;
-		}
-
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			axis = axis.normalized;

@@ -4,8 +4,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android = 11 }
-
 	public enum SystemLanguage { English = 10, French = 14, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37 }
 
 	public static class Application
@@ -21,7 +19,6 @@ namespace UnityEngine
 		}
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static int targetFrameRate = -1;
 

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public float radius = 0.5f;
 
 		public CollisionFlags collisionFlags { get; private set; }
-		public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
 
 		public override Bounds bounds
 		{

@@ -49,9 +49,9 @@ namespace ElvaLia
 				data.Id = JsonUtils.DeserializeStringParam(TAG_ID, objectDict, string.Empty);
 				data.Type = JsonUtils.DeserializeStringParam(TAG_TYPE, objectDict, string.Empty);
 				data.Length = objectDict.ContainsKey(TAG_LENGTH) ? Convert.ToSingle(objectDict[TAG_LENGTH]) : 0;
-				data.Environments = ReadStrings(objectDict, TAG_ENVIRONMENTS);
-				data.FixedRespawnModules = ReadStrings(objectDict, TAG_FIXED_RESPAWN_MODULES);
-				data.AlternativePaths = ReadStrings(objectDict, TAG_ALTERNATIVE_PATHS);
+				data.Environments = JsonUtils.DeserializeStringListParam(TAG_ENVIRONMENTS, objectDict, new List<string>());
+				data.FixedRespawnModules = JsonUtils.DeserializeStringListParam(TAG_FIXED_RESPAWN_MODULES, objectDict, new List<string>());
+				data.AlternativePaths = JsonUtils.DeserializeStringListParam(TAG_ALTERNATIVE_PATHS, objectDict, new List<string>());
 
 				List<object> objects = objectDict.ContainsKey(TAG_OBJECTS) ? objectDict[TAG_OBJECTS] as List<object> : null;
 				if (objects != null)
@@ -71,22 +71,6 @@ namespace ElvaLia
 			}
 
 			return data;
-		}
-
-		public static List<string> ReadStrings(Dictionary<string, object> dict, string key)
-		{
-			List<string> result = new List<string>();
-			List<object> list = dict.ContainsKey(key) ? dict[key] as List<object> : null;
-
-			if (list != null)
-			{
-				foreach (object item in list)
-				{
-					result.Add(Convert.ToString(item));
-				}
-			}
-
-			return result;
 		}
 
 		/// <summary>

@@ -248,7 +248,7 @@ namespace ElvaLia
 					if (state != null)
 					{
 						state.Id = stateId;
-						state.AnimationTriggers = ModuleData.ReadStrings(stateDict, TAG_TRIGGERS);
+						state.AnimationTriggers = JsonUtils.DeserializeStringListParam(TAG_TRIGGERS, stateDict, new List<string>());
 						enemy.StatesFactory.EnemyStatesList.Add(state);
 					}
 				}

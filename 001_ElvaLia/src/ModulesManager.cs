@@ -56,7 +56,7 @@ namespace ElvaLia
 				{
 					foreach (KeyValuePair<string, object> level in levels)
 					{
-						LevelModules[level.Key] = ModuleData.ReadStrings(levels, level.Key);
+						LevelModules[level.Key] = JsonUtils.DeserializeStringListParam(level.Key, levels, new List<string>());
 					}
 				}
 			}

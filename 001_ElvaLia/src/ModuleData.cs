@@ -48,7 +48,7 @@ namespace ElvaLia
 			{
 				data.Id = JsonUtils.DeserializeStringParam(TAG_ID, objectDict, string.Empty);
 				data.Type = JsonUtils.DeserializeStringParam(TAG_TYPE, objectDict, string.Empty);
-				data.Length = objectDict.ContainsKey(TAG_LENGTH) ? Convert.ToSingle(objectDict[TAG_LENGTH]) : 0;
+				data.Length = JsonUtils.DeserializeFloatParam(TAG_LENGTH, objectDict);
 				data.Environments = JsonUtils.DeserializeStringListParam(TAG_ENVIRONMENTS, objectDict, new List<string>());
 				data.FixedRespawnModules = JsonUtils.DeserializeStringListParam(TAG_FIXED_RESPAWN_MODULES, objectDict, new List<string>());
 				data.AlternativePaths = JsonUtils.DeserializeStringListParam(TAG_ALTERNATIVE_PATHS, objectDict, new List<string>());

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using com.amazon.device.iap.cpt;
 using MiniJSON;
+using ElvaLia;
 
 /// <summary>
 /// A product as the billing service describes it: its id (the store item id) and price
@@ -24,14 +25,8 @@ public class StoreProductData
 		}
 		if (productDict != null)
 		{
-			productIdentifier = GetString(productDict, "sku");
-			price = GetString(productDict, "price");
+			productIdentifier = JsonUtils.DeserializeStringParam("sku", productDict);
+			price = JsonUtils.DeserializeStringParam("price", productDict);
 		}
-	}
-
-	protected static string GetString(Dictionary<string, object> dict, string key)
-	{
-		object value;
-		return dict.TryGetValue(key, out value) && value != null ? value.ToString() : string.Empty;
 	}
 }

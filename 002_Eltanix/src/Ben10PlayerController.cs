@@ -315,7 +315,7 @@ namespace Eltanix
 		{
             if (TransformationManager.IsTransfromed)
             {
-                TransformationManager.TransformationTimeEnds();
+                gameObject.GetComponent<TransformationManager>().TransformationTimeEnds();
             }
             else
             {

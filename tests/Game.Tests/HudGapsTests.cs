@@ -94,9 +94,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheHudsOmnitrixBarFollowsTheRechargeAndTheAliensPowerItsSkill()
+		public void TheHudsOmnitrixBarFollowsTheRechargeATapTransformsAndTheAliensPowerFollowsItsSkill()
 		{
-			CommandLoop loop = ReturningPlayerRuns("LVL_0005");
+			CommandLoop loop = ReturningPlayerRuns("LVL_0090");
 			foreach (string command in new[] { "frames 40", "press UIHUDGameplay.Pause", "press UIPauseController.Continue", "frames 40" })
 			{
 				loop.Execute(command);
@@ -106,13 +106,12 @@ namespace Game.Tests
 			Assert.InRange(omnitrix.FillImage.fillAmount, 0.1f, 0.9f);
 			Assert.Equal(manager.GetRechargePercentage(), omnitrix.FillImage.fillAmount, 3);
 
-			manager.TransformIntoAlien(AlienSelectionPosition.Left, true);
-			loop.Execute("frames 10");
+			loop.Execute("press UIHUDOmnitrixChargeEffectController.RandomTransformation");
 			UIHUDSkillsController power = omnitrix.TransformOptionsController.AlienPowerController;
+			Assert.True(manager.IsTransfromed);
 			Assert.Equal(manager.GetTransformationTimePercentage(), omnitrix.FillImage.fillAmount, 3);
 			Assert.Equal(1f, power.SkillImageOn.fillAmount);
 			loop.Execute("press UIHUDSkillsController.StartSkill");
-			loop.Execute("frames 5");
 			Assert.Equal(CharacterSkillState.Active, Player.CurrentCharacter.SpecialSkill.CurrentState);
 			Assert.InRange(power.SkillImageOn.fillAmount, 0.5f, 0.99f);
 		}

@@ -11,8 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Gaps left by the job helpers: the gameplay HUD's hit points and omnitrix charge (J17),
-	/// the menu (J04) and the locked map bases (J05).
+	/// Gaps in the gameplay HUD (J17): the hit points, the omnitrix charge and the alien's power.
 	/// </summary>
 	public class HudGapsTests
 	{

@@ -9,11 +9,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
 		public float deltaTime { get { return Time.deltaTime; } }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -62,7 +60,7 @@ namespace UnityEngine
 
 		static void QueueTouch(TouchPhase phase, Vector2 position, Vector2 previous)
 		{
-			Touch t = new Touch { position = position, deltaPosition = new Vector2(position.x - previous.x, position.y - previous.y), phase = phase, tapCount = 1 };
+			Touch t = new Touch { position = position, deltaPosition = new Vector2(position.x - previous.x, position.y - previous.y), phase = phase };
 			queue.Add(new FrameInput { touches = new[] { t } });
 		}
 
@@ -87,9 +85,7 @@ namespace UnityEngine
 
 		#region Keys
 		public static bool GetKeyDown(KeyCode key) { return current.keyDown && current.key == key; }
-		public static bool GetKey(KeyCode key) { return current.keyDown && current.key == key; }
 		public static bool GetKeyUp(KeyCode key) { return current.keyUp && current.key == key; }
-		public static bool anyKeyDown { get { return current.keyDown || GetMouseButtonDown(0); } }
 		#endregion
 	}
 }

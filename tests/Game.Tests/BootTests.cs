@@ -11,60 +11,14 @@ using Xunit;
 
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// Boot and navigation (issue 5): launch, terms of use, intro story, main menu and the profile
 	/// kept across starts, run as the start runs them (its scenes and commands).
 	/// </summary>
 	public class BootTests
 	{
-		const int EMPTY_SCENE = 98;
-
-		/// <summary>
-		/// As FrameworkTests.FreshWorld: every root object goes, an empty scene is loaded, and
-		/// PlayerPrefs live in a new folder unless the data is kept.
-		/// </summary>
-		static void FreshWorld(bool keepData = false)
-		{
-			if (!keepData)
-			{
-				Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "boot-tests-" + Guid.NewGuid().ToString("N")));
-			}
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			SceneManager.Register(EMPTY_SCENE, "Empty", delegate { });
-			SceneManager.LoadScene(EMPTY_SCENE);
-			Engine.Step(1);
-		}
-
-		/// <summary>
-		/// A start as the program does it: the scenes registered, the splash loaded, its first frames run.
-		/// </summary>
-		static CommandLoop Launch()
-		{
-			Scenes.Register();
-			SceneManager.LoadScene((int)SceneEnum.Splash);
-			CommandLoop.Step(CommandLoop.BOOT_FRAMES);
-			return new CommandLoop(TextWriter.Null);
-		}
-
-		/// <summary>
-		/// Steps frames as the start does (with the wall time a request to this machine needs)
-		/// until the condition holds, at most max frames; tells whether it held.
-		/// </summary>
-		static bool StepUntil(Func<bool> condition, int max = 1200)
-		{
-			for (int i = 0; i < max && !condition(); i++)
-			{
-				CommandLoop.Step(1);
-			}
-			return condition();
-		}
-
 		static Ben10PopUpManager.PopUpType FrontPopUp()
 		{
 			UIManager popUp = Ben10PopUpManager.Instance.GetPreviousPopUp();

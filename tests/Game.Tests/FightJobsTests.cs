@@ -1,64 +1,20 @@
-using System;
-using System.IO;
 using System.Linq;
 using ElvaLia;
 using Eltanix;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// The fight jobs as a returning player runs them from the command loop: enemies (J10),
 	/// transformations (J11) and boss levels (J13, with the debug key M of J32).
 	/// </summary>
 	public class FightJobsTests
 	{
-		/// <summary>
-		/// A returning player (terms accepted, LVL_0001 completed) started from the splash to the
-		/// menu, then running the level set through the game manager, as the level info does.
-		/// </summary>
-		static CommandLoop Run(string levelId)
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "fight-tests-" + Guid.NewGuid().ToString("N")));
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			PlayerPrefs.SetInt("TOU_ACCEPTED", 1);
-			Ben10GameManager.Instance.Ben10LevelManager.Init();
-			Ben10GameManager.Instance.Ben10CharacterManager.Init();
-			Ben10GameManager.Instance.Ben10PlayerManager.Init(true);
-			Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", TimesPlayed = 1, Stars = 3, Score = 1000f });
-			UnityEngine.Object.DestroyImmediate(Ben10GameManager.Instance.gameObject);
-
-			Scenes.Register();
-			CommandLoop loop = new CommandLoop(TextWriter.Null);
-			SceneManager.LoadScene((int)SceneEnum.Splash);
-			CommandLoop.Step(200);
-			loop.Execute("press Ben10GameManager.SetCurrentLevel " + levelId);
-			loop.Execute("press Ben10GameManager.TapToRun");
-			return loop;
-		}
-
-		static Ben10PlayerController Player
-		{
-			get { return UnityEngine.Object.FindObjectOfType<Ben10PlayerController>(); }
-		}
-
-		static void RunTo(float z)
-		{
-			for (int i = 0; i < 2000 && Player.transform.position.z < z; i++)
-			{
-				CommandLoop.Step(1);
-			}
-		}
-
 		static MissionController Mission(Ben10WinConditionType type)
 		{
 			return UnityEngine.Object.FindObjectsOfType<MissionController>().Single(m => m.MissionData.Type == (int)type);
@@ -69,7 +25,7 @@ namespace Game.Tests
 		/// </summary>
 		static Ben10EnemyController JumpAtTheEnemy(bool transformed)
 		{
-			CommandLoop loop = Run("LVL_0002");
+			CommandLoop loop = RunLevel("LVL_0002");
 			CommandLoop.Step(40);
 			if (transformed)
 			{
@@ -108,7 +64,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnEnemyLeftAloneHitsThePlayer()
 		{
-			Run("LVL_0002");
+			RunLevel("LVL_0002");
 			RunTo(55f);
 
 			Assert.NotEqual("Run", ((Ben10PlayerStateEnum)Player.ActiveStates[0].Id).ToString());
@@ -118,7 +74,7 @@ namespace Game.Tests
 		[Fact]
 		public void AShootingEnemyShootsThePlayerWhoLosesALife()
 		{
-			Run("LVL_0105");
+			RunLevel("LVL_0105");
 			CommandLoop.Step(20);
 			Player.transform.position = new Vector3(0f, 0f, 70f);
 			RunTo(82f);
@@ -133,7 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void ATransformationLastsItsChargeAndEndsBackOnTheMainCharacter()
 		{
-			Run("LVL_0005");
+			RunLevel("LVL_0005");
 			CommandLoop.Step(40);
 			TransformationManager omnitrix = Player.TransformationManager;
 			omnitrix.TransformIntoAlien(AlienSelectionPosition.Left, true);
@@ -158,7 +114,7 @@ namespace Game.Tests
 		{
 			foreach (bool transformed in new[] { true, false })
 			{
-				Run("LVL_0090");
+				RunLevel("LVL_0090");
 				CommandLoop.Step(40);
 				if (transformed)
 				{
@@ -176,7 +132,7 @@ namespace Game.Tests
 		[Fact]
 		public void ADeadlyHitWhileTransformedOnlyEndsTheTransformation()
 		{
-			Run("LVL_0005");
+			RunLevel("LVL_0005");
 			CommandLoop.Step(40);
 			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Right);
 
@@ -190,7 +146,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheBossIsHitByItsButtonsAndTheBossLevelIsFinished()
 		{
-			Run("LVL_0075");
+			RunLevel("LVL_0075");
 			CommandLoop.Step(20);
 			Ben10AnimoBossController boss = UnityEngine.Object.FindObjectOfType<Ben10AnimoBossController>();
 			Assert.IsType<Ben10AnimoIdleState>(boss.ActiveStates);
@@ -211,7 +167,7 @@ namespace Game.Tests
 		[Fact]
 		public void KeyMKillsTheBoss()
 		{
-			CommandLoop loop = Run("LVL_0075");
+			CommandLoop loop = RunLevel("LVL_0075");
 			CommandLoop.Step(20);
 
 			loop.Execute("key M");

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using ElvaLia;
 using Eltanix;
-using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -16,53 +13,14 @@ namespace Game.Tests
 	/// </summary>
 	public class FrameworkTests
 	{
-		const int EMPTY_SCENE = 98;
-		const int GAME_SCENE = 99;
-
-		/// <summary>
-		/// A fresh world: every root object goes (those kept across scenes too, with the managers
-		/// the singletons made), an empty scene is loaded, and PlayerPrefs live in a new folder
-		/// unless the data is kept.
-		/// </summary>
-		static void FreshWorld(bool keepData = false, bool gameScene = false)
-		{
-			if (!keepData)
-			{
-				Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N")));
-			}
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			SceneManager.Register(EMPTY_SCENE, "Empty", delegate { });
-			SceneManager.Register(GAME_SCENE, "TestGame", Scenes.BuildGame);
-			SceneManager.LoadScene(gameScene ? GAME_SCENE : EMPTY_SCENE);
-			Engine.Step(1);
-		}
-
-		/// <summary>
-		/// The managers the splash starts before the profile, then the profile (which also
-		/// initialises a player in the scene), as Ben10SplashGameMode does.
-		/// </summary>
-		static Ben10PlayerManager LoadProfile()
-		{
-			Ben10GameManager.Instance.Ben10LevelManager.Init();
-			Ben10GameManager.Instance.Ben10CharacterManager.Init();
-			Ben10GameManager.Instance.Ben10PlayerManager.Init();
-			return Ben10GameManager.Instance.Ben10PlayerManager;
-		}
-
 		/// <summary>
 		/// The player of the game scene (no mode started), initialised with the profile and running.
 		/// </summary>
 		static Ben10PlayerController RunningPlayer()
 		{
-			FreshWorld(false, true);
+			TestWorld.FreshWorld(false, true);
 			Ben10PlayerController player = UnityEngine.Object.FindObjectOfType<Ben10PlayerController>();
-			LoadProfile();
+			TestWorld.LoadProfile();
 			player.ChangeState((int)Ben10PlayerStateEnum.Run);
 			return player;
 		}
@@ -70,13 +28,13 @@ namespace Game.Tests
 		[Fact]
 		public void ProfileKeepsCoinsAndCompletedLevelsAcrossSaveAndLoad()
 		{
-			FreshWorld();
-			Ben10PlayerManager players = LoadProfile();
+			TestWorld.FreshWorld();
+			Ben10PlayerManager players = TestWorld.LoadProfile();
 			players.AddCoins(250f);
 			players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", Stars = 2, Score = 900f });
 
-			FreshWorld(true);
-			Ben10PlayerManager reloaded = LoadProfile();
+			TestWorld.FreshWorld(true);
+			Ben10PlayerManager reloaded = TestWorld.LoadProfile();
 
 			Assert.NotSame(players, reloaded);
 			Assert.Equal(250f, reloaded.Ben10Player.SoftCoins);
@@ -125,7 +83,7 @@ namespace Game.Tests
 		[Fact]
 		public void InitLevelBuildsTheModulesOfTheLevelDataAndRaisesLevelInitFinished()
 		{
-			FreshWorld();
+			TestWorld.FreshWorld();
 			ModuleGenerator generator = (ModuleGenerator)Engine.Spawn(typeof(ModuleGenerator), "ModuleGenerator");
 			GameManager game = Ben10GameManager.Instance;
 			game.LevelManager.Init(true);
@@ -147,7 +105,7 @@ namespace Game.Tests
 		[Fact]
 		public void APopUpClosedByItsWindowIsDismissedWithTheEvent()
 		{
-			FreshWorld();
+			TestWorld.FreshWorld();
 			Ben10PopUpManager popUps = Ben10GameManager.Instance.PopUpManager;
 			popUps.Init(true);
 			UIWindowManager shown = (UIWindowManager)popUps.Show((int)Ben10PopUpManager.PopUpType.ExitGame);

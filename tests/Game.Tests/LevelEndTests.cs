@@ -1,55 +1,19 @@
-using System;
-using System.IO;
 using ElvaLia;
 using Eltanix;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// The end of a run as a new player plays it from the start's scenes and commands: level
 	/// complete, death and continue, pause, the gameplay HUD and the experience screen.
 	/// </summary>
 	public class LevelEndTests
 	{
-		/// <summary>
-		/// A fresh world with a new profile, booted to the terms pop-up, terms accepted and the
-		/// intro story played, frames more into LVL_0001.
-		/// </summary>
-		static CommandLoop PlayFirstLevel(int frames)
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "level-end-tests-" + Guid.NewGuid().ToString("N")));
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			Engine.Step(1);
-			Scenes.Register();
-			SceneManager.LoadScene((int)SceneEnum.Splash);
-			CommandLoop loop = new CommandLoop(TextWriter.Null);
-			Run(loop, "frames 240", "press UITermsAndPolicyController.Accept", "frames 500", "frames " + frames);
-			return loop;
-		}
-
-		static void Run(CommandLoop loop, params string[] commands)
-		{
-			foreach (string command in commands)
-			{
-				loop.Execute(command);
-			}
-		}
-
-		static Ben10PlayerController Player
-		{
-			get { return Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController; }
-		}
-
 		[Fact]
 		public void ARunToTheLevelsEndCompletesItSavesCoinsAndStarsAndNextGoesOnToLevel2()
 		{

@@ -1,16 +1,15 @@
-using System;
-using System.IO;
 using System.Linq;
 using ElvaLia;
 using Eltanix;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// The map jobs as a returning player runs them from the command loop: the map and its level
 	/// details (J05), starting a level (J06) and dragging and tapping the map (J33).
@@ -23,25 +22,7 @@ namespace Game.Tests
 		/// </summary>
 		static CommandLoop MenuWithMap()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "map-tests-" + Guid.NewGuid().ToString("N")));
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			PlayerPrefs.SetInt("TOU_ACCEPTED", 1);
-			Ben10GameManager.Instance.Ben10LevelManager.Init();
-			Ben10GameManager.Instance.Ben10CharacterManager.Init();
-			Ben10GameManager.Instance.Ben10PlayerManager.Init(true);
-			Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", TimesPlayed = 1, Stars = 3, Score = 1000f });
-			UnityEngine.Object.DestroyImmediate(Ben10GameManager.Instance.gameObject);
-
-			Scenes.Register();
-			CommandLoop loop = new CommandLoop(TextWriter.Null);
-			SceneManager.LoadScene((int)SceneEnum.Splash);
-			CommandLoop.Step(200);
+			CommandLoop loop = ReturningPlayerInMenu();
 			loop.Execute("press UIHUDMenu.ShowMap");
 			return loop;
 		}

@@ -1,21 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ElvaLia;
 using Eltanix;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using com.amazon.device.iap.cpt;
 using Xunit;
 
-// The tests share the engine's static state, so they run one at a time (xunit.runner.json says so
-// too, but it is not copied beside the test assembly).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// The meta jobs as a returning player runs them from the menu, through the start's scenes and
 	/// commands: store with coins, in-app purchase, boosters, team and upgrades, chests and the
@@ -30,11 +26,8 @@ namespace Game.Tests
 		/// </summary>
 		static CommandLoop MenuAsReturningPlayer(Action<Ben10PlayerManager> profile = null)
 		{
-			Clean(true);
-			Ben10GameManager.Instance.Ben10LevelManager.Init();
-			Ben10GameManager.Instance.Ben10CharacterManager.Init();
-			Ben10PlayerManager players = Ben10GameManager.Instance.Ben10PlayerManager;
-			players.Init();
+			FreshWorld();
+			Ben10PlayerManager players = LoadProfile();
 			players.AddCoins(500f);
 			players.AddHardCoins(1f);
 			players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", Stars = 3 });
@@ -44,32 +37,8 @@ namespace Game.Tests
 			}
 			PlayerPrefs.SetInt(Ben10SplashManager.TOU_ACCEPTED, 1);
 
-			Clean(false);
-			Scenes.Register();
-			SceneManager.LoadScene((int)SceneEnum.Splash);
-			CommandLoop.Step(200);
-			return new CommandLoop(TextWriter.Null);
-		}
-
-		/// <summary>
-		/// Every root object goes; a new data folder when asked (FrameworkTests.FreshWorld).
-		/// </summary>
-		static void Clean(bool newData)
-		{
-			if (newData)
-			{
-				Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "meta-tests-" + Guid.NewGuid().ToString("N")));
-			}
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			SceneManager.Register(98, "Empty", delegate { });
-			SceneManager.LoadScene(98);
-			Engine.Step(1);
+			FreshWorld(true);
+			return Launch(200);
 		}
 
 		static Ben10PlayerData Profile
@@ -83,34 +52,17 @@ namespace Game.Tests
 			return front != null ? (Ben10PopUpManager.PopUpType)front.PopUpType : Ben10PopUpManager.PopUpType.None;
 		}
 
-		/// <summary>
-		/// Runs the commands; returns the pop-ups dismissed meanwhile (the purchase success pop-up
-		/// closes by itself).
-		/// </summary>
-		static List<Ben10PopUpManager.PopUpType> Press(CommandLoop loop, params string[] commands)
-		{
-			List<Ben10PopUpManager.PopUpType> dismissed = new List<Ben10PopUpManager.PopUpType>();
-			Action<UIManager> onDismissed = delegate (UIManager m) { dismissed.Add((Ben10PopUpManager.PopUpType)m.PopUpType); };
-			PopUpManager.OnPopUpDismissed += onDismissed;
-			foreach (string command in commands)
-			{
-				loop.Execute(command);
-			}
-			PopUpManager.OnPopUpDismissed -= onDismissed;
-			return dismissed;
-		}
-
 		[Fact]
 		public void StoreBuysTheItemWithCoinsThenRefusesItWhenTheCoinsAreShort()
 		{
 			CommandLoop loop = MenuAsReturningPlayer();
-			List<Ben10PopUpManager.PopUpType> closed = Press(loop, "press UIHUDMenu.ShowStore", "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
+			List<Ben10PopUpManager.PopUpType> closed = Run(loop, "press UIHUDMenu.ShowStore", "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
 
 			Assert.Equal(200f, Profile.SoftCoins);
 			Assert.Equal(new[] { Ben10PopUpManager.PopUpType.StoreItemDetails, Ben10PopUpManager.PopUpType.StoreItemBuySuccess }, closed);
 			Assert.Equal("Charge1", Ben10GameManager.Instance.Ben10PlayerManager.GetItemInventory("Charge1").Id);
 
-			Press(loop, "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
+			Run(loop, "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
 			UIStoreItemDetailsController details = UnityEngine.Object.FindObjectOfType<UIStoreItemDetailsController>();
 
 			Assert.Equal(200f, Profile.SoftCoins);
@@ -123,7 +75,7 @@ namespace Game.Tests
 		public void ARealMoneyPackIsAnsweredUnpaidShowsThePurchaseFailAndGrantsNothing()
 		{
 			CommandLoop loop = MenuAsReturningPlayer();
-			Press(loop, "press UIHUDMenu.ShowStore", "press UIStoreController.ShowInApps", "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
+			Run(loop, "press UIHUDMenu.ShowStore", "press UIStoreController.ShowInApps", "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
 
 			Assert.Equal("coins_02", Ben10StoreManager.Instance.GetSelectedItemData().Id);
 			Assert.Equal(Ben10PopUpManager.PopUpType.PurchaseFail, Front());
@@ -138,7 +90,7 @@ namespace Game.Tests
 			try
 			{
 				CommandLoop loop = MenuAsReturningPlayer();
-				closed = Press(loop, "press UIHUDMenu.ShowStore", "press UIStoreController.ShowInApps", "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
+				closed = Run(loop, "press UIHUDMenu.ShowStore", "press UIStoreController.ShowInApps", "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
 			}
 			finally
 			{
@@ -169,9 +121,9 @@ namespace Game.Tests
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); });
-			Press(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp 61", "press UIHUDBoostersController.OpenBoosterSelection");
+			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp 61", "press UIHUDBoostersController.OpenBoosterSelection");
 			UnityEngine.Object.FindObjectsOfType<UIHUDBoosterComponent>().Single(b => b.BoosterId == "Shield").SetActive();
-			Press(loop, "press UIHUDBoostersController.UseBoosters");
+			Run(loop, "press UIHUDBoostersController.UseBoosters");
 			Ben10PlayerController player = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController;
 
 			Assert.Equal(0, Ben10GameManager.Instance.PlayerManager.GetPlayerBooster("Shield").Amount);
@@ -188,13 +140,13 @@ namespace Game.Tests
 		public void TeamSelectionSavesTheAlienAndUpgradesRaiseAlienAndOmnitrixLevels()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { Ben10GameManager.Instance.Ben10CharacterManager.AddExperience(150f, "FourArms"); });
-			Press(loop, "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.SelectTeamMember 1", "press UIHUDTeamSelectionController.SelectAlien HeatBlast",
+			Run(loop, "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.SelectTeamMember 1", "press UIHUDTeamSelectionController.SelectAlien HeatBlast",
 				"press UIHUDTeamSelectionController.ClosePopUp false", "press UIHUDTeamSectionController.ShowTeamMemberDetails 0", "press UIImproveAlienController.ImproveAlien");
 
 			Assert.Equal(new[] { "FourArms", "HeatBlast", "XLR8" }, Profile.Team);
 			Assert.Equal(2, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
 
-			Press(loop, "press UIImproveAlienController.GoBack", "press UIHUDTeamSectionController.SelectOmnitrix", "press UIImproveOmnitrixController.BuyImproveOmnitrix", "press UIUpgradeItemDetailsController.BuyUpgrade");
+			Run(loop, "press UIImproveAlienController.GoBack", "press UIHUDTeamSectionController.SelectOmnitrix", "press UIImproveOmnitrixController.BuyImproveOmnitrix", "press UIUpgradeItemDetailsController.BuyUpgrade");
 
 			Assert.Equal(2, Profile.Omnitrix.Level);
 			Assert.Equal(0f, Profile.HardCoins);
@@ -205,7 +157,7 @@ namespace Game.Tests
 		public void AChestCollectedInALevelIsRolledAndCreditedAtTheLevelEnd()
 		{
 			CommandLoop loop = MenuAsReturningPlayer();
-			Press(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 1500");
+			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 1500");
 
 			Assert.Equal(Ben10PopUpManager.PopUpType.LevelComplete, Front());
 			ChestManager.ChestRewardData reward = Ben10GameManager.Instance.ChestManager.RewardList.Single();
@@ -214,7 +166,7 @@ namespace Game.Tests
 			Assert.Contains(item.Id, new[] { "coins_03", "CoinMagnet" });
 			Assert.Equal(item.Id == "coins_03" ? 700f : 500f, Profile.SoftCoins - Ben10GameManager.Instance.Ben10ScoreManager.Coins);
 
-			Press(loop, "press UILevelPrizeController.OpenPrize");
+			Run(loop, "press UILevelPrizeController.OpenPrize");
 			Assert.Equal(Ben10PopUpManager.PopUpType.RewardScreen, Front());
 		}
 
@@ -222,12 +174,12 @@ namespace Game.Tests
 		public void ChestTestKeysShowTheLevelAndDailyChallengeRewardScreens()
 		{
 			CommandLoop loop = MenuAsReturningPlayer();
-			Press(loop, "key C");
+			Run(loop, "key C");
 
 			Assert.Equal(Ben10PopUpManager.PopUpType.RewardScreen, Front());
 			Assert.Equal("Chest_LVL1", Ben10GameManager.Instance.ChestManager.RewardList.Single().ChestId);
 
-			Press(loop, "press UI_RewardScreenController.NextReward", "key B");
+			Run(loop, "press UI_RewardScreenController.NextReward", "key B");
 
 			Assert.Equal(Ben10PopUpManager.PopUpType.DailyChallengeReward, Front());
 			Assert.Equal("chest_dailyChallenge", Ben10GameManager.Instance.ChestManager.RewardList.Single().ChestId);

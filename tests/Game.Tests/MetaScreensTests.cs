@@ -14,6 +14,8 @@ using Xunit;
 
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// The meta jobs as a returning player plays them from the menu, through the start's command
 	/// loop: achievements (J23, test key A of J32), daily challenge (J24), events (J25), screen
@@ -22,32 +24,13 @@ namespace Game.Tests
 	public class MetaScreensTests
 	{
 		/// <summary>
-		/// A fresh world on that data folder: every root object goes (those kept across scenes too)
-		/// and a quit asked by an earlier game is forgotten.
-		/// </summary>
-		static void FreshWorld(string dataDir)
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-			typeof(Application).GetProperty("quitRequested").GetSetMethod(true).Invoke(null, new object[] { false });
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-		}
-
-		/// <summary>
 		/// A new data folder holding a returning player: terms accepted, these levels completed.
 		/// </summary>
 		static string ReturningPlayer(params string[] levels)
 		{
-			string dataDir = Path.Combine(Path.GetTempPath(), "meta-screens-tests-" + Guid.NewGuid().ToString("N"));
+			string dataDir = NewDataDir();
 			FreshWorld(dataDir);
-			Ben10GameManager.Instance.Ben10LevelManager.Init();
-			Ben10GameManager.Instance.Ben10CharacterManager.Init();
-			Ben10GameManager.Instance.Ben10PlayerManager.Init();
+			LoadProfile();
 			foreach (string level in levels)
 			{
 				Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(new PlayerLevelData { Id = level, Stars = 1, Score = 100f });
@@ -72,7 +55,7 @@ namespace Game.Tests
 			{
 				loop = new CommandLoop(output);
 				SceneManager.LoadScene((int)SceneEnum.Splash);
-				StepUntil(delegate { return Find<UIHUDMenu>() != null; });
+				StepUntil(delegate { return Find<UIHUDMenu>() != null; }, 4000);
 				loop.Execute("frames 20");
 				foreach (string command in commands)
 				{
@@ -90,17 +73,6 @@ namespace Game.Tests
 		{
 			CommandLoop loop;
 			return Play(dataDir, out loop, commands);
-		}
-
-		/// <summary>
-		/// Steps frames until the condition holds (an answer from this machine takes wall time).
-		/// </summary>
-		static void StepUntil(Func<bool> condition)
-		{
-			for (int frame = 0; frame < 4000 && !condition(); frame++)
-			{
-				CommandLoop.Step(1);
-			}
 		}
 
 		static T Find<T>() where T : UnityEngine.Object
@@ -165,7 +137,7 @@ namespace Game.Tests
 			string dataDir = ReturningPlayer("LVL_0001");
 			CommandLoop loop;
 			Play(dataDir, out loop);
-			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; });
+			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
 			loop.Execute("press UIHUDMenu.ShowPopUp " + (int)Ben10PopUpManager.PopUpType.EnterEvent);
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();
@@ -205,7 +177,7 @@ namespace Game.Tests
 				});
 				answering.Start();
 				Play(dataDir);
-				StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; });
+				StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
 				server.Stop();
 			}
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using ElvaLia;
 using Eltanix;
 using Start;
@@ -11,6 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
+	using static TestWorld;
+
 	/// <summary>
 	/// The run jobs as a player plays them through the command loop: moving (J07), collecting
 	/// (J08), obstacles (J09) and the level actions and gesture tutorials (J12). LVL_0003 carries
@@ -25,66 +25,13 @@ namespace Game.Tests
 		/// </summary>
 		static CommandLoop StartRun(string levelId = null)
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "run-jobs-tests-" + Guid.NewGuid().ToString("N")));
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-				{
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-			}
-			Engine.Step(1);
-			Scenes.Register();
-			SceneManager.LoadScene((int)SceneEnum.Splash);
-			CommandLoop loop = new CommandLoop(TextWriter.Null);
-			Run(loop, "frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
+			CommandLoop loop = NewPlayer("frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
 			if (levelId != null)
 			{
-				RunTo(loop, 31f);
+				RunTo(31f);
 				Run(loop, "press Ben10GameManager.StartLevel " + levelId);
 			}
 			return loop;
-		}
-
-		static void Run(CommandLoop loop, params string[] commands)
-		{
-			foreach (string command in commands)
-			{
-				loop.Execute(command);
-			}
-		}
-
-		static Ben10PlayerController Player
-		{
-			get { return Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController; }
-		}
-
-		static Ben10PlayerStateEnum PlayerState
-		{
-			get { return (Ben10PlayerStateEnum)Player.ActiveStates[0].Id; }
-		}
-
-		/// <summary>
-		/// Runs on until the player is past z.
-		/// </summary>
-		static void RunTo(CommandLoop loop, float z)
-		{
-			for (int i = 0; i < 2000 && Player.transform.position.z < z; i++)
-			{
-				CommandLoop.Step(1);
-			}
-		}
-
-		/// <summary>
-		/// Steps up to frames frames; true as soon as the player is in that state.
-		/// </summary>
-		static bool Reaches(Ben10PlayerStateEnum state, int frames)
-		{
-			for (int i = 0; i < frames && PlayerState != state; i++)
-			{
-				CommandLoop.Step(1);
-			}
-			return PlayerState == state;
 		}
 
 		/// <summary>
@@ -102,7 +49,7 @@ namespace Game.Tests
 		public void SwipesChangeLaneJumpDoubleJumpRollAndRunOnWalls()
 		{
 			CommandLoop loop = StartRun();
-			RunTo(loop, 31f);
+			RunTo(31f);
 			Run(loop, "swipe left", "frames 20");
 			Assert.Equal(1, Player.Data.ActualLane);
 			Assert.Equal(-3f, Player.transform.position.x, 2);
@@ -132,7 +79,7 @@ namespace Game.Tests
 			Assert.True(Reaches(Ben10PlayerStateEnum.ReturnToTrackLeft, 20));
 			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 40));
 			Assert.Equal(2, Player.Data.ActualLane);
-			RunTo(loop, 85f);
+			RunTo(85f);
 			Run(loop, "swipe right");
 			Assert.True(Reaches(Ben10PlayerStateEnum.WallRunRight, 20));
 			Run(loop, "frames 10");
@@ -155,7 +102,7 @@ namespace Game.Tests
 			Assert.Equal(lives + 1, Ben10GameManager.Instance.Ben10PlayerManager.Player.Lives);
 
 			loop = PassTutorials();
-			RunTo(loop, 112f);
+			RunTo(112f);
 			Ben10DestructibleBoxController box = UnityEngine.Object.FindObjectOfType<Ben10DestructibleBoxController>();
 			float coins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
 			box.GetHurt(1);
@@ -196,16 +143,16 @@ namespace Game.Tests
 			Assert.True(Reaches(Ben10PlayerStateEnum.LoseLife, 40));
 			Assert.Equal(2, Player.Data.Lives);
 			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 60));
-			RunTo(loop, 148f);
+			RunTo(148f);
 			Assert.Equal(1, Player.Data.Lives);
-			RunTo(loop, 170f);
+			RunTo(170f);
 			Assert.Equal(Ben10PlayerStateEnum.Die, PlayerState);
 
 			loop = PassTutorials();
-			RunTo(loop, 121f);
+			RunTo(121f);
 			Run(loop, "frames 30");
 			Assert.Equal(2, Player.Data.Lives);
-			RunTo(loop, 140f);
+			RunTo(140f);
 			bool fell = false;
 			for (int i = 0; i < 40; i++)
 			{
@@ -221,7 +168,7 @@ namespace Game.Tests
 			CommandLoop loop = StartRun();
 			Run(loop, "swipe left");
 			Assert.Equal(2, Player.Data.ActualLane);
-			RunTo(loop, 31f);
+			RunTo(31f);
 			Run(loop, "swipe left");
 			Assert.Equal(1, Player.Data.ActualLane);
 

@@ -91,20 +91,7 @@ namespace ElvaLia
 			if (PlayerController != null)
 			{
 				ChangeLaneSpeed = PlayerController.Config.MoveConfig.MoveSpeed;
-				PlayerController.Data.PreviousLane = PlayerController.Data.ActualLane;
-
-				if (CurrentChangeDirection == ChangeLaneDirection.Right)
-				{
-					PlayerController.Data.ActualLane++;
-					CurrentChangeLaneSpeed = ChangeLaneSpeed;
-				}
-				else
-				{
-					PlayerController.Data.ActualLane--;
-					CurrentChangeLaneSpeed = -ChangeLaneSpeed;
-				}
-
-				DestinationLaneXPosition = PlayerController.Data.InitialXOffset + (PlayerController.Data.ActualLane - 1) * PlayerController.Data.TrackWidth;
+				CurrentChangeLaneSpeed = CommitLaneChange(PlayerController, CurrentChangeDirection, out DestinationLaneXPosition);
 				MinDestinationX = DestinationLaneXPosition - Offset;
 				MaxDestinationX = DestinationLaneXPosition + Offset;
 				OffsetBeforeNotify = 0f;
@@ -171,6 +158,27 @@ namespace ElvaLia
 			}
 		}
 		#endregion
+
+		/// <summary>
+		/// Steps the lane index one lane towards direction, keeping the previous lane; returns the
+		/// signed sideways speed and gives the target lane's centre x.
+		/// </summary>
+		internal static float CommitLaneChange(PlayerController playerController, ChangeLaneDirection direction, out float destinationX)
+		{
+			float speed = playerController.Config.MoveConfig.MoveSpeed;
+			playerController.Data.PreviousLane = playerController.Data.ActualLane;
+			if (direction == ChangeLaneDirection.Right)
+			{
+				playerController.Data.ActualLane++;
+			}
+			else
+			{
+				playerController.Data.ActualLane--;
+				speed = -speed;
+			}
+			destinationX = playerController.Data.InitialXOffset + (playerController.Data.ActualLane - 1) * playerController.Data.TrackWidth;
+			return speed;
+		}
 
 		/// <summary>
 		/// Puts x exactly on the target lane's centre.

@@ -66,19 +66,7 @@ namespace ElvaLia
 			{
 				SetCharacterController(Vector3.zero, PlayerController.CharacterController.height / 2f);
 
-				float changeLaneSpeed = PlayerController.Config.MoveConfig.MoveSpeed;
-				PlayerController.Data.PreviousLane = PlayerController.Data.ActualLane;
-				if (CurrentChangeDirection == ChangeLaneDirection.Right)
-				{
-					PlayerController.Data.ActualLane++;
-					CurrentChangeLaneSpeed = changeLaneSpeed;
-				}
-				else
-				{
-					PlayerController.Data.ActualLane--;
-					CurrentChangeLaneSpeed = -changeLaneSpeed;
-				}
-				DestinationLaneXPosition = PlayerController.Data.InitialXOffset + (PlayerController.Data.ActualLane - 1) * PlayerController.Data.TrackWidth;
+				CurrentChangeLaneSpeed = ChangeLanePlayerState.CommitLaneChange(PlayerController, CurrentChangeDirection, out DestinationLaneXPosition);
 
 				if (TransitionOnFinish == (int)Eltanix.Ben10PlayerStateEnum.None)
 				{

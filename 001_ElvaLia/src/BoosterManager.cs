@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 
 namespace ElvaLia
@@ -38,12 +37,7 @@ namespace ElvaLia
 					DataController dataController = dataManager.GetDataController((int)Eltanix.Ben10DataControllerType.Boosters);
 					if (dataController != null && !string.IsNullOrEmpty(dataController.Data))
 					{
-						Dictionary<string, object> dict = Json.Deserialize(dataController.Data) as Dictionary<string, object>;
-						if (dict != null && dict.ContainsKey(TAG_BOOSTERS) && dict[TAG_BOOSTERS] is Dictionary<string, object>)
-						{
-							dict = dict[TAG_BOOSTERS] as Dictionary<string, object>;
-						}
-						List<BoosterData> boosters = JsonUtils.DeserializeListParam<BoosterData>(TAG_BOOSTERS, dict, new BoosterData(), null);
+						List<BoosterData> boosters = JsonUtils.DeserializeTaggedList<BoosterData>(TAG_BOOSTERS, dataController.Data, new BoosterData());
 						if (boosters != null)
 						{
 							Boosters = boosters;

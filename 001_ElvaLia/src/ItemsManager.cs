@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 
 namespace ElvaLia
@@ -36,12 +35,7 @@ namespace ElvaLia
 					DataController dataController = dataManager.GetDataController((int)Eltanix.Ben10DataControllerType.Items);
 					if (dataController != null && !string.IsNullOrEmpty(dataController.Data))
 					{
-						Dictionary<string, object> dict = Json.Deserialize(dataController.Data) as Dictionary<string, object>;
-						if (dict != null && dict.ContainsKey(TAG_ITEMS) && dict[TAG_ITEMS] is Dictionary<string, object>)
-						{
-							dict = dict[TAG_ITEMS] as Dictionary<string, object>;
-						}
-						List<ItemData> items = JsonUtils.DeserializeListParam<ItemData>(TAG_ITEMS, dict, new ItemData(), null);
+						List<ItemData> items = JsonUtils.DeserializeTaggedList<ItemData>(TAG_ITEMS, dataController.Data, new ItemData());
 						if (items != null)
 						{
 							Items = items;

@@ -118,6 +118,20 @@ namespace ElvaLia
 		}
 
 		/// <summary>
+		/// The list under tag in a JSON text, {"tag":[...]} or wrapped once more as
+		/// {"tag":{"tag":[...]}}; null when there is none.
+		/// </summary>
+		public static List<T> DeserializeTaggedList<T>(string tag, string json, T prototype) where T : ISerializableObject<T>
+		{
+			Dictionary<string, object> dict = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
+			if (dict != null && dict.ContainsKey(tag) && dict[tag] is Dictionary<string, object>)
+			{
+				dict = dict[tag] as Dictionary<string, object>;
+			}
+			return DeserializeListParam<T>(tag, dict, prototype, null);
+		}
+
+		/// <summary>
 		/// Each object of the list is read by prototype.Deserialize, so a subclass prototype gives
 		/// subclass items. Entries that are not objects, or that read as null, are skipped.
 		/// </summary>

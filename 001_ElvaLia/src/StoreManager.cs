@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 
 namespace ElvaLia
@@ -99,12 +98,7 @@ namespace ElvaLia
 				DataController dataController = dataManager.GetDataController((int)Eltanix.Ben10DataControllerType.Store);
 				if (dataController != null && !string.IsNullOrEmpty(dataController.Data))
 				{
-					Dictionary<string, object> dict = Json.Deserialize(dataController.Data) as Dictionary<string, object>;
-					if (dict != null && dict.ContainsKey(TAG_STORE) && dict[TAG_STORE] is Dictionary<string, object>)
-					{
-						dict = dict[TAG_STORE] as Dictionary<string, object>;
-					}
-					items = JsonUtils.DeserializeListParam<StoreItemData>(TAG_STORE, dict, new StoreItemData(), null);
+					items = JsonUtils.DeserializeTaggedList<StoreItemData>(TAG_STORE, dataController.Data, new StoreItemData());
 				}
 			}
 			return items;

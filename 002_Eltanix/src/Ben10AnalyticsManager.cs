@@ -5,8 +5,7 @@ using UnityEngine;
 namespace Eltanix
 {
 	/// <summary>
-	/// Tracks the game's screens: every tracked event is kept, in order, with its parameters and
-	/// written to the log.
+	/// Tracks the game's screens: every tracked event is kept, in order, and written to the log.
 	/// </summary>
 	public class Ben10AnalyticsManager : Singleton<Ben10AnalyticsManager>
 	{
@@ -14,16 +13,7 @@ namespace Eltanix
 		public const string EVENT_GAME_MENU = "game_menu";
 		public const string EVENT_GAME_PLAY = "game_play";
 
-		/// <summary>
-		/// A tracked event: its name and parameters.
-		/// </summary>
-		public class TrackedEvent
-		{
-			public string Name;
-			public Dictionary<string, string> Parameters;
-		}
-
-		public List<TrackedEvent> TrackedEvents = new List<TrackedEvent>();
+		public List<string> TrackedEvents = new List<string>();
 
 		public bool IsInitialized { get; protected set; }
 
@@ -41,32 +31,23 @@ namespace Eltanix
 
 		public virtual void TrackGameLaunch()
 		{
-			Track(EVENT_GAME_LAUNCH, null);
+			Track(EVENT_GAME_LAUNCH);
 		}
 
 		public virtual void TrackGameMenu()
 		{
-			Track(EVENT_GAME_MENU, null);
+			Track(EVENT_GAME_MENU);
 		}
 
 		public virtual void TrackGamePlay()
 		{
-			Track(EVENT_GAME_PLAY, null);
+			Track(EVENT_GAME_PLAY);
 		}
 
-		protected virtual void Track(string eventName, Dictionary<string, string> parameters)
+		protected virtual void Track(string eventName)
 		{
-			TrackedEvent trackedEvent = new TrackedEvent();
-			trackedEvent.Name = eventName;
-			trackedEvent.Parameters = parameters != null ? parameters : new Dictionary<string, string>();
-			TrackedEvents.Add(trackedEvent);
-
-			string log = "[Ben10AnalyticsManager] Track " + eventName;
-			foreach (KeyValuePair<string, string> parameter in trackedEvent.Parameters)
-			{
-				log += " " + parameter.Key + "=" + parameter.Value;
-			}
-			Debug.Log(log);
+			TrackedEvents.Add(eventName);
+			Debug.Log("[Ben10AnalyticsManager] Track " + eventName);
 		}
 	}
 }

@@ -63,8 +63,7 @@ namespace Eltanix
 			GameTutorial,
 			StoryTutorial,
 			Tutorial2,
-			JustPlayAsBen,
-			EnterEvent
+			JustPlayAsBen
 		}
 
 		#endregion
@@ -107,8 +106,7 @@ namespace Eltanix
 			{ PopUpType.UpgradeCharacterPopUp, typeof(UIImproveAlienController) },
 			{ PopUpType.ImproveOmnitrixPopUp, typeof(UIImproveOmnitrixController) },
 			{ PopUpType.UpgradeItemDetailsPopUp, typeof(UIUpgradeItemDetailsController) },
-			{ PopUpType.GameTutorial, typeof(GameTutorialEvent) },
-			{ PopUpType.EnterEvent, typeof(UIEnterEventPopupController) }
+			{ PopUpType.GameTutorial, typeof(GameTutorialEvent) }
 		};
 
 		#endregion

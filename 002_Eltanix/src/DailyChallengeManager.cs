@@ -26,7 +26,7 @@ namespace Eltanix
         protected int ItemsSpawnedInLevel;
         [HideInInspector]
         public int CurrentDay;
-        public List<string> Prizes = new List<string>();
+        public List<string> Prizes;
         public List<string> ValidItems;
         public List<string> TotalItems;
         public bool IsDailyChallengeEnable;
@@ -259,8 +259,7 @@ namespace Eltanix
         #region Event Binders
         /// <summary>
         /// Binding depends on IsDailyChallengeEnable at enable time. Init sets the flag later, so
-        /// the value from the inspector decides whether the events are ever hooked; disabling
-        /// always unhooks them, so a destroyed manager no longer hears them.
+        /// the value from the inspector decides whether the events are ever hooked.
         /// </summary>
         protected virtual void OnEnable()
         {
@@ -272,7 +271,10 @@ namespace Eltanix
 
         protected virtual void OnDisable()
         {
-            UnBindEvents();
+            if (!IsDailyChallengeEnable)
+            {
+                UnBindEvents();
+            } 
         }
         protected virtual void BindEvents()
         {    

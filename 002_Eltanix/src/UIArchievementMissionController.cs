@@ -96,9 +96,9 @@ namespace Eltanix
         {
             base.OnAnimationFinishedCallback(animator, stateInfo, layerIndex);
 
-            // Only the end of the "out" animation, started when the timer expires (IsActive
-            // cleared), destroys the notice; the end of the intro leaves it showing.
-            if (!IsActive) Destroy(gameObject);
+            // Any animation finishing destroys the notice, including the "out" one started when
+            // the timer expires.
+            Destroy(gameObject);
         }
 
     }

@@ -4,8 +4,7 @@ using ElvaLia;
 namespace Eltanix
 {
 	/// <summary>
-	/// The map section of the menu: shows the map of the chapter the player indicator is on and
-	/// changes to the previous or next chapter's map when that one is unlocked.
+	/// The map section of the menu: shows the map of the chapter the player indicator is on.
 	/// </summary>
 	public class UIHUDMapController : UIBaseController
 	{
@@ -56,38 +55,6 @@ namespace Eltanix
 		public virtual void AnimOut()
 		{
 			SetTrigger(TRIGGER_OUT);
-		}
-
-		public virtual void ShowNextMap()
-		{
-			ChangeMap(1);
-		}
-
-		public virtual void ShowPreviousMap()
-		{
-			ChangeMap(-1);
-		}
-
-		/// <summary>
-		/// Goes to the chapter offset chapters away when it exists and is unlocked; the menu is
-		/// reloaded on its first level.
-		/// </summary>
-		protected virtual void ChangeMap(int offset)
-		{
-			int chapter;
-			if (CurrentMapData == null || !int.TryParse(CurrentMapData.Id, out chapter))
-			{
-				return;
-			}
-
-			MapManager mapManager = Ben10GameManager.Instance.MapManager;
-			string mapId = (chapter + offset).ToString();
-			MapData mapData = mapManager.GetMapDataById(mapId);
-
-			if (mapData != null && mapManager.IsMapUnlocked(mapId))
-			{
-				mapManager.ChangeMap(Ben10LevelManager.Instance.GetLevelIdFromNumber(mapData.FirstLevelIndex));
-			}
 		}
 
 		protected void SetTrigger(string trigger)

@@ -7,7 +7,8 @@ namespace UnityEngine
 	/// Records the parameters set on it. There are no transitions: a trigger plays its state at the
 	/// next frame step (while the animator is enabled and active), and that same step tells the
 	/// behaviours on this object and its ancestors that the animation finished, through the message
-	/// OnAnimationFinishedCallback(animator, stateInfo, layerIndex).
+	/// OnAnimationFinishedCallback(animator, stateInfo, layerIndex), unless the trigger leads to a
+	/// looping state, whose animation never finishes.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -18,6 +19,11 @@ namespace UnityEngine
 		private int setFrame;
 
 		public float speed = 1f;
+
+		/// <summary>
+		/// The animator controller's content: the triggers that lead to a looping state (an idle).
+		/// </summary>
+		public List<string> LoopingTriggers = new List<string>();
 
 		public void SetTrigger(string name)
 		{
@@ -90,6 +96,10 @@ namespace UnityEngine
 			{
 				string trigger = triggers[0];
 				triggers.RemoveAt(0);
+				if (LoopingTriggers.Contains(trigger))
+				{
+					continue;
+				}
 				AnimatorStateInfo state = new AnimatorStateInfo();
 				for (Transform t = transform; t != null; t = t.parent)
 				{

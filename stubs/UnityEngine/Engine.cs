@@ -443,11 +443,18 @@ namespace UnityEngine
 			Fill(asset, asset.GetType(), new GameObject(asset.name, false, typeof(RectTransform)), 0);
 		}
 
+		/// <summary>What the engine's serializer gives a new component: its unset strings, arrays and lists empty.</summary>
+		internal static void FillPlain(Component component)
+		{
+			Fill(component, component.GetType(), null, 0);
+		}
+
 		static void Fill(object target, Type type, GameObject owner, int depth)
 		{
 			for (Type t = type; t != null && !IsCoreType(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && f.GetValue(target) == null)
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && f.GetValue(target) == null
+						&& (owner != null || f.FieldType == typeof(string) || f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
 					{
 						object value = BlankValue(f.FieldType, f.Name, owner, depth);
 						if (value != null) f.SetValue(target, value);

@@ -46,6 +46,7 @@ namespace UnityEngine
 				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
 					if (t != null && GetComponent(t) == null) AddComponent(t);
 			Component c = Attach(type);
+			Engine.FillPlain(c);
 			Engine.Refresh(c);
 			return c;
 		}

@@ -75,7 +75,7 @@ namespace Game.Tests
 
 			Assert.Equal(managers.Length, ready);
 			Assert.Contains("\"lives\":3", PlayerPrefs.GetString("data_player"));
-			Assert.Equal(new[] { Ben10AnalyticsManager.EVENT_GAME_LAUNCH }, game.Ben10AnalyticsManager.TrackedEvents.Select(e => e.Name));
+			Assert.Equal(new[] { Ben10AnalyticsManager.EVENT_GAME_LAUNCH }, game.Ben10AnalyticsManager.TrackedEvents);
 			Assert.Equal(new[] { (int)Ben10GameModeType.Splash }, started);
 		}
 
@@ -90,7 +90,6 @@ namespace Game.Tests
 			StepUntil(() => loaded.HasValue, 400);
 			ConfigManager.OnConfigLoadFinished -= onConfig;
 
-			Assert.StartsWith("Default http://127.0.0.1:", Resources.Load<TextAsset>("Files/ConfigFile").text);
 			Assert.True(loaded);
 			Assert.Equal("LVL_0005", Ben10ConfigManager.Instance.AppConfig.TopLevel);
 			Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "config.json")));

@@ -67,7 +67,7 @@ namespace Game.Tests
 			RunLevel("LVL_0002");
 			RunTo(55f);
 
-			Assert.NotEqual("Run", ((Ben10PlayerStateEnum)Player.ActiveStates[0].Id).ToString());
+			Assert.Equal(Ben10PlayerStateEnum.LoseLife, PlayerState);
 			Assert.False(UnityEngine.Object.FindObjectOfType<Ben10EnemyController>().Defeated);
 		}
 

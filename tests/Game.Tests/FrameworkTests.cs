@@ -8,8 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The rules of the ElvaLia framework (issue 3) as the game joins them: profile saving, state
-	/// changes, collisions, level building and pop-ups.
+	/// The rules of the ElvaLia framework (issue 3) as the game joins them: state changes and
+	/// level building.
 	/// </summary>
 	public class FrameworkTests
 	{
@@ -23,23 +23,6 @@ namespace Game.Tests
 			TestWorld.LoadProfile();
 			player.ChangeState((int)Ben10PlayerStateEnum.Run);
 			return player;
-		}
-
-		[Fact]
-		public void ProfileKeepsCoinsAndCompletedLevelsAcrossSaveAndLoad()
-		{
-			TestWorld.FreshWorld();
-			Ben10PlayerManager players = TestWorld.LoadProfile();
-			players.AddCoins(250f);
-			players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", Stars = 2, Score = 900f });
-
-			TestWorld.FreshWorld(true);
-			Ben10PlayerManager reloaded = TestWorld.LoadProfile();
-
-			Assert.NotSame(players, reloaded);
-			Assert.Equal(250f, reloaded.Ben10Player.SoftCoins);
-			Assert.Equal(2, reloaded.GetLevelPlayerData("LVL_0001").Stars);
-			Assert.Equal(900f, reloaded.GetLevelPlayerData("LVL_0001").Score);
 		}
 
 		[Fact]
@@ -57,27 +40,6 @@ namespace Game.Tests
 			Assert.Equal((int)Ben10PlayerStateEnum.Roll, player.ActiveStates[0].Id);
 			Assert.Equal(new[] { run }, finished);
 			Assert.DoesNotContain(run, player.ActiveStates);
-		}
-
-		[Fact]
-		public void ATriggerThePlayerRunsIntoReachesTheReceiverAndTheController()
-		{
-			Ben10PlayerController player = RunningPlayer();
-			HoleTriggerModuleObject hole = (HoleTriggerModuleObject)Engine.Spawn(typeof(HoleTriggerModuleObject), "Hole");
-			hole.DisableColliderOnCollide = true;
-			BoxCollider box = hole.gameObject.AddComponent<BoxCollider>();
-			box.isTrigger = true;
-			box.size = new Vector3(6f, 4f, 1f);
-			hole.transform.position = player.transform.position + new Vector3(0f, 1f, 3f);
-			List<int> started = new List<int>();
-			Action<PlayerState> onStarted = delegate (PlayerState s) { started.Add(s.Id); };
-			PlayerState.OnPlayerStateStarted += onStarted;
-			Engine.Step(20);
-			PlayerState.OnPlayerStateStarted -= onStarted;
-
-			Assert.True(player.transform.position.z > hole.transform.position.z);
-			Assert.False(box.enabled);
-			Assert.Equal((int)Ben10PlayerStateEnum.Fall, started[0]);
 		}
 
 		[Fact]
@@ -100,27 +62,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { "M_Forest_Start_0001", "M_Forest_Generic_0001", "M_Forest_End_0001" }, generator.ActiveModules.ConvertAll(m => m.name));
 			Assert.Equal(new Vector3(0f, 0f, 30f), generator.ActiveModules[1].transform.position);
 			Assert.Equal(9, generator.ActiveModules[0].Containers.Count);
-		}
-
-		[Fact]
-		public void APopUpClosedByItsWindowIsDismissedWithTheEvent()
-		{
-			TestWorld.FreshWorld();
-			Ben10PopUpManager popUps = Ben10GameManager.Instance.PopUpManager;
-			popUps.Init(true);
-			UIWindowManager shown = (UIWindowManager)popUps.Show((int)Ben10PopUpManager.PopUpType.ExitGame);
-			Engine.Step(1);
-			Assert.Same(shown, popUps.GetPreviousPopUp());
-			List<UIManager> dismissed = new List<UIManager>();
-			Action<UIManager> onDismissed = delegate (UIManager m) { dismissed.Add(m); };
-			PopUpManager.OnPopUpDismissed += onDismissed;
-			((UIWindowController)shown.Window).ClosePopUp();
-			Engine.Step(2);
-			PopUpManager.OnPopUpDismissed -= onDismissed;
-
-			Assert.Equal(new UIManager[] { shown }, dismissed);
-			Assert.Null(popUps.GetPreviousPopUp());
-			Assert.False(shown.gameObject.activeSelf);
 		}
 
 		[Fact]

@@ -88,24 +88,5 @@ namespace Game.Tests
 			Assert.True(UnityEngine.Object.FindObjectOfType<UIHUDGameplay>().isActiveAndEnabled);
 			Assert.Null(UnityEngine.Object.FindObjectOfType<UIHUDMenu>());
 		}
-
-		[Fact]
-		public void ChangingTheMapReloadsTheMenuOnTheMapOfThatLevel()
-		{
-			CommandLoop loop = MenuWithMap();
-			UIHUDMapController section = UnityEngine.Object.FindObjectOfType<UIHUDMapController>();
-			loop.Execute("press UIHUDMapController.ShowNextMap");
-			Assert.Same(section, UnityEngine.Object.FindObjectOfType<UIHUDMapController>());
-
-			loop.Execute("press MapManager.ChangeMap LVL_0002");
-			loop.Execute("frames 200");
-
-			UIHUDMenuController menu = UnityEngine.Object.FindObjectOfType<UIHUDMenuController>();
-			Assert.NotSame(section, UnityEngine.Object.FindObjectOfType<UIHUDMapController>());
-			Assert.True(menu.IsShowed);
-			Assert.Equal(MenuSection.Map, menu.StartingSection);
-			Assert.Equal("LVL_0002", Ben10GameManager.Instance.Ben10PlayerManager.GetLastPlayedLevel());
-			Assert.Same(Base("LVL_0002"), UnityEngine.Object.FindObjectOfType<MapPlayerIndicator>().TargetBase);
-		}
 	}
 }

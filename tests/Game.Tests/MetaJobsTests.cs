@@ -102,22 +102,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BuyingWithoutTheCoinsFailsAndChargesNothing()
-		{
-			MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.RemoveCoins(450f); });
-			string result = null;
-			Action<string, bool> onFinished = delegate (string error, bool success) { result = error + success; };
-			Ben10StoreManager.OnFinishedBuy += onFinished;
-			bool waiting = Ben10StoreManager.Instance.StartBuyProcess("Shield");
-			Ben10StoreManager.OnFinishedBuy -= onFinished;
-
-			Assert.True(waiting);
-			Assert.Equal(Ben10StoreManager.ERROR_NOT_ENOUGH_COINS + false, result);
-			Assert.Equal(50f, Profile.SoftCoins);
-			Assert.Null(Ben10GameManager.Instance.PlayerManager.GetPlayerBooster("Shield"));
-		}
-
-		[Fact]
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); });

@@ -132,21 +132,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithNothingAnsweringTheBundledEventShowsItsBannerCountdownAndEnterPopUp()
+		public void WithNothingAnsweringTheBundledEventShowsItsBannerAndCountdown()
 		{
-			string dataDir = ReturningPlayer("LVL_0001");
-			CommandLoop loop;
-			Play(dataDir, out loop);
+			Play(ReturningPlayer("LVL_0001"));
 			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
-			loop.Execute("press UIHUDMenu.ShowPopUp " + (int)Ben10PopUpManager.PopUpType.EnterEvent);
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();
-			UIEnterEventPopupController enter = Find<UIEnterEventPopupController>();
 			Assert.Equal("ev1", EventsManager.Instance.CurrentEvent.Id);
 			Assert.True(banner.EndEventGO.activeSelf);
 			Assert.False(banner.ComingSoonEventGO.activeSelf);
 			Assert.Matches("^Event ends in \\d+ days$", banner.EndEventGO.GetComponentInChildren<UIHUDEventsCounterController>().Counter.text);
-			Assert.True(enter.ButtonEnter.activeSelf);
 		}
 
 		[Fact]

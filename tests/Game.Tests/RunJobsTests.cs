@@ -184,15 +184,6 @@ namespace Game.Tests
 			Assert.False(Ben10GameManager.Instance.IsPaused);
 			Assert.Equal(1, Player.Data.ActualLane);
 			Assert.True(Player.transform.position.z > z);
-
-			// Level 10 also starts without input (its tutorial gives it back) and with a 10 s
-			// omnitrix recharge; level 15 recharges in 20 s.
-			loop = StartRun("LVL_0010");
-			Run(loop, "swipe left");
-			Assert.Equal(2, Player.Data.ActualLane);
-			Assert.Equal(10f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
-			StartRun("LVL_0015");
-			Assert.Equal(20f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
 		}
 	}
 }

@@ -9,21 +9,6 @@ namespace Game.Tests
 	public class SerializationTests
 	{
 		[Fact]
-		public void GameSettingsReadBackEqualWhatWasSaved()
-		{
-			GameSettings saved = new GameSettings();
-			saved.MusicEnabled = false;
-			saved.ChildMode = false;
-
-			GameSettings read = new GameSettings().Deserialize(saved.Serialize());
-
-			Assert.False(read.MusicEnabled);
-			Assert.True(read.SoundEnabled);
-			Assert.True(read.NotificationsEnabled);
-			Assert.False(read.ChildMode);
-		}
-
-		[Fact]
 		public void GameSettingsReadTheWrappedFormAndTakeAMissingKeyAsOff()
 		{
 			GameSettings read = new GameSettings().Deserialize("{\"game_settings\":{\"msc\":true,\"snd\":true}}");

@@ -213,7 +213,7 @@ namespace Eltanix
 
                         if (preconfig)
                         {
-                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete, false);
+                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExperienceReceived, false);
                         }
                         else
                         {
@@ -225,7 +225,7 @@ namespace Eltanix
                     {
                         if (preconfig)
                         {
-                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete);
+                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExperienceReceived);
                         }
                         else
                         {
@@ -286,12 +286,12 @@ namespace Eltanix
                                         if (Ben10GameManager.Instance.ChestManager.RewardList != null && Ben10GameManager.Instance.ChestManager.RewardList.Count > 0)
                                         {
 
-                                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete, false);
+                                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExperienceReceived, false);
                                             ShowPopUp((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
                                         }
                                         else
                                         {
-                                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.DailyChallengeComplete);
+                                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExperienceReceived);
                                             ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, true);
                                         }
                                     }

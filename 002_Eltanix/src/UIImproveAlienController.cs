@@ -294,7 +294,7 @@ namespace Eltanix
       // During gameplay the store is not opened here; the continue popup is shown instead.
       if(Ben10GameManager.Instance.IsGameplayGameMode())
       {
-        ShowPopUp((int)Ben10PopUpManager.PopUpType.PurchaseHardCoinPopUp, true);
+        ShowPopUp((int)Ben10PopUpManager.PopUpType.ContinueGame, true);
       }
       else
       {

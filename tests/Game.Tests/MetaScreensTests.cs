@@ -206,7 +206,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("at Eltanix.UISettingsController", output);
 			Assert.True(((Ben10SoundManager)Ben10GameManager.Instance.SoundManager).MusicSource.mute);
 
-			Play(dataDir, "press UIHUDMenu.ShowSettings");
+			Assert.DoesNotContain("[SoundManager] Music", Play(dataDir, "press UIHUDMenu.ShowSettings"));
 			Ben10GameSettings settings = (Ben10GameSettings)Ben10GameManager.Instance.Settings;
 			Assert.False(settings.MusicEnabled);
 			Assert.True(settings.SoundEnabled);

@@ -132,6 +132,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AfterALevelWithTheDayPrizeDueThePrizeThenTheExperienceScreenShowAndTheExperienceRises()
+		{
+			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
+			CommandLoop loop;
+			Play(dataDir, out loop, "press UIHUDMenu.Run", "frames 600", "press UILevelCompleteController.Next", "press UI_RewardScreenController.NextReward", "press UILevelCompleteController.Next");
+			float exp = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp;
+
+			Assert.Contains(Ben10PopUpManager.PopUpType.StoreItemBuySuccess, Run(loop, "press UIDailyChallengeController.ClosePopUp false", "frames 100"));
+			Assert.Contains("popup=ExperienceReceived", CommandLoop.State());
+			Assert.True(Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp > exp);
+		}
+
+		[Fact]
 		public void WithNothingAnsweringTheBundledEventShowsItsBannerCountdownAndEnterPopUp()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");

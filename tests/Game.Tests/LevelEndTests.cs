@@ -53,6 +53,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALevelLostAfterAChestWasCollectedPaysNoChest()
+		{
+			CommandLoop loop = RunLevel("LVL_0002");
+			Assert.True(StepUntil(() => Ben10GameManager.Instance.Ben10ScoreManager.ChestsCollected.Count > 0));
+			Player.Die();
+			Run(loop, "frames 60", "press UI_ContinueGameController.Retry");
+			Assert.Contains("profile_coins=0 popup=LevelLost", CommandLoop.State());
+		}
+
+		[Fact]
 		public void PauseFromTheHudOrTheBackgroundStopsTheRunContinueResumesItAndQuittingWithBoostersAsksFirst()
 		{
 			CommandLoop loop = PlayFirstLevel(40);

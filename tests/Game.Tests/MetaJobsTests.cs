@@ -118,6 +118,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheStoreAskedForByAnItemsDetailsInARunOpensInTheMenu()
+		{
+			CommandLoop loop = RunLevel("LVL_0002");
+			Ben10StoreManager.Instance.SelectItem("Shield", false);
+			Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.StoreItemDetails, false);
+			Run(loop, "press UIStoreItemDetailsController.OpenStore", "frames 300");
+			Assert.EndsWith("popup=- menu=Store", CommandLoop.State());
+		}
+
+		[Fact]
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); });

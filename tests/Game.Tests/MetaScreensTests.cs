@@ -132,6 +132,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AfterALevelWithTheDayPrizeDueThePrizeThenTheExperienceScreenShowAndTheExperienceRises()
+		{
+			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
+			CommandLoop loop;
+			Play(dataDir, out loop, "press UIHUDMenu.Run", "frames 600", "press UILevelCompleteController.Next", "press UI_RewardScreenController.NextReward", "press UILevelCompleteController.Next");
+			float exp = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp;
+
+			Assert.Contains(Ben10PopUpManager.PopUpType.StoreItemBuySuccess, Run(loop, "press UIDailyChallengeController.ClosePopUp false", "frames 100"));
+			Assert.Contains("popup=ExperienceReceived", CommandLoop.State());
+			Assert.True(Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Exp > exp);
+		}
+
+		[Fact]
 		public void WithNothingAnsweringTheBundledEventShowsItsBannerAndCountdown()
 		{
 			Play(ReturningPlayer("LVL_0001"));
@@ -201,7 +214,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("at Eltanix.UISettingsController", output);
 			Assert.True(((Ben10SoundManager)Ben10GameManager.Instance.SoundManager).MusicSource.mute);
 
-			Play(dataDir, "press UIHUDMenu.ShowSettings");
+			Assert.DoesNotContain("[SoundManager] Music", Play(dataDir, "press UIHUDMenu.ShowSettings"));
 			Ben10GameSettings settings = (Ben10GameSettings)Ben10GameManager.Instance.Settings;
 			Assert.False(settings.MusicEnabled);
 			Assert.True(settings.SoundEnabled);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using ElvaLia;
 using Eltanix;
 
@@ -105,10 +107,33 @@ namespace Start
 				case "press":
 					if (words.Length < 2)
 					{
-						output.WriteLine("usage: press Class.Method [arg]");
+						output.WriteLine("usage: press Class[#N].Method [arg]");
 						return;
 					}
-					Press(words[1], words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : null);
+					if (!Press(words[1], words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : null))
+					{
+						return;
+					}
+					break;
+				case "list":
+					if (words.Length < 2)
+					{
+						output.WriteLine("usage: list Class");
+						return;
+					}
+					List(words[1]);
+					return;
+				case "background":
+					if (words.Length < 2 || (words[1] != "on" && words[1] != "off"))
+					{
+						output.WriteLine("usage: background on|off");
+						return;
+					}
+					Engine.Pause(words[1] == "on");
+					if (words[1] == "on")
+					{
+						return;
+					}
 					break;
 				case "state":
 					output.WriteLine(State());
@@ -153,34 +178,122 @@ namespace Start
 
 		#region Press
 		/// <summary>
-		/// A button press: calls the public method on the active object of the class (the most
-		/// recently created one when there are several), as a button wired in the Inspector would.
-		/// The argument is converted to the method's parameter type.
+		/// The methods that the game's buttons call, by the class that declares them (a press on a
+		/// subclass finds its base's buttons). "Method:Field" names the Button field that stands
+		/// behind the method where the code hides or disables it ("Method:" the Button on the
+		/// object itself); "Method(PopUp)" is a button that gives the method that pop-up id.
 		/// </summary>
-		void Press(string target, string argument)
+		static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+		{
+			{ "UITermsAndPolicyController", "TermOfUse PrivacyPolicy Accept" },
+			{ "UIHUDMenu", "ShowStore ShowMap ShowTeam ShowSettings OpenChallenge OpenAchievements OpenPolityPrivacy Run ShowPopUp(EnterEvent)" },
+			{ "UIHUDMenuButtonsController", "OpenStore OpenMap OpenTeam" },
+			{ "UIHUDMenuController", "OpenStore OpenMap OpenTeam" },
+			{ "UIHUDMapController", "ShowNextMap ShowPreviousMap" },
+			{ "MapBase", "Select:" },
+			{ "UILevelInfoController", "StartLevel ClosePopUpButton" },
+			{ "UIHUDGameplay", "Pause ShowPopUp(BoosterPopUp)" },
+			{ "HUDManager", "PauseButton" },
+			{ "UIPauseController", "Continue Restart GoToMenu OpenSettings" },
+			{ "UIQuitWithBoosters", "Back QuitRestart" },
+			{ "UILevelCompleteController", "GoToMap Retry Next" },
+			{ "UILevelCompleteExperienceController", "GoToMap Next UpgradeCharacters" },
+			{ "UILevelPrizeController", "OpenPrize" },
+			{ "UI_ContinueGameController", "ContinueLevel Retry" },
+			{ "UI_RewardScreenController", "NextReward" },
+			{ "UI_ExitGame", "ContinueOnGame ExitGame" },
+			{ "UIHUDBoostersController", "OpenBoosterSelection UseBoosters ClosePopUp" },
+			{ "UIHUDBoosterComponent", "SetActive" },
+			{ "UIHUDOmnitrixChargeEffectController", "RandomTransformation" },
+			{ "UIHUDTransformController", "TransformIntoAlien" },
+			{ "UIHUDSkillsController", "StartSkill" },
+			{ "UITeamConfigController", "SelectTeamMember SelectOmnitrix ShowTeamMemberDetails" },
+			{ "UIHUDTeamSectionController", "SelectBen" },
+			{ "UIHUDTeamSelectionController", "SelectTeamMember SelectAlien SelectItem ShowTeamMemberDetails ClosePopUp" },
+			{ "UIImproveAlienController", "ImproveAlien:ImproveButton BuyImprove:BuyImprovement GoBack OpenStore" },
+			{ "UIImproveOmnitrixController", "ImproveOmnitrix:Improve BuyImproveOmnitrix:ImpoveHardCoin GoBack OpenStore" },
+			{ "UIUpgradeItemDetailsController", "BuyUpgrade:ButtonBuy OpenStore:ButtonGoToStore Exit" },
+			{ "UIUpgradeItemCompleteController", "Exit" },
+			{ "UINotEnougExperienceController", "OpenStore Exit" },
+			{ "UIStoreController", "ShowGoods ShowInApps Exit" },
+			{ "UIStoreItem", "SelectItemInfo" },
+			{ "UIStoreItemDetailsController", "BuyItem:ButtonBuy OpenStore:ButtonGoToStore ClosePopUp" },
+			{ "UIStoreItemBuySuccess", "CloseScreen" },
+			{ "UIPurchaseFailController", "Exit" },
+			{ "UICoinsController", "OpenStore" },
+			{ "UIHardCoinsController", "OpenStore" },
+			{ "UISettingsController", "OpenCredits OpenSupport OpenLegal OpenLanguage OpenTermsAndPolicy RestorePurchases Close SaveAndClose" },
+			{ "UISettingsOptionController", "Toggle" },
+			{ "UILanguageSelectionController", "SelectLanguage Close" },
+			{ "UICreditsController", "BackButton" },
+			{ "UIParentalControlController", "Exit" },
+			{ "UIDailyChallengeController", "OpenChest ShowTutorial ClosePopUp" },
+			{ "UIEnterEventPopupController", "EnterEvent ClosePopUp" },
+			{ "UITutorial", "NextStep FinishTutorial FinishStepTutorial BackButtonTutorial TutorialAction" },
+			{ "UITutorialBooster", "OpenBoosters SelectBooster SelectRun" },
+			{ "UITutorialTeamConfiguration", "SelectAlien SelectItem" },
+			{ "UIBenSkinController", "SelectSkin" },
+			{ "UIBenSkinsController", "Quit" }
+		};
+
+		/// <summary>
+		/// A button press: calls the method on the active object of the class (Class#N: the Nth
+		/// that list shows; else the most recently created one), as the button wired to it in the
+		/// Inspector would: only a method a button calls, and only while that button is shown and
+		/// enabled. The argument is converted to the method's parameter type.
+		/// </summary>
+		bool Press(string target, string argument)
 		{
 			int dot = target.LastIndexOf('.');
 			if (dot <= 0 || dot == target.Length - 1)
 			{
-				output.WriteLine("usage: press Class.Method [arg]");
-				return;
+				output.WriteLine("usage: press Class[#N].Method [arg]");
+				return false;
 			}
 
-			string className = target.Substring(0, dot);
 			string methodName = target.Substring(dot + 1);
-			Type type = typeof(Ben10GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == className || t.FullName == className);
-			if (type == null || !typeof(Component).IsAssignableFrom(type))
+			List<Component> components;
+			int index;
+			Type type = Actives(target.Substring(0, dot), out components, out index);
+			if (type == null)
 			{
-				output.WriteLine("press: no class " + className);
-				return;
+				return false;
 			}
 
-			Component component = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>()
-				.LastOrDefault(c => !(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled);
-			if (component == null)
+			string button = null;
+			for (Type t = type; button == null && t != null; t = t.BaseType)
 			{
-				output.WriteLine("press: no active " + className);
-				return;
+				string entry;
+				if (Buttons.TryGetValue(t.Name, out entry))
+				{
+					button = entry.Split(' ').FirstOrDefault(b => b == methodName || b.StartsWith(methodName + ":") || b.StartsWith(methodName + "("));
+				}
+			}
+			if (button == null)
+			{
+				output.WriteLine("press: no button calls " + type.Name + "." + methodName);
+				return false;
+			}
+			if (index > components.Count || index < 0 || components.Count == 0)
+			{
+				output.WriteLine("press: no active " + target.Substring(0, dot));
+				return false;
+			}
+
+			Component component = components[index > 0 ? index - 1 : components.Count - 1];
+			if (button.Contains(":"))
+			{
+				string field = button.Substring(button.IndexOf(':') + 1);
+				Button behind = field.Length == 0 ? component.GetComponent<Button>() : (Button)component.GetType().GetField(field).GetValue(component);
+				if (behind == null || !behind.isActiveAndEnabled || !behind.interactable)
+				{
+					output.WriteLine("press: the button of " + type.Name + "." + methodName + " is hidden or disabled");
+					return false;
+				}
+			}
+			if (button.Contains("("))
+			{
+				argument = ((int)Enum.Parse(typeof(Ben10PopUpManager.PopUpType), button.Substring(button.IndexOf('(') + 1).TrimEnd(')'))).ToString();
 			}
 
 			int argumentCount = argument == null ? 0 : 1;
@@ -190,15 +303,23 @@ namespace Start
 				.FirstOrDefault();
 			if (method == null)
 			{
-				output.WriteLine("press: no public method " + methodName + " on " + className + " taking " + argumentCount + " argument(s)");
-				return;
+				output.WriteLine("press: " + type.Name + "." + methodName + " takes no " + argumentCount + " argument(s)");
+				return false;
 			}
 
 			ParameterInfo[] parameters = method.GetParameters();
 			object[] values = new object[parameters.Length];
 			for (int i = 0; i < parameters.Length; i++)
 			{
-				values[i] = i < argumentCount ? ConvertArgument(argument, parameters[i].ParameterType) : parameters[i].DefaultValue;
+				try
+				{
+					values[i] = i < argumentCount ? ConvertArgument(argument, parameters[i].ParameterType) : parameters[i].DefaultValue;
+				}
+				catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is InvalidCastException)
+				{
+					output.WriteLine("press: bad argument " + argument + " (" + parameters[i].ParameterType.Name + " expected)");
+					return false;
+				}
 			}
 
 			try
@@ -208,6 +329,53 @@ namespace Start
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The active objects of a class named Class or Class#N, in the order they were made; index
+		/// is N (0 when not given, -1 when not a number). Null, reported, when no such class.
+		/// </summary>
+		Type Actives(string name, out List<Component> components, out int index)
+		{
+			string[] parts = name.Split('#');
+			index = parts.Length < 2 ? 0 : int.TryParse(parts[1], out index) ? index : -1;
+			Type type = typeof(Ben10GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] || t.FullName == parts[0]);
+			components = null;
+			if (type == null || !typeof(Component).IsAssignableFrom(type))
+			{
+				output.WriteLine("no class " + parts[0]);
+				return null;
+			}
+
+			components = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>()
+				.Where(c => !(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled).ToList();
+			return type;
+		}
+
+		/// <summary>
+		/// Lists the active objects of the class, one a line: #N (what press Class#N takes), the
+		/// object's name, the id it shows (item, booster, level) and whether its own button is off.
+		/// </summary>
+		void List(string name)
+		{
+			List<Component> components;
+			int index;
+			if (Actives(name, out components, out index) == null)
+			{
+				return;
+			}
+			for (int i = 0; i < components.Count; i++)
+			{
+				Component c = components[i];
+				UIStoreItem storeItem = c as UIStoreItem;
+				string id = storeItem != null && storeItem.StoreItemData != null ? storeItem.StoreItemData.Id
+					: c is UIHUDBoosterComponent ? ((UIHUDBoosterComponent)c).BoosterId
+					: c is MapBase ? ((MapBase)c).LevelId : null;
+				Button button = c.GetComponent<Button>();
+				output.WriteLine("#" + (i + 1) + " " + c.gameObject.name + (id != null ? " id=" + id : "")
+					+ (button != null && !(button.enabled && button.interactable) ? " (button disabled)" : ""));
 			}
 		}
 

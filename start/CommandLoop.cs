@@ -15,8 +15,8 @@ namespace Start
 {
 	/// <summary>
 	/// Runs the game from text commands, one a line: frames N, tap, swipe left|right|up|down,
-	/// key A, press Class.Method [arg], state, quit. After each command a few frames run, so that
-	/// what the command starts shows in the log.
+	/// key A, press Class[#N].Method [arg], list Class, background on|off, state, quit. After a
+	/// command that acts a few frames run, so that what it starts shows in the log.
 	/// </summary>
 	public class CommandLoop
 	{
@@ -238,7 +238,8 @@ namespace Start
 
 		/// <summary>
 		/// A button press: calls the method on the active object of the class (Class#N: the Nth
-		/// that list shows; else the most recently created one), as the button wired to it in the
+		/// that list shows, Class#Id: the one of that name or id, else the most recently created
+		/// one), as the button wired to it in the
 		/// Inspector would: only a method a button calls, and only while that button is shown and
 		/// enabled. The argument is converted to the method's parameter type.
 		/// </summary>
@@ -291,6 +292,11 @@ namespace Start
 					return false;
 				}
 			}
+			if (button.Contains("(") && argument != null)
+			{
+				output.WriteLine("press: the button of " + type.Name + "." + methodName + " gives its own argument");
+				return false;
+			}
 			if (button.Contains("("))
 			{
 				argument = ((int)Enum.Parse(typeof(Ben10PopUpManager.PopUpType), button.Substring(button.IndexOf('(') + 1).TrimEnd(')'))).ToString();
@@ -334,15 +340,16 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The active objects of a class named Class or Class#N, in the order they were made; index
-		/// is N (0 when not given, -1 when not a number). Null, reported, when no such class.
+		/// The active objects of a class named Class, Class#N or Class#Id, in the order they were
+		/// made (with #Id, those of that name or id); index is N (0 when not given). Null, reported,
+		/// when no such class.
 		/// </summary>
 		Type Actives(string name, out List<Component> components, out int index)
 		{
 			string[] parts = name.Split('#');
-			index = parts.Length < 2 ? 0 : int.TryParse(parts[1], out index) ? index : -1;
 			Type type = typeof(Ben10GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] || t.FullName == parts[0]);
 			components = null;
+			index = 0;
 			if (type == null || !typeof(Component).IsAssignableFrom(type))
 			{
 				output.WriteLine("no class " + parts[0]);
@@ -351,12 +358,28 @@ namespace Start
 
 			components = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>()
 				.Where(c => !(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled).ToList();
+			if (parts.Length > 1 && !int.TryParse(parts[1], out index))
+			{
+				components = components.Where(c => c.gameObject.name == parts[1] || Id(c) == parts[1]).ToList();
+			}
 			return type;
 		}
 
 		/// <summary>
+		/// The id an object shows, where several of its class are up at once: a store item's, a
+		/// booster slot's, a map base's level.
+		/// </summary>
+		static string Id(Component c)
+		{
+			UIStoreItem storeItem = c as UIStoreItem;
+			return storeItem != null && storeItem.StoreItemData != null ? storeItem.StoreItemData.Id
+				: c is UIHUDBoosterComponent ? ((UIHUDBoosterComponent)c).BoosterId
+				: c is MapBase ? ((MapBase)c).LevelId : null;
+		}
+
+		/// <summary>
 		/// Lists the active objects of the class, one a line: #N (what press Class#N takes), the
-		/// object's name, the id it shows (item, booster, level) and whether its own button is off.
+		/// object's name, the id it shows and whether its own button is disabled.
 		/// </summary>
 		void List(string name)
 		{
@@ -369,12 +392,9 @@ namespace Start
 			for (int i = 0; i < components.Count; i++)
 			{
 				Component c = components[i];
-				UIStoreItem storeItem = c as UIStoreItem;
-				string id = storeItem != null && storeItem.StoreItemData != null ? storeItem.StoreItemData.Id
-					: c is UIHUDBoosterComponent ? ((UIHUDBoosterComponent)c).BoosterId
-					: c is MapBase ? ((MapBase)c).LevelId : null;
+				string id = Id(c);
 				Button button = c.GetComponent<Button>();
-				output.WriteLine("#" + (i + 1) + " " + c.gameObject.name + (id != null ? " id=" + id : "")
+				output.WriteLine("#" + (i + 1) + " " + c.gameObject.name + (id != null && id != c.gameObject.name ? " id=" + id : "")
 					+ (button != null && !(button.enabled && button.interactable) ? " (button disabled)" : ""));
 			}
 		}

@@ -389,6 +389,10 @@ namespace Start
 			{
 				return;
 			}
+			if (components.Count == 0)
+			{
+				output.WriteLine("list: no active " + name);
+			}
 			for (int i = 0; i < components.Count; i++)
 			{
 				Component c = components[i];

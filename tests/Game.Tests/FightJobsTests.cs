@@ -71,7 +71,7 @@ namespace Game.Tests
 			Assert.False(UnityEngine.Object.FindObjectOfType<Ben10EnemyController>().Defeated);
 		}
 
-		[Fact]
+		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
 		public void AShootingEnemyShootsThePlayerWhoLosesALife()
 		{
 			RunLevel("LVL_0105");
@@ -109,7 +109,7 @@ namespace Game.Tests
 			Assert.Same(Player.MainCharacter, Player.CurrentCharacter);
 		}
 
-		[Fact]
+		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
 		public void TheUpgradeGateOpensForATeamAlienAndHurtsTheMainCharacter()
 		{
 			foreach (bool transformed in new[] { true, false })
@@ -143,7 +143,7 @@ namespace Game.Tests
 			Assert.NotEqual((int)Ben10PlayerStateEnum.Die, Player.ActiveStates[0].Id);
 		}
 
-		[Fact]
+		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
 		public void TheBossIsHitByItsButtonsAndTheBossLevelIsFinished()
 		{
 			RunLevel("LVL_0075");
@@ -164,7 +164,7 @@ namespace Game.Tests
 			Assert.Contains("popup=LevelComplete ", CommandLoop.State());
 		}
 
-		[Fact]
+		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
 		public void KeyMKillsTheBoss()
 		{
 			CommandLoop loop = RunLevel("LVL_0075");

@@ -17,7 +17,8 @@ namespace Game.Tests
 		{
 			CommandLoop loop = RunLevel("LVL_0001", "Stinkfly", "DiamondHead", "XLR8");
 			CommandLoop.Step(40);
-			loop.Execute("press TransformationManager.TransformIntoAlien Left");
+			// No HUD button transforms on LVL_0001 (its omnitrix stays hidden).
+			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
 			Assert.Equal("Stinkfly", Player.CurrentCharacter.Id);
 			RunTo(33f);
 

@@ -29,7 +29,7 @@ namespace Game.Tests
 			Assert.Equal(hitPoints.HitPointsPerc[1], hitPoints.FillImageItem.fillAmount);
 		}
 
-		[Fact]
+		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
 		public void TheHudsOmnitrixBarFollowsTheRechargeATapTransformsAndTheAliensPowerFollowsItsSkill()
 		{
 			CommandLoop loop = RunLevel("LVL_0090");

@@ -121,9 +121,8 @@ namespace Game.Tests
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); });
-			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp 61", "press UIHUDBoostersController.OpenBoosterSelection");
-			UnityEngine.Object.FindObjectsOfType<UIHUDBoosterComponent>().Single(b => b.BoosterId == "Shield").SetActive();
-			Run(loop, "press UIHUDBoostersController.UseBoosters");
+			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp", "press UIHUDBoostersController.OpenBoosterSelection",
+				"press UIHUDBoosterComponent#Shield.SetActive", "press UIHUDBoostersController.UseBoosters");
 			Ben10PlayerController player = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController;
 
 			Assert.Equal(0, Ben10GameManager.Instance.PlayerManager.GetPlayerBooster("Shield").Amount);

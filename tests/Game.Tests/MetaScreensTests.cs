@@ -84,12 +84,12 @@ namespace Game.Tests
 		public void TestKeyAShowsTheAchievementNoticeUntilItsTimeIsUp()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
-			string probe = "press UIArchievementMissionController.CompareTag x";
-			string output = Play(dataDir, "key A", probe, "frames 100", probe, "frames 20", probe);
+			string probe = "list UIArchievementMissionController";
+			string output = Play(dataDir, "key A", probe, "frames 110", probe, "frames 30", probe);
 
-			string[] answers = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("press:")).ToArray();
-			Assert.Equal(new[] { "press: no active UIArchievementMissionController" }, answers);
-			Assert.EndsWith("press: no active UIArchievementMissionController", output.Trim());
+			string[] answers = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("list:")).ToArray();
+			Assert.Equal(new[] { "list: no active UIArchievementMissionController" }, answers);
+			Assert.EndsWith("list: no active UIArchievementMissionController", output.Trim());
 		}
 
 		[Fact]
@@ -98,7 +98,7 @@ namespace Game.Tests
 			string dataDir = ReturningPlayer("LVL_0001");
 			PlayerPrefs.SetFloat("Jumper", 9f);
 			string output = Play(dataDir, "press UIHUDMenu.Run", "frames 150", "swipe up", "frames 15", "swipe up", "frames 15",
-				"press UIArchievementMissionController.CompareTag x");
+				"list UIArchievementMissionController");
 
 			Assert.DoesNotContain("no active UIArchievementMissionController", output);
 			Assert.Equal(10f, PlayerPrefs.GetFloat("Jumper"));
@@ -138,7 +138,7 @@ namespace Game.Tests
 			CommandLoop loop;
 			Play(dataDir, out loop);
 			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
-			loop.Execute("press UIHUDMenu.ShowPopUp " + (int)Ben10PopUpManager.PopUpType.EnterEvent);
+			loop.Execute("press UIHUDMenu.ShowPopUp");
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();
 			UIEnterEventPopupController enter = Find<UIEnterEventPopupController>();
@@ -189,13 +189,13 @@ namespace Game.Tests
 		public void TheTeamScreenShowsItsTutorialOnlyOnTheFirstVisit()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
-			string first = Play(dataDir, "press UIHUDMenuController.OpenTeam", "press UITutorial.CompareTag x");
+			string first = Play(dataDir, "press UIHUDMenuController.OpenTeam", "list UITutorial");
 			Assert.DoesNotContain("no active UITutorial", first);
 			Assert.True(Ben10GameManager.Instance.UITutorialsManager.ActualTutorial.InCourse);
 			Assert.Equal(1, PlayerPrefs.GetInt("UI_Menu_OpenTeam"));
 
-			string second = Play(dataDir, "press UIHUDMenuController.OpenTeam", "press UITutorial.CompareTag x");
-			Assert.Contains("press: no active UITutorial", second);
+			string second = Play(dataDir, "press UIHUDMenuController.OpenTeam", "list UITutorial");
+			Assert.Contains("list: no active UITutorial", second);
 		}
 
 		[Fact]
@@ -235,7 +235,7 @@ namespace Game.Tests
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
 			CommandLoop loop;
-			string output = Play(dataDir, out loop, "key Escape", "press UI_ExitGame.ContinueOnGame", "key Escape", "press UI_ExitGame.CompareTag x");
+			string output = Play(dataDir, out loop, "key Escape", "press UI_ExitGame.ContinueOnGame", "key Escape", "list UI_ExitGame");
 			Assert.Equal(2, output.Split('\n').Count(l => l.Contains("Show UI_Popup_ExitGame")));
 			Assert.DoesNotContain("no active UI_ExitGame", output);
 

@@ -20,18 +20,12 @@ namespace Game.Tests
 	{
 		/// <summary>
 		/// A fresh world with a new profile, terms accepted and the intro story played, at the start
-		/// of the run on LVL_0001 (or on the level given, started once LVL_0001 gave the input
-		/// back).
+		/// of the run on LVL_0001 (or a returning player who has the level given unlocked, at the
+		/// start of its run).
 		/// </summary>
 		static CommandLoop StartRun(string levelId = null)
 		{
-			CommandLoop loop = NewPlayer("frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
-			if (levelId != null)
-			{
-				RunTo(31f);
-				Run(loop, "press Ben10GameManager.StartLevel " + levelId);
-			}
-			return loop;
+			return levelId != null ? RunLevel(levelId) : NewPlayer("frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
 		}
 
 		/// <summary>
@@ -119,7 +113,8 @@ namespace Game.Tests
 			CommandLoop loop = StartRun();
 			ItemsManager.Instance.Init(false);
 			Ben10GameManager.Instance.Ben10PlayerManager.GetPlayerCharacter(Scenes.MAIN_CHARACTER_ID).Inventory.Add("Coin1");
-			Run(loop, "press Ben10GameManager.StartLevel LVL_0001", "frames 120");
+			StepUntil(delegate { return UnityEngine.Object.FindObjectOfType<UILevelCompleteController>() != null; }, 2000);
+			Run(loop, "press UILevelCompleteController.Retry", "frames 150");
 
 			Assert.IsType<CoinsCollectibleItem>(UnityEngine.Object.FindObjectOfType<GameItem>());
 			Assert.Equal(5f * 1.1f, Ben10GameManager.Instance.Ben10ScoreManager.Coins, 3);

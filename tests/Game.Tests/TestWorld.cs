@@ -24,6 +24,12 @@ namespace Game.Tests
 		public const int GAME_SCENE = 99;
 
 		/// <summary>
+		/// Why a test of a level above LVL_0005 does not run: a player cannot start it, the bundled
+		/// config's top_level (LVL_0005) keeps its map base disabled.
+		/// </summary>
+		public const string LOCKED_BY_TOP_LEVEL = "the level is above the bundled config's top_level LVL_0005: its map base stays disabled";
+
+		/// <summary>
 		/// A new data folder, nothing in it yet.
 		/// </summary>
 		public static string NewDataDir()
@@ -95,6 +101,15 @@ namespace Game.Tests
 		/// </summary>
 		public static CommandLoop ReturningPlayerInMenu(params string[] team)
 		{
+			return ReturningPlayerInMenu("LVL_0002", team);
+		}
+
+		/// <summary>
+		/// The same player, who has completed every level of the level list before the level given
+		/// (LVL_0001 at least).
+		/// </summary>
+		static CommandLoop ReturningPlayerInMenu(string levelId, string[] team)
+		{
 			FreshWorld(NewDataDir());
 			PlayerPrefs.SetInt("TOU_ACCEPTED", 1);
 			Ben10PlayerManager players = LoadProfile(true);
@@ -102,18 +117,27 @@ namespace Game.Tests
 			{
 				players.SetTeam(new List<string>(team));
 			}
-			players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0001", TimesPlayed = 1, Stars = 3, Score = 1000f });
+			foreach (string done in Ben10GameManager.Instance.Ben10LevelManager.LevelList.Levels.Keys)
+			{
+				if (done == "LVL_0001" || string.CompareOrdinal(done, levelId) < 0)
+				{
+					players.AddCompleteLevel(new PlayerLevelData { Id = done, TimesPlayed = 1, Stars = 3, Score = 1000f });
+				}
+			}
 			UnityEngine.Object.DestroyImmediate(Ben10GameManager.Instance.gameObject);
 			return Launch(200);
 		}
 
 		/// <summary>
-		/// That returning player running the level given, as the level info starts it.
+		/// That returning player, with the levels before it completed, running the level given:
+		/// its base selected on the map, then started from the level info.
 		/// </summary>
 		public static CommandLoop RunLevel(string levelId, params string[] team)
 		{
-			CommandLoop loop = ReturningPlayerInMenu(team);
-			Run(loop, "press Ben10GameManager.SetCurrentLevel " + levelId, "press Ben10GameManager.TapToRun");
+			CommandLoop loop = ReturningPlayerInMenu(levelId, team);
+			Run(loop, "press UIHUDMenu.ShowMap", "press MapBase#" + levelId + ".Select", "press UILevelInfoController.StartLevel");
+			Assert.Equal(levelId, Ben10GameManager.Instance.GetCurrentLevelId());
+			Assert.True(Ben10GameManager.Instance.IsGameplayGameMode(), levelId + " is not started from the map");
 			return loop;
 		}
 

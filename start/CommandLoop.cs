@@ -239,9 +239,9 @@ namespace Start
 		/// <summary>
 		/// A button press: calls the method on the active object of the class (Class#N: the Nth
 		/// that list shows, Class#Id: the one of that name or id, else the most recently created
-		/// one), as the button wired to it in the
-		/// Inspector would: only a method a button calls, and only while that button is shown and
-		/// enabled. The argument is converted to the method's parameter type.
+		/// one), as the button wired to it in the Inspector would: only a method a button calls,
+		/// and only while that button is shown and enabled. The argument is converted to the
+		/// method's parameter type. False, reported, when refused.
 		/// </summary>
 		bool Press(string target, string argument)
 		{
@@ -292,13 +292,13 @@ namespace Start
 					return false;
 				}
 			}
-			if (button.Contains("(") && argument != null)
-			{
-				output.WriteLine("press: the button of " + type.Name + "." + methodName + " gives its own argument");
-				return false;
-			}
 			if (button.Contains("("))
 			{
+				if (argument != null)
+				{
+					output.WriteLine("press: the button of " + type.Name + "." + methodName + " gives its own argument");
+					return false;
+				}
 				argument = ((int)Enum.Parse(typeof(Ben10PopUpManager.PopUpType), button.Substring(button.IndexOf('(') + 1).TrimEnd(')'))).ToString();
 			}
 

@@ -78,7 +78,7 @@ public class TouchCamera : MonoBehaviour
         {
             Eltanix.MapBase mb = gesture.Selection.GetComponent<Eltanix.MapBase>();
 
-            if (mb != null)
+            if (mb != null && mb.GetComponent<UnityEngine.UI.Button>().enabled)
             {
                 mb.Select();
             }

@@ -67,8 +67,7 @@ namespace Game.Tests
 			Assert.False(Ben10GameManager.Instance.IsPaused);
 			Assert.True(Player.transform.position.z > z);
 
-			Engine.Pause(true);
-			Run(loop, "frames 10");
+			Run(loop, "background on", "background off");
 			Assert.Contains("popup=Pause", CommandLoop.State());
 			Player.ActiveBoosters.Add("booster_shield");
 			Run(loop, "press UIPauseController.GoToMenu");

@@ -70,6 +70,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALockedBaseIsRefusedToAPressAndToATap()
+		{
+			CommandLoop loop = MenuWithMap();
+			Run(loop, "press MapBase#LVL_0003.Select", "swipe down", "swipe down", "tap");
+
+			Assert.Contains("level=- ", CommandLoop.State());
+			Assert.Contains("popup=- ", CommandLoop.State());
+		}
+
+		[Fact]
 		public void StartingTheLevelFromItsInfoRunsItInGameplay()
 		{
 			CommandLoop loop = MenuWithMap();

@@ -153,6 +153,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APressReachesOnlyAButtonThatIsShownAndABadArgumentChangesNothing()
+		{
+			MenuAsReturningPlayer();
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			Run(new CommandLoop(output), "press Ben10PlayerManager.AddCoins 5000", "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.ShowTeamMemberDetails lots",
+				"press UIHUDTeamSectionController.ShowTeamMemberDetails 0", "press UIImproveAlienController.ImproveAlien", "press UIImproveAlienController.BuyImprove");
+
+			Assert.Equal(new[] { "press: no button calls Ben10PlayerManager.AddCoins", "press: bad argument lots (Int32 expected)",
+				"press: the button of UIImproveAlienController.ImproveAlien is hidden or disabled" }, output.ToString().Trim().Split(Environment.NewLine));
+			Assert.Equal(500f, Profile.SoftCoins);
+			Assert.Equal(1, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
+			Assert.Equal(Ben10PopUpManager.PopUpType.UpgradeItemDetailsPopUp, Front());
+		}
+
+		[Fact]
 		public void AChestCollectedInALevelIsRolledAndCreditedAtTheLevelEnd()
 		{
 			CommandLoop loop = MenuAsReturningPlayer();

@@ -115,9 +115,8 @@ namespace Game.Tests
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); });
-			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp 61", "press UIHUDBoostersController.OpenBoosterSelection");
-			UnityEngine.Object.FindObjectsOfType<UIHUDBoosterComponent>().Single(b => b.BoosterId == "Shield").SetActive();
-			Run(loop, "press UIHUDBoostersController.UseBoosters");
+			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp", "press UIHUDBoostersController.OpenBoosterSelection",
+				"press UIHUDBoosterComponent#Shield.SetActive", "press UIHUDBoostersController.UseBoosters");
 			Ben10PlayerController player = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController;
 
 			Assert.Equal(0, Ben10GameManager.Instance.PlayerManager.GetPlayerBooster("Shield").Amount);
@@ -145,6 +144,21 @@ namespace Game.Tests
 			Assert.Equal(2, Profile.Omnitrix.Level);
 			Assert.Equal(0f, Profile.HardCoins);
 			Assert.Equal(Ben10PopUpManager.PopUpType.UpgradeItemComplete, Front());
+		}
+
+		[Fact]
+		public void APressReachesOnlyAButtonThatIsShownAndABadArgumentChangesNothing()
+		{
+			MenuAsReturningPlayer();
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			Run(new CommandLoop(output), "press Ben10PlayerManager.AddCoins 5000", "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.ShowTeamMemberDetails lots",
+				"press UIHUDTeamSectionController.ShowTeamMemberDetails 0", "press UIImproveAlienController.ImproveAlien", "press UIImproveAlienController.BuyImprove");
+
+			Assert.Equal(new[] { "press: no button calls Ben10PlayerManager.AddCoins", "press: bad argument lots (Int32 expected)",
+				"press: the button of UIImproveAlienController.ImproveAlien is hidden or disabled" }, output.ToString().Trim().Split(Environment.NewLine));
+			Assert.Equal(500f, Profile.SoftCoins);
+			Assert.Equal(1, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
+			Assert.Equal(Ben10PopUpManager.PopUpType.UpgradeItemDetailsPopUp, Front());
 		}
 
 		[Fact]

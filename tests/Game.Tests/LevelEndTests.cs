@@ -53,6 +53,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AContinueOnABossLevelRunsOnFromTheRespawnModule()
+		{
+			CommandLoop loop = RunLevel("LVL_0060");
+			RunTo(60f);
+			Player.Die();
+			Run(loop, "frames 60", "press UI_ContinueGameController.ContinueLevel", "frames 100");
+
+			Assert.Contains("level=LVL_0060 player=Run", CommandLoop.State());
+			Assert.True(Player.transform.position.z > 80f);
+		}
+
+		[Fact]
 		public void PauseFromTheHudOrTheBackgroundStopsTheRunContinueResumesItAndQuittingWithBoostersAsksFirst()
 		{
 			CommandLoop loop = PlayFirstLevel(40);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Eltanix;
 
 namespace ElvaLia
 {
@@ -21,6 +22,17 @@ namespace ElvaLia
 				ModuleObjectInstance.transform.SetParent(transform, false);
 				ModuleObjectInstance.transform.localPosition = Vector3.zero;
 				ModuleObjectInstance.gameObject.SetActive(true);
+
+				// A chest pays the chest of the level it is placed in (that level's entry in the
+				// level chests data, else the default entry).
+				GameChest chest = ModuleObjectInstance.GetComponent<GameChest>();
+				if (chest != null)
+				{
+					ChestManager chests = Ben10GameManager.Instance.ChestManager;
+					chests.Init();
+					LevelChestData level = chests.GetLevelChestsData(Ben10GameManager.Instance.GetCurrentLevelId()) ?? chests.GetLevelChestsData(LevelChestData.TAG_DEFAULT_ID);
+					chest.Id = level.Chests[0];
+				}
 
 				ModuleObjectFilter filter = GetComponent<ModuleObjectFilter>();
 				ModuleObject moduleObject = ModuleObjectInstance as ModuleObject;

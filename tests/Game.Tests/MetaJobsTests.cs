@@ -161,10 +161,9 @@ namespace Game.Tests
 
 			Assert.Equal(Ben10PopUpManager.PopUpType.LevelComplete, Front());
 			ChestManager.ChestRewardData reward = Ben10GameManager.Instance.ChestManager.RewardList.Single();
-			Assert.Equal("Chest_LVL1", reward.ChestId);
-			StoreItemData item = reward.Items.Single();
-			Assert.Contains(item.Id, new[] { "coins_03", "CoinMagnet" });
-			Assert.Equal(item.Id == "coins_03" ? 700f : 500f, Profile.SoftCoins - Ben10GameManager.Instance.Ben10ScoreManager.Coins);
+			Assert.Equal("Chest_LVL2", reward.ChestId);
+			Assert.Equal("coins_03", reward.Items.Single().Id);
+			Assert.Equal(700f, Profile.SoftCoins - Ben10GameManager.Instance.Ben10ScoreManager.Coins);
 
 			Run(loop, "press UILevelPrizeController.OpenPrize");
 			Assert.Equal(Ben10PopUpManager.PopUpType.RewardScreen, Front());

@@ -229,7 +229,8 @@ namespace Start
 		/// <summary>
 		/// One line: scene, game mode, level, player state, lane, the run's coins, score and lives
 		/// (the hits the player can still take), the profile's lives and coins, the pop-up in front,
-		/// the menu (Main, or the open section). A part not in the scene shows as "-".
+		/// the menu (Main, or the open section), then on a boss level the boss. A part not in the
+		/// scene shows as "-".
 		/// </summary>
 		public static string State()
 		{
@@ -260,7 +261,17 @@ namespace Start
 				profile != null ? profile.Lives.ToString(CultureInfo.InvariantCulture) : "-",
 				profile != null ? profile.SoftCoins.ToString(CultureInfo.InvariantCulture) : "-",
 				popUp != null ? ((Ben10PopUpManager.PopUpType)popUp.PopUpType).ToString() : "-",
-				sections != null ? sections.StartingSection.ToString() : Find<UIHUDMenu>() != null ? "Main" : "-");
+				sections != null ? sections.StartingSection.ToString() : Find<UIHUDMenu>() != null ? "Main" : "-") + Boss();
+		}
+
+		/// <summary>
+		/// On a boss level: the boss's state and lives, and the shots flying.
+		/// </summary>
+		static string Boss()
+		{
+			Ben10BossEnemyController boss = Find<Ben10BossEnemyController>();
+			return boss == null ? "" : string.Format(" boss={0} boss_lives={1} shots={2}",
+				boss.ActiveStates != null ? ((BossStateEnum)boss.ActiveStates.Id).ToString() : "-", boss.BossData.Lives, UnityEngine.Object.FindObjectsOfType<Ben10EnemyProjectile>().Length);
 		}
 
 		/// <summary>

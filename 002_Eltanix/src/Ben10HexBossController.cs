@@ -56,7 +56,7 @@ namespace Eltanix
             
             if (collisionReceiver.gameObject.GetComponent<BossStartShootModuleObject>() != null)
             {
-                ChangeState((int)BossStateEnum.Shoot);
+                ChangeState((int)BossStateEnum.ShootCharge);
             }
             else if (collisionReceiver.gameObject.GetComponent<BossStopTriggerModuleObject>() != null)
             {

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using ElvaLia;
 using Eltanix;
@@ -161,6 +163,33 @@ namespace Game.Tests
 			Assert.Equal(new[] { 0, 1, 2 }, ((BossHitMissionController)Mission(Ben10WinConditionType.AnimoHit)).BossButtonsHits);
 			Assert.True(Mission(Ben10WinConditionType.AnimoHit).IsCompleted());
 			Assert.IsType<Ben10AnimoAdvanceFasterState>(boss.ActiveStates);
+			Assert.Contains("popup=LevelComplete ", CommandLoop.State());
+		}
+
+		[Theory]
+		[InlineData("LVL_0060", 160f)]
+		[InlineData("LVL_0075", 160f)]
+		[InlineData("LVL_0090", 190f)]
+		public void EachBossChangesStateAtItsTriggersShootsAndIsBeatenByTheHitButtons(string levelId, float end)
+		{
+			RunLevel(levelId);
+			List<Type> states = new List<Type>();
+			bool shot = false;
+			StepUntil(delegate
+			{
+				Ben10BossEnemyController boss = UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>();
+				if (boss != null && boss.ActiveStates != null && (states.Count == 0 || states[states.Count - 1] != boss.ActiveStates.GetType()))
+				{
+					states.Add(boss.ActiveStates.GetType());
+				}
+				shot |= UnityEngine.Object.FindObjectOfType<Ben10EnemyProjectile>() != null;
+				return Player.transform.position.z > end;
+			}, 2000);
+			CommandLoop.Step(40);
+
+			Assert.True(states.Count >= 3);
+			Assert.True(shot);
+			Assert.Equal(0, UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>().BossData.Lives);
 			Assert.Contains("popup=LevelComplete ", CommandLoop.State());
 		}
 

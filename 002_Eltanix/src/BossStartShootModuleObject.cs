@@ -18,7 +18,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    boss.ChangeState((int)BossStateEnum.Shoot);
+                    boss.ChangeState((int)BossStateEnum.ShootCharge);
                 }
             }
         }

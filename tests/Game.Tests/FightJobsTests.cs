@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using ElvaLia;
 using Eltanix;
@@ -71,7 +73,7 @@ namespace Game.Tests
 			Assert.False(UnityEngine.Object.FindObjectOfType<Ben10EnemyController>().Defeated);
 		}
 
-		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
+		[Fact]
 		public void AShootingEnemyShootsThePlayerWhoLosesALife()
 		{
 			RunLevel("LVL_0105");
@@ -109,7 +111,7 @@ namespace Game.Tests
 			Assert.Same(Player.MainCharacter, Player.CurrentCharacter);
 		}
 
-		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
+		[Fact]
 		public void TheUpgradeGateOpensForATeamAlienAndHurtsTheMainCharacter()
 		{
 			foreach (bool transformed in new[] { true, false })
@@ -143,7 +145,7 @@ namespace Game.Tests
 			Assert.NotEqual((int)Ben10PlayerStateEnum.Die, Player.ActiveStates[0].Id);
 		}
 
-		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
+		[Fact]
 		public void TheBossIsHitByItsButtonsAndTheBossLevelIsFinished()
 		{
 			RunLevel("LVL_0075");
@@ -164,7 +166,34 @@ namespace Game.Tests
 			Assert.Contains("popup=LevelComplete ", CommandLoop.State());
 		}
 
-		[Fact(Skip = LOCKED_BY_TOP_LEVEL)]
+		[Theory]
+		[InlineData("LVL_0060", 160f)]
+		[InlineData("LVL_0075", 160f)]
+		[InlineData("LVL_0090", 190f)]
+		public void EachBossChangesStateAtItsTriggersShootsAndIsBeatenByTheHitButtons(string levelId, float end)
+		{
+			RunLevel(levelId);
+			List<Type> states = new List<Type>();
+			bool shot = false;
+			StepUntil(delegate
+			{
+				Ben10BossEnemyController boss = UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>();
+				if (boss != null && boss.ActiveStates != null && (states.Count == 0 || states[states.Count - 1] != boss.ActiveStates.GetType()))
+				{
+					states.Add(boss.ActiveStates.GetType());
+				}
+				shot |= UnityEngine.Object.FindObjectOfType<Ben10EnemyProjectile>() != null;
+				return Player.transform.position.z > end;
+			}, 2000);
+			CommandLoop.Step(40);
+
+			Assert.True(states.Count >= 3);
+			Assert.True(shot);
+			Assert.Equal(0, UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>().BossData.Lives);
+			Assert.Contains("popup=LevelComplete ", CommandLoop.State());
+		}
+
+		[Fact]
 		public void KeyMKillsTheBoss()
 		{
 			CommandLoop loop = RunLevel("LVL_0075");

@@ -22,12 +22,7 @@ namespace Game.Tests
 	{
 		public const int EMPTY_SCENE = 98;
 		public const int GAME_SCENE = 99;
-
-		/// <summary>
-		/// Why a test of a level above LVL_0005 does not run: a player cannot start it, the bundled
-		/// config's top_level (LVL_0005) keeps its map base disabled.
-		/// </summary>
-		public const string LOCKED_BY_TOP_LEVEL = "the level is above the bundled config's top_level LVL_0005: its map base stays disabled";
+		const string BUNDLED_TOP_LEVEL = "LVL_0005";
 
 		/// <summary>
 		/// A new data folder, nothing in it yet.
@@ -105,8 +100,10 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// The same player, who has completed every level of the level list before the level given
-		/// (LVL_0001 at least).
+		/// The same player, who has completed every level before the level given (LVL_0001 at
+		/// least), and for a level above the bundled config's top level, holds the config the
+		/// settings URL served on an earlier start (saved beside the profile) with the top level
+		/// LVL_0120.
 		/// </summary>
 		static CommandLoop ReturningPlayerInMenu(string levelId, string[] team)
 		{
@@ -117,12 +114,15 @@ namespace Game.Tests
 			{
 				players.SetTeam(new List<string>(team));
 			}
-			foreach (string done in Ben10GameManager.Instance.Ben10LevelManager.LevelList.Levels.Keys)
+			Ben10LevelManager levels = Ben10GameManager.Instance.Ben10LevelManager;
+			for (int done = 1; done == 1 || done < levels.GetLevelIdNumber(levelId); done++)
 			{
-				if (done == "LVL_0001" || string.CompareOrdinal(done, levelId) < 0)
-				{
-					players.AddCompleteLevel(new PlayerLevelData { Id = done, TimesPlayed = 1, Stars = 3, Score = 1000f });
-				}
+				players.AddCompleteLevel(new PlayerLevelData { Id = levels.GetLevelIdFromNumber(done), TimesPlayed = 1, Stars = 3, Score = 1000f });
+			}
+			if (levels.GetLevelIdNumber(levelId) > levels.GetLevelIdNumber(BUNDLED_TOP_LEVEL))
+			{
+				string bundled = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Files", "JSon", "config.json"));
+				File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), bundled.Replace(BUNDLED_TOP_LEVEL, "LVL_0120"));
 			}
 			UnityEngine.Object.DestroyImmediate(Ben10GameManager.Instance.gameObject);
 			return Launch(200);

@@ -19,8 +19,12 @@ namespace ElvaLia
 		public const int MOVE_FORWARD = (int)Eltanix.Ben10PlayerStateEnum.Run;
 		public const int JUMP = (int)Eltanix.Ben10PlayerStateEnum.Jump;
 		public const int CLIMB_UP = (int)Eltanix.Ben10PlayerStateEnum.Roll;
-		public const int CHANGE_TO_LEFT = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneLeft;
-		public const int CHANGE_TO_RIGHT = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneRight;
+		/// <summary>
+		/// The game's lane change names the mirrored side (a swipe left queues and changes to
+		/// CHANGE_TO_RIGHT), so CHANGE_TO_RIGHT is the change to the left lane.
+		/// </summary>
+		public const int CHANGE_TO_LEFT = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneRight;
+		public const int CHANGE_TO_RIGHT = (int)Eltanix.Ben10PlayerStateEnum.ChangeLaneLeft;
 		public const int IDLE_ON_MID_AIR = (int)Eltanix.Ben10PlayerStateEnum.FlyJump;
 		public const int JUMP_ATTACK = (int)Eltanix.Ben10PlayerStateEnum.UpAttack;
 		public const int ROLL_ATTACK = (int)Eltanix.Ben10PlayerStateEnum.FrontAttack;

@@ -97,8 +97,6 @@ namespace ElvaLia
 		protected float InvulnerableTimeLeft;
 		protected float StartZPosition;
 		protected float MetersRun;
-		protected PlayerState LastCheckedState;
-		protected PlayerState FloorNotifiedState;
 
 		private CharacterController characterController;
 
@@ -175,7 +173,6 @@ namespace ElvaLia
 
 		protected virtual void LateUpdate()
 		{
-			CheckFloor();
 			UpdateMeters();
 		}
 		#endregion
@@ -474,9 +471,15 @@ namespace ElvaLia
 			ChangeState((int)Eltanix.Ben10PlayerStateEnum.LoseLife);
 		}
 
+		/// <summary>
+		/// A player already dead stays in its death (a fall below the track asks every frame).
+		/// </summary>
 		public virtual void Die()
 		{
-			ChangeState((int)Eltanix.Ben10PlayerStateEnum.Die);
+			if (GetCurrentState() == null || GetCurrentState().Id != (int)Eltanix.Ben10PlayerStateEnum.Die)
+			{
+				ChangeState((int)Eltanix.Ben10PlayerStateEnum.Die);
+			}
 		}
 
 		/// <summary>
@@ -623,7 +626,6 @@ namespace ElvaLia
 						}
 						else if (VectorUtils.IsUp(hit.normal))
 						{
-							FloorNotifiedState = state;
 							state.OnHitFloor(collisionData);
 						}
 						break;
@@ -644,7 +646,6 @@ namespace ElvaLia
 				if (moduleObject.Config != null && moduleObject.Config.ObjectType == ModuleObjectConfig.FLOOR &&
 					collisionData.HitInfo != null && VectorUtils.IsUp(collisionData.HitInfo.normal))
 				{
-					FloorNotifiedState = state;
 					state.OnHitFloor(collisionData);
 				}
 				else if (Config != null && Config.DefenseConfig.DestroyCollidedObject && (action == CollisionAction.Hurt || action == CollisionAction.Block))
@@ -692,31 +693,6 @@ namespace ElvaLia
 						state.OnHitProjectile(collisionData);
 					}
 					break;
-			}
-		}
-
-		/// <summary>
-		/// Standing on ground that sends no hit (the bare ground) counts as floor too: each state
-		/// is told once per landing, from the frame after it started, when its own move has set the
-		/// controller's flags.
-		/// </summary>
-		protected virtual void CheckFloor()
-		{
-			PlayerState state = GetCurrentState();
-			bool isGrounded = CharacterController != null && CharacterController.enabled &&
-				(CharacterController.collisionFlags & CollisionFlags.Below) != 0;
-			if (state != LastCheckedState)
-			{
-				LastCheckedState = state;
-			}
-			else if (!isGrounded)
-			{
-				FloorNotifiedState = null;
-			}
-			else if (state != null && FloorNotifiedState != state)
-			{
-				FloorNotifiedState = state;
-				state.OnHitFloor(new CollisionData(null, null));
 			}
 		}
 

@@ -25,7 +25,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// A capsule mover taken as its bounding box. Move slides along each axis in turn and stops at the first
-	/// non-trigger collider on the way, or at the ground plane y = 0 when going down.
+	/// non-trigger collider on the way.
 	/// </summary>
 	public class CharacterController : Collider
 	{
@@ -58,6 +58,18 @@ namespace UnityEngine
 			CollisionFlags flags = CollisionFlags.None;
 			Bounds box = bounds;
 			Vector3 moved = Vector3.zero;
+			// As the engine's controller does, a box that starts sunk into a collider's top (made
+			// shorter about a lower centre) is first pushed up out of it, when that is the shortest way out.
+			foreach (Collider c in solids)
+			{
+				Bounds other = c.bounds;
+				float up = other.max.y - box.min.y;
+				if (Physics.Overlap(box, other) && other.max.y <= box.center.y && up <= Depth(box, other, 0) && up <= Depth(box, other, 2))
+				{
+					box.center += Vector3.up * up;
+					moved.y += up;
+				}
+			}
 			for (int axis = 0; axis < 3; axis++)
 			{
 				float d = motion[axis];
@@ -76,14 +88,7 @@ namespace UnityEngine
 						blocker = c;
 					}
 				}
-				bool ground = false;
-				if (axis == 1 && d < 0f && box.min.y + d < 0f)
-				{
-					d = -Math.Max(box.min.y, 0f);
-					blocker = null;
-					ground = true;
-				}
-				if (blocker != null || ground)
+				if (blocker != null)
 					flags |= axis == 1 ? (motion.y < 0f ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
 				Vector3 step = Vector3.zero;
 				step[axis] = d;
@@ -105,6 +110,11 @@ namespace UnityEngine
 				if (this != null && hit.collider != null)
 					Engine.SendMessage(gameObject, "OnControllerColliderHit", hit);
 			return flags;
+		}
+
+		static float Depth(Bounds a, Bounds b, int axis)
+		{
+			return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]);
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace UnityEngine
 			return hits.Length > 0;
 		}
 
-		/// <summary>Every collider the ray enters within maxDistance, nearest first; a collider around the origin is not hit.</summary>
+		/// <summary>Every collider the ray enters within maxDistance, nearest first; a collider around the origin, or one whose face the ray only runs along, is not hit.</summary>
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -57,7 +57,7 @@ namespace UnityEngine
 				{
 					if (dir[axis] == 0f)
 					{
-						if (origin[axis] < b.min[axis] || origin[axis] > b.max[axis])
+						if (origin[axis] <= b.min[axis] || origin[axis] >= b.max[axis])
 							exit = float.NegativeInfinity;
 						continue;
 					}

@@ -8,7 +8,8 @@ namespace Game.Tests
 	using static TestWorld;
 
 	/// <summary>
-	/// The fly section of J07: Stinkfly, the flyer of the team, jumps and flies over the floor.
+	/// The fly section of J07: Stinkfly, the flyer of the team, runs in its flying run, jumps and
+	/// flies over the floor.
 	/// </summary>
 	public class FlyTests
 	{
@@ -32,6 +33,19 @@ namespace Game.Tests
 			Assert.Equal(Ben10PlayerStateEnum.FlyJump, PlayerState);
 			Assert.Equal(height, Player.transform.position.y, 2);
 			Assert.True(Player.transform.position.z > 55f);
+		}
+
+		[Fact]
+		public void StinkflyRunsInTheFlyingRun()
+		{
+			CommandLoop loop = RunLevel("LVL_0001", "Stinkfly", "DiamondHead", "XLR8");
+			CommandLoop.Step(40);
+			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
+			RunTo(31f);
+			loop.Execute("swipe left");
+
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 40));
+			Assert.IsType<Ben10FlyRunPlayerState>(Player.ActiveStates[0]);
 		}
 	}
 }

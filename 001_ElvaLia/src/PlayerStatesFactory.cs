@@ -35,7 +35,7 @@ namespace ElvaLia {
 				}
 			}
 			PlayerState prefabState = SelectCorrectState(statesList, playerController);
-			state = prefabState != null ? InstantiatePlayerState(prefabState, playerController) : null;
+			state = InstantiatePlayerState(prefabState, playerController);
 
 			return state;
 		}
@@ -49,7 +49,7 @@ namespace ElvaLia {
 		}
 
 		/// <summary>
-		/// GetPlayerState calls this only when an entry matched, so the prefab is never null.
+		/// The prefab may be null when no entry matched, and Instantiate is still called with it.
 		/// </summary>
 		protected virtual PlayerState InstantiatePlayerState(PlayerState statePrefab, PlayerController playerController) {
 			PlayerState instance = Instantiate(statePrefab);

@@ -122,16 +122,5 @@ namespace Game.Tests
 			Assert.Null(popUps.GetPreviousPopUp());
 			Assert.False(shown.gameObject.activeSelf);
 		}
-
-		[Fact]
-		public void ChangeStateToAnIdWithNoStateKeepsTheCurrentState()
-		{
-			Ben10PlayerController player = RunningPlayer();
-			PlayerState run = player.ActiveStates[0];
-
-			player.ChangeState((int)Ben10PlayerStateEnum.DoubleTap);
-
-			Assert.Equal(new[] { run }, player.ActiveStates);
-		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Game.Tests
 
 	/// <summary>
 	/// Gaps left in the run jobs: a swipe during a lane change (J07), deaths on the floor and in a
-	/// hole (J09, J15).
+	/// hole (J09, J15) and a gate's reaction (J11).
 	/// </summary>
 	public class RunGapsTests
 	{
@@ -70,6 +70,19 @@ namespace Game.Tests
 			log = Log(loop, "frames 300");
 			Assert.Contains("Show UI_Popup_ContinueGame", log);
 			Assert.DoesNotContain("Exception", log);
+		}
+
+		[Fact]
+		public void FourArmsOpeningTheGateRagesThroughIt()
+		{
+			CommandLoop loop = RunLevel("LVL_0090");
+			CommandLoop.Step(40);
+			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
+			RunTo(35f);
+			Run(loop, "swipe left");
+			RunTo(86f);
+			Assert.IsType<Ben10MultiLayerRunPlayerState>(Player.ActiveStates[0]);
+			Assert.Equal(Ben10PlayerStateEnum.FourArms_Rage, PlayerState);
 		}
 	}
 }

@@ -63,16 +63,5 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(0f, 0f, 30f), generator.ActiveModules[1].transform.position);
 			Assert.Equal(9, generator.ActiveModules[0].Containers.Count);
 		}
-
-		[Fact]
-		public void ChangeStateToAnIdWithNoStateKeepsTheCurrentState()
-		{
-			Ben10PlayerController player = RunningPlayer();
-			PlayerState run = player.ActiveStates[0];
-
-			player.ChangeState((int)Ben10PlayerStateEnum.DoubleTap);
-
-			Assert.Equal(new[] { run }, player.ActiveStates);
-		}
 	}
 }

@@ -62,7 +62,6 @@ namespace Eltanix
 			Tutorial,
 			GameTutorial,
 			StoryTutorial,
-			Tutorial2,
 			JustPlayAsBen,
 			EnterEvent
 		}

@@ -27,7 +27,7 @@ namespace Eltanix {
                 ((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.ShowHudGamePlay();
 
                 // DISPLAY TUTORIAL POPUP
-                ((Ben10GameManager)Ben10GameManager.Instance).PopUpManager.Show((int)Ben10PopUpManager.PopUpType.Tutorial2, false);
+                ((Ben10GameManager)Ben10GameManager.Instance).PopUpManager.Show((int)Ben10PopUpManager.PopUpType.BoosterPopUp, false);
             }
             else
             {

@@ -477,7 +477,8 @@ namespace ElvaLia
 
 		/// <summary>
 		/// True when the current character is not affected by that kind of object: enemy
-		/// projectiles, enemies or other obstacles.
+		/// projectiles, enemies or other obstacles. An enemy run into by a character that
+		/// obstacles do not affect either is left to GetHurt, which hurts the enemy instead.
 		/// </summary>
 		public virtual bool CanDefend(CollisionData collisionData)
 		{
@@ -490,7 +491,7 @@ namespace ElvaLia
 				}
 				else if (collisionData.ModuleObject is EnemyController)
 				{
-					canDefend = !Config.DefenseConfig.AffectedByEnemies;
+					canDefend = !Config.DefenseConfig.AffectedByEnemies && Config.DefenseConfig.AffectedByObstacles;
 				}
 				else
 				{
@@ -629,7 +630,7 @@ namespace ElvaLia
 
 		/// <summary>
 		/// The top of a floor object is floor; a character that breaks what it runs into destroys
-		/// hurting and blocking objects; anything else is the state's to handle.
+		/// hurting and blocking objects other than enemies; anything else is the state's to handle.
 		/// </summary>
 		protected virtual void CheckModuleObject(CollisionData collisionData, PlayerState state)
 		{
@@ -643,7 +644,7 @@ namespace ElvaLia
 					FloorNotifiedState = state;
 					state.OnHitFloor(collisionData);
 				}
-				else if (Config != null && Config.DefenseConfig.DestroyCollidedObject && (action == CollisionAction.Hurt || action == CollisionAction.Block))
+				else if (Config != null && Config.DefenseConfig.DestroyCollidedObject && !(moduleObject is EnemyController) && (action == CollisionAction.Hurt || action == CollisionAction.Block))
 				{
 					DestroyCollidedObject(moduleObject);
 				}

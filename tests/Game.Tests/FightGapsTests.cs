@@ -1,3 +1,4 @@
+using System.Linq;
 using ElvaLia;
 using Eltanix;
 using Start;
@@ -9,7 +10,8 @@ namespace Game.Tests
 	using static TestWorld;
 
 	/// <summary>
-	/// Gaps left in the fight jobs: the side attack on an attacking enemy (J10).
+	/// Gaps left in the fight jobs: the side attack on an attacking enemy, the raging and the
+	/// rolling alien (J10).
 	/// </summary>
 	public class FightGapsTests
 	{
@@ -22,7 +24,7 @@ namespace Game.Tests
 		{
 			foreach (bool attacking in new[] { false, true })
 			{
-				CommandLoop loop = RunLevel("LVL_0002");
+				CommandLoop loop = RunLevel("LVL_0004");
 				CommandLoop.Step(40);
 				Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
 				loop.Execute("swipe right");
@@ -40,6 +42,30 @@ namespace Game.Tests
 
 				Assert.True(enemy.Defeated);
 				Assert.Equal(3, Player.Data.Lives);
+			}
+		}
+
+		/// <summary>
+		/// An alien that runs into the enemy raging (Four Arms' skill, from the HUD) or rolls into
+		/// it (a swipe down when it is near) kills it, and the kill counts for the level's goal.
+		/// </summary>
+		[Fact]
+		public void AnAlienRagingOrRollingIntoAnEnemyKillsItAndTheKillCounts()
+		{
+			foreach (bool rage in new[] { true, false })
+			{
+				CommandLoop loop = RunLevel("LVL_0004");
+				CommandLoop.Step(40);
+				Player.TransformationManager.TransformIntoAlien(rage ? AlienSelectionPosition.Left : AlienSelectionPosition.Right);
+				loop.Execute(rage ? "press UIHUDSkillsController.StartSkill" : "frames 1");
+				RunTo(44f);
+				Ben10EnemyController enemy = UnityEngine.Object.FindObjectOfType<Ben10EnemyController>();
+				loop.Execute(rage ? "frames 1" : "swipe down");
+				RunTo(52f);
+
+				Assert.True(enemy.Defeated);
+				Assert.Equal(3, Player.Data.Lives);
+				Assert.True(UnityEngine.Object.FindObjectsOfType<MissionController>().Single(m => m.MissionData.Type == (int)Ben10WinConditionType.KillEnemies).IsCompleted());
 			}
 		}
 	}

@@ -21,16 +21,13 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Runs LVL_0002 to its enemy, attacking, as an alien or not, with a jump when it is near.
+		/// Runs to the enemy with a jump when it is near: on LVL_0002, which starts as an alien
+		/// (its start action), or as the main character on LVL_0004.
 		/// </summary>
 		static Ben10EnemyController JumpAtTheEnemy(bool transformed)
 		{
-			CommandLoop loop = RunLevel("LVL_0002");
-			CommandLoop.Step(40);
-			if (transformed)
-			{
-				Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
-			}
+			CommandLoop loop = RunLevel(transformed ? "LVL_0002" : "LVL_0004");
+			Assert.Equal(transformed ? "XLR8" : Scenes.MAIN_CHARACTER_ID, Player.CurrentCharacter.Id);
 			RunTo(45f);
 			Ben10EnemyController enemy = UnityEngine.Object.FindObjectOfType<Ben10EnemyController>();
 			Assert.IsType<Ben10EnemyAttackState>(enemy.CurrentState);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ElvaLia;
 using Eltanix;
@@ -117,15 +118,60 @@ namespace Game.Tests
 			Assert.Null(Ben10GameManager.Instance.PlayerManager.GetPlayerBooster("Shield"));
 		}
 
+		/// <summary>
+		/// A profile with the levels up to LVL_0005 done and the config its game cached from the
+		/// server, whose top level is LVL_0010: the map's sixth base, the first level whose run
+		/// opens the booster pop-up.
+		/// </summary>
+		static void UpToLevel10(Ben10PlayerManager players)
+		{
+			foreach (string level in new[] { "LVL_0002", "LVL_0003", "LVL_0004", "LVL_0005" })
+			{
+				players.AddCompleteLevel(new PlayerLevelData { Id = level, Stars = 3 });
+			}
+			string config = Resources.Load<TextAsset>("Files/JSon/config").text.Replace("LVL_0005", "LVL_0010");
+			File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), config);
+		}
+
+		static void StartLevel10(CommandLoop loop)
+		{
+			Run(loop, "press UIHUDMenu.ShowMap", "swipe down", "swipe down", "swipe down", "swipe down", "swipe down", "tap", "press UILevelInfoController.StartLevel");
+			Assert.True(StepUntil(() => Front() == Ben10PopUpManager.PopUpType.BoosterPopUp, 100));
+			Assert.Contains("level=LVL_0010", CommandLoop.State());
+		}
+
+		static bool OmnitrixShown()
+		{
+			return UnityEngine.Object.FindObjectOfType<UIHUDGameplay>().OmnitrixController.gameObject.activeSelf;
+		}
+
+		[Fact]
+		public void TheBoosterPopUpOpensAsARunStartsClosesByItselfAfter3SecondsAndThenTheOmnitrixShows()
+		{
+			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { UpToLevel10(p); PlayerPrefs.SetInt("UI_Gameplay_Boosters", 1); });
+			StartLevel10(loop);
+			Assert.False(OmnitrixShown());
+
+			Run(loop, "frames 100");
+			Assert.Equal(Ben10PopUpManager.PopUpType.BoosterPopUp, Front());
+			Assert.Contains(Ben10PopUpManager.PopUpType.BoosterPopUp, Run(loop, "frames 60"));
+			Assert.True(OmnitrixShown());
+		}
+
 		[Fact]
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
-			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); });
-			Run(loop, "press UIHUDMenu.Run", "frames 100", "tap", "frames 20", "press UIHUDGameplay.ShowPopUp 61", "press UIHUDBoostersController.OpenBoosterSelection");
-			UnityEngine.Object.FindObjectsOfType<UIHUDBoosterComponent>().Single(b => b.BoosterId == "Shield").SetActive();
-			Run(loop, "press UIHUDBoostersController.UseBoosters");
+			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); UpToLevel10(p); });
+			StartLevel10(loop);
+			Assert.True(UnityEngine.Object.FindObjectOfType<UITutorialBooster>().InCourse);
+			Run(loop, "press UITutorialBooster.OpenBoosters", "frames 200");
+			Assert.True(Ben10GameManager.Instance.IsPaused);
+			Run(loop, "press UITutorialBooster.SelectBooster", "press UITutorialBooster.SelectRun", "frames 20");
 			Ben10PlayerController player = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController;
 
+			Assert.False(Ben10GameManager.Instance.IsPaused);
+			Assert.Equal(Ben10PopUpManager.PopUpType.None, Front());
+			Assert.True(OmnitrixShown());
 			Assert.Equal(0, Ben10GameManager.Instance.PlayerManager.GetPlayerBooster("Shield").Amount);
 			Assert.Equal(new[] { "Shield" }, player.ActiveBoosters);
 			Assert.Equal("Shield", Singleton<BoosterManager>.Instance.ActiveBoosters.Single().Id);

@@ -99,7 +99,7 @@ namespace Game.Tests
 			Assert.Equal("LVL_0001", raised[0].Id);
 			Assert.Equal(new[] { "M_Forest_Start_0001", "M_Forest_Generic_0001", "M_Forest_End_0001" }, generator.ActiveModules.ConvertAll(m => m.name));
 			Assert.Equal(new Vector3(0f, 0f, 30f), generator.ActiveModules[1].transform.position);
-			Assert.Equal(9, generator.ActiveModules[0].Containers.Count);
+			Assert.Equal(10, generator.ActiveModules[0].Containers.Count);
 		}
 
 		[Fact]

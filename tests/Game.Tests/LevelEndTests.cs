@@ -55,7 +55,7 @@ namespace Game.Tests
 		[Fact]
 		public void ALevelLostAfterAChestWasCollectedPaysNoChest()
 		{
-			CommandLoop loop = RunLevel("LVL_0002");
+			CommandLoop loop = RunLevel("LVL_0004");
 			Assert.True(StepUntil(() => Ben10GameManager.Instance.Ben10ScoreManager.ChestsCollected.Count > 0));
 			Player.Die();
 			Run(loop, "frames 60", "press UI_ContinueGameController.Retry");

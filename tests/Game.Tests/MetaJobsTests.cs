@@ -113,15 +113,15 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// A profile with the levels up to LVL_0005 done and the config its game cached from the
+		/// A profile with the levels before LVL_0010 done and the config its game cached from the
 		/// server, whose top level is LVL_0010: the map's sixth base, the first level whose run
 		/// opens the booster pop-up.
 		/// </summary>
 		static void UpToLevel10(Ben10PlayerManager players)
 		{
-			foreach (string level in new[] { "LVL_0002", "LVL_0003", "LVL_0004", "LVL_0005" })
+			for (int level = 2; level < 10; level++)
 			{
-				players.AddCompleteLevel(new PlayerLevelData { Id = level, Stars = 3 });
+				players.AddCompleteLevel(new PlayerLevelData { Id = Ben10LevelManager.Instance.GetLevelIdFromNumber(level), Stars = 3 });
 			}
 			string config = Resources.Load<TextAsset>("Files/JSon/config").text.Replace("LVL_0005", "LVL_0010");
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), config);
@@ -129,7 +129,7 @@ namespace Game.Tests
 
 		static void StartLevel10(CommandLoop loop)
 		{
-			Run(loop, "press UIHUDMenu.ShowMap", "swipe down", "swipe down", "swipe down", "swipe down", "swipe down", "tap", "press UILevelInfoController.StartLevel");
+			Run(loop, "press UIHUDMenu.ShowMap", "press MapBase#LVL_0010.Select", "press UILevelInfoController.StartLevel");
 			Assert.True(StepUntil(() => Front() == Ben10PopUpManager.PopUpType.BoosterPopUp, 100));
 			Assert.Contains("level=LVL_0010", CommandLoop.State());
 		}

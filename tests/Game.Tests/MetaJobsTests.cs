@@ -155,7 +155,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
-			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.AddBooster("Shield"); UpToLevel10(p); });
+			CommandLoop loop = MenuAsReturningPlayer(UpToLevel10);
 			StartLevel10(loop);
 			Assert.True(UnityEngine.Object.FindObjectOfType<UITutorialBooster>().InCourse);
 			Run(loop, "press UITutorialBooster.OpenBoosters", "frames 200");

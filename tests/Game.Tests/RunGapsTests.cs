@@ -34,16 +34,6 @@ namespace Game.Tests
 			return log.ToString();
 		}
 
-		/// <summary>
-		/// LVL_0003 past its gesture tutorials (left, then up), running in lane 1.
-		/// </summary>
-		static CommandLoop PastTheTutorials()
-		{
-			CommandLoop loop = RunLevel("LVL_0003");
-			Run(loop, "frames 150", "swipe left", "frames 60", "swipe up", "frames 40");
-			return loop;
-		}
-
 		[Fact]
 		public void ASwipeRightDuringALaneChangeRightGoesOneLaneFurther()
 		{
@@ -56,7 +46,7 @@ namespace Game.Tests
 		[Fact]
 		public void AHoleKillsAndTheContinuePopUpOpensAndADeathOnTheFloorLogsNoException()
 		{
-			CommandLoop loop = PastTheTutorials();
+			CommandLoop loop = PassTutorials();
 			RunTo(140f);
 			string log = Log(loop, "frames 200");
 			Assert.DoesNotContain("Exception", log);
@@ -64,7 +54,7 @@ namespace Game.Tests
 			Assert.Contains("popup=ContinueGame", CommandLoop.State());
 
 			// In lane 3 the box and the rock hurt, then the barrier kills.
-			loop = PastTheTutorials();
+			loop = PassTutorials();
 			RunTo(117f);
 			Run(loop, "swipe right", "frames 10", "swipe right");
 			log = Log(loop, "frames 300");

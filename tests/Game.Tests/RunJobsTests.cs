@@ -28,17 +28,6 @@ namespace Game.Tests
 			return levelId != null ? RunLevel(levelId) : NewPlayer("frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
 		}
 
-		/// <summary>
-		/// LVL_0003 from its start through both gesture tutorials (left, then up over the
-		/// obstacle), running in lane 1.
-		/// </summary>
-		static CommandLoop PassTutorials()
-		{
-			CommandLoop loop = StartRun("LVL_0003");
-			Run(loop, "frames 150", "swipe left", "frames 60", "swipe up", "frames 40");
-			return loop;
-		}
-
 		[Fact]
 		public void SwipesChangeLaneJumpDoubleJumpRollAndRunOnWalls()
 		{

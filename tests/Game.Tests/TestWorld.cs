@@ -142,6 +142,17 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// LVL_0003 from its start through both gesture tutorials (left, then up over the
+		/// obstacle), running in lane 1.
+		/// </summary>
+		public static CommandLoop PassTutorials()
+		{
+			CommandLoop loop = RunLevel("LVL_0003");
+			Run(loop, "frames 150", "swipe left", "frames 60", "swipe up", "frames 40");
+			return loop;
+		}
+
+		/// <summary>
 		/// A fresh world with a new profile, booted from the splash scene (the terms pop-up, then
 		/// the intro story), the commands typed.
 		/// </summary>

@@ -221,6 +221,8 @@ namespace ElvaLia
 			{
 				new GameObject(ENEMY_BODY_NAME).transform.SetParent(prefab.transform, false);
 			}
+			// The point the player's attacks aim at, on top of its body (a drop attack lands there).
+			enemy.AttackPosition.localPosition = new Vector3(0f, ModuleData.ReadVector(data, TAG_SIZE).y / 2f, 0f);
 
 			List<object> states = data.ContainsKey(TAG_STATES) ? data[TAG_STATES] as List<object> : null;
 			if (states != null)

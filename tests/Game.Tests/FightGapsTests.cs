@@ -11,7 +11,7 @@ namespace Game.Tests
 
 	/// <summary>
 	/// Gaps left in the fight jobs: the side attack on an attacking enemy, the raging and the
-	/// rolling alien (J10).
+	/// rolling alien, the drop attack (J10).
 	/// </summary>
 	public class FightGapsTests
 	{
@@ -63,6 +63,27 @@ namespace Game.Tests
 				Assert.Equal(3, Player.Data.Lives);
 				Assert.True(UnityEngine.Object.FindObjectsOfType<MissionController>().Single(m => m.MissionData.Type == (int)Ben10WinConditionType.KillEnemies).IsCompleted());
 			}
+		}
+
+		/// <summary>
+		/// A swipe down while falling toward the enemy ahead is a drop attack that lands on it from
+		/// above (LVL_0002 starts as XLR8): the enemy dies and the kill counts.
+		/// </summary>
+		[Fact]
+		public void AnAlienDropAttackingAnEnemyFromTheAirKillsItAndTheKillCounts()
+		{
+			CommandLoop loop = RunLevel("LVL_0002");
+			RunTo(40f);
+			Ben10EnemyController enemy = UnityEngine.Object.FindObjectOfType<Ben10EnemyController>();
+			loop.Execute("swipe up");
+			Assert.True(Reaches(Ben10PlayerStateEnum.Fall, 20));
+			loop.Execute("swipe down");
+			Assert.Equal(Ben10PlayerStateEnum.DropAttack, PlayerState);
+			CommandLoop.Step(20);
+
+			Assert.True(enemy.Defeated);
+			Assert.Equal(3, Player.Data.Lives);
+			Assert.True(UnityEngine.Object.FindObjectsOfType<MissionController>().Single(m => m.MissionData.Type == (int)Ben10WinConditionType.KillEnemies).IsCompleted());
 		}
 	}
 }

@@ -63,7 +63,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AContinueOnABossLevelRunsOnFromTheRespawnModule()
+		public void AContinueOnABossLevelRunsOnFromTheRespawnModuleAndItsEndGoesOnToTheNextLevel()
 		{
 			CommandLoop loop = RunLevel("LVL_0060");
 			RunTo(60f);
@@ -72,6 +72,9 @@ namespace Game.Tests
 
 			Assert.Contains("level=LVL_0060 player=Run", CommandLoop.State());
 			Assert.True(Player.transform.position.z > 80f);
+			Assert.True(StepUntil(() => CommandLoop.State().Contains("popup=LevelComplete")));
+			Run(loop, "press UILevelCompleteController.Next", "press UIDailyChallengeController.ClosePopUp false", "frames 400");
+			Assert.Contains("level=LVL_0061 player=Run", CommandLoop.State());
 		}
 
 		[Fact]

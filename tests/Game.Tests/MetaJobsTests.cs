@@ -114,7 +114,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// A profile with the levels before LVL_0010 done and the config its game cached from the
-		/// server, whose top level is LVL_0010: the map's sixth base, the first level whose run
+		/// server, whose top level is LVL_0010: the map's tenth base, a level whose run
 		/// opens the booster pop-up.
 		/// </summary>
 		static void UpToLevel10(Ben10PlayerManager players)

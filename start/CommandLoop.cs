@@ -10,6 +10,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ElvaLia;
 using Eltanix;
+using Eltanix.TutorialSystem;
 
 namespace Start
 {
@@ -181,7 +182,8 @@ namespace Start
 		/// The methods that the game's buttons call, by the class that declares them (a press on a
 		/// subclass finds its base's buttons). "Method:Field" names the Button field that stands
 		/// behind the method where the code hides or disables it ("Method:" the Button on the
-		/// object itself); "Method(PopUp)" is a button that gives the method that pop-up id.
+		/// object itself); "Method(List.Field)": the buttons that give the method its argument are
+		/// the elements of that list, each giving its Field.
 		/// </summary>
 		static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
 		{
@@ -191,8 +193,7 @@ namespace Start
 			{ "UIHUDMenuController", "OpenStore OpenMap OpenTeam" },
 			{ "MapBase", "Select:" },
 			{ "UILevelInfoController", "StartLevel ClosePopUpButton" },
-			{ "UIHUDGameplay", "Pause ShowPopUp(BoosterPopUp)" },
-			{ "HUDManager", "PauseButton" },
+			{ "UIHUDGameplay", "Pause" },
 			{ "UIPauseController", "Continue Restart GoToMenu OpenSettings" },
 			{ "UIQuitWithBoosters", "Back QuitRestart" },
 			{ "UILevelCompleteController", "GoToMap Retry Next" },
@@ -206,40 +207,36 @@ namespace Start
 			{ "UIHUDOmnitrixChargeEffectController", "RandomTransformation" },
 			{ "UIHUDTransformController", "TransformIntoAlien" },
 			{ "UIHUDSkillsController", "StartSkill" },
-			{ "UITeamConfigController", "SelectTeamMember SelectOmnitrix ShowTeamMemberDetails" },
+			{ "UITeamConfigController", "SelectTeamMember(Team.TeamMemberIndex) SelectOmnitrix ShowTeamMemberDetails(Team.TeamMemberIndex)" },
 			{ "UIHUDTeamSectionController", "SelectBen" },
-			{ "UIHUDTeamSelectionController", "SelectTeamMember SelectAlien SelectItem ShowTeamMemberDetails ClosePopUp" },
+			{ "UIHUDTeamSelectionController", "SelectTeamMember(Team.TeamMemberIndex) SelectAlien(AlienList.CharacterDataId) ShowTeamMemberDetails(Team.TeamMemberIndex) ClosePopUp" },
 			{ "UIImproveAlienController", "ImproveAlien:ImproveButton BuyImprove:BuyImprovement GoBack OpenStore" },
 			{ "UIImproveOmnitrixController", "ImproveOmnitrix:Improve BuyImproveOmnitrix:ImpoveHardCoin GoBack OpenStore" },
 			{ "UIUpgradeItemDetailsController", "BuyUpgrade:ButtonBuy OpenStore:ButtonGoToStore Exit" },
 			{ "UIUpgradeItemCompleteController", "Exit" },
-			{ "UINotEnougExperienceController", "OpenStore Exit" },
 			{ "UIStoreController", "ShowGoods ShowInApps Exit" },
 			{ "UIStoreItem", "SelectItemInfo" },
 			{ "UIStoreItemDetailsController", "BuyItem:ButtonBuy OpenStore:ButtonGoToStore ClosePopUp" },
 			{ "UIStoreItemBuySuccess", "CloseScreen" },
 			{ "UIPurchaseFailController", "Exit" },
 			{ "UICoinsController", "OpenStore" },
-			{ "UIHardCoinsController", "OpenStore" },
 			{ "UISettingsController", "OpenCredits OpenSupport OpenLegal OpenLanguage OpenTermsAndPolicy RestorePurchases Close SaveAndClose" },
 			{ "UISettingsOptionController", "Toggle" },
-			{ "UILanguageSelectionController", "SelectLanguage Close" },
+			{ "UILanguageSelectionController", "SelectLanguage(Languages.Language) ClosePopUp" },
 			{ "UICreditsController", "BackButton" },
 			{ "UIParentalControlController", "Exit" },
 			{ "UIDailyChallengeController", "OpenChest ShowTutorial ClosePopUp" },
 			{ "UITutorial", "NextStep FinishTutorial FinishStepTutorial BackButtonTutorial TutorialAction" },
-			{ "UITutorialBooster", "OpenBoosters SelectBooster SelectRun" },
-			{ "UITutorialTeamConfiguration", "SelectAlien SelectItem" },
-			{ "UIBenSkinController", "SelectSkin" },
-			{ "UIBenSkinsController", "Quit" }
+			{ "UITutorialBooster", "OpenBoosters SelectBooster SelectRun" }
 		};
 
 		/// <summary>
 		/// A button press: calls the method on the active object of the class (Class#N: the Nth
 		/// that list shows, Class#Id: the one of that name or id, else the most recently created
 		/// one), as the button wired to it in the Inspector would: only a method a button calls,
-		/// and only while that button is shown and enabled. The argument is converted to the
-		/// method's parameter type. False, reported, when refused.
+		/// only on the screen in front and only while that button is shown and enabled. The
+		/// argument is converted to the method's parameter type and, where buttons give it, must be
+		/// one a shown, enabled one gives. False, reported, when refused.
 		/// </summary>
 		bool Press(string target, string argument)
 		{
@@ -280,6 +277,11 @@ namespace Start
 			}
 
 			Component component = components[index > 0 ? index - 1 : components.Count - 1];
+			if (!InFront(component, methodName))
+			{
+				output.WriteLine("press: the button of " + type.Name + "." + methodName + " is not in front");
+				return false;
+			}
 			if (button.Contains(":"))
 			{
 				string field = button.Substring(button.IndexOf(':') + 1);
@@ -290,16 +292,6 @@ namespace Start
 					return false;
 				}
 			}
-			if (button.Contains("("))
-			{
-				if (argument != null)
-				{
-					output.WriteLine("press: the button of " + type.Name + "." + methodName + " gives its own argument");
-					return false;
-				}
-				argument = ((int)Enum.Parse(typeof(Ben10PopUpManager.PopUpType), button.Substring(button.IndexOf('(') + 1).TrimEnd(')'))).ToString();
-			}
-
 			int argumentCount = argument == null ? 0 : 1;
 			MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
 				.Where(m => m.Name == methodName && m.GetParameters().Length >= argumentCount && m.GetParameters().Skip(argumentCount).All(p => p.IsOptional))
@@ -325,6 +317,17 @@ namespace Start
 					return false;
 				}
 			}
+			if (button.Contains("("))
+			{
+				string[] giver = button.Substring(button.IndexOf('(') + 1).TrimEnd(')').Split('.');
+				IEnumerable<Component> elements = (IEnumerable<Component>)type.GetField(giver[0]).GetValue(component);
+				if (!elements.Any(e => e != null && e.gameObject.activeInHierarchy && e.GetComponentsInChildren<Button>(true).All(b => b.isActiveAndEnabled && b.interactable)
+					&& values[0].Equals(System.Convert.ChangeType(e.GetType().GetField(giver[1]).GetValue(e), parameters[0].ParameterType, CultureInfo.InvariantCulture))))
+				{
+					output.WriteLine("press: no shown button gives " + type.Name + "." + methodName + " " + argument);
+					return false;
+				}
+			}
 
 			try
 			{
@@ -335,6 +338,44 @@ namespace Start
 				Debug.LogException(e.InnerException);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Whether a press (of that method) or a tap reaches the object: the UI tutorial in course
+		/// is over all, and its step shown is the button of the method it is named after, else it
+		/// waits for a button beneath; beneath, the pop-up in front of the queue (with a gameplay
+		/// tutorial step waiting for a transformation, the omnitrix under it too), or with none the
+		/// screen shown, outside the menu's closed sections.
+		/// </summary>
+		public static bool InFront(Component c, string methodName)
+		{
+			UITutorial tutorial = c as UITutorial ?? UnityEngine.Object.FindObjectsOfType<UITutorial>().FirstOrDefault(t => t.InCourse);
+			GameObject step = tutorial == null ? null : tutorial.TutorialsSteps.FirstOrDefault(s => s.activeSelf);
+			if (tutorial != null && (c == tutorial || step != null && tutorial.GetType().GetMethod(step.name) != null))
+			{
+				return c == tutorial && step != null && step.name == methodName;
+			}
+
+			Ben10PopUpManager popUps = Find<Ben10PopUpManager>();
+			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
+			if (popUp != null && (popUp.GetComponentInChildren<TransformIntoAlienTutorialEvent>() == null || c.GetComponentInParent<UIHUDOmnitrixController>() == null))
+			{
+				return Under(c, popUp);
+			}
+			UIHUDMenuController menu = c.GetComponentInParent<UIHUDMenuController>();
+			Component[] sections = menu != null ? new Component[] { menu.StoreController, menu.MapController, menu.TeamSectionController } : new Component[0];
+			int section = Array.FindIndex(sections, s => Under(c, s));
+			return section < 0 || (menu.IsShowed && section == (int)menu.StartingSection);
+		}
+
+		static bool Under(Component c, Component parent)
+		{
+			Transform t = c.transform;
+			while (t != null && t != parent.transform)
+			{
+				t = t.parent;
+			}
+			return t != null;
 		}
 
 		/// <summary>

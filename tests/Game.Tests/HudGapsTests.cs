@@ -33,7 +33,7 @@ namespace Game.Tests
 		public void TheHudsOmnitrixBarFollowsTheRechargeATapTransformsAndTheAliensPowerFollowsItsSkill()
 		{
 			CommandLoop loop = RunLevel("LVL_0090");
-			foreach (string command in new[] { "frames 40", "press UIHUDGameplay.Pause", "press UIPauseController.Continue", "frames 40" })
+			foreach (string command in new[] { "frames 40", "press UITutorialBooster.OpenBoosters", "press UITutorialBooster.SelectBooster", "press UITutorialBooster.SelectRun", "frames 40" })
 			{
 				loop.Execute(command);
 			}

@@ -66,7 +66,10 @@ namespace Game.Tests
 		public void AContinueOnABossLevelRunsOnFromTheRespawnModule()
 		{
 			CommandLoop loop = RunLevel("LVL_0060");
+			Run(loop, "frames 40", "press UITutorialBooster.OpenBoosters", "press UITutorialBooster.SelectBooster", "press UITutorialBooster.SelectRun");
 			RunTo(60f);
+			// The Shield that the booster picker's tutorial chose takes the first death.
+			Player.Die();
 			Player.Die();
 			Run(loop, "frames 60", "press UI_ContinueGameController.ContinueLevel", "frames 100");
 

@@ -158,7 +158,7 @@ namespace Game.Tests
 			CommandLoop loop = MenuAsReturningPlayer(UpToLevel10);
 			StartLevel10(loop);
 			Assert.True(UnityEngine.Object.FindObjectOfType<UITutorialBooster>().InCourse);
-			Run(loop, "press UITutorialBooster.OpenBoosters", "frames 200");
+			Run(loop, "press UITutorialBooster.SelectRun", "press UITutorialBooster.OpenBoosters", "frames 200");
 			Assert.True(Ben10GameManager.Instance.IsPaused);
 			Run(loop, "press UITutorialBooster.SelectBooster", "press UITutorialBooster.SelectRun", "frames 20");
 			Ben10PlayerController player = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController;
@@ -206,6 +206,20 @@ namespace Game.Tests
 			Assert.Equal(500f, Profile.SoftCoins);
 			Assert.Equal(1, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
 			Assert.Equal(Ben10PopUpManager.PopUpType.UpgradeItemDetailsPopUp, Front());
+		}
+
+		[Fact]
+		public void APressTakesOnlyAnArgumentAShownButtonGivesAndReachesOnlyTheScreenInFront()
+		{
+			MenuAsReturningPlayer();
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			Run(new CommandLoop(output), "tap", "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.SelectTeamMember 7", "press UIHUDTeamSectionController.SelectTeamMember 0",
+				"press UIHUDTeamSelectionController.SelectAlien Nobody", "press UIHUDTeamSelectionController.SelectItem Attack1", "press UIHUDMenu.Run");
+
+			Assert.Equal(new[] { "press: no shown button gives UIHUDTeamSectionController.SelectTeamMember 7", "press: no shown button gives UIHUDTeamSelectionController.SelectAlien Nobody",
+				"press: no button calls UIHUDTeamSelectionController.SelectItem", "press: the button of UIHUDMenu.Run is not in front" }, output.ToString().Trim().Split(Environment.NewLine));
+			Assert.Equal(new[] { "FourArms", "DiamondHead", "XLR8" }, Profile.Team);
+			Assert.Equal(Ben10PopUpManager.PopUpType.AvatarsPopUp, Front());
 		}
 
 		[Fact]

@@ -230,7 +230,7 @@ namespace Game.Tests
 				"press UILanguageSelectionController.SelectLanguage " + (int)Language.Fr);
 			Assert.Equal("Français", Find<UISettingsController>().LanguageText.text);
 			Assert.Equal("Jouer", LanguageManager.Instance.GetTextValue("MAIN_MENU_PLAY"));
-			loop.Execute("press UILanguageSelectionController.Close");
+			loop.Execute("press UILanguageSelectionController.ClosePopUp");
 			loop.Execute("press UISettingsController.SaveAndClose");
 
 			Play(dataDir);

@@ -229,7 +229,7 @@ namespace Eltanix
                         }
                         else
                         {
-                            UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExpBoosterComplete, false);
+                            UIStoreItemBuySuccess.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.ExpBoosterComplete);
                         }
                         ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, true);
                     }

@@ -13,9 +13,6 @@ namespace Eltanix
 	/// </summary>
 	public class UI_RewardScreenController : UIWindowController
 	{
-		public const string PREF_PREVIOUS_POPUP = "PREVIOUS_POPUP";
-		public const string PREVIOUS_POPUP_LEVEL_COMPLETE = "Level_Complete";
-
 		public static event Action OnRewardCollected;
 
 		public Text ItemText;
@@ -31,6 +28,7 @@ namespace Eltanix
 
 		protected List<StoreItemData> Rewards = new List<StoreItemData>();
 		protected int CurrentReward;
+		protected bool shownOverLevelComplete;
 
 		/// <summary>
 		/// The pop-up shown after the rewards are collected (-1 for none) and whether the level
@@ -58,7 +56,17 @@ namespace Eltanix
 			}
 
 			CurrentReward = 0;
+			shownOverLevelComplete = false;
 			ShowReward();
+		}
+
+		/// <summary>
+		/// Shown in place of the level-complete pop-up (its chest or its Next), the screen goes back
+		/// to it.
+		/// </summary>
+		public override void HandleOnPopUpDismissed(UIManager uiManager)
+		{
+			shownOverLevelComplete |= uiManager.PopUpType == (int)Ben10PopUpManager.PopUpType.LevelComplete;
 		}
 
 		/// <summary>
@@ -113,7 +121,7 @@ namespace Eltanix
 			{
 				Ben10GameManager.Instance.PopUpManager.Show(popUpToShow, true);
 			}
-			else if (PlayerPrefs.GetString(PREF_PREVIOUS_POPUP, string.Empty) == PREVIOUS_POPUP_LEVEL_COMPLETE)
+			else if (shownOverLevelComplete)
 			{
 				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelComplete, true);
 			}

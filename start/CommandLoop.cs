@@ -223,7 +223,7 @@ namespace Start
 			{ "UIHardCoinsController", "OpenStore" },
 			{ "UISettingsController", "OpenCredits OpenSupport OpenLegal OpenLanguage OpenTermsAndPolicy RestorePurchases Close SaveAndClose" },
 			{ "UISettingsOptionController", "Toggle" },
-			{ "UILanguageSelectionController", "SelectLanguage Close" },
+			{ "UILanguageSelectionController", "SelectLanguage ClosePopUp" },
 			{ "UICreditsController", "BackButton" },
 			{ "UIParentalControlController", "Exit" },
 			{ "UIDailyChallengeController", "OpenChest ShowTutorial ClosePopUp" },

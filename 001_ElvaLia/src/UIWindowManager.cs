@@ -62,13 +62,31 @@ namespace ElvaLia
 
 		/// <summary>
 		/// Called by the PopUpManager each time this pop-up comes to the front of the queue. A close
-		/// started while it was out of view is dropped with its pending dismissal.
+		/// started while it was out of view is dropped with its pending dismissal and its close
+		/// animation.
 		/// </summary>
 		public virtual void Show()
 		{
 			IsClosing = false;
 			AnimationFinishedCallback = null;
+			if (Window != null && Window.Animator != null)
+			{
+				Window.Animator.ResetTrigger(Window.CloseTriggerName);
+			}
 			gameObject.SetActive(true);
+		}
+
+		/// <summary>
+		/// The end of the close animation its window started by itself (its own Close, not
+		/// ClosePopUp) takes the pop-up in front out of the queue too.
+		/// </summary>
+		public override void OnAnimationFinishedCallback(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+		{
+			if (AnimationFinishedCallback == null && PopUpManager != null && PopUpManager.GetPreviousPopUp() == this && animator == Window.Animator && stateInfo.IsName(Window.CloseTriggerName))
+			{
+				Dismiss(false);
+			}
+			base.OnAnimationFinishedCallback(animator, stateInfo, layerIndex);
 		}
 
 		/// <summary>

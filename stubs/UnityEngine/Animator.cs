@@ -100,7 +100,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				AnimatorStateInfo state = new AnimatorStateInfo();
+				AnimatorStateInfo state = new AnimatorStateInfo { name = trigger };
 				for (Transform t = transform; t != null; t = t.parent)
 				{
 					Engine.SendMessage(t.gameObject, "OnAnimationFinishedCallback", this, state, 0);

@@ -84,6 +84,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GoingToTheStoreFromTheBuyExperienceScreenOpensItOnTheHardCoinsPackWhosePurchaseFailsUnpaid()
+		{
+			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.RemoveHardCoins(1f); });
+			Run(loop, "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.ShowTeamMemberDetails 2", "press UIImproveAlienController.BuyImprove", "press UIUpgradeItemDetailsController.OpenStore");
+			Assert.EndsWith("popup=- menu=Store", CommandLoop.State());
+
+			Run(loop, "press UIStoreItem#hardcoins_01.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
+			Assert.Equal(Ben10PopUpManager.PopUpType.PurchaseFail, Front());
+			Assert.Equal(0f, Profile.HardCoins);
+		}
+
+		[Fact]
 		public void ARealMoneyPackThatTheBillingAnswersPaidIsGranted()
 		{
 			AmazonIapV2Impl.AnswerPaidForTests = true;

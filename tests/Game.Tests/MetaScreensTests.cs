@@ -113,18 +113,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADailyCardCollectedInARunWinsTheDayPrizeAndTheCountdownFollowsTheLastDay()
+		public void ADailyCardWinsTheDayPrizeThenALevelsChestGoesBackToLevelCompleteAndTheCountdownFollowsTheLastDay()
 		{
 			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
 			Play(dataDir, "press UIHUDMenu.Run", "frames 400");
 			Assert.Single(PlayerPrefs.GetString("dc_items").Split(','));
 
-			string output = Play(dataDir, "press UIHUDMenu.OpenChallenge");
+			CommandLoop loop;
+			string output = Play(dataDir, out loop, "press UIHUDMenu.OpenChallenge");
 			Assert.Equal("1/5", Find<UIDailyChallengeProgressController>().CounterItems.text);
 			Assert.Contains("Buy finished: dc_day1, success: True", output);
 			Assert.Equal("dc_day1", PlayerPrefs.GetString("dc_prizes"));
 			Assert.Equal(1, PlayerPrefs.GetInt("dc_currentDay"));
 			Assert.Equal(200f, Ben10GameManager.Instance.Ben10PlayerManager.Player.SoftCoins);
+
+			Run(loop, "press UIDailyChallengeController.ClosePopUp false", "press UIHUDMenu.Run", "frames 2000", "press UILevelPrizeController.OpenPrize", "press UI_RewardScreenController.NextReward");
+			Assert.Contains("popup=LevelComplete", CommandLoop.State());
+			Run(loop, "press UILevelCompleteController.Next");
+			Assert.NotNull(Ben10GameManager.Instance.Ben10PlayerManager.GetLevelPlayerData("LVL_0004"));
 
 			PlayerPrefs.SetString("dc_prizes", "dc_day1,dc_day2,dc_day3,dc_day4,dc_day5");
 			Play(dataDir, "press UIHUDMenu.OpenChallenge");
@@ -145,9 +151,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithNothingAnsweringTheBundledEventShowsItsBannerAndCountdown()
+		public void WithNothingAnsweringTheBundledEventShowsItsBannerAndCountdownAndTheStoreHidesIt()
 		{
-			Play(ReturningPlayer("LVL_0001"));
+			CommandLoop loop;
+			Play(ReturningPlayer("LVL_0001"), out loop);
 			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();
@@ -155,6 +162,8 @@ namespace Game.Tests
 			Assert.True(banner.EndEventGO.activeSelf);
 			Assert.False(banner.ComingSoonEventGO.activeSelf);
 			Assert.Matches("^Event ends in \\d+ days$", banner.EndEventGO.GetComponentInChildren<UIHUDEventsCounterController>().Counter.text);
+			loop.Execute("press UIHUDMenu.ShowStore");
+			Assert.False(banner.EndEventGO.activeInHierarchy);
 		}
 
 		[Fact]
@@ -222,15 +231,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AChosenLanguageRefreshesTheTextsAndIsKeptAfterARestart()
+		public void CreditsBackAndTheLanguageCloseLeaveSettingsAndAChosenLanguageRefreshesTheTextsAndIsKept()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
 			CommandLoop loop;
-			Play(dataDir, out loop, "press UIHUDMenu.ShowSettings", "press UISettingsController.OpenLanguage", "frames 30",
-				"press UILanguageSelectionController.SelectLanguage " + (int)Language.Fr);
+			Play(dataDir, out loop, "press UIHUDMenu.ShowSettings", "press UISettingsController.OpenCredits", "press UICreditsController.BackButton");
+			Assert.Contains("popup=Settings menu", CommandLoop.State());
+			Run(loop, "press UISettingsController.OpenLanguage", "frames 30", "press UILanguageSelectionController.SelectLanguage " + (int)Language.Fr);
 			Assert.Equal("Français", Find<UISettingsController>().LanguageText.text);
 			Assert.Equal("Jouer", LanguageManager.Instance.GetTextValue("MAIN_MENU_PLAY"));
-			loop.Execute("press UILanguageSelectionController.Close");
+			loop.Execute("press UILanguageSelectionController.ClosePopUp");
+			Assert.Contains("popup=Settings menu", CommandLoop.State());
 			loop.Execute("press UISettingsController.SaveAndClose");
 
 			Play(dataDir);

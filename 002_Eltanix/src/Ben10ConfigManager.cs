@@ -420,7 +420,7 @@ namespace Eltanix
 						bool dialogIsShowed = false;
 						if (MustShowUpdateDialog()) {
 								dialogIsShowed = true;
-								Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.UpdateDialog, false);
+								Ben10GameManager.Instance.PopUpManager.Show(39, false);
 								Debug.Log("[Ben10ConfigManager] Showing Update Dialog");
 								updateDialogShowed = true;
 						}

@@ -124,7 +124,7 @@ namespace Eltanix
         /// Reloads the current scene by forcing the switch; an Invalid mode keeps the running game
         /// mode, if one exists.
         /// </summary>
-        public void ReloadScene(int gameModeToStart = (int)Ben10GameModeType.Invalid, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
+        public void ReloadScene(int gameModeToStart = 0, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
         {
             if (CurrentScene < 0)
                 CurrentScene = SceneManager.GetActiveScene().buildIndex;           
@@ -135,7 +135,7 @@ namespace Eltanix
             SwitchScene(CurrentScene, forceLoad: true, gameModeToStart: gameModeToStart, sectionToOpen: sectionToOpen, popUpToOpen: popUpToOpen, levelToInit: levelToInit);
         }
 
-        public void SwitchScene(int nextScene, bool forceLoad = false, int gameModeToStart = (int)Ben10GameModeType.Invalid, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
+        public void SwitchScene(int nextScene, bool forceLoad = false, int gameModeToStart = 0, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, string levelToInit = null)
         {
             // A switch to the scene already shown is ignored unless forceLoad is set.
             if (CurrentScene != nextScene || forceLoad)

@@ -202,7 +202,7 @@ namespace Eltanix
         {
             Ben10GameManager.Instance.Ben10PlayerManager.SetLastPlayedLevel(levelId);
             // Saves the level first so the reloaded scene opens the map for it.
-            Singleton<Ben10LoadingManager>.Instance.ReloadScene((int)Ben10GameModeType.Menu, (int)MenuSection.Map, (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup, null);
+            Singleton<Ben10LoadingManager>.Instance.ReloadScene(2, 1, 38, null);
         }
 
         public virtual bool IsMapUnlocked(string mapId)

@@ -63,9 +63,9 @@ public class TestChests : MonoBehaviour
 			// The daily challenge chest uses pop-up 30; the level chests use pop-up 18.
 			if(chestNumber == 3)
 			{
-				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.DailyChallengeReward, false);
+				Ben10GameManager.Instance.PopUpManager.Show(30, false);
 			}else
-				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.RewardScreen, false);
+				Ben10GameManager.Instance.PopUpManager.Show(18, false);
 			
 
 		}

@@ -163,13 +163,13 @@ namespace Eltanix
                         ParentController.IsDisplayed = true;
                         ParentController.gameObject.SetActive(false);
                         Ben10StoreManager.Instance.SelectItem(BoosterId,false);
-                        ParentController.ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemDetails,false);
+                        ParentController.ShowPopUp(14,false);
                     });
                 }
                 else
                 {
                     Ben10StoreManager.Instance.SelectItem(BoosterId,false);
-                    Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.StoreItemDetails,false);
+                    Ben10GameManager.Instance.PopUpManager.Show(14,false);
                 }
             }
         }

@@ -155,7 +155,7 @@ namespace Eltanix
             {
                 // Pending chest rewards are shown before retrying; otherwise they and the counted
                 // chests are cleared so the restart begins empty.
-                UI_RewardScreenController.PreConfigPopUp((int)Ben10PopUpManager.PopUpType.None, true);
+                UI_RewardScreenController.PreConfigPopUp(-1, true);
                 ShowPopUp((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
             }
             else

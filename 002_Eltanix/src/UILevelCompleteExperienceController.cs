@@ -461,7 +461,7 @@ namespace Eltanix
             if (newCharacters != null && newCharacters.Count > 0)
             {
                 UIUpgradeItemCompleteController.SetCharactersUpgradeList(newCharacters, true);
-                ShowPopUp((int)Ben10PopUpManager.PopUpType.UpgradeItemComplete, true);
+                ShowPopUp(32, true);
             }
             else
             {

@@ -66,7 +66,7 @@ namespace Eltanix
                 ((Ben10SoundManager)Ben10GameManager.Instance.SoundManager).StopMusic(2f);
 
                 // Opens the chest popup; music fades out over 2 s first.
-                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.RewardScreen, true);
+                Ben10GameManager.Instance.PopUpManager.Show(18, true);
 			}
 		}
 

@@ -115,7 +115,7 @@ namespace Eltanix
             List<string> boosters = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.ActiveBoosters;
             if (boosters != null && boosters.Count > 0)
             {
-                ShowPopUp((int)Ben10PopUpManager.PopUpType.QuitWithBoosters, false);
+                ShowPopUp(35, false);
                 // OnRestartQuit is invoked without a null check, so some listener must be
                 // subscribed whenever boosters are active.
                 OnRestartQuit(false, ExitWithAnimation);
@@ -137,7 +137,7 @@ namespace Eltanix
             List<string> boosters = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.ActiveBoosters;
             if (boosters != null && boosters.Count > 0)
             {
-                ShowPopUp((int)Ben10PopUpManager.PopUpType.QuitWithBoosters, false);
+                ShowPopUp(35, false);
                 OnRestartQuit(true, ExitWithAnimation);
             }
             else
@@ -159,7 +159,7 @@ namespace Eltanix
                 // pause state and this window survive while settings are open.
                 gameObject.GetComponent<CanvasGroup>().alpha = 0;
                 gameObject.GetComponent<CanvasGroup>().blocksRaycasts = false;
-                ShowPopUp((int)Ben10PopUpManager.PopUpType.SettingsInGame, false);
+                ShowPopUp(8, false);
             }
         }
 

@@ -94,7 +94,7 @@ namespace Eltanix
 			{
 				Ben10StoreManager.Instance.SelectItem(StoreItemData.Id, false);
 				// 14 is the popup id opened after the item is selected.
-				ParentController.ShowPopUp((int)Ben10PopUpManager.PopUpType.StoreItemDetails, false);
+				ParentController.ShowPopUp(14, false);
 			}
 		}
         protected void LoadSpritesParche()

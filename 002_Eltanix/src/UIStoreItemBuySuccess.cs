@@ -28,7 +28,7 @@ namespace Eltanix
 	    /// -1 means no follow-up popup. The value is static, so it is set through PreConfigPopUp
 	    /// before this popup opens.
 	    /// </summary>
-	    protected static int nextPopUp = (int)Ben10PopUpManager.PopUpType.None;
+	    protected static int nextPopUp = -1;
 
 		public override void Init(bool forceLoad = false)
 		{
@@ -50,7 +50,7 @@ namespace Eltanix
 		{
 			(WindowManager as AnimatorCallbackReceiver).Dismiss (false, null);
 			Ben10GameManager.Instance.PopUpManager.Show(nextPopUp);
-			nextPopUp = (int)Ben10PopUpManager.PopUpType.None;
+			nextPopUp = -1;
 		}
 
 		public virtual void InitItemData()
@@ -109,13 +109,13 @@ namespace Eltanix
 			{
 				OnItemBuySuccessClosed();
 			}
-		    if (nextPopUp != (int)Ben10PopUpManager.PopUpType.None)
+		    if (nextPopUp != -1)
 		    {
                 // The follow-up popup waits until the close animation finishes, and nextPopUp is
                 // reset to -1 afterwards.
                 WindowManager.AnimationFinishedCallback = (AnimatorCallbackReceiver  windowController) => {(WindowManager as AnimatorCallbackReceiver).Dismiss(false, null);
 		        Ben10GameManager.Instance.PopUpManager.Show(nextPopUp);
-		        nextPopUp = (int)Ben10PopUpManager.PopUpType.None;};
+		        nextPopUp = -1;};
 		    }
 		}
 	}

@@ -146,7 +146,7 @@ namespace Eltanix
             {
                 Ben10GameManager.Instance.Ben10StoreManager.SetActualStoreItemData(SelectedItemData);
                 // 20 is the popup id shown here, the same id shown after a successful purchase.
-                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, true);
+                Ben10GameManager.Instance.PopUpManager.Show(20, true);
             }
 		}
 
@@ -161,7 +161,7 @@ namespace Eltanix
                     // 25 is the popup id opened here. The buy continues from the
                     // OnParentalControlCompleted handler.
                     IsWaitingForOtherPopUpDismiss = true;
-					Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.ParentalControl, false);
+					Ben10GameManager.Instance.PopUpManager.Show(25, false);
 				}
 				else 
 				{
@@ -185,7 +185,7 @@ namespace Eltanix
                 ClosePopUp(!Ben10GameManager.Instance.IsGameplayGameMode());
                 Ben10GameManager.Instance.Ben10StoreManager.SetActualStoreItemData(SelectedItemData);
                 
-                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.StoreItemBuySuccess, true);
+                Ben10GameManager.Instance.PopUpManager.Show(20, true);
             }
             else 
             {
@@ -204,11 +204,11 @@ namespace Eltanix
 				// 27.
 				if(!string.IsNullOrEmpty(error) && error.Equals("Billing not supported"))
 				{
-                    Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.BillingNotSupported, true);
+                    Ben10GameManager.Instance.PopUpManager.Show(36, true);
 				}
 				else 
 				{
-                    Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.PurchaseFail, true);
+                    Ben10GameManager.Instance.PopUpManager.Show(27, true);
 				}
             }
         }
@@ -218,7 +218,7 @@ namespace Eltanix
 			if(Ben10GameManager.Instance.IsGameplayGameMode())
 			{
 				// 0 and 38 are passed through unchanged to RestartGameWithParameters.
-				Ben10GameManager.Instance.RestartGameWithParameters((int)MenuSection.Store, (int)Ben10PopUpManager.PopUpType.SelectCharacterPopup);
+				Ben10GameManager.Instance.RestartGameWithParameters(0, 38);
 			}
 		}
 
@@ -240,7 +240,7 @@ namespace Eltanix
                         ClosePopUp(false);
                     });
                 }
-                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.PurchaseFail, true);
+                Ben10GameManager.Instance.PopUpManager.Show(27, true);
 
             }
         }

@@ -51,7 +51,7 @@ namespace Eltanix
             // straight to the menu.
             if (Ben10GameManager.Instance.Ben10PlayerManager != null && Ben10GameManager.Instance.Ben10PlayerManager.GetLevelPlayerData("LVL_0001") != null)
             {
-                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Gameplay, false, (int)Ben10GameModeType.Menu, (int)MenuSection.None,(int)Ben10PopUpManager.PopUpType.SelectCharacterPopup);
+                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Gameplay, false, 2, 3,(int)Ben10PopUpManager.PopUpType.SelectCharacterPopup);
             }
             else
             {

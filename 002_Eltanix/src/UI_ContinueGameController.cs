@@ -74,7 +74,7 @@ namespace Eltanix
             // Ignored once continue has started, so retry and continue cannot both happen.
             if (!ContinuePulse)
             {
-                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.LevelLost, true);
+                Ben10GameManager.Instance.PopUpManager.Show(4, true);
             }
         }
 

@@ -31,14 +31,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The first component to wake up takes the empty slot; later ones leave it as it is.
+	/// The last component to wake up takes the slot: a scene's own one over one kept from an earlier scene.
 	/// </summary>
 	protected virtual void Awake()
 	{
-		if (_instance == null)
-		{
-			_instance = this as T;
-		}
+		_instance = this as T;
 	}
 
 	/// <summary>

@@ -224,7 +224,7 @@ namespace Eltanix
 			Ben10GameManager.Instance.OmnitrixManager.Init(false);
 			yield return new WaitForEndOfFrame();
 			
-			Ben10GameManager.Instance.Ben10PlayerManager.Init(true);
+			Ben10GameManager.Instance.Ben10PlayerManager.Init();
 			yield return new WaitForEndOfFrame();
 
 			Ben10GameManager.Instance.LoadLastPlayedLevel();

@@ -11,8 +11,8 @@ using Eltanix;
 
 namespace Eltanix{
 	/// <summary>
-	/// Loads the event schedule from the URL of the Files/ConfigFile setting, preferring the
-	/// downloaded file and falling back to the cached copy on disk, else the bundled one.
+	/// Loads the event schedule, preferring the downloaded file and falling back to the cached copy
+	/// on disk.
 	/// </summary>
 	public class EventsManager : Singleton< EventsManager > {
 		#region Constants
@@ -76,7 +76,7 @@ namespace Eltanix{
 		/// </summary>
 		public IEnumerator ParseJson(string jsonUrl)
 		{
-			string fileSaved = ReadFileFromDisk(EVENTS_FILE_NAME) ?? Resources.Load<TextAsset>("Files/JSon/" + EVENTS_FILE_NAME).text;
+			string fileSaved = ReadFileFromDisk(EVENTS_FILE_NAME);
 			Dictionary<string, System.Object> savedObject = null;
 
 			try

@@ -145,9 +145,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithNothingAnsweringTheBundledEventShowsItsBannerAndCountdown()
+		public void WithNothingAnsweringTheCachedEventShowsItsBannerAndCountdown()
 		{
-			Play(ReturningPlayer("LVL_0001"));
+			string dataDir = ReturningPlayer("LVL_0001");
+			File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", "Files", "JSon", "events.json"), Path.Combine(dataDir, "events.json"));
+			Play(dataDir);
 			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();

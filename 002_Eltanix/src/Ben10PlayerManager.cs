@@ -158,8 +158,9 @@ namespace Eltanix
         }
 
         /// <summary>
-        /// Raises the count of a collectible of the item catalogue that the inventory already
-        /// holds; one not yet held is added as the base does. The profile is saved either way.
+        /// Only raises the count of a collectible the inventory already holds and that appears in
+        /// the item catalogue; an item not yet in the inventory is not added. The profile is saved
+        /// either way.
         /// </summary>
         public override void AddCollectibleItem(string itemId)
         {
@@ -182,10 +183,6 @@ namespace Eltanix
                   {
                     int index = GetIndexOfItemInventory(itemId);
                     Player.Inventory[index].MaxUsages += 1;
-                  }
-                  else
-                  {
-                    base.AddCollectibleItem(itemId);
                   }
                 }
               }

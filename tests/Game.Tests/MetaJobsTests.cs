@@ -61,7 +61,7 @@ namespace Game.Tests
 
 			Assert.Equal(200f, Profile.SoftCoins);
 			Assert.Equal(new[] { Ben10PopUpManager.PopUpType.StoreItemDetails, Ben10PopUpManager.PopUpType.StoreItemBuySuccess }, closed);
-			Assert.Equal("Charge1", Ben10GameManager.Instance.Ben10PlayerManager.GetItemInventory("Charge1").Id);
+			Assert.Equal(1, Ben10GameManager.Instance.Ben10PlayerManager.GetItemInventory("Charge1").MaxUsages);
 
 			Run(loop, "press UIStoreItem.SelectItemInfo", "press UIStoreItemDetailsController.BuyItem");
 			UIStoreItemDetailsController details = UnityEngine.Object.FindObjectOfType<UIStoreItemDetailsController>();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -25,16 +24,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual BoosterData Deserialize(string serializedObject)
-		{
-			BoosterData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual BoosterData Deserialize(Dictionary<string, object> objectDict)
 		{
 			BoosterData objectDeserialized = new BoosterData();
@@ -67,11 +56,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
 		}
 		#endregion
 	}

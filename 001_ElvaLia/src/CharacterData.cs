@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -25,16 +24,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual CharacterData Deserialize(string serializedObject)
-		{
-			CharacterData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		/// <summary>
 		/// Levels without a character id get this character's id.
 		/// </summary>
@@ -77,11 +66,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id) && Levels != null;
 		}
 		#endregion
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -31,16 +30,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual CharacterLevelData Deserialize(string serializedObject)
-		{
-			CharacterLevelData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual CharacterLevelData Deserialize(Dictionary<string, object> objectDict)
 		{
 			CharacterLevelData objectDeserialized = new CharacterLevelData();
@@ -79,11 +68,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(CharacterId);
 		}
 		#endregion
 	}

@@ -66,10 +66,5 @@ namespace ElvaLia
 			}
 			return serializedObject;
 		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return Characters != null;
-		}
 	}
 }

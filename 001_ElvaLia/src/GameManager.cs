@@ -201,14 +201,6 @@ namespace ElvaLia
 
 		#region Managers
 
-		public ConfigManager ConfigManager
-		{
-			get
-			{
-				return GetConfigManagerInstance();
-			}
-		}
-
 		public StoreManager StoreManager
 		{
 			get

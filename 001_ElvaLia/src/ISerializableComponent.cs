@@ -8,7 +8,5 @@ namespace ElvaLia
 		TData ToData();
 
 		void FromData(TData data);
-
-		TData CreateDataInstance();
 	}
 }

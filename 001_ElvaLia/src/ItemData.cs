@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -39,16 +38,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual ItemData Deserialize(string serializedObject)
-		{
-			ItemData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual ItemData Deserialize(Dictionary<string, object> objectDict)
 		{
 			ItemData objectDeserialized = new ItemData();
@@ -93,11 +82,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
 		}
 		#endregion
 	}

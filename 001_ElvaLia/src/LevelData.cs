@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -25,16 +24,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual LevelData Deserialize(string serializedObject)
-		{
-			LevelData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual LevelData Deserialize(Dictionary<string, object> objectDict)
 		{
 			LevelData objectDeserialized = CreateDeserializeInstance();
@@ -74,11 +63,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
 		}
 		#endregion
 

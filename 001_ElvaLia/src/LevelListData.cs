@@ -79,11 +79,6 @@ namespace ElvaLia
 			}
 			return serializedObject;
 		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return Levels != null;
-		}
 		#endregion
 
 		#region PROTECTED METHODS

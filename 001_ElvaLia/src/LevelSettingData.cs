@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -24,16 +23,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual LevelSettingData Deserialize(string serializedObject)
-		{
-			LevelSettingData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual LevelSettingData Deserialize(Dictionary<string, object> objectDict)
 		{
 			LevelSettingData objectDeserialized = CreateDeserializeInstance();
@@ -70,11 +59,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return WinConditions != null;
 		}
 		#endregion
 

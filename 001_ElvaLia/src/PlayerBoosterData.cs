@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -22,16 +21,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual PlayerBoosterData Deserialize(string serializedObject)
-		{
-			PlayerBoosterData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual PlayerBoosterData Deserialize(Dictionary<string, object> objectDict)
 		{
 			PlayerBoosterData objectDeserialized = new PlayerBoosterData();
@@ -62,11 +51,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
 		}
 		#endregion
 	}

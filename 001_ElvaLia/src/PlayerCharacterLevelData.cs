@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -27,16 +26,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual PlayerCharacterLevelData Deserialize(string serializedObject)
-		{
-			PlayerCharacterLevelData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual PlayerCharacterLevelData Deserialize(Dictionary<string, object> objectDict)
 		{
 			PlayerCharacterLevelData objectDeserialized = new PlayerCharacterLevelData();
@@ -71,11 +60,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(CharacterId);
 		}
 		#endregion
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -34,16 +33,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual PlayerCollectibleItemData Deserialize(string serializedObject)
-		{
-			PlayerCollectibleItemData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual PlayerCollectibleItemData Deserialize(Dictionary<string, object> objectDict)
 		{
 			PlayerCollectibleItemData objectDeserialized = new PlayerCollectibleItemData();
@@ -76,11 +65,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
 		}
 		#endregion
 	}

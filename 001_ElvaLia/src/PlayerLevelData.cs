@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -29,16 +28,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual PlayerLevelData Deserialize(string serializedObject)
-		{
-			PlayerLevelData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual PlayerLevelData Deserialize(Dictionary<string, object> objectDict)
 		{
 			PlayerLevelData objectDeserialized = new PlayerLevelData();
@@ -97,11 +86,6 @@ namespace ElvaLia
 				serializedObject = "{" + ownValues + "}";
 			}
 			return serializedObject;
-		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
 		}
 		#endregion
 	}

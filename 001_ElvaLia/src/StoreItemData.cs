@@ -119,11 +119,6 @@ namespace ElvaLia
 			}
 			return serializedObject;
 		}
-
-		public virtual bool Validate(string key = "")
-		{
-			return !string.IsNullOrEmpty(Id);
-		}
 		#endregion
 	}
 }

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace ElvaLia
 {
 	/// <summary>
-	/// Inspector form of a level goal (on a level prefab): a win condition type, the amount to
-	/// reach and, for kill goals, the enemy kinds that count. Converted to and from
-	/// WinConditionData.
+	/// Inspector form of a level goal (on a level prefab): a win condition type and the amount to
+	/// reach. Converted to and from WinConditionData.
 	/// </summary>
 	public class WinCondition : MonoBehaviour, ISerializableComponent<WinConditionData>
 	{
@@ -14,17 +12,6 @@ namespace ElvaLia
 		public string Id;
 		public int Type;
 		public float Quantity;
-		public List<EnemyType> ValidEnemyTypes = new List<EnemyType>();
-		#endregion
-
-		#region PUBLIC METHODS
-		/// <summary>
-		/// True once the value reached the goal's amount, e.g. 50 coins of 50.
-		/// </summary>
-		public virtual bool IsCompleted(float value)
-		{
-			return value >= Quantity;
-		}
 		#endregion
 
 		#region BASE METHODS

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 namespace ElvaLia
 {
@@ -25,16 +24,6 @@ namespace ElvaLia
 		#endregion
 
 		#region METHODS
-		public virtual WinConditionData Deserialize(string serializedObject)
-		{
-			WinConditionData objectDeserialized = null;
-			if (!string.IsNullOrEmpty(serializedObject))
-			{
-				objectDeserialized = Deserialize(Json.Deserialize(serializedObject) as Dictionary<string, object>);
-			}
-			return objectDeserialized;
-		}
-
 		public virtual WinConditionData Deserialize(Dictionary<string, object> objectDict)
 		{
 			WinConditionData objectDeserialized = new WinConditionData();

@@ -54,7 +54,6 @@ namespace Eltanix
 			ImproveOmnitrixPopUp,
 			UpgradeItemDetailsPopUp,
 			PurchaseHardCoinPopUp,
-			DailyChallengeComplete,
 			ExpBoosterComplete,
 			BoosterPopUp,
 			CollectedInputMapper,

@@ -1,7 +1,6 @@
 // Replacement for the outside gesture library, only the members this project calls.
 public enum DistanceUnit
 {
-	Pixels,
 	Inches,
 	Centimeters
 }

@@ -2,9 +2,7 @@
 /// <summary>Where a gesture is in its life.</summary>
 public enum GestureRecognitionState
 {
-	Ready,
 	Started,
 	InProgress,
 	Ended,
-	Failed
 }

@@ -48,8 +48,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void SetFloat(string name, float value) { Set(name, value); }
-
 		public void SetLayerWeight(int layerIndex, float weight) { Set("layer " + layerIndex, weight); }
 
 		public void SetLookAtWeight(float weight) { Set("look at weight", weight); }

@@ -44,10 +44,5 @@ namespace UnityEngine
 			paused = false;
 			oneShotEnd = 0f;
 		}
-
-		public void Pause()
-		{
-			paused = playing;
-		}
 	}
 }

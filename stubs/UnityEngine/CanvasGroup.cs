@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true;
 		public bool blocksRaycasts = true;
 	}
 }

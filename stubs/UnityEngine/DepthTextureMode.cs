@@ -6,6 +6,5 @@ namespace UnityEngine
 	{
 		None = 0,
 		Depth = 1,
-		DepthNormals = 2
 	}
 }

@@ -75,7 +75,6 @@ namespace UnityEngine
 
 		#region Touches and mouse
 		public static int touchCount { get { return current.touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])current.touches.Clone(); } }
 		public static Touch GetTouch(int index) { return current.touches[index]; }
 		public static Vector3 mousePosition { get { return new Vector3(lastPointer.x, lastPointer.y, 0f); } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && touchCount > 0 && current.touches[0].phase == TouchPhase.Began; }

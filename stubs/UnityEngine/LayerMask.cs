@@ -9,10 +9,6 @@ namespace UnityEngine
 	{
 		static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Obstacle", "Enemy", "CoinMagnet", "BossTriggers" };
 
-		int mask;
-
-		public int value { get { return mask; } set { mask = value; } }
-
 		public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(layerNames, layerName); }
 
 
@@ -27,8 +23,5 @@ namespace UnityEngine
 			}
 			return result;
 		}
-
-		public static implicit operator int(LayerMask mask) { return mask.mask; }
-		public static implicit operator LayerMask(int intVal) { LayerMask result; result.mask = intVal; return result; }
 	}
 }

@@ -18,18 +18,6 @@ namespace UnityEngine
 			shader.name = "Standard";
 		}
 
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
-		public Material(Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			properties = new Dictionary<string, object>(source.properties);
-		}
-
 		public bool HasProperty(string name)
 		{
 			return properties.ContainsKey(name);

@@ -10,7 +10,5 @@ namespace UnityEngine
 
 		/// <summary>An int in [min, max), max excluded; min when max is not above it.</summary>
 		public static int Range(int min, int max) { return max > min ? generator.Next(min, max) : min; }
-
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 }

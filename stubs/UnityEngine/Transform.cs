@@ -96,6 +96,6 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 anchorMin, anchorMax = new Vector2(1f, 1f), anchoredPosition, sizeDelta, pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 anchorMin, anchorMax = new Vector2(1f, 1f);
 	}
 }

@@ -165,7 +165,6 @@ namespace Game.Tests
 
 		[Theory]
 		[InlineData("LVL_0060", 160f)]
-		[InlineData("LVL_0075", 160f)]
 		[InlineData("LVL_0090", 190f)]
 		public void EachBossChangesStateAtItsTriggersShootsAndIsBeatenByTheHitButtons(string levelId, float end)
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using ElvaLia;
@@ -26,6 +27,25 @@ namespace Game.Tests
 		static CommandLoop StartRun(string levelId = null)
 		{
 			return levelId != null ? RunLevel(levelId) : NewPlayer("frames 100", "press UITermsAndPolicyController.Accept", "frames 470");
+		}
+
+		/// <summary>
+		/// What the game logs while the commands run.
+		/// </summary>
+		static string Log(CommandLoop loop, params string[] commands)
+		{
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				Run(loop, commands);
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return log.ToString();
 		}
 
 		[Fact]
@@ -122,28 +142,30 @@ namespace Game.Tests
 			}
 			Assert.True(shaken);
 
-			// Lane 3: the box, then the rock hurt; the barrier kills.
+			// Lane 3: the box, then the rock hurt; the barrier kills, with no exception, and the
+			// continue pop-up opens.
 			Run(loop, "swipe right", "frames 10", "swipe right");
 			Assert.True(Reaches(Ben10PlayerStateEnum.LoseLife, 40));
 			Assert.Equal(2, Player.Data.Lives);
 			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 60));
 			RunTo(148f);
 			Assert.Equal(1, Player.Data.Lives);
-			RunTo(170f);
+			string log = Log(loop, "frames 200");
 			Assert.Equal(Ben10PlayerStateEnum.Die, PlayerState);
+			Assert.Contains("Show UI_Popup_ContinueGame", log);
+			Assert.DoesNotContain("Exception", log);
 
+			// Lane 1: the hole drops the player, who dies there with no exception.
 			loop = PassTutorials();
 			RunTo(121f);
 			Run(loop, "frames 30");
 			Assert.Equal(2, Player.Data.Lives);
 			RunTo(140f);
-			bool fell = false;
-			for (int i = 0; i < 40; i++)
-			{
-				CommandLoop.Step(1);
-				fell |= PlayerState == Ben10PlayerStateEnum.Fall;
-			}
-			Assert.True(fell);
+			log = Log(loop, "frames 200");
+			Assert.True(Player.transform.position.y < 0f);
+			Assert.DoesNotContain("Exception", log);
+			Assert.Contains("player=Die", CommandLoop.State());
+			Assert.Contains("popup=ContinueGame", CommandLoop.State());
 		}
 
 		[Fact]

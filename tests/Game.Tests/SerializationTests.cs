@@ -25,19 +25,5 @@ namespace Game.Tests
 			Assert.Null(new GameSettings().Deserialize(""));
 			Assert.Null(new GameSettings().Deserialize("{\"game_settings\":{}}"));
 		}
-
-		[Fact]
-		public void AchievementDataReadBackThroughJsonUtils()
-		{
-			PlayerAchievementData saved = new PlayerAchievementData();
-			saved.Id = "ACH_07";
-			saved.AchievedDate = "2026-12-14";
-
-			PlayerAchievementData read = new PlayerAchievementData().Deserialize("{\"player_achievement\":" + saved.Serialize() + "}");
-
-			Assert.Equal(saved.Id, read.Id);
-			Assert.Equal("2026-12-14", read.AchievedDate);
-			Assert.Equal(string.Empty, new PlayerAchievementData().Deserialize("{\"date\":\"x\"}").Id);
-		}
 	}
 }

@@ -151,10 +151,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithNothingAnsweringTheBundledEventShowsItsBannerAndCountdownAndTheStoreHidesIt()
+		public void WithNothingAnsweringTheCachedEventShowsItsBannerAndCountdownAndTheStoreHidesIt()
 		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", "Files", "JSon", "events.json"), Path.Combine(dataDir, "events.json"));
 			CommandLoop loop;
-			Play(ReturningPlayer("LVL_0001"), out loop);
+			Play(dataDir, out loop);
 			StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
 
 			UIHUDEventsController banner = Find<UIHUDEventsController>();

@@ -190,7 +190,7 @@ namespace Game.Tests
 							request.Response.Close();
 						}
 					}
-					catch (HttpListenerException)
+					catch (Exception)
 					{
 					}
 				});

@@ -209,7 +209,7 @@ namespace Start
 			{ "UIHUDSkillsController", "StartSkill" },
 			{ "UITeamConfigController", "SelectTeamMember(Team.TeamMemberIndex) SelectOmnitrix ShowTeamMemberDetails(Team.TeamMemberIndex)" },
 			{ "UIHUDTeamSectionController", "SelectBen" },
-			{ "UIHUDTeamSelectionController", "SelectTeamMember(Team.TeamMemberIndex) SelectAlien(AlienList.CharacterDataId) ShowTeamMemberDetails(Team.TeamMemberIndex) ClosePopUp" },
+			{ "UIHUDTeamSelectionController", "SelectTeamMember(Team.TeamMemberIndex) SelectAlien(AlienList.CharacterDataId) SelectItem(Items.CollectibleItemId) ShowTeamMemberDetails(Team.TeamMemberIndex) ClosePopUp" },
 			{ "UIImproveAlienController", "ImproveAlien:ImproveButton BuyImprove:BuyImprovement GoBack OpenStore" },
 			{ "UIImproveOmnitrixController", "ImproveOmnitrix:Improve BuyImproveOmnitrix:ImpoveHardCoin GoBack OpenStore" },
 			{ "UIUpgradeItemDetailsController", "BuyUpgrade:ButtonBuy OpenStore:ButtonGoToStore Exit" },
@@ -227,6 +227,7 @@ namespace Start
 			{ "UIParentalControlController", "Exit" },
 			{ "UIDailyChallengeController", "OpenChest ShowTutorial ClosePopUp" },
 			{ "UITutorial", "NextStep FinishTutorial FinishStepTutorial BackButtonTutorial TutorialAction" },
+			{ "UITutorialTeamConfiguration", "SelectAlien SelectItem" },
 			{ "UITutorialBooster", "OpenBoosters SelectBooster SelectRun" }
 		};
 
@@ -342,7 +343,8 @@ namespace Start
 
 		/// <summary>
 		/// Whether a press (of that method) or a tap reaches the object: the UI tutorial in course
-		/// is over all, and its step shown is the button of the method it is named after, else it
+		/// is over all, and its step shown is the button of the method it is named after (with the
+		/// buttons on it, named after theirs), else it
 		/// waits for a button beneath; beneath, the pop-up in front of the queue (with a gameplay
 		/// tutorial step waiting for a transformation, the omnitrix under it too), or with none the
 		/// screen shown, outside the menu's closed sections.
@@ -353,7 +355,7 @@ namespace Start
 			GameObject step = tutorial == null ? null : tutorial.TutorialsSteps.FirstOrDefault(s => s.activeSelf);
 			if (tutorial != null && (c == tutorial || step != null && tutorial.GetType().GetMethod(step.name) != null))
 			{
-				return c == tutorial && step != null && step.name == methodName;
+				return c == tutorial && step != null && (step.name == methodName || step.transform.Find(methodName) != null);
 			}
 
 			Ben10PopUpManager popUps = Find<Ben10PopUpManager>();

@@ -189,13 +189,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TeamSelectionSavesTheAlienAndUpgradesRaiseAlienAndOmnitrixLevels()
+		public void TeamSelectionsTutorialSavesItsAlienAndItemAnItemUnequipsAndUpgradesRaiseAlienAndOmnitrixLevels()
 		{
-			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { Ben10GameManager.Instance.Ben10CharacterManager.AddExperience(150f, "FourArms"); });
-			Run(loop, "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.SelectTeamMember 1", "press UIHUDTeamSelectionController.SelectAlien HeatBlast",
-				"press UIHUDTeamSelectionController.ClosePopUp false", "press UIHUDTeamSectionController.ShowTeamMemberDetails 0", "press UIImproveAlienController.ImproveAlien");
+			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { p.GetItemInventory("Attack1").MaxUsages = 1; Ben10GameManager.Instance.Ben10CharacterManager.AddExperience(150f, "FourArms"); });
+			Run(loop, "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.SelectTeamMember 1", "press UITutorialTeamConfiguration.SelectAlien", "press UITutorialTeamConfiguration.SelectItem");
 
 			Assert.Equal(new[] { "FourArms", "HeatBlast", "XLR8" }, Profile.Team);
+			Assert.Equal(new[] { "Attack1" }, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("HeatBlast").Inventory);
+
+			Run(loop, "press UIHUDTeamSelectionController.SelectItem Attack1", "press UIHUDTeamSelectionController.ClosePopUp false", "press UIHUDTeamSectionController.ShowTeamMemberDetails 0", "press UIImproveAlienController.ImproveAlien");
+
+			Assert.Empty(Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("HeatBlast").Inventory);
+			Assert.Equal(1, Ben10GameManager.Instance.Ben10PlayerManager.GetItemInventory("Attack1").MaxUsages);
 			Assert.Equal(2, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
 
 			Run(loop, "press UIImproveAlienController.GoBack", "press UIHUDTeamSectionController.SelectOmnitrix", "press UIImproveOmnitrixController.BuyImproveOmnitrix", "press UIUpgradeItemDetailsController.BuyUpgrade");
@@ -226,10 +231,13 @@ namespace Game.Tests
 			MenuAsReturningPlayer();
 			System.IO.StringWriter output = new System.IO.StringWriter();
 			Run(new CommandLoop(output), "tap", "press UIHUDMenu.ShowTeam", "press UIHUDTeamSectionController.SelectTeamMember 7", "press UIHUDTeamSectionController.SelectTeamMember 0",
-				"press UIHUDTeamSelectionController.SelectAlien Nobody", "press UIHUDTeamSelectionController.SelectItem Attack1", "press UIHUDMenu.Run");
+				"press UIHUDTeamSelectionController.SelectAlien HeatBlast", "press UITutorial.BackButtonTutorial", "press UIHUDTeamSelectionController.SelectAlien Nobody",
+				"press UIHUDTeamSelectionController.SelectItem Nobody", "press UIHUDMenu.Run");
 
-			Assert.Equal(new[] { "press: no shown button gives UIHUDTeamSectionController.SelectTeamMember 7", "press: no shown button gives UIHUDTeamSelectionController.SelectAlien Nobody",
-				"press: no button calls UIHUDTeamSelectionController.SelectItem", "press: the button of UIHUDMenu.Run is not in front" }, output.ToString().Trim().Split(Environment.NewLine));
+			Assert.Equal(new[] { "press: no shown button gives UIHUDTeamSectionController.SelectTeamMember 7", "press: the button of UIHUDTeamSelectionController.SelectAlien is not in front",
+				"press: no shown button gives UIHUDTeamSelectionController.SelectAlien Nobody", "press: no shown button gives UIHUDTeamSelectionController.SelectItem Nobody",
+				"press: the button of UIHUDMenu.Run is not in front" }, output.ToString().Trim().Split(Environment.NewLine));
+			Assert.Equal(1, PlayerPrefs.GetInt("Team_Configuration"));
 			Assert.Equal(new[] { "FourArms", "DiamondHead", "XLR8" }, Profile.Team);
 			Assert.Equal(Ben10PopUpManager.PopUpType.AvatarsPopUp, Front());
 		}

@@ -205,12 +205,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTeamScreenShowsItsTutorialOnlyOnTheFirstVisit()
+		public void TheTeamScreenShowsItsTutorialOnlyOnTheFirstVisitAndItsOwnButtonPassesIt()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
-			string first = Play(dataDir, "press UIHUDMenuController.OpenTeam", "list UITutorial");
+			string first = Play(dataDir, "press UIHUDMenuController.OpenTeam", "list UITutorial", "press UITeamConfigController.SelectTeamMember 1",
+				"press UITutorial.NextStep", "press UITeamConfigController.SelectTeamMember 1");
 			Assert.DoesNotContain("no active UITutorial", first);
-			Assert.True(Ben10GameManager.Instance.UITutorialsManager.ActualTutorial.InCourse);
+			Assert.Contains("press: the button of UITeamConfigController.SelectTeamMember is not in front", first);
+			Assert.Equal("UI_Menu_TeamSelection", Ben10GameManager.Instance.UITutorialsManager.ActualTutorial.name);
 			Assert.Equal(1, PlayerPrefs.GetInt("UI_Menu_OpenTeam"));
 
 			string second = Play(dataDir, "press UIHUDMenuController.OpenTeam", "list UITutorial");

@@ -92,7 +92,7 @@ namespace Eltanix
 		{
 			if(ParentController != null)
 			{
-				Ben10StoreManager.Instance.SelectItem(StoreItemData.Id, false);
+				Ben10StoreManager.Instance.SelectItem(ItemId, false);
 				// 14 is the popup id opened after the item is selected.
 				ParentController.ShowPopUp(14, false);
 			}

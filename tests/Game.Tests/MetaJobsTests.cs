@@ -70,6 +70,7 @@ namespace Game.Tests
 			Assert.Equal(Ben10PopUpManager.PopUpType.StoreItemDetails, Front());
 			Assert.False(details.ButtonBuy.enabled);
 			Assert.True(details.ButtonGoToStore.gameObject.activeSelf);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<UIStoreItem>(), c => c.ParentController != null && c.StoreItemData.Id == "Charge1");
 		}
 
 		[Fact]

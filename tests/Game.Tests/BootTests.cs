@@ -106,6 +106,8 @@ namespace Game.Tests
 			Assert.True(UnityEngine.Object.FindObjectOfType<UITermsAndPolicyDetailController>().PolicyText.activeSelf);
 			loop.Execute("key Escape");
 			Assert.Equal(Ben10PopUpManager.PopUpType.Terms, FrontPopUp());
+			loop.Execute("key Escape");
+			Assert.Equal(Ben10PopUpManager.PopUpType.Terms, FrontPopUp());
 			loop.Execute("press UITermsAndPolicyController.Accept");
 			Assert.Equal(1, PlayerPrefs.GetInt("TOU_ACCEPTED"));
 

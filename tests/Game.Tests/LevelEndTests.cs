@@ -121,13 +121,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheExperienceScreenAddsTheRunsExperienceAndShowsTheOmnitrixLevelUp()
+		public void TheExperienceScreenAddsTheRunsExperienceAndUpgradesTheReadyAlienAndOmnitrix()
 		{
 			CommandLoop loop = PlayFirstLevel(400);
 			PlayerOmnitrixData omnitrix = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData();
 			float before = omnitrix.Exp;
 			Assert.True(Singleton<ExperienceManager>.Instance.GetCharacterScore("Eltanix") > 0f);
 
+			Ben10GameManager.Instance.Ben10CharacterManager.AddExperience(150f, "FourArms");
 			Ben10GameManager.Instance.GoToExperienceScreen();
 			Run(loop, "frames 100");
 
@@ -137,6 +138,7 @@ namespace Game.Tests
 			Run(loop, "press UILevelCompleteExperienceController.UpgradeCharacters");
 			Assert.Contains("popup=UpgradeItemComplete", CommandLoop.State());
 			Assert.Equal(2, Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Level);
+			Assert.Equal(2, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
 		}
 	}
 }

@@ -164,9 +164,9 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData("LVL_0060", 160f)]
-		[InlineData("LVL_0090", 190f)]
-		public void EachBossChangesStateAtItsTriggersShootsAndIsBeatenByTheHitButtons(string levelId, float end)
+		[InlineData("LVL_0060", 170f, typeof(Ben10HexIdleBossState), typeof(Ben10HexDieBossState))]
+		[InlineData("LVL_0090", 190f, typeof(Ben10ZombozoStopBossState), typeof(Ben10ZombozoDieBossState))]
+		public void EachBossChangesStateAtItsTriggersShootsAndIsBeatenByTheHitButtons(string levelId, float end, Type stop, Type die)
 		{
 			RunLevel(levelId);
 			List<Type> states = new List<Type>();
@@ -184,6 +184,7 @@ namespace Game.Tests
 			CommandLoop.Step(40);
 
 			Assert.True(states.Count >= 3);
+			Assert.InRange(states.IndexOf(stop), 0, states.IndexOf(die));
 			Assert.True(shot);
 			Assert.Equal(0, UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>().BossData.Lives);
 			Assert.Contains("popup=LevelComplete ", CommandLoop.State());

@@ -9,7 +9,8 @@ namespace ElvaLia
 	/// Shows pop-ups by id and keeps them in a queue: the first one is in front, the ones after it
 	/// wait under it and come back in front when it is dismissed. Each pop-up is a prefab whose
 	/// root carries a UIWindowManager with the pop-up id as PopUpType; instances are kept in a
-	/// cache until ClearCache. Every open window hears of each pop-up shown or dismissed.
+	/// cache until ClearCache, or until shown again once dismissed. Every open window hears of
+	/// each pop-up shown or dismissed.
 	/// </summary>
 	public class PopUpManager : Singleton<PopUpManager>
 	{
@@ -183,7 +184,14 @@ namespace ElvaLia
 
 			if (Cache.TryGetValue(popUpId, out popUp) && popUp != null)
 			{
-				return popUp;
+				if (PopUpsQueue.Contains(popUp))
+				{
+					return popUp;
+				}
+
+				// A dismissed pop-up comes back as a new one from its prefab, so that nothing its
+				// last showing set on it (a tutorial in course, a countdown) is carried over.
+				Destroy(popUp.gameObject);
 			}
 
 			GameObject prefab = LoadPopUpPrefab(popUpId);

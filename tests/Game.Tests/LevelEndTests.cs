@@ -75,6 +75,7 @@ namespace Game.Tests
 
 			Assert.Contains("level=LVL_0060 player=Run", CommandLoop.State());
 			Assert.True(Player.transform.position.z > 80f);
+			Assert.Contains(Ben10PopUpManager.PopUpType.BoosterPopUp, Run(loop, "frames 80"));
 			Assert.True(StepUntil(() => CommandLoop.State().Contains("popup=LevelComplete")));
 			Run(loop, "press UILevelCompleteController.Next", "press UIDailyChallengeController.ClosePopUp false", "frames 400");
 			Assert.Contains("level=LVL_0061 player=Run", CommandLoop.State());

@@ -8,7 +8,7 @@ namespace Game.Tests
 	using static TestWorld;
 
 	/// <summary>
-	/// Gaps left in the run jobs: a swipe during a lane change (J07) and a gate's reaction (J11).
+	/// Gaps left in the run jobs: a swipe during a lane change (J07) and a gate's reaction (J11): Four Arms' rage, Cannonbolt's fire rush.
 	/// </summary>
 	public class RunGapsTests
 	{
@@ -21,17 +21,19 @@ namespace Game.Tests
 			Assert.Equal(3, Player.Data.ActualLane);
 		}
 
-		[Fact]
-		public void FourArmsOpeningTheGateRagesThroughIt()
+		[Theory]
+		[InlineData("FourArms", Ben10PlayerStateEnum.FourArms_Rage)]
+		[InlineData("CannonBolt", Ben10PlayerStateEnum.Cannonbolt_FireRush)]
+		public void FourArmsOrCannonboltOpeningTheGateRagesThroughIt(string alien, Ben10PlayerStateEnum rage)
 		{
-			CommandLoop loop = RunLevel("LVL_0090");
+			CommandLoop loop = RunLevel("LVL_0090", alien, "DiamondHead", "XLR8");
 			CommandLoop.Step(40);
 			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
 			RunTo(35f);
 			Run(loop, "swipe left");
 			RunTo(86f);
 			Assert.IsType<Ben10MultiLayerRunPlayerState>(Player.ActiveStates[0]);
-			Assert.Equal(Ben10PlayerStateEnum.FourArms_Rage, PlayerState);
+			Assert.Equal(rage, PlayerState);
 		}
 	}
 }

@@ -142,14 +142,14 @@ namespace Game.Tests
 			}
 			Assert.True(shaken);
 
-			// Lane 3: the box, then the rock hurt; the barrier kills, with no exception, and the
-			// continue pop-up opens.
+			// To lane 3: the side attack breaks the box, whose 10 coins count at once, then the
+			// rock hurts; the barrier kills, with no exception, and the continue pop-up opens.
 			Run(loop, "swipe right", "frames 10", "swipe right");
-			Assert.True(Reaches(Ben10PlayerStateEnum.LoseLife, 40));
+			Assert.True(Reaches(Ben10PlayerStateEnum.RightHitBoxAttack, 20));
+			Assert.Contains("coins=15 score=150", CommandLoop.State());
+			Assert.True(Reaches(Ben10PlayerStateEnum.LoseLife, 80));
 			Assert.Equal(2, Player.Data.Lives);
 			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 60));
-			RunTo(148f);
-			Assert.Equal(1, Player.Data.Lives);
 			string log = Log(loop, "frames 200");
 			Assert.Equal(Ben10PlayerStateEnum.Die, PlayerState);
 			Assert.Contains("Show UI_Popup_ContinueGame", log);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using ElvaLia;
 using Eltanix;
 using Start;
@@ -8,7 +10,7 @@ namespace Game.Tests
 	using static TestWorld;
 
 	/// <summary>
-	/// Gaps left in the run jobs: a swipe during a lane change (J07) and a gate's reaction (J11): Four Arms' rage, Cannonbolt's fire rush.
+	/// Gaps left in the run jobs: a swipe during a lane change (J07) and a gate's reaction (J11): Four Arms' rage, Cannonbolt's fire rush; Greymatter's skill.
 	/// </summary>
 	public class RunGapsTests
 	{
@@ -34,6 +36,21 @@ namespace Game.Tests
 			RunTo(86f);
 			Assert.IsType<Ben10MultiLayerRunPlayerState>(Player.ActiveStates[0]);
 			Assert.Equal(rage, PlayerState);
+		}
+
+		[Fact]
+		public void GreymattersSkillLooksForGroundAheadWithNoException()
+		{
+			CommandLoop loop = RunLevel("LVL_0004", "Greymatter", "DiamondHead", "XLR8");
+			CommandLoop.Step(40);
+			Player.TransformationManager.TransformIntoAlien(AlienSelectionPosition.Left);
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			Run(loop, "press UIHUDSkillsController.StartSkill", "frames 130");
+			Console.SetOut(console);
+			Assert.Equal(CharacterSkillState.Active, Player.CurrentCharacter.SpecialSkill.CurrentState);
+			Assert.DoesNotContain("Exception", log.ToString());
 		}
 	}
 }

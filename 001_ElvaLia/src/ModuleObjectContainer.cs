@@ -24,9 +24,9 @@ namespace ElvaLia
 				ModuleObjectInstance.gameObject.SetActive(true);
 
 				// A chest pays the chest of the level it is placed in (that level's entry in the
-				// level chests data, else the default entry).
+				// level chests data, else the default entry), unless its data names its own.
 				GameChest chest = ModuleObjectInstance.GetComponent<GameChest>();
-				if (chest != null)
+				if (chest != null && string.IsNullOrEmpty(chest.Id))
 				{
 					ChestManager chests = Ben10GameManager.Instance.ChestManager;
 					chests.Init();

@@ -180,17 +180,18 @@ namespace ElvaLia
 			}
 
 			// Other Inspector values of the object's class, by field name (a hit button's Index
-			// and Damage, a gate's list of ValidCharacters).
+			// and Damage, a gate's list of ValidCharacters, a chest's Id).
 			Dictionary<string, object> fields = data.ContainsKey(TAG_FIELDS) ? data[TAG_FIELDS] as Dictionary<string, object> : null;
-			if (fields != null && moduleObject != null)
+			CollisionReceiver owner = prefab.GetComponent<CollisionReceiver>();
+			if (fields != null && owner != null)
 			{
 				foreach (KeyValuePair<string, object> field in fields)
 				{
-					FieldInfo info = moduleObject.GetType().GetField(field.Key);
+					FieldInfo info = owner.GetType().GetField(field.Key);
 					if (info != null)
 					{
 						List<object> list = field.Value as List<object>;
-						info.SetValue(moduleObject, list != null ? list.ConvertAll(item => Convert.ToString(item)) : Convert.ChangeType(field.Value, info.FieldType));
+						info.SetValue(owner, list != null ? list.ConvertAll(item => Convert.ToString(item)) : Convert.ChangeType(field.Value, info.FieldType));
 					}
 				}
 			}

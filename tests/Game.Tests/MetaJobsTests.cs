@@ -250,6 +250,27 @@ namespace Game.Tests
 			Assert.Equal(Ben10PopUpManager.PopUpType.RewardScreen, Front());
 		}
 
+		/// <summary>
+		/// LVL_0005's item chests (attack, defense, experience, recharge time) are saved to the
+		/// inventory at the level's end; LVL_0006's 127 coins give a life at 120.
+		/// </summary>
+		[Fact]
+		public void ItemChestsGoToTheSavedInventoryAnd120CoinsGiveALife()
+		{
+			RunLevel("LVL_0005");
+			Player.transform.position = new Vector3(0f, 0f, 115f);
+			Assert.True(StepUntil(() => Front() == Ben10PopUpManager.PopUpType.LevelComplete));
+			foreach (string item in new[] { "Attack1", "Defense1", "Exp1", "Charge1" })
+			{
+				Assert.Contains("{\"id\":\"" + item + "\",\"max_usages\":1,", PlayerPrefs.GetString("data_player"));
+			}
+
+			RunLevel("LVL_0006");
+			Assert.True(StepUntil(() => Front() == Ben10PopUpManager.PopUpType.LevelComplete, 2000));
+			Assert.Equal(127f, Ben10GameManager.Instance.Ben10ScoreManager.Coins);
+			Assert.Equal(4f, Profile.Lives);
+		}
+
 		[Fact]
 		public void ChestTestKeysShowTheLevelAndDailyChallengeRewardScreens()
 		{

@@ -344,10 +344,10 @@ namespace Start
 		/// <summary>
 		/// Whether a press (of that method) or a tap reaches the object: the UI tutorial in course
 		/// is over all, and its step shown is the button of the method it is named after (with the
-		/// buttons on it, named after theirs), else it
-		/// waits for a button beneath; beneath, the pop-up in front of the queue (with a gameplay
-		/// tutorial step waiting for a transformation, the omnitrix under it too), or with none the
-		/// screen shown, outside the menu's closed sections.
+		/// buttons on it, named after theirs), else it waits for a button beneath; beneath, the
+		/// pop-up in front of the queue (with a gameplay tutorial step waiting for a transformation,
+		/// the omnitrix under it too), or with none the screen shown, outside the menu's closed
+		/// sections.
 		/// </summary>
 		public static bool InFront(Component c, string methodName)
 		{

@@ -346,8 +346,8 @@ namespace Start
 		/// is over all, and its step shown is the button of the method it is named after (with the
 		/// buttons on it, named after theirs), else it waits for a button beneath; beneath, the
 		/// pop-up in front of the queue (with a gameplay tutorial step waiting for a transformation,
-		/// the omnitrix under it too), or with none the screen shown, outside the menu's closed
-		/// sections.
+		/// the omnitrix under it too; with the booster picker, the gameplay HUD's Pause too), or
+		/// with none the screen shown, outside the menu's closed sections.
 		/// </summary>
 		public static bool InFront(Component c, string methodName)
 		{
@@ -360,7 +360,8 @@ namespace Start
 
 			Ben10PopUpManager popUps = Find<Ben10PopUpManager>();
 			UIManager popUp = popUps != null ? popUps.GetPreviousPopUp() : null;
-			if (popUp != null && (popUp.GetComponentInChildren<TransformIntoAlienTutorialEvent>() == null || c.GetComponentInParent<UIHUDOmnitrixController>() == null))
+			if (popUp != null && (popUp.GetComponentInChildren<TransformIntoAlienTutorialEvent>() == null || c.GetComponentInParent<UIHUDOmnitrixController>() == null)
+				&& !(popUp.PopUpType == (int)Ben10PopUpManager.PopUpType.BoosterPopUp && c is UIHUDGameplay && methodName == "Pause"))
 			{
 				return Under(c, popUp);
 			}

@@ -635,7 +635,7 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// The top of a floor object is floor; a character that breaks what it runs into destroys
+		/// The top of a floor or platform object is floor; a character that breaks what it runs into destroys
 		/// hurting and blocking objects other than enemies; anything else is the state's to handle.
 		/// </summary>
 		protected virtual void CheckModuleObject(CollisionData collisionData, PlayerState state)
@@ -644,7 +644,7 @@ namespace ElvaLia
 			{
 				ModuleObject moduleObject = collisionData.ModuleObject;
 				CollisionAction action = collisionData.GetCollisionAction();
-				if (moduleObject.Config != null && moduleObject.Config.ObjectType == ModuleObjectConfig.FLOOR &&
+				if (moduleObject.Config != null && (moduleObject.Config.ObjectType == ModuleObjectConfig.FLOOR || moduleObject.Config.ObjectType == ModuleObjectConfig.PLATFORM) &&
 					collisionData.HitInfo != null && VectorUtils.IsUp(collisionData.HitInfo.normal))
 				{
 					state.OnHitFloor(collisionData);

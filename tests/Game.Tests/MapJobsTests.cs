@@ -59,13 +59,13 @@ namespace Game.Tests
 		{
 			CommandLoop loop = MenuWithMap();
 			TouchCamera view = UnityEngine.Object.FindObjectOfType<TouchCamera>();
-			float startY = view.transform.position.y;
+			float startX = view.transform.position.x;
 
-			loop.Execute("swipe down");
+			loop.Execute("swipe left");
 			loop.Execute("frames 20");
 			loop.Execute("tap");
 
-			Assert.True(view.transform.position.y > startY + 1f);
+			Assert.True(view.transform.position.x > startX + 1f);
 			Assert.Equal("LVL_0002", Ben10GameManager.Instance.GetCurrentLevelId());
 		}
 
@@ -73,17 +73,33 @@ namespace Game.Tests
 		public void ALockedBaseIsRefusedToAPressAndToATap()
 		{
 			CommandLoop loop = MenuWithMap();
-			Run(loop, "press MapBase#LVL_0003.Select", "swipe down", "swipe down", "tap");
+			Run(loop, "press MapBase#LVL_0003.Select", "swipe left", "swipe left", "tap");
 
 			Assert.Contains("level=- ", CommandLoop.State());
 			Assert.Contains("popup=- ", CommandLoop.State());
+		}
+
+		/// <summary>
+		/// The bases stand in rows of nine up the map, within the camera's reach: swipes bring a
+		/// base far up the map (LVL_0030, the level open to a player who has done 29) under a tap.
+		/// </summary>
+		[Fact]
+		public void SwipesReachABaseFarUpTheMapAndTheLockedOneBesideItIsRefused()
+		{
+			CommandLoop loop = ReturningPlayerInMenu("LVL_0030", new string[0]);
+			Run(loop, "press UIHUDMenu.ShowMap", "swipe down", "swipe down", "swipe down", "swipe down", "swipe left", "swipe left", "swipe left", "swipe left", "tap");
+			Assert.Contains("level=- ", CommandLoop.State());
+
+			Run(loop, "swipe right", "tap");
+			Assert.Contains("level=LVL_0030 ", CommandLoop.State());
+			Assert.Contains("popup=LevelInfo ", CommandLoop.State());
 		}
 
 		[Fact]
 		public void StartingTheLevelFromItsInfoRunsItInGameplay()
 		{
 			CommandLoop loop = MenuWithMap();
-			loop.Execute("swipe down");
+			loop.Execute("swipe left");
 			loop.Execute("frames 20");
 			loop.Execute("tap");
 

@@ -166,6 +166,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PauseWhileTheBoosterPopUpIsUpShowsThePausePopUpAndContinueResumesTheRun()
+		{
+			CommandLoop loop = MenuAsReturningPlayer(delegate (Ben10PlayerManager p) { UpToLevel10(p); PlayerPrefs.SetInt("UI_Gameplay_Boosters", 1); });
+			StartLevel10(loop);
+			Run(loop, "press UIHUDGameplay.Pause");
+			Assert.Equal(Ben10PopUpManager.PopUpType.Pause, Front());
+			float z = Player.transform.position.z;
+
+			Run(loop, "frames 100");
+			Assert.Equal(z, Player.transform.position.z);
+			Run(loop, "press UIPauseController.Continue", "frames 20");
+			Assert.True(Player.transform.position.z > z);
+		}
+
+		[Fact]
 		public void ABoosterChosenAtTheStartOfARunIsTakenFromTheProfileAndSavesThePlayerFromDeath()
 		{
 			CommandLoop loop = MenuAsReturningPlayer(UpToLevel10);
@@ -255,8 +270,11 @@ namespace Game.Tests
 			Assert.Equal("coins_03", reward.Items.Single().Id);
 			Assert.Equal(700f, Profile.SoftCoins - Ben10GameManager.Instance.Ben10ScoreManager.Coins);
 
-			Run(loop, "press UILevelPrizeController.OpenPrize");
+			Run(loop, "press UILevelPrizeController.OpenPrize", "key Escape");
 			Assert.Equal(Ben10PopUpManager.PopUpType.RewardScreen, Front());
+
+			Run(loop, "press UI_RewardScreenController.NextReward", "frames 40");
+			Assert.Equal(Ben10PopUpManager.PopUpType.LevelComplete, Front());
 		}
 
 		/// <summary>

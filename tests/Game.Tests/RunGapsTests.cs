@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ElvaLia;
 using Eltanix;
 using Start;
@@ -10,7 +11,7 @@ namespace Game.Tests
 	using static TestWorld;
 
 	/// <summary>
-	/// Gaps left in the run jobs: a swipe during a lane change (J07) and a gate's reaction (J11): Four Arms' rage, Cannonbolt's fire rush; Greymatter's skill.
+	/// Gaps left in the run jobs: a swipe during a lane change (J07) and a gate's reaction (J11): Four Arms' rage, Cannonbolt's fire rush; Greymatter's skill and its coin packs.
 	/// </summary>
 	public class RunGapsTests
 	{
@@ -39,7 +40,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GreymattersSkillLooksForGroundAheadWithNoException()
+		public void GreymattersSkillLeavesCoinPacksAheadThatPayTheirCoinsWhenRunThroughWithNoException()
 		{
 			CommandLoop loop = RunLevel("LVL_0004", "Greymatter", "DiamondHead", "XLR8");
 			CommandLoop.Step(40);
@@ -47,8 +48,20 @@ namespace Game.Tests
 			TextWriter console = Console.Out;
 			StringWriter log = new StringWriter();
 			Console.SetOut(log);
-			Run(loop, "press UIHUDSkillsController.StartSkill", "frames 130");
+			Run(loop, "press UIHUDSkillsController.StartSkill");
+			Func<Ben10Coin> pack = () => UnityEngine.Object.FindObjectsOfType<Ben10Coin>().FirstOrDefault(c => c.name == "MO_HiddenCoinPack(Clone)");
+			Assert.True(StepUntil(() => pack() != null, 300));
+			Assert.True(pack().transform.position.z > Player.transform.position.z + 5f);
+
+			float coins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
+			for (int i = 0; i < 200 && pack() != null; i++)
+			{
+				coins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
+				CommandLoop.Step(1);
+			}
 			Console.SetOut(console);
+			Assert.Null(pack());
+			Assert.Equal(coins + 10f, Ben10GameManager.Instance.Ben10ScoreManager.Coins);
 			Assert.Equal(CharacterSkillState.Active, Player.CurrentCharacter.SpecialSkill.CurrentState);
 			Assert.DoesNotContain("Exception", log.ToString());
 		}

@@ -92,7 +92,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CoinsScoreAndGiveALifeAndABrokenBoxsCoinsFlyToThePlayer()
+		public void CoinsScoreAndGiveALifeAndABrokenBoxPaysOnceWhileItsCoinsFlyToThePlayer()
 		{
 			CommandLoop loop = StartRun();
 			Run(loop, "frames 120");
@@ -110,10 +110,13 @@ namespace Game.Tests
 			float coins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
 			box.GetHurt(1);
 			Assert.Equal(coins + Ben10DestructibleBoxController.COINS_FOR_DESTROY, Ben10GameManager.Instance.Ben10ScoreManager.Coins);
+			Run(loop, "frames 10");
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<Ben10Coin>(), c => c.name == "MO_BoxCoin(Clone)");
 
-			// The coins the box throws fly to the player, who collects them.
+			// The coins the box throws fly to the player and add nothing when they arrive.
 			Run(loop, "frames 40");
-			Assert.True(Ben10GameManager.Instance.Ben10ScoreManager.Coins > coins + Ben10DestructibleBoxController.COINS_FOR_DESTROY);
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Ben10Coin>(), c => c.name == "MO_BoxCoin(Clone)");
+			Assert.Equal(coins + Ben10DestructibleBoxController.COINS_FOR_DESTROY, Ben10GameManager.Instance.Ben10ScoreManager.Coins);
 		}
 
 		[Fact]

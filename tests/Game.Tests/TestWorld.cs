@@ -105,7 +105,7 @@ namespace Game.Tests
 		/// settings URL served on an earlier start (saved beside the profile) with the top level
 		/// LVL_0120.
 		/// </summary>
-		static CommandLoop ReturningPlayerInMenu(string levelId, string[] team)
+		public static CommandLoop ReturningPlayerInMenu(string levelId, string[] team)
 		{
 			FreshWorld(NewDataDir());
 			PlayerPrefs.SetInt("TOU_ACCEPTED", 1);

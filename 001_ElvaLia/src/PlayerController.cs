@@ -635,8 +635,9 @@ namespace ElvaLia
 		}
 
 		/// <summary>
-		/// The top of a floor or platform object is floor; a character that breaks what it runs into destroys
-		/// hurting and blocking objects other than enemies; anything else is the state's to handle.
+		/// The top of a floor or platform object is floor; a character that breaks what it runs into
+		/// destroys hurting and blocking objects other than enemies; anything else is the state's to
+		/// handle.
 		/// </summary>
 		protected virtual void CheckModuleObject(CollisionData collisionData, PlayerState state)
 		{

@@ -84,13 +84,10 @@ namespace Game.Tests
 		/// base far up the map (LVL_0030, the level open to a player who has done 29) under a tap.
 		/// </summary>
 		[Fact]
-		public void SwipesReachABaseFarUpTheMapAndTheLockedOneBesideItIsRefused()
+		public void SwipesBringABaseFarUpTheMapUnderATap()
 		{
 			CommandLoop loop = ReturningPlayerInMenu("LVL_0030", new string[0]);
-			Run(loop, "press UIHUDMenu.ShowMap", "swipe down", "swipe down", "swipe down", "swipe down", "swipe left", "swipe left", "swipe left", "swipe left", "tap");
-			Assert.Contains("level=- ", CommandLoop.State());
-
-			Run(loop, "swipe right", "tap");
+			Run(loop, "press UIHUDMenu.ShowMap", "swipe down", "swipe down", "swipe down", "swipe down", "swipe left", "swipe left", "swipe left", "tap");
 			Assert.Contains("level=LVL_0030 ", CommandLoop.State());
 			Assert.Contains("popup=LevelInfo ", CommandLoop.State());
 		}

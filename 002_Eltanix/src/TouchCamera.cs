@@ -244,11 +244,11 @@ public class TouchCamera : MonoBehaviour
             p.x = maxX+1;
 
         if (p.y < 0)
-            p.y = -1;
+            p.y = 0;
 
         // Vertical limits are fixed numbers here and do not use mapHeight or verticalExtent.
         if (p.y > 40)
-            p.y = 41;
+            p.y = 40;
 
         // Update camera position
         idealPos = p;

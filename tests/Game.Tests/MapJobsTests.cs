@@ -81,13 +81,14 @@ namespace Game.Tests
 
 		/// <summary>
 		/// The bases stand in rows of nine up the map, within the camera's reach: swipes bring a
-		/// base far up the map (LVL_0030, the level open to a player who has done 29) under a tap.
+		/// base far up the map (LVL_0030, the level open to a player who has done 29) under a tap,
+		/// after a swipe past the map's bottom edge, where the view is held.
 		/// </summary>
 		[Fact]
 		public void SwipesBringABaseFarUpTheMapUnderATap()
 		{
 			CommandLoop loop = ReturningPlayerInMenu("LVL_0030", new string[0]);
-			Run(loop, "press UIHUDMenu.ShowMap", "swipe down", "swipe down", "swipe down", "swipe down", "swipe left", "swipe left", "swipe left", "tap");
+			Run(loop, "press UIHUDMenu.ShowMap", "swipe up", "swipe down", "swipe down", "swipe down", "swipe down", "swipe left", "swipe left", "swipe left", "tap");
 			Assert.Contains("level=LVL_0030 ", CommandLoop.State());
 			Assert.Contains("popup=LevelInfo ", CommandLoop.State());
 		}

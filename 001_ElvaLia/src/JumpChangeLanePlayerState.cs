@@ -102,8 +102,8 @@ namespace ElvaLia
             {
                 CurrentTime = 0;
                 LastHeight = 0;
-                // Vertical rise per frame, a fixed 0.05 and not scaled by deltaTime. JumpCurve and
-                // yCurve do not drive the movement.
+                // FallSpeed does not drive the vertical movement; the rise follows JumpCurve
+                // scaled by JumpHeight (yCurve).
                 FallSpeed = 0.05f;
 
                 // ConfigJump has to run before ActualLane changes, because it reads
@@ -215,7 +215,7 @@ namespace ElvaLia
                     }
                     else
                     {
-                        PlayerController.CharacterController.Move(new Vector3(deltaXFinal, FallSpeed, deltaZFinal));
+                        PlayerController.CharacterController.Move(new Vector3(deltaXFinal, yCurve - LastHeight, deltaZFinal));
                         LastHeight = yCurve;
                     }
                 }

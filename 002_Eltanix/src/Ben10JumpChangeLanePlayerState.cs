@@ -126,8 +126,7 @@ namespace Eltanix
 		protected override void StartActions()
 		{
 			base.StartActions();
-			// Fixed upward step per frame, not scaled by deltaTime, so the climb rate depends on
-			// the frame rate.
+			// JumpSpeed does not drive the rise; Update follows JumpCurve scaled by JumpHeight.
 			JumpSpeed = 0.05f;
 			EnemyDetector = ((Ben10PlayerController)PlayerController).GetEnemyDetector();
 		}
@@ -150,9 +149,8 @@ namespace Eltanix
 
 				float stepHeightSpeed = JumpCurve.Evaluate(CurrentTime / JumpTime) * JumpHeight;
 				float localMovementByLaneSpeed = deltaTime * PlayerController.Data.CurrentSpeed;
-				// Compares the absolute y with the relative JumpHeight, so the two only match when
-				// the jump starts near y 0.
-				bool jumpFinished = PlayerController.transform.position.y > JumpHeight;
+				// The jump part lasts JumpTime, as in the base state.
+				bool jumpFinished = CurrentTime > JumpTime;
 				float destinationDistanceFromPlayer = Mathf.Abs(DestinationLaneXPosition - PlayerController.transform.position.x);
 				float moveSpeed = CurrentChangeLaneSpeed;
 				if (destinationDistanceFromPlayer < ChangeLaneBrakeThreshold)
@@ -186,7 +184,7 @@ namespace Eltanix
 				}
 				else
 				{
-					PlayerController.CharacterController.Move(new Vector3(xMovement, JumpSpeed, localMovementByLaneSpeed));
+					PlayerController.CharacterController.Move(new Vector3(xMovement, stepHeightSpeed - LastHeight, localMovementByLaneSpeed));
 					LastHeight = stepHeightSpeed;
 				}
 			}

@@ -79,13 +79,16 @@ namespace ElvaLia
         {
             base.FinishActions();
 
-            // StopHitEffect schedules StartHitEffect again, so the blink can keep cycling after
-            // the state ends.
+            // StopHitEffect clears the blink; the pending calls are then cancelled so it stops
+            // when the state ends.
             if (PlayerController.CurrentCharacter != null)
             {
                 /// Parpadeo matiral.
                 StopHitEffect();
             }
+            CancelInvoke("StartHitEffect");
+            CancelInvoke("StopHitEffect");
+            PlayerMaterial = null;
         }
         #endregion
         

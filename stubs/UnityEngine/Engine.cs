@@ -145,6 +145,11 @@ namespace UnityEngine
 			invokes.Add(Tuple.Create(b, name, Time.timeD + time));
 		}
 
+		internal static void CancelInvoke(MonoBehaviour b, string name)
+		{
+			invokes.RemoveAll(inv => inv.Item1 == (object)b && inv.Item2 == name);
+		}
+
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");

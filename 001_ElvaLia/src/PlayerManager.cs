@@ -401,9 +401,11 @@ namespace ElvaLia {
 
 		public virtual void SetTeam(List<string> team) {
 			if( Player != null ) {
-				// Clear runs on the old list before it is replaced; if the caller passed that same
-				// list, the team ends up empty.
-				Player.Team.Clear();
+				// Clear runs on the old list before it is replaced, unless the caller passed that
+				// same list back.
+				if( Player.Team != null && Player.Team != team ) {
+					Player.Team.Clear();
+				}
 				Player.Team = team;
 			}
 			SavePlayer();

@@ -35,7 +35,9 @@ namespace ElvaLia {
 				}
 			}
 			PlayerState prefabState = SelectCorrectState(statesList, playerController);
-			state = InstantiatePlayerState(prefabState, playerController);
+			if (prefabState != null) {
+				state = InstantiatePlayerState(prefabState, playerController);
+			}
 
 			return state;
 		}
@@ -49,7 +51,7 @@ namespace ElvaLia {
 		}
 
 		/// <summary>
-		/// The prefab may be null when no entry matched, and Instantiate is still called with it.
+		/// GetPlayerState only calls this when an entry matched, so the prefab is not null.
 		/// </summary>
 		protected virtual PlayerState InstantiatePlayerState(PlayerState statePrefab, PlayerController playerController) {
 			PlayerState instance = Instantiate(statePrefab);

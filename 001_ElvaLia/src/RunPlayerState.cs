@@ -105,6 +105,10 @@ namespace ElvaLia
                             OffsetBeforeNotify = 0.0f;
                         }
                     }
+                    else
+                    {
+                        OffsetBeforeNotify = 0.0f;
+                    }
                 }
             }
 		}

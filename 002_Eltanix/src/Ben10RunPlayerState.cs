@@ -242,8 +242,8 @@ namespace Eltanix
                 if (!isGrounded && !isHole)
                 {
                     // Leaving the ground must last OffsetToNotifyDie seconds, 0.1 by default,
-                    // before Fall, so short bumps are ignored. The timer is not reset when the
-                    // ground returns, so short lifts add up over time.
+                    // before Fall, so short bumps are ignored. The timer is reset when the
+                    // ground returns.
                     OffsetBeforeNotify += Time.deltaTime;
                     if (OffsetBeforeNotify >= OffsetToNotifyDie)
                     {
@@ -251,6 +251,10 @@ namespace Eltanix
                         ChangeState((int)Ben10PlayerStateEnum.Fall, true);
                         OffsetBeforeNotify = 0;
                     }
+                }
+                else if (isGrounded)
+                {
+                    OffsetBeforeNotify = 0;
                 }
 
                 if (isHole)

@@ -85,12 +85,11 @@ namespace Eltanix{
                 
                 // The outer "achievements" object is unwrapped first; the list itself then sits
                 // under a second "achievements" key inside it.
-                if(objectDict.ContainsKey(TAG_THIS)) {
+                if(objectDict.ContainsKey(TAG_THIS) && objectDict[TAG_THIS] is Dictionary<string, object>) {
                     objectDict = objectDict[TAG_THIS] as Dictionary<string, object>;
                 }
                 
-                // If the unwrap yields something other than an object, objectDict becomes null and
-                // this lookup throws.
+                // When the value under the key is not an object, the list is read from it directly.
                 if(objectDict.ContainsKey(TAG_THIS)) { 
                     archievementsList = objectDict[TAG_THIS] as List<object>;
                     

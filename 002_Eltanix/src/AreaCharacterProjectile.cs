@@ -16,8 +16,8 @@ namespace Eltanix
         {
             if (collision != null && collision.gameObject != null)
             {
-                // Enemies are hit here and again in DestroySelf, so each enemy in range gets
-                // ShootCollided twice.
+                // Enemies are hit here, and the base DestroySelf is used so each enemy in range
+                // gets ShootCollided once.
                 List<EnemyController> enemies = GetEnemiesInArea();
 
                 if (enemies != null && enemies.Count > 0)
@@ -36,7 +36,7 @@ namespace Eltanix
                 {
                     blockDestructiblebox.GetHurt(1, true);
                 }
-                DestroySelf();
+                base.DestroySelf();
             }
         }
 

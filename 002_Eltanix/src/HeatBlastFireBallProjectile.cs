@@ -21,19 +21,7 @@ namespace Eltanix
             if(collision != null && collision.gameObject != null)
             {
                 // Enemies are gathered around the projectile's area, not just the object it hit,
-                // so every enemy within the radius is disabled by one impact.
-                List<EnemyController> enemiesInArea = GetEnemiesInArea();
-                //Disable all enemies in the area
-                if(enemiesInArea != null && enemiesInArea.Count > 0)
-                {
-                    foreach(EnemyController enemy in enemiesInArea)
-                    {
-                        if(enemy != null)
-                        {
-                            enemy.ShootCollided();            
-                        }
-                    }
-                }
+                // so every enemy within the radius is disabled by one impact, once, in DestroySelf.
                 //Destroy boxes
                 Ben10DestructibleBoxController box = collision.gameObject.GetComponent<Ben10DestructibleBoxController>();
                 if(box != null)

@@ -85,9 +85,9 @@ namespace Eltanix
 						break;
 
 					case PlayerController.JUMP:
-						// EnemyDetector is used without a null check; it is assigned in
+						// EnemyDetector may be null; it is assigned in
 						// StartActions.
-						if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.BACK_WALK))
+						if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.BACK_WALK))
 						{
 							this.ChangeState(PlayerController.JUMP_ATTACK, true);
 						}
@@ -98,7 +98,7 @@ namespace Eltanix
 						break;
 
 					case PlayerController.CLIMB_UP:
-						if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT_WALK))
+						if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT_WALK))
 						{
 							this.ChangeState(PlayerController.ROLL_ATTACK, true);
 						}

@@ -52,7 +52,7 @@ namespace Eltanix
 				case (int)Ben10PlayerStateEnum.Jump:
 					// Relies on the implicit conversion of a Unity object to bool, so a destroyed
 					// enemy counts as none.
-					if(PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up))
+					if(PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up))
 					{
 						ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 					}
@@ -62,7 +62,7 @@ namespace Eltanix
 					}
 					break;
 				case (int)Ben10PlayerStateEnum.Roll:
-					if(PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Center))
+					if(PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Center))
 					{
 						ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
 					}

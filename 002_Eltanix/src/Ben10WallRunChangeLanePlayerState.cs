@@ -68,7 +68,7 @@ namespace Eltanix
                 {
                     // The detector result is used as a truth value, which goes through the type's
                     // implicit bool conversion.
-                    if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
+                    if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                     {
                         ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                     }
@@ -79,7 +79,7 @@ namespace Eltanix
                 }
                 else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Roll)
                 {
-                    if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
+                    if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
                     {
                         ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                     }

@@ -42,7 +42,7 @@ namespace Eltanix
 	            }
                 else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Jump)
                 {
-                    if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
+                    if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.TOP))
                     {
                         ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                     }
@@ -53,7 +53,7 @@ namespace Eltanix
                 }
                 else if (TransitionOnFinish == (int)Ben10PlayerStateEnum.Roll)
                 {
-                    if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
+                    if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
                     {
                         ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                     }

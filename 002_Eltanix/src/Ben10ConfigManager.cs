@@ -435,7 +435,13 @@ namespace Eltanix
 				public static void SaveFileToDisk(string url, string fileName) {
 						string filePath = GetPath(fileName, CONFIG_FILE_EXTENSION);
 						WebClient client = new WebClient();
-						client.DownloadFile(url, filePath);
+						try {
+								client.DownloadFile(url, filePath);
+						}
+						catch (Exception ex)
+						{
+								Debug.LogException(ex);
+						}
 				}
 
 				/// <summary>
@@ -896,14 +902,17 @@ namespace Eltanix
 						}
 						
 						/// <summary>
-						/// Returns every item id present in the config, whatever its enabled value.
+						/// Lists only ids from the config with enabled false.
 						/// </summary>
 						public List<string> ItemsNotAllowed()
 						{
 								List<string> itemsNotAllowed = new List<string>();
 								foreach (KeyValuePair<string, bool> item in ItemsState)
 								{
-										itemsNotAllowed.Add(item.Key);
+										if (!item.Value)
+										{
+												itemsNotAllowed.Add(item.Key);
+										}
 								}
 								return itemsNotAllowed;
 						}

@@ -176,7 +176,14 @@ namespace Eltanix{
 			string path = GetPath(fileName, EVENTS_FILE_EXTENSION);
 
 			System.Net.WebClient webClient = new System.Net.WebClient();
-			webClient.DownloadFile(url, path);
+			try
+			{
+				webClient.DownloadFile(url, path);
+			}
+			catch (Exception ex)
+			{
+				Debug.LogException(ex);
+			}
 		}
 		
 		/// <summary>

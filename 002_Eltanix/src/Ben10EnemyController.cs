@@ -14,7 +14,7 @@ namespace Eltanix
     public class Ben10EnemyController : EnemyController
     {
         /// <summary>
-        /// Shader float set on EnemyMaterial on night maps.
+        /// Shader float set on EnemyMaterial: on night maps, cleared on other maps.
         /// </summary>
         public const string MATERIAL_TINT_PARAM_NAME = "_TintAmount";
 
@@ -156,7 +156,7 @@ namespace Eltanix
 
         public virtual void ChangeEnemyMaterialByAdventure()
         {
-            // An empty level id leaves the material untinted.
+            // An empty level id leaves the material as it is.
             string adventureName = Ben10GameManager.Instance.CurrentGameplayGameMode.LevelIdToInit;
 
             if (!string.IsNullOrEmpty(adventureName))
@@ -168,6 +168,10 @@ namespace Eltanix
                     // This sets the value on the shared material asset, so every enemy using it is
                     // tinted.
                     EnemyMaterial.SetFloat(Ben10EnemyController.MATERIAL_TINT_PARAM_NAME, MATERIAL_TINT_PARAM_VALUE);
+                }
+                else
+                {
+                    EnemyMaterial.SetFloat(Ben10EnemyController.MATERIAL_TINT_PARAM_NAME, 0f);
                 }
             }
 

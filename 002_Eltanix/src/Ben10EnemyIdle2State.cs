@@ -20,10 +20,10 @@ namespace Eltanix
                 return;
             }
 
-            // Index 1 is read at health 1 or less, so that case needs at least two entries.
+            // Index 1 is read at health 1 or less when a second entry exists.
             string currentTrigger = AnimationTriggers[0];
 
-            if (EnemyController.EnemyConfig.Health <= 1)
+            if (EnemyController.EnemyConfig.Health <= 1 && AnimationTriggers.Count > 1)
             {
                 currentTrigger = AnimationTriggers[1];
             }

@@ -201,7 +201,7 @@ namespace Eltanix
 				if (!isGrouded && !holeBehind)
 				{
 					// The timer adds up only while the player is airborne and there is no hole
-					// below; it is not reset when the player lands again. For example, with
+					// below; it is reset when the player lands again. For example, with
 					// OffsetToNotifyDie 0.1 at a 0.02 fixed step, this is about 5 airborne steps.
 					OffsetBeforeNotify += Time.deltaTime;
 					if (OffsetBeforeNotify >= OffsetToNotifyDie)
@@ -210,6 +210,10 @@ namespace Eltanix
 						ChangeState((int)Ben10PlayerStateEnum.Die, true);
 						OffsetBeforeNotify = 0;
 					}
+				}
+				else if (isGrouded)
+				{
+					OffsetBeforeNotify = 0;
 				}
 				// Over a hole the downward pull is removed, so the player keeps its height instead
 				// of being dragged into the gap.

@@ -95,9 +95,9 @@ namespace Eltanix
 				
 				if (jsonInputText != null && jsonInputText.Length > 0) 
 				{
-					// Strips a comma from the end of the text when it is the only comma, so the
+					// Strips a comma from the end of the text, so the
 					// object is closed without a trailing separator.
-					if (jsonInputText.IndexOf (",").Equals (jsonInputText.Length - 1)) 
+					if (jsonInputText.LastIndexOf (",").Equals (jsonInputText.Length - 1)) 
 					{
 						jsonInputText = jsonInputText.Remove (jsonInputText.Length - 1, 1);									
 					}

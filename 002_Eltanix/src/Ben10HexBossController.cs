@@ -29,6 +29,9 @@ namespace Eltanix
         public override void Init()
         {
             base.Init();
+            // Set once per boss: each state entry is a fresh copy of its prefab, so a state
+            // cannot tell a first entry from a later one.
+            BossData.Lives = 3;
             ChangeState((int)BossStateEnum.GoUp);
 
             ProjectileToShoot = new List<Ben10EnemyProjectile>();

@@ -270,8 +270,8 @@ namespace Eltanix
             }
 
             char[] charArray = stringToSpace.ToCharArray();
-            // Sized for the worst case of a space between every pair; skipped spaces leave
-            // trailing '\0' characters in the result.
+            // Sized for the worst case of a space between every pair; only the filled part is
+            // returned.
             char[] charArray2 = new char[charArray.Length * 2 - 1];
             int num = 0;
             for (int i = 0; i < charArray.Length; i++)
@@ -283,7 +283,7 @@ namespace Eltanix
                 }
             }
 
-            return new string(charArray2);
+            return new string(charArray2, 0, num);
         }
 
         /// <summary>

@@ -37,8 +37,8 @@ namespace Eltanix
             result.Inventory = d.Inventory;
             result.Boosters = d.Boosters;
             result.Levels = d.Levels;
-            // Unlike the load path, this has no null check on Omnitrix.
-            result.Omnitrix = Omnitrix.ToData();
+            // Like the load path, this skips Omnitrix when it is not assigned.
+            if (Omnitrix != null) result.Omnitrix = Omnitrix.ToData();
             return result;
         }
 

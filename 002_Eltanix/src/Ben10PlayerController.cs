@@ -136,7 +136,7 @@ namespace Eltanix
                     ActiveOmnitrixModel(false);
                 }
 
-                if (!currentLevelId.Equals("LVL_0001"))
+                if (!"LVL_0001".Equals(currentLevelId))
                 {
                     ActiveOmnitrixModel(true);
                 }
@@ -236,12 +236,11 @@ namespace Eltanix
 
                 string currentLevelId = Ben10GameManager.Instance.GetCurrentLevelId();
                 // Skips the callout on "LVL_0002" before z 50 when the ending character's id
-                // contains "Ben". _actualAlien is only null-checked inside this test, so a null
-                // alien reaches the callout call and throws.
+                // contains "Ben". A null alien plays the callout with the default flag.
                 bool playingGullowHunt = _actualAlien != null && _actualAlien.Id.Contains("Ben") && currentLevelId!=null && currentLevelId.Equals("LVL_0002") && transform.position.z < 50f;
                 if (!playingGullowHunt)
                 {
-                    ((Ben10GameCharacter)CurrentCharacter).PlayCalloutSFX(_actualAlien.Id.Equals("Ben10High") || _actualAlien.Id.Equals("Eltanix"));
+                    ((Ben10GameCharacter)CurrentCharacter).PlayCalloutSFX(_actualAlien != null && (_actualAlien.Id.Equals("Ben10High") || _actualAlien.Id.Equals("Eltanix")));
                 }
             }
             // A Shield held before the transformation is re-applied through the booster manager
@@ -637,7 +636,7 @@ namespace Eltanix
             // Lanes are taken as 3 units wide and rounded up. A jump from x 0 to x 3 adds 1 lane,
             // and from 0 to 4 adds 2.
             int LanesDifference = Mathf.CeilToInt(DifferenceX / 3.0f);
-            if (Data.ActualLane != LanesDifference)
+            if (LanesDifference != 0)
             {
                 Data.ActualLane += LanesDifference;
             }

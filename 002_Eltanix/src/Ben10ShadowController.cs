@@ -41,6 +41,7 @@ namespace Eltanix
                 var hits = Physics.RaycastAll(transform.position, Vector3.down, 20);
                 if (hits != null)
                 {
+                    TargetY = float.MinValue;
                     for (int i = 0, max = hits.Length; i < max; i++)
                     {
                         var hit = hits[i];
@@ -54,8 +55,8 @@ namespace Eltanix
                                     // Obstacles with negative MinHeight use their pivot height
                                     // instead of the hit point.
                                     var obsY = moduleObj.Config.MinHeight >= 0 ? hit.point.y : moduleObj.transform.position.y;
-                                    // TargetY is never reset per frame, so it only rises: the
-                                    // shadow keeps the highest surface seen so far.
+                                    // TargetY is reset each frame, so the shadow keeps the
+                                    // highest surface below the runner in this frame.
                                     if (TargetY < obsY)
                                     {
                                         TargetY = obsY;

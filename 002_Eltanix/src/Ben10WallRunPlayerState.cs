@@ -94,9 +94,6 @@ namespace Eltanix
             {
                 base.OnRoll();
             }
-            // This runs on every path, so base.OnRoll is reached a second time after either branch
-            // above.
-            base.OnRoll();
         }
 
         public override void OnTap()

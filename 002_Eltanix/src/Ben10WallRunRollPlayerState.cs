@@ -51,9 +51,8 @@ namespace Eltanix
                         ChangeLane(ChangeLaneDirection.RIGHT);
                         break;
                     case (int)Ben10PlayerStateEnum.Jump:
-                        // EnemyDetector is used here without a null check, so this case relies on
-                        // StartActions having found a detector.
-                        if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.OBSTACLE))
+                        // Without a detector, the jump finish is applied with no attack.
+                        if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.OBSTACLE))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                         } else
@@ -64,7 +63,7 @@ namespace Eltanix
                     case (int)Ben10PlayerStateEnum.SuperJump:
                         // The super jump finish attacks an enemy in the FRONT zone, and is gated
                         // by the roll-attack setting rather than the jump one.
-                        if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
+                        if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.FRONT))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.FrontAttack);
                         } else

@@ -65,10 +65,12 @@ namespace Eltanix
                 // DELETE IN OBTAINED JSON RESULTS, THE '{' and '}' FROM BASE OBJECT TO RESULTING JSON 
                 _Result2 = _Result2.Substring(1, _Result2.Length - 2);
 
-                // The list comes from this instance, not from objectToSerialize.
-                if(this.ValidEnemyTypes != null && this.ValidEnemyTypes.Count > 0)
+                // The list comes from objectToSerialize; data that is not Ben10 data has none.
+                Ben10WinConditionData _Ben10Data = objectToSerialize as Ben10WinConditionData;
+                List<int> _EnemyTypes = _Ben10Data != null ? _Ben10Data.ValidEnemyTypes : null;
+                if(_EnemyTypes != null && _EnemyTypes.Count > 0)
                 {                    
-                    _Result2 += "," + JsonUtils.SerializeIntListParam(TAG_VALIDENEMIES, this.ValidEnemyTypes, true);
+                    _Result2 += "," + JsonUtils.SerializeIntListParam(TAG_VALIDENEMIES, _EnemyTypes, true);
                 }
 
                 // REMOVE LAST COMA IF EXISTS

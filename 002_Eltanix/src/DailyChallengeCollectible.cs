@@ -109,6 +109,8 @@ namespace Eltanix
                 return;
             }
 
+            this.isActive = false;
+
             if (CollectSound != null)
             {
                 Ben10GameManager.Instance.SoundManager.PlaySound(CollectSound);

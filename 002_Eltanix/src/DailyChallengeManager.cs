@@ -166,11 +166,12 @@ namespace Eltanix
         {
             DateTime challengeTime = DateTime.Now;
             string dateTimeString = PlayerPrefs.GetString(PREF_NEXT_CHALLENGE, null);
-            if (!string.IsNullOrEmpty(dateTimeString))
+            DateTime parsedTime;
+            if (!string.IsNullOrEmpty(dateTimeString) && DateTime.TryParse(dateTimeString, out parsedTime))
             {
-                // Stored with the culture-dependent ToString(), so it parses back only while the
-                // device culture stays the same.
-                challengeTime = DateTime.Parse(dateTimeString);
+                // Stored with the culture-dependent ToString(); if the device culture changed and
+                // it no longer parses, a new deadline is computed below.
+                challengeTime = parsedTime;
             }
             else
             {
@@ -258,23 +259,17 @@ namespace Eltanix
         }
         #region Event Binders
         /// <summary>
-        /// Binding depends on IsDailyChallengeEnable at enable time. Init sets the flag later, so
-        /// the value from the inspector decides whether the events are ever hooked.
+        /// Bound whatever IsDailyChallengeEnable holds at enable time: Init sets the flag from the
+        /// config only later.
         /// </summary>
         protected virtual void OnEnable()
         {
-            if (!IsDailyChallengeEnable)
-            {
-                BindEvents();
-            }
+            BindEvents();
         }
 
         protected virtual void OnDisable()
         {
-            if (!IsDailyChallengeEnable)
-            {
-                UnBindEvents();
-            } 
+            UnBindEvents();
         }
         protected virtual void BindEvents()
         {    

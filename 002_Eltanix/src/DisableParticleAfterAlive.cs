@@ -76,15 +76,15 @@ public class DisableParticleAfterAlive : MonoBehaviour
     }
 
     /// <summary>
-    /// True only if every child system is alive; with no children it returns true. A null entry in
+    /// True if any child system is alive; with no children it returns false. A null entry in
     /// the array throws here.
     /// </summary>
     bool childParticlesAreAlive()
     {
-        bool result = true;
+        bool result = false;
         for (int i = 0; i < childPartciles.Length; i++)
         {
-            result &= childPartciles[i].IsAlive();
+            result |= childPartciles[i].IsAlive();
         }
 
         return result;

@@ -83,7 +83,10 @@ namespace Eltanix
 			// reset makes it negative.
 			float difference = newScore - LastScore;
 			string currentCharacterId = Ben10GameManager.Instance.PlayerManager.PlayerController.CurrentCharacter.Id;
-			AddScoreToCharacter(currentCharacterId, difference);
+			if (difference > 0.0f)
+			{
+				AddScoreToCharacter(currentCharacterId, difference);
+			}
 			LastScore = newScore;
 		}
 

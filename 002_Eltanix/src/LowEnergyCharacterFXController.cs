@@ -49,12 +49,18 @@ namespace Eltanix
 		protected Color OriginalMaterialColor = Color.white;
 
 		/// <summary>
+		/// The glow time set on the component before the effect shortens it.
+		/// </summary>
+		private float initialTimeBetweenGlow;
+
+		/// <summary>
 		/// Raises the enable event.
 		/// </summary>
 		protected virtual void OnEnable()
 		{
 			// Subscribed only while enabled so a disabled object never reacts to transformation
 			// events; OnDisable removes the same handlers.
+			initialTimeBetweenGlow = TimeBetweenGlow;
 			TransformationManager.OnTransformationEnding += LowPowerEffectInit;
 			TransformationManager.OnTransformationEnds += RestoreEffect;
 		}
@@ -66,6 +72,7 @@ namespace Eltanix
 		{
 			TransformationManager.OnTransformationEnding -= LowPowerEffectInit;
 			TransformationManager.OnTransformationEnds -= RestoreEffect;
+			TimeBetweenGlow = initialTimeBetweenGlow;
 		}
 
 		/// <summary>
@@ -76,8 +83,9 @@ namespace Eltanix
 		{
 			Material effectMaterial = null;
 			// Searches the first skinned mesh in the children first and falls back to Mesh only if
-			// no material there uses the effect shader; the child renderer is not null-checked.
-			Material[] materials = GetComponentInChildren<SkinnedMeshRenderer>().materials;
+			// no material there uses the effect shader; a missing child renderer goes straight to Mesh.
+			SkinnedMeshRenderer childRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
+			Material[] materials = childRenderer != null ? childRenderer.materials : null;
 			if(materials != null && materials.Length > 0)
 			{
 				foreach(Material material in materials)
@@ -129,6 +137,7 @@ namespace Eltanix
 			// Stops the flash loop first so it cannot set the glow again after the colour is
 			// restored.
 			StopAllCoroutines();
+			TimeBetweenGlow = initialTimeBetweenGlow;
 			Material effectMaterial = GetCharacterMaterial();
 			if (effectMaterial != null)
 			{
@@ -154,10 +163,9 @@ namespace Eltanix
 				effectMaterial.SetFloat(MATERIAL_ALPHA_PARAM_NAME,0);
 				effectMaterial.SetColor(MATERIAL_COLOR_PARAM_NAME,OriginalMaterialColor);
 				yield return new WaitForSeconds(TimeBetweenGlow);
-				// Subtracts TimeBetweenGlow / 0.53 each cycle, which is more than the value
-				// itself, so 0.25 becomes about -0.22 and later waits are non-positive; the change
-				// also persists on the component.
-				TimeBetweenGlow -= TimeBetweenGlow/0.53f;
+				// Scales TimeBetweenGlow by 0.53 each cycle so the flashing speeds up while the
+				// wait stays positive; RestoreEffect puts the original value back.
+				TimeBetweenGlow *= 0.53f;
 				// Restarts itself to loop until RestoreEffect stops all coroutines.
 				LowPowerEffectInit();
 			}

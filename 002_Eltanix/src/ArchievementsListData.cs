@@ -137,13 +137,11 @@ namespace Eltanix{
             if(objectToSerialize != null){
                 string serializedArchievements = string.Empty;
                 
-                // Reads this instance's Archievements, not objectToSerialize's, so the argument
-                // only needs to be non-null.
-                if(Archievements != null && Archievements.Count > 0){
+                if(objectToSerialize.Archievements != null && objectToSerialize.Archievements.Count > 0){
                     List<ArchievementsData> archievementsList = new List<ArchievementsData>();
                     
-					foreach(string key in Archievements.Keys){
-						ArchievementsData archievement = Archievements[key];
+					foreach(string key in objectToSerialize.Archievements.Keys){
+						ArchievementsData archievement = objectToSerialize.Archievements[key];
 						
 						if(archievement != null){
 							archievementsList.Add(archievement);

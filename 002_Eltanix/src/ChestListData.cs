@@ -94,15 +94,13 @@ namespace Eltanix
             if (objectToSerialize != null)
             {
                 string serializedData = string.Empty;
-                // This serializes its own Chests, not those of objectToSerialize; the argument
-                // only gates the null check.
-                if (this.Chests != null && this.Chests.Count > 0)
+                if (objectToSerialize.Chests != null && objectToSerialize.Chests.Count > 0)
                 {
                     List<ChestData> chestList = new List<ChestData>();
 
-                    foreach (string item in this.Chests.Keys)
+                    foreach (string item in objectToSerialize.Chests.Keys)
                     {
-                        ChestData chest = this.Chests[item];
+                        ChestData chest = objectToSerialize.Chests[item];
                         // Null entries are dropped so the list holds only real chests.
                         if (chest != null)
                         {

@@ -175,10 +175,10 @@ namespace Eltanix
             string result = null;
             if (objectToSerialize != null) {
                 string jsonString = string.Empty;        
-                if (this.LevelChests != null && this.LevelChests.Count > 0) {
+                if (objectToSerialize.LevelChests != null && objectToSerialize.LevelChests.Count > 0) {
                     List<LevelChestData> chestList = new List<LevelChestData>();
-                    foreach (var chestKey in LevelChests.Keys) {
-                        var chestData = LevelChests[chestKey];
+                    foreach (var chestKey in objectToSerialize.LevelChests.Keys) {
+                        var chestData = objectToSerialize.LevelChests[chestKey];
                         if (chestData != null) {
                             chestList.Add(chestData);
                         }

@@ -113,13 +113,13 @@ namespace Eltanix
 				string jsonInfo = string.Empty;
 				
 				//Serialize the list of omnitrix
-				if (Omnitrix != null && Omnitrix.Count > 0)
+				if (objectToSerialize.Omnitrix != null && objectToSerialize.Omnitrix.Count > 0)
 				{
 					List<OmnitrixData> omnitrixList = new List<OmnitrixData>();
 					
-					foreach (string enumKey in Omnitrix.Keys)
+					foreach (string enumKey in objectToSerialize.Omnitrix.Keys)
 					{
-						OmnitrixData omnitrixData = Omnitrix[enumKey];
+						OmnitrixData omnitrixData = objectToSerialize.Omnitrix[enumKey];
 						
 						if (omnitrixData != null)
 						{

@@ -103,12 +103,12 @@ namespace Eltanix.TutorialSystem
 
                 // Null entries are dropped, so the output can have fewer items than the
                 // dictionary.
-                if (this.Tutorials != null && this.Tutorials.Count > 0)
+                if (objectToSerialize.Tutorials != null && objectToSerialize.Tutorials.Count > 0)
                 {
                     List<TutorialData> tutorialDataList = new List<TutorialData>();
-                    foreach (string tutorialId in this.Tutorials.Keys)
+                    foreach (string tutorialId in objectToSerialize.Tutorials.Keys)
                     {
-                        TutorialData t = this.Tutorials[tutorialId];
+                        TutorialData t = objectToSerialize.Tutorials[tutorialId];
                         if (t != null)
                         {
                             tutorialDataList.Add(t);

@@ -277,10 +277,10 @@ namespace Eltanix
         {
             int result = -1;
 
-            if (OmnitrixData != null)
+            if (OmnitrixData != null && OmnitrixData.Omnitrix.ContainsKey(OMNITRIX_ID))
             {
-                // Reads only the entry with id "Omnitrix"; this throws if that id is missing or
-                // has no Levels list. -1 means no definitions are loaded.
+                // Reads only the entry with id "Omnitrix"; this throws if that entry has no Levels
+                // list. -1 means no definitions are loaded or that id is missing.
                 result = OmnitrixData.Omnitrix [OMNITRIX_ID].Levels.Count;
             }
 

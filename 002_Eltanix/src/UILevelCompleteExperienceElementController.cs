@@ -133,8 +133,7 @@ namespace Eltanix
 
         public virtual void FillOmnitrixExperienceBar(float finalExp)
         {
-            var omnitrixConfiguration = Ben10GameManager.Instance.OmnitrixManager.OmnitrixData.Omnitrix["Omnitrix"];
-            var maxLevel = omnitrixConfiguration.Levels.Count;
+            var maxLevel = Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel();
 
             // Marks this row as Omnitrix so FinishActions raises OnFinishFillOmnitrix instead of
             // OnFinishFill.

@@ -215,6 +215,7 @@ namespace Eltanix
 				CurrentRageMaterialColorAlpha = 0;
 				IsGlowingUp = true;
 				ActivateParticles(true);
+				ActivateRageParticles(true);
 				if (SkillSFX != null)
 				{
 					Ben10GameManager.Instance.SoundManager.PlaySound(SkillSFX);
@@ -234,6 +235,7 @@ namespace Eltanix
 				CurrentRageMaterialColorAlpha = 0;
 				IsGlowingUp = true;
                 ActivateParticles(false);
+                ActivateRageParticles(false);
                 ActivateSkillSoundLoop(false);
 			}
 		}

@@ -273,10 +273,15 @@ namespace Eltanix
 			if (targets != null &&
 				targets.Count > 0) {
 				foreach (ModuleObject target in targets) {
+					if (target == null) continue;
 					AimInfo aimInfo = AimTarget (target);
-					// Aims for TimeToAim seconds before firing; the target may be destroyed during
-					// the wait, and target.transform is read afterwards.
+					// Aims for TimeToAim seconds before firing; a target destroyed during the wait
+					// is skipped.
 					yield return StartCoroutine (AimTargetCoroutine (aimInfo));
+					if (target == null) {
+						DisableIK ();
+						continue;
+					}
 
 					// Fires at a fixed offset from the target's position, e.g. a target at (10, 0,
 					// 5) is shot at (11.5, 0.5, 6.5).

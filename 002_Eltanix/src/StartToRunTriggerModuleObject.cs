@@ -36,7 +36,7 @@ namespace Eltanix {
 
                 // Early levels other than LVL_0001 and LVL_0002 show the HUD with the omnitrix
                 // hidden in this way.
-                if(!_CurrentLevelId.Equals("LVL_0001") && !_CurrentLevelId.Equals("LVL_0002"))
+                if(_CurrentLevelId != null && !_CurrentLevelId.Equals("LVL_0001") && !_CurrentLevelId.Equals("LVL_0002"))
                 {
                     UIHUDGameplay _UIHUDGameplay = (UIHUDGameplay)((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.UIHUDGameplay;
                     if(_UIHUDGameplay != null)

@@ -135,9 +135,9 @@ public class TouchCamera : MonoBehaviour
         {
             float distanceToMap = perspectiveDistanceToMap; // the distance from the camera to the map.
 
-            // Visible width at the map distance is 2·tan(fov/2)·distance; a 60° fov at distance 10
-            // gives about 11.5 units.
-            float x = (2.0f * Mathf.Tan(_camera.fieldOfView / 2.0f * Mathf.Deg2Rad) * distanceToMap);
+            // fieldOfView is vertical: half the visible height at the map distance is
+            // tan(fov/2)·distance, and times aspect gives the horizontal half extent.
+            float x = (Mathf.Tan(_camera.fieldOfView / 2.0f * Mathf.Deg2Rad) * distanceToMap * _camera.aspect);
             float vSize = x / _camera.aspect;
             verticalExtent = vSize;
             horizontalExtent = x;

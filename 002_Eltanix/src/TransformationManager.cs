@@ -615,9 +615,9 @@ namespace Eltanix
                     InstantiateCharacter(characterId);
             }
             // Ignore the transformation until player reach the system active state
-            else if (properState)
+            else
             {
-                InMovementState = true;
+                InMovementState = !properState;
                 TransformationArgs[0] = _alienPosition;
                 TransformationArgs[1] = IsRandom;
             }
@@ -707,11 +707,11 @@ namespace Eltanix
                 {
                     int count = CharactersContainer.transform.childCount;
 
-                    // Always destroys child 0, as many times as the count read beforehand. Destroy
-                    // is deferred, so the same child can be picked again within one frame.
+                    // Destroys each child by index. Destroy is deferred, so the children keep
+                    // their places until the end of the frame.
                     for (int i = 0; i < count; i++)
                     {
-                        Destroy(CharactersContainer.transform.GetChild(0).gameObject);
+                        Destroy(CharactersContainer.transform.GetChild(i).gameObject);
                     }
                 }
             }
@@ -742,9 +742,9 @@ namespace Eltanix
             {
                 if (CharactersTeam.Count > 0)
                 {
-                    // Clears the container's instances but not the dictionary. Names already in
-                    // LoadedCharacters are then returned from it, not instantiated again.
-                    CleanCache();
+                    // Clears the container's instances and the dictionary, so every team name is
+                    // instantiated again.
+                    UnloadAllCharacters();
 
                     foreach (string team in CharactersTeam)
                     {

@@ -62,12 +62,13 @@ namespace Eltanix
                     {
                         if(active)
                         {
+                            OmniChargeImage.gameObject.SetActive(true);
                             OmniChargeImage.CrossFadeAlpha(1, 0.6f, false);
                         }
                         else
                         {
-                            // Ending a booster turns its object off; a later start only fades the
-                            // alpha and does not turn it back on.
+                            // Ending a booster turns its object off; a later start turns it back
+                            // on before fading the alpha.
                             OmniChargeImage.gameObject.SetActive(false);
                         }
                         break;
@@ -76,6 +77,7 @@ namespace Eltanix
                     {
                         if(active)
                         {
+                            ShieldImage.gameObject.SetActive(true);
                             ShieldImage.CrossFadeAlpha(1, 0.6f, false);
                         }
                         else
@@ -88,6 +90,7 @@ namespace Eltanix
                     {
                         if(active)
                         {
+                            CoinMagnetImage.gameObject.SetActive(true);
                             CoinMagnetImage.CrossFadeAlpha(1, 0.6f, false);
                         }
                         else

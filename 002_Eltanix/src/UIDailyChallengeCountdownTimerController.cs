@@ -38,7 +38,8 @@ namespace Eltanix
 				}
 
 
-				StartCoroutine(UpdateTimerText());
+				if(Singleton<DailyChallengeManager>.Instance.IsCompleted2())
+					StartCoroutine(UpdateTimerText());
 			} else {
 				// Unlike the branch above, this one does not check CounterNextChallenge for null.
 				CounterNextChallenge.gameObject.SetActive(false);

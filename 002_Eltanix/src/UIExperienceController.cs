@@ -67,7 +67,7 @@ namespace Eltanix
                     fillAmountPerPoint = 1.0f / FinalScore;
                 }
 
-                nextAmountToAddPoint = 1.0f - fillAmountPerPoint;
+                nextAmountToAddPoint = Mathf.Max(0.0f, 1.0f - fillAmountPerPoint);
 
                 // With 5 steps and 0.2 s per point this is 1 / 1.0 = 1 bar per second; a score of
                 // 0 divides by zero and gives infinity.

@@ -24,7 +24,8 @@ namespace Eltanix
 
 		void Start()
 		{
-			// The mode is read once at Start and is not re-evaluated as the event changes.
+			// The mode is read at Start; the coming-soon timer switches it to active when the start
+			// time is reached.
 			isEventActive = Singleton<EventsManager>.Instance.HasActiveEvent();
 			Init();	
 		}
@@ -40,9 +41,9 @@ namespace Eltanix
 
 					TimeSpan diff = InitTime - CurrentTime;
 
-					// The countdown shows days only for differences beyond one whole day. With 1
-					// day 5 h left, Days is 1, so the ticking timer is used instead.
-					if (Math.Abs(diff.Days) > 1) 
+					// The countdown shows days for differences of one whole day or more. Under
+					// one day left, Days is 0, so the ticking timer is used instead.
+					if (Math.Abs(diff.Days) >= 1) 
 					{
 						Counter.text = string.Format(COUNTER_FORMAT_COMING_SOON, diff.Days) + " days";	
 					} 
@@ -58,7 +59,7 @@ namespace Eltanix
 
 					TimeSpan diff = endTime - CurrentTime;
 
-					if (Math.Abs(diff.Days) > 1) 
+					if (Math.Abs(diff.Days) >= 1) 
 					{	
 						Counter.text = string.Format(COUNTER_FORMAT_ACTIVE_EVENT, diff.Days) + " days";
 					}
@@ -90,7 +91,15 @@ namespace Eltanix
 
 				// Each tick starts a fresh coroutine about every 0.3 s with a recomputed
 				// difference, so the timer runs for as long as the object is active.
-				StartCoroutine(UpdateTimerCoroutine(Diff));
+				if (Diff.Ticks <= 0)
+				{
+					isEventActive = true;
+					Init();
+				}
+				else
+				{
+					StartCoroutine(UpdateTimerCoroutine(Diff));
+				}
 			}
 			else
 			{

@@ -121,10 +121,10 @@ namespace Eltanix
 					CurrentHitPoints = 1;
 				}
 
-                // The difference must be at least 1 or HitPointsPerc[difference - 1] throws; for
-                // example current 5 and max 3 gives index 1.
+                // A difference below 1 (item lives at least the character's) has no index, so the
+                // current value is used; for example current 5 and max 3 gives index 1.
                 float difference = (int)DividedHitPoints[(int)EDividedLivesNames.CurrentLives] - (int)DividedHitPoints[(int)EDividedLivesNames.MaxLives];
-                float maxHPPerc = HitPointsPerc[(int)difference - 1];
+                float maxHPPerc = difference >= 1 ? HitPointsPerc[(int)difference - 1] : HitPointsPerc[(int)CurrentHitPoints - 1];
                 float currentHPPerc = HitPointsPerc[(int)CurrentHitPoints - 1];
 
 

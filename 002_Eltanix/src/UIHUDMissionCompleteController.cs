@@ -58,9 +58,9 @@ namespace Eltanix
 			if (!string.IsNullOrEmpty(_missionId)) {
 				var mission = GetMissionById (_missionId);
 				if(mission!=null){
-					// Types that fail the prefab type check, and Winconditions, pass the prefab
-					// asset itself to AddMission, not a copy.
-					UIMissionController instance = mission.Prefab;
+					// Types that fail the prefab type check, and Winconditions, show a plain copy of
+					// the prefab.
+					UIMissionController instance = null;
 					switch (mission.Type) {
 						case MissionEventType.Lives:
 							if (mission.Prefab is UILivesMissionController) {
@@ -76,6 +76,9 @@ namespace Eltanix
 						case MissionEventType.Winconditions:
 							break;
 						}
+					if(instance==null && mission.Prefab!=null){
+						instance = Instantiate (mission.Prefab);
+					}
 					if(instance!=null){
 						AddMission (instance);
 					}	

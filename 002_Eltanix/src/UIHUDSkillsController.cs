@@ -159,6 +159,15 @@ namespace Eltanix
 		}
 
 		/// <summary>
+		/// Unbinds the events.
+		/// </summary>
+		public override void UnBindEvents()
+		{
+			GameCharacterSkill.OnSkillUsed -= HandleOnSkillUsed;
+			base.UnBindEvents();
+		}
+
+		/// <summary>
 		/// Raises the on skill used event.
 		/// </summary>
 		/// <param name="skill">Skill.</param>

@@ -58,8 +58,11 @@ namespace Eltanix
 
     public void AnimIn()
     {
-      Animator.ResetTrigger("In");
-      Animator.ResetTrigger("Out");
+      if (Animator != null)
+      {
+        Animator.ResetTrigger("In");
+        Animator.ResetTrigger("Out");
+      }
    
       if (Animator != null)
       {

@@ -87,10 +87,11 @@ namespace Eltanix
 
 		public void AnimIn()
 		{
-            // These lines reach Animator before the null check below, so Animator must be
-            // assigned.
-            Animator.ResetTrigger("In");
-            Animator.ResetTrigger("Out");
+            if (Animator != null)
+            {
+                Animator.ResetTrigger("In");
+                Animator.ResetTrigger("Out");
+            }
 
             if(Animator != null)
 			{

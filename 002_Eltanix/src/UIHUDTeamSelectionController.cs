@@ -289,9 +289,9 @@ namespace Eltanix
 
     public void SelectItem(string itemId)
     {
-      // Both checks run before the guard, and IsItemEquipedOnAlien indexes the team list with the
-      // current index, so they need a valid selected slot.
-      bool equiped = IsItemEquipedOnAlien(itemId);
+      // Both checks run before the guard; IsItemEquipedOnAlien indexes the team list with the
+      // current index, so it is only called for a valid selected slot.
+      bool equiped = CurrentTeamMemberSelected >= 0 && IsItemEquipedOnAlien(itemId);
       bool available = IsItemSelectedAvailable(itemId);
       bool used = false;
       

@@ -227,9 +227,12 @@ namespace Eltanix
 		/// </summary>
 		protected void ChangeState(TransformContainerState newState, bool onlyGlow = false)
 		{
-			// CurrentState is never assigned after Init, so this test passes on every call.
+			// CurrentState is updated on each transition, so a repeated state is skipped; a
+			// glow-only full charge is not kept, so the full charge after it still shows the options.
 			if(newState != CurrentState)
 			{
+				if(!onlyGlow)
+					CurrentState = newState;
 				switch(newState)
 				{
 				case TransformContainerState.Discharged:

@@ -27,6 +27,8 @@ namespace Eltanix
 
 		protected List<WinConditionData> WinConditionsData;
 
+		private List<WinConditionData> rowWinConditionsData;
+
 		public string LevelId { get; set; }
 
 		public override void Init(bool forceLoad = false)
@@ -50,7 +52,8 @@ namespace Eltanix
 			// Nothing is initialised unless both the rows and the level data are non-empty.
 			if (WinConditions != null && WinConditions.Count > 0 && WinConditionsData != null  && WinConditionsData.Count > 0)
 			{
-				int winCountDataCount = WinConditionsData.Count;
+				List<WinConditionData> rowData = rowWinConditionsData ?? WinConditionsData;
+				int winCountDataCount = rowData.Count;
 				
 				int uiWinCondCount = WinConditions.Count;
 				for (int i = 0; i < uiWinCondCount; ++i)
@@ -58,11 +61,11 @@ namespace Eltanix
 					UIWinConditionController uiWinCondController = WinConditions[i];
 					if (uiWinCondController != null)
 					{
-						// Rows and data are paired by index, so row i shows data i; a row with no
+						// Each row shows the data of the goal it was built for; a row with no
 						// matching data is hidden instead of left showing old values.
 						if (i < winCountDataCount)
 						{
-							WinConditionData winCondData = WinConditionsData[i];
+							WinConditionData winCondData = rowData[i];
 														
 							uiWinCondController.WinConditionData = winCondData;
 							uiWinCondController.Init(forceLoad);
@@ -123,6 +126,7 @@ namespace Eltanix
 			// than stale ones.
 			WinConditionsData = new List<WinConditionData>();
 			WinConditions = new List<UIWinConditionController>();
+			rowWinConditionsData = new List<WinConditionData>();
 			
 			LevelData levelData = Singleton<LevelManager>.Instance.GetLevel(LevelId);
 			if (levelData != null && levelData.Setting != null)
@@ -212,6 +216,7 @@ namespace Eltanix
                                 uiWinCond.ShowTotalCount = ShowTotalCounts;
 								
 								AddWinCondition(uiWinCond);
+								rowWinConditionsData.Add(data);
 							}
 						}
 					}

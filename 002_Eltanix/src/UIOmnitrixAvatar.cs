@@ -45,7 +45,7 @@ namespace Eltanix
                 {
                     // Max level is the number of entries in the "Omnitrix" level table; at or
                     // above it the bar is shown full and nothing else is updated.
-                    int maxLevel = Ben10GameManager.Instance.OmnitrixManager.OmnitrixData.Omnitrix["Omnitrix"].Levels.Count;
+                    int maxLevel = Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel();
                     if(OmnitrixLeveData.Level >= maxLevel)
                     {
                         ExperienceBar.fillAmount = 1f;
@@ -75,7 +75,7 @@ namespace Eltanix
                     bool isNextLevelAvailable = OmnitrixLeveData.Level < Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel();
                     if(LevelUpImage != null)
                     {
-                        if (myExperience >= maxExpLvl && !isNextLevelAvailable)
+                        if (myExperience >= maxExpLvl && isNextLevelAvailable)
                         {
                             LevelUpImage.gameObject.SetActive(true);
                         }
@@ -106,7 +106,7 @@ namespace Eltanix
         /// </summary>
         public virtual void FillExperienceOmnitrixBar(float finalExp)
         {
-            int maxLevel = Ben10GameManager.Instance.OmnitrixManager.OmnitrixData.Omnitrix["Omnitrix"].Levels.Count;
+            int maxLevel = Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel();
             nextExp = finalExp;
 
             // Only the maximum level check uses the level table count; a gain of zero or less
@@ -176,7 +176,8 @@ namespace Eltanix
             {
                 float offsetExpPercent = offset / maxExpLvl;
                 
-                ExpPercent = ExpPercent - offsetExpPercent;
+                // At the last level the bar stays full, as in FillExperienceOmnitrixBar.
+                ExpPercent = OmnitrixLeveData.Level >= Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel() ? 1f : ExpPercent - offsetExpPercent;
 
                 if(ExperienceBar != null)
                 {
@@ -191,7 +192,7 @@ namespace Eltanix
             // IsReadyToUpgrade is only updated when LevelUpImage is assigned.
             if (LevelUpImage != null)
             {
-                if (myExperience >= maxExpLvl)
+                if (myExperience >= maxExpLvl && OmnitrixLeveData.Level < Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel())
                 {
                     IsReadyToUpgrade = true;
                     LevelUpImage.gameObject.SetActive(true);
@@ -211,7 +212,7 @@ namespace Eltanix
         {
             float myExperience = (PlayerOmnitrixLevelData != null) ? PlayerOmnitrixLevelData.Exp : 1000;
             float maxExpLvl = (OmnitrixLeveData.ExpToNextLevel > 0) ? OmnitrixLeveData.ExpToNextLevel : 1;
-            if (myExperience >= maxExpLvl)
+            if (myExperience >= maxExpLvl && OmnitrixLeveData.Level < Ben10GameManager.Instance.OmnitrixManager.GetMaxOmnitrixLevel())
             {
                 IsReadyToUpgrade = true;
             }

@@ -111,7 +111,7 @@ namespace Eltanix
                 CurrentValue = value;
                 // The text comes from GetUIScore, so its formatting may differ from the raw Score
                 // value.
-                ScoreText.text = ScoreManager.GetUIScore();
+                ScoreText.text = ScoreManager != null ? ScoreManager.GetUIScore() : ((int)value).ToString();
             }
         }
 

@@ -51,7 +51,7 @@ namespace Eltanix
                 value = ScoreManager.Score;
             }
 
-            if (ScoreText != null && CurrentValue != value)
+            if (ScoreManager != null && ScoreText != null && CurrentValue != value)
             {
                 CurrentValue = value;
                 ScoreText.text = ScoreManager.GetUIScore();

@@ -31,8 +31,7 @@ namespace Eltanix
         public List<string> LanguageKeys;
 
         /// <summary>
-        /// Raised only by SaveAndClose while the menu game mode is active; throws when it has no
-        /// subscribers.
+        /// Raised only by SaveAndClose while the menu game mode is not active (in a run).
         /// </summary>
         public static event Action OnSave;
         
@@ -258,7 +257,10 @@ namespace Eltanix
             {
                 // Raised in a run, where the pause window that opened the settings listens, and
                 // after closing, so listeners see the settings window already closed.
-                OnSave();
+                if (OnSave != null)
+                {
+                    OnSave();
+                }
             }
         }
 

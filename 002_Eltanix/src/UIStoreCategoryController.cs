@@ -55,11 +55,11 @@ namespace Eltanix
 		{
 			if(ItemsContainer != null)
 			{
-				// Always removes child 0 and re-reads childCount, which only drops once Destroy
-				// detaches the child. Otherwise the loop never ends.
-				while(ItemsContainer.childCount > 0)
+				// Destroy is deferred, so childCount does not drop within the frame; each child
+				// is destroyed by index instead.
+				for(int i = ItemsContainer.childCount - 1; i >= 0; i--)
 				{
-					GameObject.Destroy(ItemsContainer.GetChild(0).gameObject);
+					GameObject.Destroy(ItemsContainer.GetChild(i).gameObject);
 				}
 			}
 		}
@@ -88,6 +88,7 @@ namespace Eltanix
 				// only acts as an emptiness check.
 				if(InstantiateElements)
 				{
+					ClearStoreItems();
 					foreach(StoreItemData storeItemData in StoreItems)
 					{
 						if(storeItemData != null)

@@ -192,10 +192,10 @@ namespace Eltanix
 		{
 			if(Omnitrix.OmnitrixLevelData != null && Omnitrix.PlayerOmnitrixLevelData != null)
 			{
-				// The coins are charged and the experience is granted using the same computed
-				// amount, so price and gain always match.
+				// The coins are charged at the computed price and the full missing experience is
+				// granted.
 				Ben10GameManager.Instance.Ben10StoreManager.BuyImprovement(OmnitrixExpNeededToUpgrade());
-				Ben10GameManager.Instance.OmnitrixManager.AddExperience(OmnitrixExpNeededToUpgrade());
+				Ben10GameManager.Instance.OmnitrixManager.AddExperience((int) (Omnitrix.OmnitrixLevelData.ExpToNextLevel - Omnitrix.PlayerOmnitrixLevelData.Exp));
 				// The level-up runs after the experience is added, so the new level sees the
 				// completed experience.
 				Ben10GameManager.Instance.OmnitrixManager.GoUpLevel(NextOmnitrixLevelData, Omnitrix.OmnitrixId);
@@ -215,7 +215,7 @@ namespace Eltanix
 			if(Alien != null && NextCharacterLevelData != null)
 			{
 				Ben10GameManager.Instance.Ben10StoreManager.BuyImprovement(AlienExpNeededToUpgrade());
-				Ben10GameManager.Instance.Ben10CharacterManager.AddExperience(AlienExpNeededToUpgrade(), Alien.CharacterDataId);
+				Ben10GameManager.Instance.Ben10CharacterManager.AddExperience((int) (Alien.CharacterLevelData.ExpToNextLevel - Alien.PlayerCharacterLevelData.Exp), Alien.CharacterDataId);
 				Ben10GameManager.Instance.Ben10CharacterManager.GoUpLevel(NextCharacterLevelData, Alien.CharacterDataId);
 
 				List<string> charactersUpgraded = new List<string>();

@@ -311,7 +311,7 @@ namespace Eltanix
         {
             // Completion is only detected from a live mission controller, never from static
             // WinConditionData.
-            if (IsActive && !UseWinConditionData && MissionController != null && MissionController.IsCompleted())
+            if (IsActive && !(UseWinConditionData && WinConditionData != null) && MissionController != null && MissionController.IsCompleted())
             {
                 IsActive = false;
                 ShowWinConditionAccomplished();

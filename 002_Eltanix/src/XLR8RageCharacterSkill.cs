@@ -99,9 +99,10 @@ namespace Eltanix
                     {
                         // This enemy id gets a downward move instead of the lane-steering in
                         // HitEnemy.
-                        if(closestEnemy.Config.Id == "Boss_Hex")
+                        if(closestEnemy.Config != null && closestEnemy.Config.Id == "Boss_Hex")
                         {
                             PlayerController.MoveDown(null);
+                            this.TimeFromLastCheck = 0.0f;
                         }else
                         {
                             HitEnemy(closestEnemy);

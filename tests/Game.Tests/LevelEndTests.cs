@@ -53,6 +53,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADeathInASideLaneContinuesInTheCheckpointsLane()
+		{
+			CommandLoop loop = PassTutorials();
+			Assert.Contains("lane=1", CommandLoop.State());
+			Player.Die();
+			Run(loop, "frames 60", "press UI_ContinueGameController.ContinueLevel", "frames 100");
+
+			Assert.Contains("player=Run lane=2", CommandLoop.State());
+			Assert.Equal(0f, Player.transform.position.x, 1);
+		}
+
+		[Fact]
 		public void ALevelLostAfterAChestWasCollectedPaysNoChest()
 		{
 			CommandLoop loop = RunLevel("LVL_0004");
@@ -140,6 +152,17 @@ namespace Game.Tests
 			Assert.Contains("popup=UpgradeItemComplete", CommandLoop.State());
 			Assert.Equal(2, Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData().Level);
 			Assert.Equal(2, Ben10GameManager.Instance.PlayerManager.GetPlayerCharacter("FourArms").Level);
+		}
+
+		[Fact]
+		public void TheExperienceScreenCountsAPointForAScoreUnder100()
+		{
+			CommandLoop loop = PlayFirstLevel(60);
+			Assert.InRange(Ben10GameManager.Instance.Ben10ScoreManager.Score, 1f, 99f);
+			Ben10GameManager.Instance.GoToExperienceScreen();
+			Run(loop, "frames 150");
+
+			Assert.Equal("+1", UnityEngine.Object.FindObjectOfType<UILevelCompleteExperienceController>().ExperienceController.Result.text);
 		}
 	}
 }

@@ -138,6 +138,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AChallengeDeadlineStoredInAnotherCulturesFormatStillLetsTheMenuOpen()
+		{
+			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
+			PlayerPrefs.SetString("dc_nextChallenge", "31.12.2099 00:00:00");
+			Play(dataDir);
+			Assert.EndsWith("menu=Main", CommandLoop.State());
+			Assert.NotEqual("31.12.2099 00:00:00", PlayerPrefs.GetString("dc_nextChallenge"));
+		}
+
+		[Fact]
+		public void AFinishedChallengeWhoseDeadlinePassedTodayResetsAndShowsNoCountdown()
+		{
+			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
+			PlayerPrefs.SetString("dc_prizes", "dc_day1,dc_day2,dc_day3,dc_day4,dc_day5");
+			PlayerPrefs.SetString("dc_nextChallenge", DateTime.Now.AddHours(-12).ToString());
+			Play(dataDir, "press UIHUDMenu.OpenChallenge");
+			Assert.Equal("", Find<UIDailyChallengeCountdownTimerController>().CounterNextChallenge.text);
+		}
+
+		[Fact]
 		public void AfterALevelWithTheDayPrizeDueThePrizeThenTheExperienceScreenShowAndTheExperienceRises()
 		{
 			string dataDir = ReturningPlayer("LVL_0001", "LVL_0002", "LVL_0003");
@@ -205,6 +225,42 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ANewerConfigOnThisMachineWhoseDownloadFailsStillLetsTheMenuOpen()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			string config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Files", "JSon", "config.json")).Replace("\"json_version\": \"1\"", "\"json_version\": \"2\"");
+			int asked = 0;
+			using (HttpListener server = new HttpListener())
+			{
+				server.Prefixes.Add("http://127.0.0.1:8765/");
+				server.Start();
+				Thread answering = new Thread(delegate ()
+				{
+					try
+					{
+						while (server.IsListening)
+						{
+							HttpListenerContext request = server.GetContext();
+							// The first two asks (the probe and the read) get the newer config, the download fails.
+							bool newer = request.Request.Url.AbsolutePath == "/config.json" && asked++ < 2;
+							byte[] body = Encoding.UTF8.GetBytes(newer ? config : "");
+							request.Response.StatusCode = newer ? 200 : 404;
+							request.Response.OutputStream.Write(body, 0, body.Length);
+							request.Response.Close();
+						}
+					}
+					catch (Exception)
+					{
+					}
+				});
+				answering.Start();
+				Play(dataDir);
+				server.Stop();
+			}
+			Assert.EndsWith("menu=Main", CommandLoop.State());
+		}
+
+		[Fact]
 		public void TheTeamScreenShowsItsTutorialOnlyOnTheFirstVisitAndItsOwnButtonPassesIt()
 		{
 			string dataDir = ReturningPlayer("LVL_0001");
@@ -251,6 +307,17 @@ namespace Game.Tests
 			Play(dataDir);
 			Assert.Equal(Language.Fr, Ben10GameManager.Instance.LanguageManager.CurrentLanguage);
 			Assert.Equal("Jouer", LanguageManager.Instance.GetTextValue("MAIN_MENU_PLAY"));
+		}
+
+		[Fact]
+		public void WithJapaneseChosenTheLevelInfoTitleIsSpacedWithoutStrayCharacters()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			Play(dataDir, "press UIHUDMenu.ShowSettings", "press UISettingsController.OpenLanguage", "frames 30", "press UILanguageSelectionController.SelectLanguage " + (int)Language.Ja,
+				"press UILanguageSelectionController.ClosePopUp", "press UISettingsController.SaveAndClose", "press UIHUDMenu.ShowMap", "press MapBase#LVL_0002.Select");
+			string title = UnityEngine.Object.FindObjectsOfType<UILevelInfoController>().Single(c => c.isActiveAndEnabled).Title.text;
+			Assert.StartsWith("L ", title);
+			Assert.Equal("Level2", title.Replace(" ", ""));
 		}
 
 		[Fact]

@@ -194,5 +194,28 @@ namespace Game.Tests
 			Assert.Equal(1, Player.Data.ActualLane);
 			Assert.True(Player.transform.position.z > z);
 		}
+
+		[Fact]
+		public void AJumpTurnedIntoALaneChangeRisesOnlyToTheJumpsHeightAndLandsInTheNewLane()
+		{
+			CommandLoop loop = StartRun();
+			RunTo(31f);
+			Run(loop, "swipe up", "swipe left");
+			Assert.Equal(Ben10PlayerStateEnum.JumpChangeLaneLeft, PlayerState);
+			float planned = Player.Data.JumpDestinationHeight;
+			float highest = 0f;
+			for (int i = 0; i < 40; i++)
+			{
+				CommandLoop.Step(1);
+				highest = Mathf.Max(highest, Player.transform.position.y);
+			}
+
+			Assert.Equal(2.5f, planned);
+			Assert.InRange(highest, planned - 0.05f, planned + 0.01f);
+			Assert.True(Reaches(Ben10PlayerStateEnum.Run, 40));
+			Assert.Equal(1, Player.Data.ActualLane);
+			Assert.Equal(-3f, Player.transform.position.x, 2);
+			Assert.Equal(0f, Player.transform.position.y, 2);
+		}
 	}
 }

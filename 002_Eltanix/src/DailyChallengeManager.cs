@@ -82,13 +82,13 @@ namespace Eltanix
                     ItemsSpawnedInLevel = 0;
                   
 
-                    // TotalItems must be filled before CheckDailyChallengeAvailable2, because a
+                    // TotalItems must be filled before CheckDailyChallengeAvailable, because a
                     // Reset there leads into code that reads it; NextChallenge must be loaded
                     // before the availability check compares against it.
                     LoadTotalItems();
                     LoadLocalData();
                     LoadNextChallenge();
-                    CheckDailyChallengeAvailable2();
+                    CheckDailyChallengeAvailable();
                 RewardedItem = null;
                 }
            
@@ -128,7 +128,7 @@ namespace Eltanix
         /// days (for example more than 1 day with the default), the whole run restarts at day 0
         /// with no tokens or prizes.
         /// </summary>
-        protected virtual void CheckDailyChallengeAvailable2()
+        protected virtual void CheckDailyChallengeAvailable()
         {
             DateTime now = DateTime.Now;
             TimeSpan ts = now - NextChallenge;
@@ -458,7 +458,7 @@ namespace Eltanix
         /// Counts granted prizes; once DaysToCompleteChallenge of them exist, SpawnItem stops
         /// producing tokens.
         /// </summary>
-        public virtual bool IsCompleted2()
+        public virtual bool IsChallengeCompleted()
         {
             bool isCompleted = false;
             if (CollectedPrizes != null && CollectedPrizes.Count >= DaysToCompleteChallenge)
@@ -493,7 +493,7 @@ namespace Eltanix
                 Ben10GameManager.Instance.Ben10StoreManager.BuyItem(nextPrize, true);
                 CollectedPrizes.Add(nextPrize);
                 SaveReward();
-                CheckDailyChallengeAvailable2();
+                CheckDailyChallengeAvailable();
                 CurrentDay++;
                 ClearCollectedItems();
                 // After five days the cycle wraps to day 0 and reloads the challenge time; this
@@ -674,7 +674,7 @@ namespace Eltanix
         public virtual DailyChallengeCollectibleType SpawnItem()
         {
             Init(false);
-            if (!CanSpawnItemInLevel() || IsCompleted() || IsCompleted2())
+            if (!CanSpawnItemInLevel() || IsCompleted() || IsChallengeCompleted())
             {
                 return DailyChallengeCollectibleType.None;
             }

@@ -102,7 +102,7 @@ namespace Eltanix
 
         protected void InitNextChallengeText()
         {
-            if(!Singleton<DailyChallengeManager>.Instance.IsCompleted2() && NextChallengeGO != null)
+            if(!Singleton<DailyChallengeManager>.Instance.IsChallengeCompleted() && NextChallengeGO != null)
             {
                 NextChallengeGO.SetActive(false);
             }
@@ -370,11 +370,11 @@ namespace Eltanix
         }
 
         /// <summary>
-        /// Shows either the complete or the incomplete day 5 object, based on IsCompleted2.
+        /// Shows either the complete or the incomplete day 5 object, based on IsChallengeCompleted.
         /// </summary>
         public void ShowDay5()
         {
-            bool isComplete = Singleton<DailyChallengeManager>.Instance.IsCompleted2();
+            bool isComplete = Singleton<DailyChallengeManager>.Instance.IsChallengeCompleted();
 
             if(Day5Complete != null)
             {

@@ -26,7 +26,7 @@ namespace Eltanix
 
 		public void Init()
 		{
-			if(Singleton<DailyChallengeManager>.Instance.IsCompleted2())
+			if(Singleton<DailyChallengeManager>.Instance.IsChallengeCompleted())
 			{
 				if(NextChallengeGO != null)
 					NextChallengeGO.SetActive(true);
@@ -38,7 +38,7 @@ namespace Eltanix
 				}
 
 
-				if(Singleton<DailyChallengeManager>.Instance.IsCompleted2())
+				if(Singleton<DailyChallengeManager>.Instance.IsChallengeCompleted())
 					StartCoroutine(UpdateTimerText());
 			} else {
 				// Unlike the branch above, this one does not check CounterNextChallenge for null.

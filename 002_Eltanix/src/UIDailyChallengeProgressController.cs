@@ -22,7 +22,7 @@ namespace Eltanix
 
 			if(CounterItems != null)
 			{
-				if(Singleton<DailyChallengeManager>.Instance.IsCompleted2())
+				if(Singleton<DailyChallengeManager>.Instance.IsChallengeCompleted())
 				{
 					CounterItems.gameObject.SetActive(false);
 				}

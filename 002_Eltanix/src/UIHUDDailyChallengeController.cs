@@ -25,7 +25,7 @@ public class UIHUDDailyChallengeController : UIBaseController
 		// When no reward is available, both panels are hidden.
 		if(Singleton<DailyChallengeManager>.Instance.IsRewardAvaialable())
 		{
-			if(Singleton<DailyChallengeManager>.Instance.IsCompleted2())
+			if(Singleton<DailyChallengeManager>.Instance.IsChallengeCompleted())
 			{
 				Countdown.SetActive(true);
 				Progress.SetActive(false);

@@ -269,21 +269,21 @@ namespace Eltanix
                 return string.Empty;
             }
 
-            char[] charArray = stringToSpace.ToCharArray();
+            char[] characters = stringToSpace.ToCharArray();
             // Sized for the worst case of a space between every pair; only the filled part is
             // returned.
-            char[] charArray2 = new char[charArray.Length * 2 - 1];
-            int num = 0;
-            for (int i = 0; i < charArray.Length; i++)
+            char[] spaced = new char[characters.Length * 2 - 1];
+            int length = 0;
+            for (int i = 0; i < characters.Length; i++)
             {
-                charArray2[num++] = charArray[i];
-                if (i < charArray.Length - 1 && !charArray[i].Equals('{') && !charArray[i].Equals('}') && !charArray[i].Equals('0'))
+                spaced[length++] = characters[i];
+                if (i < characters.Length - 1 && !characters[i].Equals('{') && !characters[i].Equals('}') && !characters[i].Equals('0'))
                 {
-                    charArray2[num++] = ' ';
+                    spaced[length++] = ' ';
                 }
             }
 
-            return new string(charArray2, 0, num);
+            return new string(spaced, 0, length);
         }
 
         /// <summary>

@@ -60,30 +60,30 @@ namespace Eltanix
 
             if(objectToSerialize != null)
             {
-                string _Result2 = base.Serialize(objectToSerialize);
+                string _Fields = base.Serialize(objectToSerialize);
 
                 // DELETE IN OBTAINED JSON RESULTS, THE '{' and '}' FROM BASE OBJECT TO RESULTING JSON 
-                _Result2 = _Result2.Substring(1, _Result2.Length - 2);
+                _Fields = _Fields.Substring(1, _Fields.Length - 2);
 
                 // The list comes from objectToSerialize; data that is not Ben10 data has none.
                 Ben10WinConditionData _Ben10Data = objectToSerialize as Ben10WinConditionData;
                 List<int> _EnemyTypes = _Ben10Data != null ? _Ben10Data.ValidEnemyTypes : null;
                 if(_EnemyTypes != null && _EnemyTypes.Count > 0)
                 {                    
-                    _Result2 += "," + JsonUtils.SerializeIntListParam(TAG_VALIDENEMIES, _EnemyTypes, true);
+                    _Fields += "," + JsonUtils.SerializeIntListParam(TAG_VALIDENEMIES, _EnemyTypes, true);
                 }
 
                 // REMOVE LAST COMA IF EXISTS
 
-                if(_Result2.Length > 0)
+                if(_Fields.Length > 0)
                 {
                     // A trailing comma left by the base output is dropped so the object stays
                     // valid JSON.
-                    if(_Result2.LastIndexOf(",").Equals(_Result2.Length - 1))
-                        _Result2 = _Result2.Remove(_Result2.Length - 1, 1);
+                    if(_Fields.LastIndexOf(",").Equals(_Fields.Length - 1))
+                        _Fields = _Fields.Remove(_Fields.Length - 1, 1);
                 }
 
-                _Result = "{" + _Result2 + "}";
+                _Result = "{" + _Fields + "}";
             }
 
             return _Result;

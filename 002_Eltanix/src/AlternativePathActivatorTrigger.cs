@@ -81,7 +81,7 @@ namespace Eltanix
             {
                 // With a plain collider the player controller comes from the game manager,
                 // whatever object actually entered.
-                ElvaLia.PlayerController _PlayerController = ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.Ben10PlayerController;
+                ElvaLia.PlayerController _PlayerController = Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController;
                 if(_PlayerController != null)
                 {
                     this.CheckAlternativePathActivation(_PlayerController);
@@ -151,7 +151,7 @@ namespace Eltanix
 
         protected virtual ElvaLia.Module GetCurrentModule()
         {
-            ElvaLia.Module _CurrentActiveModule = ((Ben10GameManager)Ben10GameManager.Instance).ModuleGenerator.GetCurrentActiveModule();
+            ElvaLia.Module _CurrentActiveModule = Ben10GameManager.Instance.ModuleGenerator.GetCurrentActiveModule();
 
             return _CurrentActiveModule;
         }
@@ -167,7 +167,7 @@ namespace Eltanix
 
         protected virtual void ActivateAlternativePath()
         {
-            ((Ben10GameManager)Ben10GameManager.Instance).ModuleGenerator.GenerateAlternativePath(this.AlternativePathIndexToActivate);
+            Ben10GameManager.Instance.ModuleGenerator.GenerateAlternativePath(this.AlternativePathIndexToActivate);
         }
 
         #endregion

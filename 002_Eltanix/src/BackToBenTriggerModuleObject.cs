@@ -19,7 +19,7 @@ namespace Eltanix {
         {
             base.LaunchTrigger();
 
-            ((Ben10GameManager)Ben10GameManager.Instance).TransformationManager.CurrentTransformationTime = 0.1f;
+            Ben10GameManager.Instance.TransformationManager.CurrentTransformationTime = 0.1f;
 
             if(this.showOmnitrix)
             {
@@ -33,7 +33,7 @@ namespace Eltanix {
 
         private void ShowOmnitrix()
         {
-            UIHUDGameplay _UIHUDGameplay = (UIHUDGameplay)((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.UIHUDGameplay;
+            UIHUDGameplay _UIHUDGameplay = (UIHUDGameplay)Ben10GameManager.Instance.CurrentGameplayGameMode.UIHUDGameplay;
             // All three flags false is the call used here to show the omnitrix rather than hide
             // it.
             _UIHUDGameplay.HideOmnitrix(false, false, false);

@@ -27,7 +27,7 @@ namespace Eltanix {
         {
             base.LaunchTrigger();            
 
-            string _LevelIdToInit = ((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.LevelIdToInit;
+            string _LevelIdToInit = Ben10GameManager.Instance.CurrentGameplayGameMode.LevelIdToInit;
 
             if(!string.IsNullOrEmpty(_LevelIdToInit))
             {
@@ -47,16 +47,16 @@ namespace Eltanix {
         {
             if(this.InputsEnabled)
             {
-                ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.Ben10PlayerController.RestoreListenEvent();
+                Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.RestoreListenEvent();
                 // ReturnInput additionally makes inputs come back after the game is unpaused.
                 if(this.ReturnInput)
                 {
-                    ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.Ben10PlayerController.RestoreInputsWhenUnpaused = true;
+                    Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.RestoreInputsWhenUnpaused = true;
                 }
             }
             else
             {
-                ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.Ben10PlayerController.DisableListenEvent();
+                Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.DisableListenEvent();
             }
 
         }

@@ -12,7 +12,7 @@ namespace Eltanix {
 		{
             base.LaunchTrigger();
             
-            ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.Fall);
+            Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.Fall);
         }
 
         #endregion

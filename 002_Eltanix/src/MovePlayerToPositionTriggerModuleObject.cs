@@ -12,7 +12,7 @@ namespace Eltanix
 
         public override void LaunchTrigger()
         {
-            ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.Ben10PlayerController.Animator.SetTrigger("SpecialOut");
+            Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.Animator.SetTrigger("SpecialOut");
 
             // The 1-second delay lets the "SpecialOut" animation play before the player jumps.
             Invoke("Respawn", 1f);
@@ -23,9 +23,9 @@ namespace Eltanix
         #region CUSTOM METHODS
         protected void Respawn()
         {
-            ((Ben10GameManager)Ben10GameManager.Instance).RespawnPlayerToTag("EndUnderground");
+            Ben10GameManager.Instance.RespawnPlayerToTag("EndUnderground");
 
-            ((UIHUDGameplay)((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.UIHUDGameplay).ActiveFade(true);
+            ((UIHUDGameplay)Ben10GameManager.Instance.CurrentGameplayGameMode.UIHUDGameplay).ActiveFade(true);
             // Fade stays on for 0.4 seconds to hide the respawn.
             Invoke("DisableFade", 0.4f);
 
@@ -33,7 +33,7 @@ namespace Eltanix
 
         public virtual void DisableFade()
         {
-            ((UIHUDGameplay)((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.UIHUDGameplay).ActiveFade(false);
+            ((UIHUDGameplay)Ben10GameManager.Instance.CurrentGameplayGameMode.UIHUDGameplay).ActiveFade(false);
         }
 
         #endregion

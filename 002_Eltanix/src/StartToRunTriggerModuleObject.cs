@@ -13,7 +13,7 @@ namespace Eltanix {
         {
             base.LaunchTrigger();
 
-            string _CurrentLevelId = ((Ben10GameManager)Ben10GameManager.Instance).GetCurrentLevelId();
+            string _CurrentLevelId = Ben10GameManager.Instance.GetCurrentLevelId();
 
             if(!string.IsNullOrEmpty(_CurrentLevelId) &&
                !_CurrentLevelId.Equals("LVL_0001") && 
@@ -24,21 +24,21 @@ namespace Eltanix {
                !_CurrentLevelId.Equals("LVL_0015"))
             {                    
                 // SHOW HUD
-                ((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.ShowHudGamePlay();
+                Ben10GameManager.Instance.CurrentGameplayGameMode.ShowHudGamePlay();
 
                 // DISPLAY TUTORIAL POPUP
-                ((Ben10GameManager)Ben10GameManager.Instance).PopUpManager.Show((int)Ben10PopUpManager.PopUpType.BoosterPopUp, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpManager.PopUpType.BoosterPopUp, false);
             }
             else
             {
                 // SHOW HUD
-                ((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.ShowHudGamePlay();
+                Ben10GameManager.Instance.CurrentGameplayGameMode.ShowHudGamePlay();
 
                 // Early levels other than LVL_0001 and LVL_0002 show the HUD with the omnitrix
                 // hidden in this way.
                 if(_CurrentLevelId != null && !_CurrentLevelId.Equals("LVL_0001") && !_CurrentLevelId.Equals("LVL_0002"))
                 {
-                    UIHUDGameplay _UIHUDGameplay = (UIHUDGameplay)((Ben10GameManager)Ben10GameManager.Instance).CurrentGameplayGameMode.UIHUDGameplay;
+                    UIHUDGameplay _UIHUDGameplay = (UIHUDGameplay)Ben10GameManager.Instance.CurrentGameplayGameMode.UIHUDGameplay;
                     if(_UIHUDGameplay != null)
                     {
                         _UIHUDGameplay.HideOmnitrix(false, true, false);
@@ -46,7 +46,7 @@ namespace Eltanix {
                 }
             }
             
-            ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
+            Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
         }
 
         #endregion

@@ -11,7 +11,7 @@ namespace Eltanix {
 
         public override void LaunchTrigger()
 		{
-            ElvaLia.GameCharacter _CurrentCharacter = ((Ben10GameManager)Ben10GameManager.Instance).Ben10PlayerManager.PlayerController.CurrentCharacter;
+            ElvaLia.GameCharacter _CurrentCharacter = Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.CurrentCharacter;
 
             if(_CurrentCharacter != null)
             {

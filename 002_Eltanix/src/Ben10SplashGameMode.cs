@@ -23,7 +23,7 @@ namespace Eltanix
 		protected override void Awake()
 		{
 			// Caps rendering at 40 frames per second.
-			Application.targetFrameRate = 40;
+			Application.targetFrameRate = Ben10GameManager.TARGET_FRAME_RATE;
 		}
 
 		protected override void Init()

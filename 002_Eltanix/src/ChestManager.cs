@@ -229,7 +229,7 @@ namespace Eltanix
                 StoreItemData instance = GetRewardItemFromChestId(chestId);
 
                 // Type 6 items may be swapped when the player already owns enough of them.
-                if (instance.Type == 6)
+                if (instance.Type == (int)StoreItemType.CollectibleItem)
                 {
                     instance = GetAlternativeChestItem(instance);
                 }
@@ -248,7 +248,7 @@ namespace Eltanix
                 ChestRewardData newReward = new ChestRewardData();
                 StoreItemData instance = GetRewardItemFromChestId(chestId);
 
-                if (instance.Type == 6)
+                if (instance.Type == (int)StoreItemType.CollectibleItem)
                 {
                     instance = GetAlternativeChestItem(instance);
                 }

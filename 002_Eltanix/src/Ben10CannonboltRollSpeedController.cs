@@ -59,7 +59,7 @@ namespace Eltanix
 						// applied.
 						if(st.AlienId == Ben10GameManager.Instance.PlayerManager.PlayerController.CurrentCharacter.Id && st.Parameter == ParameterId)
 						{
-							cannonboldMaterial.SetFloat("_Speed", (float)st.Value);
+							cannonboldMaterial.SetFloat("_Speed", st.Value);
 							break;
 						}
 					}

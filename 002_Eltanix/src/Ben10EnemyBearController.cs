@@ -8,10 +8,9 @@ namespace Eltanix
     {
         public override int GetActualLane()
         {
-            // Example: x 7.5 gives pos 6, rounded 6, divided by 3 is 2, so lane 1; the division is
-            // integer, so Floor has no further effect.
+            // Example: x 7.5 gives pos 6, rounded 6, divided by 3 is 2, so lane 1.
             float pos = transform.position.x-1.5f;
-            int result = (int)Math.Floor((decimal)(Mathf.RoundToInt(pos) / 3));
+            int result = Mathf.RoundToInt(pos) / 3;
             return result - 1;
         }
     }

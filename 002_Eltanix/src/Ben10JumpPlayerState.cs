@@ -86,7 +86,7 @@ namespace Eltanix
         {
             if (EnemyDetector != null && PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.JUMP))
             {
-                if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.JUMP).Config.ObjectType != (int)ModuleObjectConfig.BOSS)
+                if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.JUMP).Config.ObjectType != ModuleObjectConfig.BOSS)
                     ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 else
                     ChangeState((int)Ben10PlayerStateEnum.UpHitAttack, true);

@@ -78,7 +78,7 @@ namespace Eltanix
                 // ObjectType is read; if any fails, the base handler runs.
                 if(collisionData !=  null && 
                     collisionData.ModuleObject != null && 
-                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.OBSTACLE))
+                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.OBSTACLE))
                 {
                     if(collisionData.HitInfo.gameObject.GetComponent<Ben10UpgradeTransformableObject>() != null)
                     {
@@ -105,7 +105,7 @@ namespace Eltanix
             {
                 if (collisionData != null &&
                     collisionData.ModuleObject != null &&
-                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.OBSTACLE))
+                    collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.OBSTACLE))
                 {
                     // AttackPosition is cleared for every wall or obstacle hit, even when nothing
                     // destructible was struck and the state stays the same.
@@ -116,7 +116,7 @@ namespace Eltanix
                         ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
                     }
                 }
-                else if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.BOSS))
+                else if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.BOSS))
                 {
                     ((Ben10BossEnemyController)(collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>())).ChangeState((int)BossStateEnum.Attack);
                 }

@@ -16,7 +16,7 @@ namespace Eltanix
 
         public override void OnHitModuleObject(CollisionData collisionData)
         {
-            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.ENEMY || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.DESTRUCTIBLE_BOX || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.BOSS))
+            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && (collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.WALL || collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.ENEMY || collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.DESTRUCTIBLE_BOX || collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.BOSS))
             {
                 // With AvoidAttack set, enemies are dodged and boxes are broken instead of being
                 // attacked.

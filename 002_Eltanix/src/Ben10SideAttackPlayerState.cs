@@ -65,7 +65,7 @@ namespace Eltanix
             if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null)
             {
                 // Attack
-                if (collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.ENEMY || collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectConfig.DESTRUCTIBLE_BOX)
+                if (collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.ENEMY || collisionData.ModuleObject.Config.ObjectType == ModuleObjectConfig.DESTRUCTIBLE_BOX)
                 {
                     if (PlayerController != null)
                     {

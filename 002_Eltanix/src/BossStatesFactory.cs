@@ -41,7 +41,7 @@ namespace Eltanix {
 			BossEnemyState bossEnemyState = null;
 			// The first non-null entry whose id matches is cloned; later duplicates are ignored.
 			foreach (BossEnemyState bossStates in BossStatesList) {
-				if (bossStates != null && (int)bossStates.Id == _stateId) {
+				if (bossStates != null && bossStates.Id == _stateId) {
 					bossEnemyState = Object.Instantiate(bossStates);
 					bossEnemyState.transform.parent = StateParent.transform;
 					bossEnemyState.transform.SetAsLastSibling();

@@ -37,14 +37,14 @@ namespace Eltanix
 
         protected override void SetAnimationTrigger()
         {
-            bool conectrEnable = true;
+            bool specialTriggersEnabled = true;
             // Only the first active player state is checked; in these alien hit, hurt, recover and
             // start states the special triggers are skipped.
             if (Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.AlienKamenHit || Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.AlienXDownHurt || Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.AlienXDownRecover || Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.AlienXStart || Singleton<PlayerManager>.Instance.PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.CurrentHurt)
             {
-                conectrEnable = false;
+                specialTriggersEnabled = false;
             }
-            if (AnimationTriggers != null && AnimationTriggers.Count > 0 && conectrEnable)
+            if (AnimationTriggers != null && AnimationTriggers.Count > 0 && specialTriggersEnabled)
             {
                 // Index 0 is the low-health trigger (health 1 or less) and index 1 the normal one,
                 // so the list needs at least two entries.

@@ -81,13 +81,13 @@ namespace Eltanix
 
             if (!IsOnAir)
             {
-                Ben10EnemyProjectile bombAux = Object.Instantiate(ProjectileRef, GroundShootSource.position, Quaternion.identity);
+                Ben10EnemyProjectile bomb = Object.Instantiate(ProjectileRef, GroundShootSource.position, Quaternion.identity);
 
-                bombAux.transform.position = GroundShootSource.transform.position;
+                bomb.transform.position = GroundShootSource.transform.position;
 
-                bombAux.GetComponent<Collider>().enabled = true;
+                bomb.GetComponent<Collider>().enabled = true;
 
-                ProjectileToShoot.Add(bombAux);
+                ProjectileToShoot.Add(bomb);
             }
             else
             {
@@ -103,14 +103,14 @@ namespace Eltanix
                     {
                         listIndex.Add(index);
 
-                        Ben10EnemyProjectile bombAux = Object.Instantiate(ProjectileRef, AirShootSource[index].position + BombOffset, Quaternion.identity);
+                        Ben10EnemyProjectile bomb = Object.Instantiate(ProjectileRef, AirShootSource[index].position + BombOffset, Quaternion.identity);
 
-                        bombAux.transform.position = AirShootSource[index].position + BombOffset;
+                        bomb.transform.position = AirShootSource[index].position + BombOffset;
 
-                        bombAux.GetComponent<Collider>().enabled = true;
+                        bomb.GetComponent<Collider>().enabled = true;
 
-                        ProjectileToShoot.Add(bombAux);
-                        Debug.LogError(bombAux);
+                        ProjectileToShoot.Add(bomb);
+                        Debug.LogError(bomb);
                         numberOfShoot--;
                     }
 

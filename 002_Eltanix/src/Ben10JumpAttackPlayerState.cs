@@ -52,10 +52,10 @@ namespace Eltanix
 			bool hasObjectiveEnemy = false;
 			if (enemyDetector != null)
 			{
-				ModuleObject auxObj = enemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up);
-				if (auxObj != null)
+				ModuleObject nearestEnemy = enemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up);
+				if (nearestEnemy != null)
 				{
-					EnemyController enemyController = auxObj.gameObject.GetComponentInHierarchy<EnemyController>(true);
+					EnemyController enemyController = nearestEnemy.gameObject.GetComponentInHierarchy<EnemyController>(true);
 					if (enemyController != null && enemyController.AttackPosition != null)
 					{
 						TargetPosition = enemyController.AttackPosition.position;
@@ -64,7 +64,7 @@ namespace Eltanix
 					}
 					else
 					{
-						Debug.LogError("[Ben10JumpAttackPlayerState] You found a Module Object with no EnemyController inside: " + auxObj.name);
+						Debug.LogError("[Ben10JumpAttackPlayerState] You found a Module Object with no EnemyController inside: " + nearestEnemy.name);
 						IgnoreTargetPosition = true;
 					}
 				}

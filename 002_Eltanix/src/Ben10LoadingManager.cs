@@ -303,9 +303,9 @@ namespace Eltanix
         {
             var prefab = (GameObject)Resources.Load(LOADING_PREFAB_RESOURCES_PATH);
 
-            var opa = GameObject.Instantiate<UILoadingScreenController>(prefab.GetComponent<UILoadingScreenController>());
-            opa.gameObject.SetActive(false);
-            CacheLoadingScreen = opa;
+            var loadingScreen = GameObject.Instantiate<UILoadingScreenController>(prefab.GetComponent<UILoadingScreenController>());
+            loadingScreen.gameObject.SetActive(false);
+            CacheLoadingScreen = loadingScreen;
         }
 
         /// <summary>

@@ -533,10 +533,10 @@ namespace Eltanix
         {
           for (int i = 0, count = Team.Count; i < count; i++)
           {
-            UIHUDTeamMember itt = Team[i];
-            if (itt.TeamMemberIndex == index)
+            UIHUDTeamMember member = Team[i];
+            if (member.TeamMemberIndex == index)
             {
-              teamMember = itt;
+              teamMember = member;
               break;
             }
           }

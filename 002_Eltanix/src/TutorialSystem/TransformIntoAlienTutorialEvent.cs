@@ -81,18 +81,18 @@ namespace Eltanix.TutorialSystem
                     }
                 }
 
-                TransformationContainerOptions tO = TransformationContainerOptions.ShowAll;
+                TransformationContainerOptions options = TransformationContainerOptions.ShowAll;
                 // Slots 0, 1 and 2 map to left, center and right. Any other index keeps ShowAll.
                 switch (this.AlienToTransformIndex)
                 {
                     case 0:
-                        tO = TransformationContainerOptions.ShowLeft;
+                        options = TransformationContainerOptions.ShowLeft;
                         break;
                     case 1:
-                        tO = TransformationContainerOptions.ShowCenter;
+                        options = TransformationContainerOptions.ShowCenter;
                         break;
                     case 2:
-                        tO = TransformationContainerOptions.ShowRight;
+                        options = TransformationContainerOptions.ShowRight;
                         break;
                 }
 
@@ -103,7 +103,7 @@ namespace Eltanix.TutorialSystem
                 {
                     container.Init(Ben10GameManager.Instance.TransformationManager, true);
                 }
-                Ben10GameManager.Instance.TransformationManager.SetOptions(tO, true, true);
+                Ben10GameManager.Instance.TransformationManager.SetOptions(options, true, true);
             }
 
             base.StartCoroutine(this.ShowFullOmnitrix());

@@ -63,7 +63,7 @@ namespace Eltanix
         /// it is reset to false before each avatar.
         /// </summary>
         protected bool isFinishFill;
-        #region MonoBheaviour
+        #region MonoBehaviour
         protected override void OnEnable()
         {
             base.OnEnable();

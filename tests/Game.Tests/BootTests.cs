@@ -14,7 +14,7 @@ namespace Game.Tests
 	using static TestWorld;
 
 	/// <summary>
-	/// Boot and navigation (issue 5): launch, terms of use, intro story, main menu and the profile
+	/// Boot and navigation: launch, terms of use, intro story, main menu and the profile
 	/// kept across starts, run as the start runs them (its scenes and commands).
 	/// </summary>
 	public class BootTests

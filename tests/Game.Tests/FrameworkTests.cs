@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The rules of the ElvaLia framework (issue 3) as the game joins them: state changes and
+	/// The rules of the ElvaLia framework as the game joins them: state changes and
 	/// level building.
 	/// </summary>
 	public class FrameworkTests

@@ -15,11 +15,11 @@ namespace Eltanix {
 		}
 
 		protected virtual void Update() {
-			float z = Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.transform.position.z;
-			float z2 = base.transform.position.z;
+			float playerZ = Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.transform.position.z;
+			float legZ = base.transform.position.z;
 			// Runs every frame; once the player is 5 units past this piece (player at z=105 with
 			// the piece at z=100), the leg is destroyed.
-			if (z >= z2 + 5f) {
+			if (playerZ >= legZ + 5f) {
 				DestroyLeg();
 			}
 		}

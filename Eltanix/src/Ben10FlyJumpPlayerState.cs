@@ -220,19 +220,19 @@ namespace Eltanix
 		{
 			// Returns true when the list is empty or null; returns false only if AvoidAttack is on
 			// and any destructible box is in the list.
-			bool aux = true;
+			bool canBreak = true;
 			if(objects != null && objects.Count > 0)
 			{
 				foreach(DestructibleObject obj in objects)
 				{
 					if((obj is Ben10DestructibleBoxController) && PlayerController.Config.AttackConfig.AvoidAttack)
 					{
-						aux = false;
+						canBreak = false;
 						break;
 					}
 				}
 			}
-			return aux;
+			return canBreak;
 		}
 
 		/// <summary>

@@ -253,19 +253,19 @@ namespace Eltanix
 
 		public virtual bool CanBreakBoxesBySide(List<DestructibleObject> objects)
 		{
-			bool aux = true;
+			bool canBreak = true;
 			if(objects != null && objects.Count > 0)
 			{
 				foreach(DestructibleObject obj in objects)
 				{
 					if((obj is Ben10DestructibleBoxController) && PlayerController.Config.AttackConfig.AvoidAttack)
 					{
-						aux = false;
+						canBreak = false;
 						break;
 					}
 				}
 			}
-			return aux;
+			return canBreak;
 		}
 
 		/// <summary>

@@ -233,10 +233,10 @@ namespace Eltanix
                     List<OmnitrixLevelData> levels = OmnitrixData.Omnitrix [OmnitrixId].Levels;
                     // Levels are 1-based while the list is 0-based: level 1 reads Levels[0], level
                     // 3 reads Levels[2]; level 0 or below, or past the end, returns null.
-                    int aux = level - 1;
-                    if (levels != null && aux >= 0 && levels.Count > aux)
+                    int levelIndex = level - 1;
+                    if (levels != null && levelIndex >= 0 && levels.Count > levelIndex)
                     {
-                        data = levels [aux];
+                        data = levels [levelIndex];
                     }
                 }
             }

@@ -601,8 +601,8 @@ namespace Eltanix
 
                 if (TransformationParticle != null)
                 {
-                    GameObject tmp = Instantiate(TransformationParticle, transform.position, Quaternion.identity) as GameObject;
-                    tmp.transform.SetParent(transform);
+                    GameObject particle = Instantiate(TransformationParticle, transform.position, Quaternion.identity) as GameObject;
+                    particle.transform.SetParent(transform);
                 }
 
                 Ben10GameManager.Instance.Ben10PlayerManager.Ben10PlayerController.DisableBoosters();
@@ -792,8 +792,8 @@ namespace Eltanix
 
             if (TransformationParticle != null)
             {
-                GameObject tmp = Instantiate(TransformationParticle, transform.position, Quaternion.identity) as GameObject;
-                tmp.transform.SetParent(transform);
+                GameObject particle = Instantiate(TransformationParticle, transform.position, Quaternion.identity) as GameObject;
+                particle.transform.SetParent(transform);
             }
 
             if (SFX_EndTransform != null)
@@ -978,8 +978,8 @@ namespace Eltanix
             {
                 // Example: 4 s left with 0.5 adds 2 s, giving 6 s. The value is not capped at
                 // TransformationTime, so the percentage can go above 1.
-                float tmp = CurrentTransformationTime * percentage;
-                CurrentTransformationTime += tmp;
+                float extraTime = CurrentTransformationTime * percentage;
+                CurrentTransformationTime += extraTime;
             }
         }
 

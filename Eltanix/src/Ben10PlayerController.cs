@@ -236,7 +236,7 @@ namespace Eltanix
 
                 string currentLevelId = Ben10GameManager.Instance.GetCurrentLevelId();
                 // Skips the callout on "LVL_0002" before z 50 when the ending character's id
-                // contains "Ben". A null alien plays the callout with the default flag.
+                // contains "Ben". A null alien plays the callout with the flag false.
                 bool playingGullowHunt = _actualAlien != null && _actualAlien.Id.Contains("Ben") && currentLevelId!=null && currentLevelId.Equals("LVL_0002") && transform.position.z < 50f;
                 if (!playingGullowHunt)
                 {

@@ -13,9 +13,8 @@ namespace Eltanix
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
-            // The directions are swapped: Right stores the left-lane fall and any other direction
-            // the right-lane one.
-            if (_direction == ChangeLaneDirection.Right)
+            // Left stores the left-lane fall and any other direction the right-lane one.
+            if (_direction == ChangeLaneDirection.Left)
             {
                 TransitionOnFinish = (int)Ben10PlayerStateEnum.FallChangeLaneLeft;
             }

@@ -31,15 +31,15 @@ namespace Eltanix
 			{
 				if (PlayerController.Config.AttackConfig.MoveAttack)
 				{
-					// Pressing left while an enemy sits on the right side attacks it with a side
+					// Pressing left while an enemy sits on the left side attacks it with a side
 					// move; the detector is looked up afresh on each call.
-					if ((_direction == ChangeLaneDirection.Left) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Right) != null))
+					if ((_direction == ChangeLaneDirection.Left) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Left) != null))
 					{
-						List<DestructibleObject> enemiesAtRight = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Right, AestheticTags.Enemy);
-						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtRight);
+						List<DestructibleObject> enemiesAtLeft = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Left, AestheticTags.Enemy);
+						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtLeft);
 						// The enemies are queued for destruction before the box check, so they
 						// stay queued even when the plain lane change is chosen instead.
-						if (CanBreakBoxesBySide(enemiesAtRight))
+						if (CanBreakBoxesBySide(enemiesAtLeft))
 						{
 							ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir, true);
 						}
@@ -48,11 +48,11 @@ namespace Eltanix
 							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 						}
 					}
-					else if ((_direction == ChangeLaneDirection.Right) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Left) != null))
+					else if ((_direction == ChangeLaneDirection.Right) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Right) != null))
 					{
-						List<DestructibleObject> enemiesAtLeft = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Left, AestheticTags.Enemy);
-						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtLeft);
-						if (CanBreakBoxesBySide(enemiesAtLeft))
+						List<DestructibleObject> enemiesAtRight = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Right, AestheticTags.Enemy);
+						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtRight);
+						if (CanBreakBoxesBySide(enemiesAtRight))
 						{
 							ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir, true);
 						}

@@ -23,11 +23,11 @@ namespace Eltanix
 			{
 				if(PlayerController.Config.AttackConfig.MoveAttack)
 				{
-					if ((_direction == ChangeLaneDirection.Left) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Right) != null))
+					if ((_direction == ChangeLaneDirection.Left) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Left) != null))
 					{
-						List<DestructibleObject> enemiesAtRight = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Right, AestheticTags.Enemy);
-						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtRight);
-						if (CanBreakBoxesBySide(enemiesAtRight))
+						List<DestructibleObject> enemiesAtLeft = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Left, AestheticTags.Enemy);
+						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtLeft);
+						if (CanBreakBoxesBySide(enemiesAtLeft))
 						{
 							ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir, true);
 						}
@@ -36,11 +36,11 @@ namespace Eltanix
 							ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 						}
 					}
-					else if ((_direction == ChangeLaneDirection.Right) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Left) != null))
+					else if ((_direction == ChangeLaneDirection.Right) && (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Right) != null))
 					{
-						List<DestructibleObject> enemiesAtLeft = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Left, AestheticTags.Enemy);
-						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtLeft);
-						if (CanBreakBoxesBySide(enemiesAtLeft))
+						List<DestructibleObject> enemiesAtRight = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Right, AestheticTags.Enemy);
+						PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemiesAtRight);
+						if (CanBreakBoxesBySide(enemiesAtRight))
 						{
 							ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir, true);
 						}

@@ -54,7 +54,7 @@ namespace Eltanix
                 // For example, starting at y = 5 with GoUpHeight 3, the boss leaves once y <= 2.
                 if (BossController.transform.position.y <= (this.ActualHeight - Height))
                 {
-                    this.ChangeState((int)BossStateEnum.Landing, true);
+                    this.ChangeState((int)BossStateEnum.GroundIdle, true);
 
                 }
             }

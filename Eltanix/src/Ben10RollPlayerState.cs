@@ -163,9 +163,9 @@ namespace Eltanix
 				// A nearest hit at exactly Vector3.zero is treated as no hit.
 				if(null != objHitP && pointHit != Vector3.zero && null != objHitP.CollisionConfig)
 				{
-					// With "||" this test holds for every object type, so any ModuleObject hit
-					// inside the ray length counts as ground.
-					if(objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER || objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
+					// Any ModuleObject hit inside the ray length counts as ground, except a
+					// trigger or a danger.
+					if(objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER && objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
 					{
 						res = false;
 					}

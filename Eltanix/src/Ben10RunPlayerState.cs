@@ -402,7 +402,7 @@ namespace Eltanix
 
                 if (null != objHitP && pointHit != Vector3.zero && null != objHitP.CollisionConfig)
                 {
-                    if (objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER || objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
+                    if (objHitP.Config.ObjectType != ModuleObjectConfig.TRIGGER && objHitP.Config.ObjectType != ModuleObjectConfig.DANGER)
                     {
                         res = false;
                     }

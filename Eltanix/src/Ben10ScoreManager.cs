@@ -21,6 +21,7 @@ namespace Eltanix
 
         protected int LastRewardedCoinsCount;
         public List<string> ChestsCollected { get; protected set; }
+        protected bool ThreeStarsChestAdded;
 
         private float lastTime;
 
@@ -31,6 +32,7 @@ namespace Eltanix
                 base.Init(forceLoad);
 
                 ChestsCollected = new List<string>();
+                ThreeStarsChestAdded = false;
                 LastRewardedCoinsCount = 0;
                 lastTime = 0;
             }
@@ -115,15 +117,17 @@ namespace Eltanix
         }
 
         /// <summary>
-        /// Add the Corresponding ChestCollected in each Level
+        /// Add the Corresponding ChestCollected in each Level, once a run however often the stars
+        /// are shown.
         /// </summary>
         public virtual void Add3StarsChest()
         {
             string levelId = Ben10GameManager.Instance.CurrentGameplayGameMode.LevelIdToInit;
             int level2Chest = PlayerPrefs.GetInt("Level2ChestCollected", 0);
             Debug.LogError(levelId + " " + level2Chest);
-            if (levelId != "LVL_0001")
+            if (levelId != "LVL_0001" && !ThreeStarsChestAdded)
             {
+                ThreeStarsChestAdded = true;
                 if (levelId == "LVL_0002" && level2Chest == 0)
                 {
                     //chest mejora de ataque spinner

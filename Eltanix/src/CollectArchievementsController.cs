@@ -28,7 +28,7 @@ namespace Eltanix
             Ben10Coin.OnCoinCollected += Ben10Coin_OnCoinCollected;
             Ben10Collectible.OnCollect += Ben10Collectible_OnCollect;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
@@ -36,7 +36,7 @@ namespace Eltanix
             Ben10Coin.OnCoinCollected -= Ben10Coin_OnCoinCollected;
             Ben10Collectible.OnCollect -= Ben10Collectible_OnCollect;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         void Ben10Coin_OnCoinCollected()

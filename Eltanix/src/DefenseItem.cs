@@ -7,6 +7,8 @@ namespace Eltanix {
 	/// </summary>
 	public class DefenseItem : GameItem
     {
+        protected GameCharacter DefendedCharacter;
+
         #region UNITY METHODS 
 
         private void Update()
@@ -24,7 +26,8 @@ namespace Eltanix {
             {
                 // Defense is raised before marking active so disable removes exactly what was
                 // added.
-                PlayerManager.Instance.PlayerController.CurrentCharacter.Level.Defense += Data.Quantity;
+                DefendedCharacter = PlayerManager.Instance.PlayerController.CurrentCharacter;
+                DefendedCharacter.Level.Defense += Data.Quantity;
 
                 isActive = true;
                 base.UseItem();
@@ -36,9 +39,8 @@ namespace Eltanix {
             if (isActive)
             {
                 isActive = false;
-                // Assumes the same character is still current; it gets the subtraction, not
-                // necessarily the one that got the bonus.
-                PlayerManager.Instance.PlayerController.CurrentCharacter.Level.Defense -= Data.Quantity;
+                // Taken from the character that got the bonus, even if another one is current now.
+                DefendedCharacter.Level.Defense -= Data.Quantity;
 
                 base.DisableItemEffect();
             }

@@ -13,14 +13,14 @@ namespace Eltanix
         {
             Ben10DiePlayerState.OnPlayerDied += Ben10DiePlayerState_OnPlayerDied;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
         {
             Ben10DiePlayerState.OnPlayerDied -= Ben10DiePlayerState_OnPlayerDied;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         void Ben10DiePlayerState_OnPlayerDied()

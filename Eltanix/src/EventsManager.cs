@@ -157,6 +157,10 @@ namespace Eltanix{
 					ParseObject(savedObject);
 					NotifyEventsLoaded();
 				}
+				else
+				{
+					NotifyEventsLoaded();
+				}
 			}
 		}
 		public void ParseObject(Dictionary<string, System.Object> objectToParse)

@@ -103,9 +103,9 @@ namespace Eltanix
 				currentCharacterScore = Scores[characterId];
 			}
 			
-			// The total credit is 2·delta plus the percentage bonus: 30 at 0.1 adds 30 + 33 = 63.
+			// The credit is the delta plus the percentage bonus: 30 at 0.1 adds 30 + 3 = 33.
 			float itemExperience = scoreToAdd + scoreToAdd * ExperienceItemPercentage;
-			Scores[characterId] = currentCharacterScore + scoreToAdd + itemExperience;
+			Scores[characterId] = currentCharacterScore + itemExperience;
 		}
 
 		/// <summary>

@@ -21,7 +21,7 @@ namespace Eltanix
             TransformationManager.OnTransformationStart += TransformationManager_OnTransformationStart;
             TransformationManager.OnTransformationEnds += TransformationManager_OnTransformationEnds;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
@@ -29,7 +29,7 @@ namespace Eltanix
             TransformationManager.OnTransformationStart -= TransformationManager_OnTransformationStart;
             TransformationManager.OnTransformationEnds -= TransformationManager_OnTransformationEnds;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         private void TransformationManager_OnTransformationStart(GameCharacter character)

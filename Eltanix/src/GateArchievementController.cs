@@ -27,26 +27,24 @@ namespace Eltanix
         {
             GateModuleObject.OnGateActivated += GateModuleObject_OnGateActivated;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
         {
             GateModuleObject.OnGateActivated -= GateModuleObject_OnGateActivated;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         void GateModuleObject_OnGateActivated()
         {
             string CurrentId = Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.CurrentCharacter.Id;
 
+            UpdateArchievementProgresion(TOTAL_GATE_ARCHIVEMENT_ID, 1);
+
             foreach (ArchievementsData ArchievementData in gateAchievements)
             {
-                // This call sits inside the loop, so the total is increased once for each type 11
-                // definition on every activation.
-                UpdateArchievementProgresion(TOTAL_GATE_ARCHIVEMENT_ID, 1);
-
                 // This is a case-insensitive substring match on the character id. Example: a
                 // current id "Fly" would also match "ActivateGate_Stinkfly".
                 if (ArchievementData.Id.ToLower().Contains(CurrentId.ToLower()))

@@ -15,7 +15,7 @@ namespace Eltanix
             Ben10PlayerJumpController.OnJumpEnemies += Ben10PlayerJumpController_OnJumpEnemies;
             Ben10PlayerJumpController.OnJumpObstacles += Ben10PlayerJumpController_OnJumpObstacles;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
@@ -24,7 +24,7 @@ namespace Eltanix
             Ben10PlayerJumpController.OnJumpEnemies -= Ben10PlayerJumpController_OnJumpEnemies;
             Ben10PlayerJumpController.OnJumpObstacles -= Ben10PlayerJumpController_OnJumpObstacles;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         void Ben10JumpPlayerState_OnJump()

@@ -17,7 +17,7 @@ namespace Eltanix
 			EnemyState.OnEnemyHitProjectile += EnemyState_OnEnemyHitProjectile;
 			EnemyState.OnEnemyHitPlayer += EnemyState_OnEnemyHitPlayer;
 
-			base.UnBindEvents();
+			base.BindEvents();
 		}
 
 		protected override void UnBindEvents ()
@@ -27,7 +27,7 @@ namespace Eltanix
 			EnemyState.OnEnemyHitProjectile -= EnemyState_OnEnemyHitProjectile;
 			EnemyState.OnEnemyHitPlayer -= EnemyState_OnEnemyHitPlayer;
 
-			base.BindEvents();
+			base.UnBindEvents();
 		}
 
 		/// <summary>

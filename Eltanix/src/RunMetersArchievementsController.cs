@@ -110,16 +110,14 @@ namespace Eltanix
                 // the last event.
                 distanceCounter = meters - lastDistanceCounter ;
 
-                foreach (ArchievementsData ArchievementData in metersArchievements)
+                if (distanceCounter >= MinDistanceToUpdate)
                 {
-                    // After the first achievement sends, distanceCounter becomes 0, so the other
-                    // achievements in the list fail this test for the same reading.
-                    if (distanceCounter >= MinDistanceToUpdate)
+                    foreach (ArchievementsData ArchievementData in metersArchievements)
                     {
                         UpdateArchievementProgresion(ArchievementData.Id, distanceCounter);
-                        lastDistanceCounter = meters;
-                        distanceCounter = 0;
                     }
+                    lastDistanceCounter = meters;
+                    distanceCounter = 0;
                 }
             }
 		}

@@ -13,14 +13,14 @@ namespace Eltanix
         {
             Ben10StoreManager.OnCoinsSpent += Ben10StoreManager_OnCoinsSpent;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
         {
             Ben10StoreManager.OnCoinsSpent -= Ben10StoreManager_OnCoinsSpent;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         void Ben10StoreManager_OnCoinsSpent(float coins)

@@ -15,14 +15,14 @@ namespace Eltanix
         {
             TransformationManager.OnTransformed += TransformationManager_OnTransformed;
 
-            base.UnBindEvents();
+            base.BindEvents();
         }
 
         protected override void UnBindEvents()
         {
             TransformationManager.OnTransformed -= TransformationManager_OnTransformed;
 
-            base.BindEvents();
+            base.UnBindEvents();
         }
 
         void TransformationManager_OnTransformed(GameCharacter obj)

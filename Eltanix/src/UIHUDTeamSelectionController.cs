@@ -381,7 +381,7 @@ namespace Eltanix
 
     public virtual void SelectAlienInAlienList(string alienId)
     {
-      SetAlienListMemberSelectorPosition();
+      SetAlienListMemberSelectorPosition(alienId);
     }
 
     protected void SelectItemInItemList(List<string> itemIds)
@@ -477,13 +477,13 @@ namespace Eltanix
       }
     }
 
-    protected void SetAlienListMemberSelectorPosition()
+    protected void SetAlienListMemberSelectorPosition(string alienId)
     {
-      if (Team != null && Team.Count > 0)
+      if (AlienList != null && AlienList.Count > 0)
       {
         foreach (UIHUDAlien alien in AlienList)
         {
-           if (alien != null && AlienListMemberSelector != null)
+           if (alien != null && alien.CharacterDataId == alienId && AlienListMemberSelector != null)
           {
             AlienListMemberSelector.rectTransform.anchorMax = alien.GetComponent<RectTransform>().anchorMax;
             AlienListMemberSelector.rectTransform.anchorMin = alien.GetComponent<RectTransform>().anchorMin;

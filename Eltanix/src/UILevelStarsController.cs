@@ -70,8 +70,7 @@ namespace Eltanix
                             Background.overrideSprite = TwoStarsBackground;
                             break;
                         }
-                    // Three stars, and any count above three, also add a 3-star chest each time
-                    // this is shown.
+                    // Three stars, and any count above three, also add the run's 3-star chest.
                     case 3:
                         {
                             Background.overrideSprite = ThreeStarsBackground;

@@ -17,7 +17,7 @@ namespace Game.Tests
 		[Fact]
 		public void ARunToTheLevelsEndCompletesItSavesCoinsAndStarsAndNextGoesOnToLevel2()
 		{
-			CommandLoop loop = PlayFirstLevel(400);
+			CommandLoop loop = PlayFirstLevel(700);
 			Assert.Contains("popup=LevelComplete", CommandLoop.State());
 			float runCoins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
 			Assert.True(runCoins >= 5);
@@ -137,9 +137,12 @@ namespace Game.Tests
 		public void TheExperienceScreenAddsTheRunsExperienceAndUpgradesTheReadyAlienAndOmnitrix()
 		{
 			CommandLoop loop = PlayFirstLevel(400);
+			// The omnitrix is a point short of its next level (100).
+			Ben10GameManager.Instance.OmnitrixManager.AddExperience(99f);
 			PlayerOmnitrixData omnitrix = Ben10GameManager.Instance.OmnitrixManager.GetPlayerOmnitrixLevelData();
 			float before = omnitrix.Exp;
-			Assert.True(Singleton<ExperienceManager>.Instance.GetCharacterScore("Eltanix") > 0f);
+			// The run's score, all of it made by the main character, is its experience score once.
+			Assert.Equal(Ben10GameManager.Instance.Ben10ScoreManager.Score, Singleton<ExperienceManager>.Instance.GetCharacterScore("Eltanix"));
 
 			Ben10GameManager.Instance.Ben10CharacterManager.AddExperience(150f, "FourArms");
 			Ben10GameManager.Instance.GoToExperienceScreen();

@@ -188,10 +188,12 @@ namespace Game.Tests
 			Assert.False(banner.EndEventGO.activeInHierarchy);
 		}
 
-		[Fact]
-		public void EventsComeFromTheSettingsUrlOnThisMachineAndAreCached()
+		/// <summary>
+		/// Runs the action while this machine's settings URL answers each path with the text given
+		/// for it, or a 404 where none is given.
+		/// </summary>
+		static void WhileServing(Func<string, string> answer, Action action)
 		{
-			string dataDir = ReturningPlayer("LVL_0001");
 			using (HttpListener server = new HttpListener())
 			{
 				server.Prefixes.Add("http://127.0.0.1:8765/");
@@ -203,9 +205,9 @@ namespace Game.Tests
 						while (server.IsListening)
 						{
 							HttpListenerContext request = server.GetContext();
-							bool events = request.Request.Url.AbsolutePath == "/events.json";
-							byte[] body = Encoding.UTF8.GetBytes(events ? "{\"events\":[{\"id\":\"remote\",\"app_version\":\"1.0\",\"initTime\":\"2020-01-01T00:00:00\",\"endTime\":\"2100-01-01T00:00:00\"}]}" : "");
-							request.Response.StatusCode = events ? 200 : 404;
+							string text = answer(request.Request.Url.AbsolutePath);
+							byte[] body = Encoding.UTF8.GetBytes(text ?? "");
+							request.Response.StatusCode = text != null ? 200 : 404;
 							request.Response.OutputStream.Write(body, 0, body.Length);
 							request.Response.Close();
 						}
@@ -215,13 +217,40 @@ namespace Game.Tests
 					}
 				});
 				answering.Start();
-				Play(dataDir);
-				StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
+				action();
 				server.Stop();
 			}
+		}
+
+		[Fact]
+		public void EventsComeFromTheSettingsUrlOnThisMachineAndAreCached()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			WhileServing(path => path == "/events.json" ? "{\"events\":[{\"id\":\"remote\",\"app_version\":\"1.0\",\"initTime\":\"2020-01-01T00:00:00\",\"endTime\":\"2100-01-01T00:00:00\"}]}" : null, delegate
+			{
+				Play(dataDir);
+				StepUntil(delegate { return EventsManager.Instance.CurrentEvent != null; }, 4000);
+			});
 
 			Assert.Equal("remote", EventsManager.Instance.CurrentEvent.Id);
 			Assert.Contains("\"remote\"", File.ReadAllText(Path.Combine(dataDir, "events.json")));
+		}
+
+		[Fact]
+		public void EventsThatDoNotReadAsEventsWithNoCachedCopyStillTellTheBannerTheyAreLoaded()
+		{
+			string dataDir = ReturningPlayer("LVL_0001");
+			int told = 0;
+			Action loaded = delegate { told++; };
+			EventsManager.OnEventsLoaded += loaded;
+			WhileServing(path => path == "/events.json" ? "not events" : null, delegate
+			{
+				Play(dataDir);
+				StepUntil(delegate { return told > 0; }, 400);
+			});
+			EventsManager.OnEventsLoaded -= loaded;
+
+			Assert.Equal(1, told);
 		}
 
 		[Fact]
@@ -230,33 +259,8 @@ namespace Game.Tests
 			string dataDir = ReturningPlayer("LVL_0001");
 			string config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Files", "JSon", "config.json")).Replace("\"json_version\": \"1\"", "\"json_version\": \"2\"");
 			int asked = 0;
-			using (HttpListener server = new HttpListener())
-			{
-				server.Prefixes.Add("http://127.0.0.1:8765/");
-				server.Start();
-				Thread answering = new Thread(delegate ()
-				{
-					try
-					{
-						while (server.IsListening)
-						{
-							HttpListenerContext request = server.GetContext();
-							// The first two asks (the probe and the read) get the newer config, the download fails.
-							bool newer = request.Request.Url.AbsolutePath == "/config.json" && asked++ < 2;
-							byte[] body = Encoding.UTF8.GetBytes(newer ? config : "");
-							request.Response.StatusCode = newer ? 200 : 404;
-							request.Response.OutputStream.Write(body, 0, body.Length);
-							request.Response.Close();
-						}
-					}
-					catch (Exception)
-					{
-					}
-				});
-				answering.Start();
-				Play(dataDir);
-				server.Stop();
-			}
+			// The first two asks (the probe and the read) get the newer config, the download fails.
+			WhileServing(path => path == "/config.json" && asked++ < 2 ? config : null, delegate { Play(dataDir); });
 			Assert.EndsWith("menu=Main", CommandLoop.State());
 		}
 

@@ -17,7 +17,7 @@ namespace Game.Tests
 		[Fact]
 		public void ARunToTheLevelsEndCompletesItSavesCoinsAndStarsAndNextGoesOnToLevel2()
 		{
-			CommandLoop loop = PlayFirstLevel(700);
+			CommandLoop loop = PlayFirstLevel(400);
 			Assert.Contains("popup=LevelComplete", CommandLoop.State());
 			float runCoins = Ben10GameManager.Instance.Ben10ScoreManager.Coins;
 			Assert.True(runCoins >= 5);
